@@ -1,14 +1,5 @@
-using DG.Tweening;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.SceneManagement;
-using com.game.data;
-using com.game.Public.Message;
-using com.game.Public.HUD;
-using FensaVel.UISys;
 using FensaVel;
-using com.u3d.bases.debug;
-using DG.Tweening.Core;
 
 namespace UHUD
 {

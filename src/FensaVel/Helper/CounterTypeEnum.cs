@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using FensaVel.UI;
 using UHUD;
 using FensaVel;

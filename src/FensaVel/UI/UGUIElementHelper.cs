@@ -1,12 +1,6 @@
 using System;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.Events;
-using UnityEngine.UI;
 using Object = UnityEngine.Object;
-using DG.Tweening;
-using com.u3d.bases.debug;
-using DG.Tweening.Plugins.Options;
 using FensaVel;
 using FensaVel.UI;
 

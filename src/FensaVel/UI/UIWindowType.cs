@@ -1,7 +1,5 @@
-using com.u3d.bases.debug;
 using UnityEngine;
 using FensaVel.UI;
-using FensaVel.UISerializeState;
 
 namespace FensaVel.UI
 {

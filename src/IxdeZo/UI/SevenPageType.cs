@@ -1,10 +1,6 @@
 using UnityEngine;
-using UnityEngine.UI;
 using FensaVel.UI;
-using DG.Tweening;
-using com.u3d.bases.display.controler;
 using IxdeZo.UI;
-using UnityEngine.EventSystems;
 using FensaVel;
 
 namespace IxdeZo.UI

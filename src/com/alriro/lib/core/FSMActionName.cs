@@ -1,6 +1,5 @@
 using com.alriro.lib.core;
 using UnityEngine;
-using Pathfinding.Util;
 
 namespace com.alriro.lib.core
 {

@@ -1,8 +1,5 @@
 using UnityEngine;
 using FensaVel;
-using FensaVel.EventID;
-using FensaVel.Sys;
-using FensaVel.UISys;
 
 namespace com.alriro.lib.core
 {
