@@ -1,10 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-
-/// <summary>
-/// Handles one event of a channel: its key, and the values that came with it.
-/// </summary>
-public delegate void MessageDelegate(string key, Hashtable hash);
+using IxdeZo.Data;
 
 /// <summary>
 /// The channels that CastEvent names through a constant.

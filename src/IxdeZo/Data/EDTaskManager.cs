@@ -1,13 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Rain.Core;
 using LitJson;
 using FensaVel;
-using IxdeZo.Stage;
-using IxdeZo.Battle;
 using IxdeZo.Utils;
-using IxdeZo.Unit;
 using FensaVel.UI;
 using FensaVel.Guider;
 using XLua;

@@ -1,8 +1,6 @@
 namespace IxdeZo.Data
 {
     using CodeStage.AntiCheat.ObscuredTypes;
-    using com.fennoza.moonlight;
-    using JsonFx.Json;
     using FensaVel.UI;
     using System;
     using System.Collections.Generic;

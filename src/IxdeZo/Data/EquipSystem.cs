@@ -1,4 +1,3 @@
-using com.fennoza.moonlight;
 using System;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;

@@ -1,0 +1,107 @@
+// Placeholders for types that H2 writes; delete each line as the real type is written. This file goes away.
+namespace IxdeZo.Data { public class AchievementTaskData {} }
+namespace IxdeZo.Data { public class AdvQuestionData {} }
+namespace IxdeZo.Data { public class AdvRewardData {} }
+namespace IxdeZo.Data { public class AdventureMapData {} }
+namespace IxdeZo.Data { public class AllRandomData {} }
+namespace IxdeZo.Data { public class ArtifactData {} }
+namespace IxdeZo.Data { public class AttriConvertData {} }
+namespace IxdeZo.Data { public class AttriPointData {} }
+namespace IxdeZo.Data { public class ChestTaskData {} }
+namespace IxdeZo.Data { public class ChooseRewardItemData {} }
+namespace IxdeZo.Data { public class ColorAttriData {} }
+namespace IxdeZo.Data { public class ColorRelateData {} }
+namespace IxdeZo.Data { public class CompensateData {} }
+namespace IxdeZo.Data { public class DailyTaskData {} }
+namespace IxdeZo.Data { public class DisCountRandomClass {} }
+namespace IxdeZo.Data { public class DungeonData {} }
+namespace IxdeZo.Data { public class EncourageCostData {} }
+namespace IxdeZo.Data { public class EnlargeBagData {} }
+namespace IxdeZo.Data { public class EquipData {} }
+namespace IxdeZo.Data { public class EquipDisplayLevel {} }
+namespace FensaVel.Guider { public class EventTriggerGuiderData {} }
+namespace IxdeZo.Data { public class FBInviteData {} }
+namespace IxdeZo.Data { public class FashionData {} }
+namespace FensaVel.Guider { public class FirstOpenGuiderData {} }
+namespace IxdeZo.Data { public class GeniusData {} }
+namespace IxdeZo.Data { public class GeniusPowerData {} }
+namespace IxdeZo.Data { public class GeniusRandomClass {} }
+namespace IxdeZo.Data { public class GeniusUpgradeData {} }
+namespace IxdeZo.Data { public class GuildBossAttendRewardData {} }
+namespace IxdeZo.Data { public class GuildBossData {} }
+namespace IxdeZo.Data { public class GuildBossRankRewardData {} }
+namespace IxdeZo.Data { public class GuildBossTotalDamageRewardData {} }
+namespace IxdeZo.Data { public class GuildCommonSetting {} }
+namespace IxdeZo.Data { public class GuildStoreData {} }
+namespace IxdeZo.Data { public class GuildTechSetting {} }
+namespace IxdeZo.Data { public class HeroAttriRecomData {} }
+namespace IxdeZo.Data { public class HeroData {} }
+namespace IxdeZo.Data { public class HeroLevelUpData {} }
+public class HeroTypeRewadLabel {}
+namespace IxdeZo.Data { public class ItemData {} }
+namespace IxdeZo.Data { public class ItemRandomClass {} }
+namespace IxdeZo.Data { public class JewelBoxData {} }
+namespace IxdeZo.Data { public class JewelData {} }
+namespace IxdeZo.Data { public class JewelDropData {} }
+namespace IxdeZo.Data { public class JewelSkillData {} }
+namespace IxdeZo.Data { public class LevelUpHonourData {} }
+namespace IxdeZo.Data { public class MakeEquipData {} }
+namespace FensaVel.Guider { public class ModuleUnlockData {} }
+namespace IxdeZo.Data { public class MonsterAttriData {} }
+namespace IxdeZo.Data { public class MonsterData {} }
+namespace IxdeZo.Data { public class MonsterSkillData {} }
+namespace IxdeZo.Data { public class OfflineRewarData {} }
+namespace IxdeZo.Data { public class PetActivityRewardData {} }
+namespace IxdeZo.Data { public class PetAssistAttriData {} }
+namespace IxdeZo.Data { public class PetData {} }
+namespace IxdeZo.Data { public class PetDrawingItemData {} }
+namespace IxdeZo.Data { public class PetDrawingRewardPoolData {} }
+namespace IxdeZo.Data { public class PetRandomEventData {} }
+namespace IxdeZo.Data { public class PetRankRewardData {} }
+namespace IxdeZo.Data { public class PetSkillData {} }
+namespace IxdeZo.Data { public class PetStoreData {} }
+namespace IxdeZo.Data { public class PrivilegeData {} }
+namespace IxdeZo.Data { public class PurchaseData {} }
+public class RandomObject {}
+namespace IxdeZo.Data { public class RankRewardData {} }
+namespace IxdeZo.Data { public class RebornExchangeRate {} }
+namespace IxdeZo.Data { public class RefineGoldCostData {} }
+namespace IxdeZo.Data { public class RefineNumData {} }
+namespace IxdeZo.Data { public class RefineRankUpCostData {} }
+namespace IxdeZo.Data { public class RefreshTimesPriceData {} }
+namespace IxdeZo.Data { public class SecretDropData {} }
+namespace IxdeZo.Data { public class SecretStageData {} }
+namespace IxdeZo.Data { public class SecretStageDropData {} }
+namespace IxdeZo.Data { public class SignUpPrizeData {} }
+namespace IxdeZo.Data { public class SilverDiamondRewardData {} }
+namespace IxdeZo.Data { public class SkillData {} }
+namespace FensaVel.Guider { public class SoftGuiderData {} }
+namespace IxdeZo.Data { public class StageChestData {} }
+namespace IxdeZo.Data { public class StageChestEquipData {} }
+namespace IxdeZo.Data { public class StageData {} }
+namespace IxdeZo.Data { public class TeamStageData {} }
+namespace IxdeZo.Data { public class TotalSignUpPrizeData {} }
+namespace IxdeZo.Data { public class TotemAttriGrowth {} }
+namespace IxdeZo.Data { public class TotemData {} }
+namespace IxdeZo.Data { public class TotemLevelUpCostData {} }
+namespace IxdeZo.Data { public class TotemRankUpCostData {} }
+namespace IxdeZo.Data { public class UpgradeHeroTypeRewardData {} }
+namespace IxdeZo.Data { public class UpgradeMaxLevel {} }
+namespace IxdeZo.Data { public class UpgradeRewardLabelData {} }
+namespace IxdeZo.Data { public class UpgradeTaskData {} }
+namespace IxdeZo.Data { public class VIPDescribeLabel {} }
+namespace IxdeZo.Data { public class VIPRewardData {} }
+namespace IxdeZo.Data { public class WeeklyActivityData {} }
+namespace IxdeZo.Data { public class WorldBossAttendRewardData {} }
+namespace IxdeZo.Data { public class WorldBossData {} }
+namespace IxdeZo.Data { public class WorldBossEncourageCostData {} }
+namespace IxdeZo.Data { public class WorldBossGuildRankRewardData {} }
+namespace IxdeZo.Data { public class WorldBossRankRewardData {} }
+public class DamageType {}
+public class HitMessage {}
+public class RoleFightMode {}
+public class RoleSkillEffect {}
+public class RoleTypeEnum {}
+public class SkillMessage {}
+namespace IxdeZo.Role { public class RoleCpt {} }
+namespace IxdeZo.Skill { public class RoleSkillData {} }
