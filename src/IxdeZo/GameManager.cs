@@ -1,3 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using FensaVel.UI;
 using UnityEngine;
 
 namespace IxdeZo
@@ -27,15 +32,76 @@ namespace IxdeZo
         /// </summary>
         public static bool BlockGame;
 
+        /// <summary>
+        /// The setting that names the game server of this machine (host:port).
+        /// </summary>
+        private const string ServerSetting = "GAME_SERVER";
+
         protected override void Awake()
         {
             base.Awake();
-            Debug.Log("GameManager awake");
+            var server = Environment.GetEnvironmentVariable(ServerSetting);
+            if (!string.IsNullOrEmpty(server))
+            {
+                ServerManager.MainServerUri = "http://" + server + "/";
+                ServerManager.ServerUri = "ws://" + server;
+            }
+            if (GameObject.Find("UIRoot") == null)
+            {
+                new GameObject("UIRoot");
+            }
         }
 
         private void Start()
         {
-            Debug.Log("GameManager start");
+            Instantiate(Resources.Load("LocalData/LocalData"));
+            Instantiate(Resources.Load("LocalData/UniData"));
+            Singleton<LocalizationHelper>.Instance.InitNecessaryData();
+            Singleton<LocalizationHelper>.Instance.InitLocalData();
+
+            Singleton<MMUIManager>.Instance.InitLocalData();
+            Singleton<MMUIManager>.Instance.OpenWindow("LoadingPopup");
+            RunSingletonData("Init");
+            RunSingletonData("InitEventListener");
+            MonoSingleton<UIResourcesPreload>.Instance.Init(progress => Singleton<LoadProgressEvent>.Instance.ReportProgress(progress, "UI"));
+
+            MonoSingleton<ServerManager>.Instance.Connect(ServerManager.ServerUri);
+        }
+
+        /// <summary>
+        /// Calls the methods of the game's Singletons that carry [SingletonData(phase)], each one
+        /// after the methods that it names in DependOn.
+        /// </summary>
+        public static void RunSingletonData(string phase)
+        {
+            var methods = typeof(GameManager).Assembly.GetTypes()
+                .SelectMany(t => t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Where(m => m.GetCustomAttributes(typeof(SingletonDataAttribute), false).Cast<SingletonDataAttribute>().Any(a => a.Phase == phase))
+                .ToList();
+            var done = new HashSet<MethodInfo>();
+            foreach (var method in methods)
+            {
+                RunSingletonData(method, methods, done);
+            }
+        }
+
+        private static void RunSingletonData(MethodInfo method, List<MethodInfo> methods, HashSet<MethodInfo> done)
+        {
+            if (!done.Add(method))
+            {
+                return;
+            }
+            var attribute = (SingletonDataAttribute)method.GetCustomAttributes(typeof(SingletonDataAttribute), false)[0];
+            foreach (var name in attribute.DependOn)
+            {
+                var dependency = methods.FirstOrDefault(m => m.DeclaringType.FullName + "." + m.Name == name);
+                if (dependency != null)
+                {
+                    RunSingletonData(dependency, methods, done);
+                }
+            }
+            var instance = method.DeclaringType.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).GetValue(null);
+            method.Invoke(instance, null);
         }
     }
 }

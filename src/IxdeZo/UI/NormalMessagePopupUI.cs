@@ -1,0 +1,57 @@
+using System;
+using System.Collections;
+using FensaVel.UI;
+using UnityEngine;
+
+namespace IxdeZo.UI
+{
+    /// <summary>
+    /// A question with yes and no: it shows "content"; yes runs "action_yes" and closes, no only
+    /// closes.
+    /// </summary>
+    public class NormalMessagePopupUI : MMUIBaseWindow
+    {
+        private UILabel label_content;
+
+        private GameObject btn_yes;
+
+        private GameObject btn_no;
+
+        private Action _yesAction;
+
+        public override void LoadContent()
+        {
+            label_content = MMUIHelper.FindDeepChild<UILabel>(gameObject, "label_content");
+            btn_yes = MMUIHelper.FindDeepChild(gameObject, "btn_yes").gameObject;
+            btn_no = MMUIHelper.FindDeepChild(gameObject, "btn_no").gameObject;
+        }
+
+        public override void OnInitialize()
+        {
+            base.OnInitialize();
+            UIEventListener.Get(btn_yes).onClick = Yes;
+            UIEventListener.Get(btn_no).onClick = Close;
+        }
+
+        public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
+        {
+            base.OnWindowOpen(hash, windowInfoData);
+            label_content.text = hash.Contains("content") ? hash["content"].ToString() : string.Empty;
+            _yesAction = hash["action_yes"] as Action;
+        }
+
+        private void Yes(GameObject btn)
+        {
+            if (_yesAction != null)
+            {
+                _yesAction();
+            }
+            Close(btn);
+        }
+
+        private void Close(GameObject btn)
+        {
+            MMUIManager.Instance.CloseWindow("NormalMessagePopup");
+        }
+    }
+}
