@@ -6,10 +6,21 @@ public class UIInput : MonoBehaviour
 {
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
+    /// <summary>The label that shows the typed text.</summary>
+    public UILabel label;
+
     [SerializeField]
     private string mValue = string.Empty;
 
-    public string value { get { return mValue; } set { mValue = value ?? string.Empty; } }
+    public string value
+    {
+        get { return mValue; }
+        set
+        {
+            mValue = value ?? string.Empty;
+            if (label != null) label.text = mValue;
+        }
+    }
 
     public void Submit() { EventDelegate.Execute(onSubmit); }
 }

@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.TextAsset: an asset that holds a text.
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        public TextAsset(string text) { this.text = text; }
+
+        public string text { get; private set; }
+    }
+}
