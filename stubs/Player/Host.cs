@@ -101,7 +101,9 @@ namespace Player
                     break;
                 case "click":
                     var target = Find(parts.Length > 1 ? line.Trim().Substring(6).Trim() : "");
-                    if (target != null) target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                    var button = target == null ? null : target.GetComponent<UIButton>();
+                    if (button != null && !button.isEnabled) _output.WriteLine("disabled: " + parts[1]);
+                    else if (target != null) target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                     break;
                 case "type":
                     if (parts.Length < 2) { _output.WriteLine("usage: type PATH TEXT"); break; }
