@@ -1,0 +1,6 @@
+/// <summary>
+/// The damage kind of a role; the battle system's, only named here.
+/// </summary>
+public enum DamageType
+{
+}

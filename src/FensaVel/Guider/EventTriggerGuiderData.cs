@@ -1,0 +1,10 @@
+namespace FensaVel.Guider
+{
+    /// <summary>
+    /// One row of the event guide table.
+    /// </summary>
+    [System.Serializable]
+    public class EventTriggerGuiderData
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace FensaVel.Guider
+{
+    /// <summary>
+    /// One row of the soft guide table.
+    /// </summary>
+    [System.Serializable]
+    public class SoftGuiderData
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// One row of the activity chest table: one reward of a chest (rows repeat the ID).
+    /// </summary>
+    [System.Serializable]
+    public class ChestTaskData
+    {
+        public int ID;
+        public string RewardType; // a CommonRewardType name
+        public int RewardNum;
+    }
+}

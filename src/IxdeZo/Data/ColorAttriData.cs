@@ -1,0 +1,11 @@
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// One row of a color attribute table: one hero class's attributes at a quality level.
+    /// </summary>
+    [System.Serializable]
+    public class ColorAttriData
+    {
+        public int QualityLevel; // unique within one class's table
+    }
+}

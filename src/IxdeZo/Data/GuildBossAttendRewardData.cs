@@ -1,0 +1,20 @@
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// One row of the guild boss attend reward table: prizes for a fight's damage.
+    /// </summary>
+    [System.Serializable]
+    public class GuildBossAttendRewardData
+    {
+        public int NeedValue;
+        public string PrizeType1; // a CommonRewardType name
+        public int PrizeID1;
+        public int PrizeValue1; // 0 gives no prize
+        public string PrizeType2; // a CommonRewardType name
+        public int PrizeID2;
+        public int PrizeValue2;
+        public string PrizeType3; // a CommonRewardType name
+        public int PrizeID3;
+        public int PrizeValue3;
+    }
+}

@@ -1,0 +1,10 @@
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// One row of the pet store table.
+    /// </summary>
+    [System.Serializable]
+    public class PetStoreData
+    {
+    }
+}

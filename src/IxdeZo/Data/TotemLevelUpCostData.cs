@@ -1,0 +1,10 @@
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// One row of the totem level-up cost table.
+    /// </summary>
+    [System.Serializable]
+    public class TotemLevelUpCostData
+    {
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// How a role fights; the battle system's, only named here.
+/// </summary>
+public enum RoleFightMode
+{
+}
