@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace FensaVel.Helper
+{
+    /// <summary>
+    /// A timer that counts its value down to zero or up without end, in game seconds, and runs
+    /// the events set at given values as the count passes them. Running counters are ticked each
+    /// frame by one hidden driver object.
+    /// </summary>
+    public class TimeCounter
+    {
+        private static CounterDriver driver;
+
+        private CounterTypeEnum counterType;
+        private float value;
+        private List<CounterEvent> eventList = new List<CounterEvent>();
+
+        private class CounterEvent
+        {
+            public float Time;
+            public Action Action;
+            public bool StopCounter;
+        }
+
+        private class CounterDriver : MonoBehaviour
+        {
+            public List<TimeCounter> Counters = new List<TimeCounter>();
+
+            private void Update()
+            {
+                // A copy, because events may start or stop counters.
+                foreach (TimeCounter counter in Counters.ToArray())
+                {
+                    counter.Tick(UnityEngine.Time.deltaTime);
+                }
+            }
+        }
+
+        public static TimeCounter NewCounter(CounterTypeEnum type)
+        {
+            TimeCounter counter = new TimeCounter();
+            counter.counterType = type;
+            return counter;
+        }
+
+        public void SetValue(float startValue)
+        {
+            value = startValue;
+        }
+
+        public void ClearEventList()
+        {
+            eventList.Clear();
+        }
+
+        /// <summary>
+        /// Runs action when the count reaches time. With stopCounter the counter stops there; a
+        /// down counter stops at zero anyway.
+        /// </summary>
+        public void AddCounterEvent(float time, Action action, bool stopCounter)
+        {
+            eventList.Add(new CounterEvent { Time = time, Action = action, StopCounter = stopCounter });
+        }
+
+        public void Start()
+        {
+            if (driver == null)
+            {
+                GameObject go = new GameObject("TimeCounterDriver");
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                driver = go.AddComponent<CounterDriver>();
+            }
+            if (!driver.Counters.Contains(this))
+            {
+                driver.Counters.Add(this);
+            }
+        }
+
+        public void Stop()
+        {
+            if (driver != null)
+            {
+                driver.Counters.Remove(this);
+            }
+        }
+
+        private void Tick(float deltaTime)
+        {
+            float oldValue = value;
+            bool isDown = counterType == CounterTypeEnum.Down;
+            value = isDown ? Mathf.Max(0f, value - deltaTime) : value + deltaTime;
+            bool stop = isDown && value <= 0f;
+            foreach (CounterEvent item in eventList.ToArray())
+            {
+                bool passed = isDown ? item.Time < oldValue && item.Time >= value : item.Time > oldValue && item.Time <= value;
+                if (passed)
+                {
+                    item.Action();
+                    stop |= item.StopCounter;
+                }
+            }
+            if (stop)
+            {
+                Stop();
+            }
+        }
+    }
+}
