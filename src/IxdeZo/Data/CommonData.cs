@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using CodeStage.AntiCheat.ObscuredTypes;
+
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// Game-wide values read from the configuration tables: the weight of each attribute in the
+    /// power score, and the diamond price of the Nth purchase of a daily refresh.
+    /// </summary>
+    public class CommonData : Singleton<CommonData>
+    {
+        public Dictionary<SLAttri, ObscuredFloat> AttriPointDic = new Dictionary<SLAttri, ObscuredFloat>();
+
+        [SingletonData("Init")]
+        public override void InitLocalData()
+        {
+            AttriPointDic.Clear();
+            foreach (AttriPointData data in MonoSingleton<LocalData>.Instance.AttriPointDataList)
+            {
+                AttriPointDic.Add(data.Attri, data.Point);
+            }
+        }
+
+        /// <summary>
+        /// The price of the next purchase of that type after times purchases today: the type's
+        /// RefreshTimesPrice rows, in table order, price the first, second ... purchase, and the
+        /// last row prices every purchase after it.
+        /// </summary>
+        public int GetTimesDiamondPrice(PurchaseTimesType type, int times)
+        {
+            List<RefreshTimesPriceData> prices = MonoSingleton<LocalData>.Instance.RefreshTimesPriceList.FindAll(t => t.Type == type);
+            return prices[Math.Min(times, prices.Count - 1)].Price;
+        }
+    }
+}

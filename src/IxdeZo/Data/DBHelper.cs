@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// Helpers for the shape in which data is stored on the server.
+    /// </summary>
+    public class DBHelper : MonoSingleton<DBHelper>
+    {
+        /// <summary>
+        /// The numbers joined with commas, e.g. "1,2,3".
+        /// </summary>
+        public static string GetStringFromIntList(List<int> list)
+        {
+            return string.Join(",", list);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// One game server district: its id and the address of its server.
+    /// </summary>
+    public class DistrictInfo
+    {
+        public int DisId;
+
+        public string DisUrl;
+    }
+}

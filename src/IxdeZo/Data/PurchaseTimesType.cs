@@ -1,0 +1,10 @@
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// The daily purchases whose diamond price rises with each purchase of the day.
+    /// </summary>
+    public enum PurchaseTimesType
+    {
+        BlackStore,
+    }
+}

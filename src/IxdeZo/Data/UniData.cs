@@ -1,0 +1,18 @@
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// The data prefab LocalData/UniData: settings of the whole game, set on the prefab.
+    /// </summary>
+    public class UniData : MonoSingleton<UniData>
+    {
+        /// <summary>
+        /// Whether the server signs its messages, so that their signatures are checked.
+        /// </summary>
+        public bool EnableSecureConnection;
+
+        /// <summary>
+        /// The name of the server's time zone, shown after the server time.
+        /// </summary>
+        public string TimeZoneStr;
+    }
+}

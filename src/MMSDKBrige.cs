@@ -1,0 +1,69 @@
+using IxdeZo;
+using UnityEngine;
+
+/// <summary>
+/// The game's bridge to the platform SDKs: the signed-in account, the language, logout and
+/// purchases. The platform SDKs are not part of this build; what would go to them is logged.
+/// </summary>
+public class MMSDKBrige : MonoSingleton<MMSDKBrige>
+{
+    /// <summary>
+    /// The Android SDK the game is built with; 0 is none.
+    /// </summary>
+    public enum AndroidSDKType
+    {
+        None,
+        SYMERIA,
+        IxviVex,
+    }
+
+    /// <summary>
+    /// The platform account's user name, set when the SDK signs the player in.
+    /// </summary>
+    public static string SDKUserName = string.Empty;
+
+    public AndroidSDKType AndroidSdkType;
+
+    public Language CurrentLanguage;
+
+    /// <summary>
+    /// Whether sharing to the social network is offered.
+    /// </summary>
+    public bool IsShareOn;
+
+    /// <summary>
+    /// Hands the current language on to the platform SDK.
+    /// </summary>
+    public void InitializeLanguage()
+    {
+        Debug.Log("SDK language: " + CurrentLanguage);
+    }
+
+    /// <summary>
+    /// The SDK's sign-in state changed: once signed in, the login window no longer offers the SDK
+    /// sign-in.
+    /// </summary>
+    public void StateChange(bool isLogin)
+    {
+        IxdeZo.UI.LoginWindowUI.ShowSDKLogin = !isLogin;
+    }
+
+    /// <summary>
+    /// Logs the hero out of the game. Logging out of the account as well forgets the SDK user and
+    /// has the login window offer the SDK sign-in again.
+    /// </summary>
+    public void LogoutCharacter(bool isLogoutAccount)
+    {
+        if (isLogoutAccount)
+        {
+            SDKUserName = string.Empty;
+            IxdeZo.UI.LoginWindowUI.ShowSDKLogin = true;
+        }
+        MonoSingleton<GameManager>.Instance.SendLogoutRequest();
+    }
+
+    public void Purchase(string productId, string orderId, string productName, string productDescribe, float price)
+    {
+        Debug.Log("SDK purchase: " + productId + ", " + orderId + ", " + productName + ", " + productDescribe + ", " + price);
+    }
+}
