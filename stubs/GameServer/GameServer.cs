@@ -3,7 +3,7 @@
 // It listens on 127.0.0.1 (a free port) and serves HTTP and WebSocket on the same port. Any
 // WebSocket upgrade, on any path, is a game connection speaking text frames
 // {"eventName": E, "data": D}. Each frame the client sends is logged to stderr as
-// "[server] recv E DATA-JSON" (except the client's heartBeat pong) and answered from the world.
+// "[server] recv E DATA-JSON" and answered from the world (the heartBeat pong gets no answer).
 //
 // World file format:
 // { "heartBeatSeconds": 3,                  // ping every open connection this often (default 3; <= 0: never)
@@ -159,8 +159,8 @@ namespace GameServer
             catch (JsonException) { frame = null; }
             if (frame == null) { Log("recv (not a JSON object) " + text); return new List<string>(); }
             string e = frame["eventName"]?.ToString() ?? "";
-            if (e == "heartBeat") return new List<string>();
             Log($"recv {e} {frame["data"]?.ToJsonString(Json) ?? "null"}");
+            if (e == "heartBeat") return new List<string>();
             lock (world)
             {
                 if (!(world["on"] is JsonObject on) || !on.TryGetPropertyValue(e, out var entry)) return new List<string>();

@@ -6,5 +6,7 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class AttriPointData
     {
+        public SLAttri Attri;
+        public float Point;
     }
 }

@@ -6,6 +6,11 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class ChestTaskData
     {
+        public string TaskName;
+        public string TaskDescribe;
+        public string LocalNameTag;
+        public string LocalDesTag;
+        public int TargetValue;
         public int ID;
         public string RewardType; // a CommonRewardType name
         public int RewardNum;

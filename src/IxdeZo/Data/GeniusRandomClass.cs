@@ -4,7 +4,8 @@ namespace IxdeZo.Data
     /// One row of the genius draw table.
     /// </summary>
     [System.Serializable]
-    public class GeniusRandomClass
+    public class GeniusRandomClass : RandomObject
     {
+        public RandomType Type;
     }
 }

@@ -4,7 +4,8 @@ namespace IxdeZo.Data
     /// One row of the item draw table.
     /// </summary>
     [System.Serializable]
-    public class ItemRandomClass
+    public class ItemRandomClass : RandomObject
     {
+        public RandomType Type;
     }
 }

@@ -6,5 +6,7 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class PrivilegeData
     {
+        public int ID;
+        public int TargetDiamond;
     }
 }

@@ -6,5 +6,7 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class RefreshTimesPriceData
     {
+        public PurchaseTimesType Type;
+        public int Price;
     }
 }

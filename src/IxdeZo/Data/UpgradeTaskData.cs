@@ -6,5 +6,16 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class UpgradeTaskData
     {
+        public int ID;
+        public int Level;
+        public string TaskName;
+        public string TaskDescribe;
+        public string LocalNameTag;
+        public string LocalDesTag;
+        public int TargetValue;
+        public string TaskTypeKey;
+        public int Para2;
+        public string DataString;
+        public string DataGetType;
     }
 }
