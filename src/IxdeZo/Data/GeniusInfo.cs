@@ -1,0 +1,67 @@
+using System;
+
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// One genius (talent) from the genius table. GeniusManager holds the templates; a hero's
+    /// geniuses are copies that carry the level the hero has reached.
+    /// </summary>
+    public class GeniusInfo
+    {
+        public int Id;
+        public string Name;
+        public int QualityLevel;
+        public GeniusOccupationType OccupationType;
+        public int DiamondPrice;
+        public int GoldPrice;
+        /// <summary>
+        /// The fragments given instead when a hero that has the genius gets it again.
+        /// </summary>
+        public int ChangeFragNum;
+        /// <summary>
+        /// The fragments needed to unlock the next level.
+        /// </summary>
+        public int unlockNextLevelHonour;
+        /// <summary>
+        /// How many fragments of it a guild member may give to one request.
+        /// </summary>
+        public int GiftNum;
+        /// <summary>
+        /// The guild gold that giving one fragment earns.
+        /// </summary>
+        public int GuildGoldGet;
+        public int CurLevel;
+
+        public GeniusInfo(GeniusData data)
+        {
+            Id = data.Id;
+            Name = data.Name;
+            QualityLevel = data.QualityLevel;
+            OccupationType = (GeniusOccupationType)Enum.Parse(typeof(GeniusOccupationType), data.OccupationType);
+            DiamondPrice = data.DiamondPrice;
+            GoldPrice = data.GoldPrice;
+            ChangeFragNum = data.ChangeFragNum;
+            unlockNextLevelHonour = data.UnlockNextLevelHonour;
+            GiftNum = data.GiftNum;
+            GuildGoldGet = data.GuildGoldGet;
+        }
+
+        public string GeniusName
+        {
+            get { return Name; }
+        }
+
+        public GeniusInfo GetCopy()
+        {
+            return (GeniusInfo)MemberwiseClone();
+        }
+
+        public GeniusSaveData GetSaveData()
+        {
+            GeniusSaveData data = new GeniusSaveData();
+            data.Id = Id;
+            data.CurLevel = CurLevel;
+            return data;
+        }
+    }
+}

@@ -1,0 +1,438 @@
+using System;
+using System.Collections.Generic;
+using LitJson;
+
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// A hero of the account (User.Me.CurHero is the one being played): who it is, its level,
+    /// currencies and progress, and what it has (equipment, items, skills, geniuses, fashions).
+    /// Each part is saved locally under its own key and read back by Load.
+    /// </summary>
+    public class HeroInfo
+    {
+        public string HeroUUID;
+        public string UserHeroName;
+        public HeroType HeroType;
+        public int CurLevel;
+        public float CurExp;
+        public float Gold;
+        private int diamond;
+        public int MeltValue;
+        public int CurrentHonour;
+        public int TotalHonour;
+        public int FriendCoin;
+        public int BagCapacity;
+        public int CurMaxStage;
+        /// <summary>
+        /// Base attribute points not yet given to an attribute.
+        /// </summary>
+        public int LeftAttribute;
+        public List<int> StageChestGetList = new List<int>();
+        /// <summary>
+        /// The hero's fighting power, as the power calculation last set it.
+        /// </summary>
+        public float TotalPower;
+        public int CurrentPvpRank;
+        public int TopPvpRank;
+        /// <summary>
+        /// The points given to each base attribute.
+        /// </summary>
+        public FLAttribute UserAttri = new FLAttribute();
+
+        public List<EquipInfo> BagEquipList = new List<EquipInfo>();
+        public Dictionary<EquipPos, EquipInfo> EquipedList = new Dictionary<EquipPos, EquipInfo>();
+        /// <summary>
+        /// The smithy's offers and their melt costs, keyed by the offer's slot.
+        /// </summary>
+        public Dictionary<int, EquipInfo> MakeEquipList = new Dictionary<int, EquipInfo>();
+        public Dictionary<int, int> MakeEquipMeltCost = new Dictionary<int, int>();
+        /// <summary>
+        /// The count of each kind of item, keyed by ItemManager's object for the kind.
+        /// </summary>
+        public Dictionary<ItemInfo, int> ItemInfoList = new Dictionary<ItemInfo, int>();
+        public List<SkillInfo> SkillList = new List<SkillInfo>();
+        public Dictionary<int, SkillInfo> SkillSlotInfo = new Dictionary<int, SkillInfo>();
+        public List<GeniusInfo> GeniusList = new List<GeniusInfo>();
+        /// <summary>
+        /// The genius in each slot; null for an empty slot.
+        /// </summary>
+        public Dictionary<int, GeniusInfo> GeniusSlotInfo = new Dictionary<int, GeniusInfo>();
+        /// <summary>
+        /// Genius ID to the count of its fragments.
+        /// </summary>
+        public Dictionary<int, int> GeniusFragList = new Dictionary<int, int>();
+        public List<FashionInfo> BagFashionList = new List<FashionInfo>();
+        /// <summary>
+        /// The fashion worn at each position.
+        /// </summary>
+        public Dictionary<FashionPos, FashionInfo> BodyFashionList = new Dictionary<FashionPos, FashionInfo>();
+
+        /// <summary>
+        /// Reads the server's hero entry: "HeroUUID", "Name" and "HeroType", and, where present,
+        /// the common data under the names SaveCommonData's fields have.
+        /// </summary>
+        public HeroInfo(JsonData data)
+        {
+            HeroUUID = data["HeroUUID"].ToString();
+            UserHeroName = data["Name"].ToString();
+            HeroType = (HeroType)Enum.Parse(typeof(HeroType), data["HeroType"].ToString());
+            CurLevel = (int)ReadOptional(data, "CurLevel");
+            CurExp = ReadOptional(data, "CurExp");
+            Gold = ReadOptional(data, "Gold");
+            diamond = (int)ReadOptional(data, "Diamond");
+            MeltValue = (int)ReadOptional(data, "MeltValue");
+            CurrentHonour = (int)ReadOptional(data, "CurrentHonour");
+            TotalHonour = (int)ReadOptional(data, "TotalHonour");
+            FriendCoin = (int)ReadOptional(data, "FriendCoin");
+            BagCapacity = (int)ReadOptional(data, "BagCapacity");
+            CurMaxStage = (int)ReadOptional(data, "CurMaxStage");
+            LeftAttribute = (int)ReadOptional(data, "LeftAttribute");
+        }
+
+        /// <summary>
+        /// Setting it casts "Diamond" on "Data" with the old and new values.
+        /// </summary>
+        public int Diamond
+        {
+            get { return diamond; }
+            set
+            {
+                int oldValue = diamond;
+                diamond = value;
+                Singleton<MessageManager>.Instance.CastEvent("Data", oldValue, value, "Diamond");
+            }
+        }
+
+        /// <summary>
+        /// The prefix of the hero's own keys in the preferences.
+        /// </summary>
+        public string BaseKey
+        {
+            get { return HeroUUID; }
+        }
+
+        private static float ReadOptional(JsonData data, string key)
+        {
+            return data.ContainsKey(key) ? float.Parse(data[key].ToString(), System.Globalization.CultureInfo.InvariantCulture) : 0f;
+        }
+
+        /// <summary>
+        /// Puts the equipment into the bag even when the bag is full, marks it new and casts
+        /// "GetEquip" on "Data"; saves the equipment when save is true.
+        /// </summary>
+        public void ForceAddEquipToBag(EquipInfo equip, RewardSourceType source, bool save)
+        {
+            equip.IsNew = true;
+            BagEquipList.Add(equip);
+            Singleton<MessageManager>.Instance.CastEvent("Data", "GetEquip");
+            if (save)
+            {
+                SaveEquipData();
+            }
+        }
+
+        /// <summary>
+        /// Adds items of the kind, saves them and casts "ItemChange" on "Data".
+        /// </summary>
+        public void AddNewItem(ItemInfo item, int num, RewardSourceType source)
+        {
+            ItemInfoList[item] = (ItemInfoList.ContainsKey(item) ? ItemInfoList[item] : 0) + num;
+            string itemData;
+            SaveItemData(out itemData);
+            Singleton<MessageManager>.Instance.CastEvent("Data", "ItemChange");
+        }
+
+        public bool ContainsGenius(GeniusInfo genius)
+        {
+            return GeniusList.Exists(t => t.Id == genius.Id);
+        }
+
+        /// <summary>
+        /// The hero learns the genius at level 1; a genius it has is left as it is.
+        /// </summary>
+        public void GainNewGenius(GeniusInfo genius)
+        {
+            if (!ContainsGenius(genius))
+            {
+                GeniusInfo newGenius = genius.GetCopy();
+                newGenius.CurLevel = 1;
+                GeniusList.Add(newGenius);
+                SaveGeniusData();
+            }
+        }
+
+        public void AddGeniusFrag(int id, int num)
+        {
+            GeniusFragList[id] = (GeniusFragList.ContainsKey(id) ? GeniusFragList[id] : 0) + num;
+            SaveGeniusData();
+        }
+
+        /// <summary>
+        /// Takes fragments of the genius away and saves.
+        /// </summary>
+        public void ExpendGeniusFrag(int id, int num, IxviVexDataLog.ItemConsumeType consumeType)
+        {
+            GeniusFragList[id] -= num;
+            SaveGeniusData();
+        }
+
+        /// <summary>
+        /// The hero gains the fashion, marked new, unless it has one with the same ID already.
+        /// </summary>
+        public void GainFashion(FashionInfo fashion)
+        {
+            if (!BagFashionList.Exists(t => t.FasionId == fashion.FasionId))
+            {
+                fashion.IsNew = true;
+                BagFashionList.Add(fashion);
+                List<int> ids = BagFashionList.ConvertAll(t => t.FasionId);
+                LocalSaveDataManager.Instance.SaveHeroData("_BagFashion", ids);
+            }
+        }
+
+        public HeroCommonSaveData SaveCommonData()
+        {
+            HeroCommonSaveData data = new HeroCommonSaveData();
+            data.BagCapacity = BagCapacity;
+            data.CurMaxStage = CurMaxStage;
+            data.LeftAttribute = LeftAttribute;
+            data.CurLevel = CurLevel;
+            data.CurExp = CurExp;
+            data.Gold = Gold;
+            data.MeltValue = MeltValue;
+            data.CurrentHonour = CurrentHonour;
+            data.TotalHonour = TotalHonour;
+            data.FriendCoin = FriendCoin;
+            data.Diamond = diamond;
+            data.StageChestGetData = new List<int>(StageChestGetList);
+            LocalSaveDataManager.Instance.SaveHeroData("_HeroCommon", data);
+            return data;
+        }
+
+        public void SaveAttriData(out UserAttriSaveData data)
+        {
+            data = new UserAttriSaveData();
+            data.Strength = UserAttri.Strength;
+            data.Agility = UserAttri.Agility;
+            data.Intelligence = UserAttri.Intelligence;
+            data.Spirit = UserAttri.Spirit;
+            data.Stamina = UserAttri.Stamina;
+            data.Luck = UserAttri.Luck;
+            LocalSaveDataManager.Instance.SaveHeroData("_HeroAttri", data);
+        }
+
+        public void SaveEquipData()
+        {
+            List<EquipSaveData> bag;
+            List<EquipSaveData> wear;
+            List<EquipSaveData> forge;
+            string forgeCost;
+            SaveEquipData(out bag, out wear, out forge, out forgeCost);
+        }
+
+        /// <summary>
+        /// Saves the bag, the worn equipment and the smithy's offers (in slot order, with the melt
+        /// costs as JSON text keyed by slot).
+        /// </summary>
+        public void SaveEquipData(out List<EquipSaveData> bag, out List<EquipSaveData> wear, out List<EquipSaveData> forge, out string forgeCost)
+        {
+            bag = BagEquipList.ConvertAll(t => t.GetSaveData());
+            wear = new List<EquipSaveData>();
+            foreach (EquipInfo equip in EquipedList.Values)
+            {
+                wear.Add(equip.GetSaveData());
+            }
+            forge = new List<EquipSaveData>();
+            List<int> slots = new List<int>(MakeEquipList.Keys);
+            slots.Sort();
+            foreach (int slot in slots)
+            {
+                forge.Add(MakeEquipList[slot].GetSaveData());
+            }
+            Dictionary<string, int> costs = new Dictionary<string, int>();
+            foreach (KeyValuePair<int, int> cost in MakeEquipMeltCost)
+            {
+                costs.Add(cost.Key.ToString(), cost.Value);
+            }
+            forgeCost = JsonHelper.Serialize(costs);
+            LocalSaveDataManager.Instance.SaveHeroData("_BagEquip", bag);
+            LocalSaveDataManager.Instance.SaveHeroData("_WearEquip", wear);
+            LocalSaveDataManager.Instance.SaveHeroData("_ForgeEquip", forge);
+            LocalSaveDataManager.Instance.SaveHeroData("_ForgeCost", costs);
+        }
+
+        public void SaveSkillData(out List<SkillSaveData> skills, out List<SkillSlotSaveData> slots)
+        {
+            skills = SkillList.ConvertAll(t => new SkillSaveData { Id = t.Id, CurrentLevel = t.CurrentLevel });
+            slots = new List<SkillSlotSaveData>();
+            foreach (KeyValuePair<int, SkillInfo> slot in SkillSlotInfo)
+            {
+                if (slot.Value != null)
+                {
+                    slots.Add(new SkillSlotSaveData { SlotId = slot.Key, SkillId = slot.Value.Id });
+                }
+            }
+            LocalSaveDataManager.Instance.SaveHeroData("_Skill", skills);
+            LocalSaveDataManager.Instance.SaveHeroData("_SkillSlot", slots);
+        }
+
+        /// <summary>
+        /// Saves the items as JSON text of item ID to count.
+        /// </summary>
+        public void SaveItemData(out string itemData)
+        {
+            Dictionary<string, int> counts = new Dictionary<string, int>();
+            foreach (KeyValuePair<ItemInfo, int> item in ItemInfoList)
+            {
+                counts.Add(item.Key.ID.ToString(), item.Value);
+            }
+            itemData = JsonHelper.Serialize(counts);
+            LocalSaveDataManager.Instance.SaveHeroData("_Item", counts);
+        }
+
+        public void SaveGeniusData()
+        {
+            List<GeniusSlotSaveData> slots = new List<GeniusSlotSaveData>();
+            foreach (KeyValuePair<int, GeniusInfo> slot in GeniusSlotInfo)
+            {
+                if (slot.Value != null)
+                {
+                    slots.Add(new GeniusSlotSaveData(slot.Key, slot.Value.Id));
+                }
+            }
+            List<GeniusFragSaveData> frags = new List<GeniusFragSaveData>();
+            foreach (KeyValuePair<int, int> frag in GeniusFragList)
+            {
+                frags.Add(new GeniusFragSaveData(frag.Key, frag.Value));
+            }
+            LocalSaveDataManager.Instance.SaveHeroData("_Genius", GeniusList.ConvertAll(t => t.GetSaveData()));
+            LocalSaveDataManager.Instance.SaveHeroData("_GeniusSlot", slots);
+            LocalSaveDataManager.Instance.SaveHeroData("_GeniusFrag", frags);
+        }
+
+        /// <summary>
+        /// Reads back every part that has been saved locally; parts never saved keep their values.
+        /// The table managers must have built their tables first.
+        /// </summary>
+        public void Load()
+        {
+            LocalSaveDataManager saves = LocalSaveDataManager.Instance;
+            HeroCommonSaveData common = saves.LoadHeroData<HeroCommonSaveData>("_HeroCommon");
+            if (common != null)
+            {
+                BagCapacity = common.BagCapacity;
+                CurMaxStage = common.CurMaxStage;
+                LeftAttribute = common.LeftAttribute;
+                CurLevel = common.CurLevel;
+                CurExp = common.CurExp;
+                Gold = common.Gold;
+                MeltValue = common.MeltValue;
+                CurrentHonour = common.CurrentHonour;
+                TotalHonour = common.TotalHonour;
+                FriendCoin = common.FriendCoin;
+                diamond = common.Diamond;
+                StageChestGetList = common.StageChestGetData;
+            }
+            UserAttriSaveData attri = saves.LoadHeroData<UserAttriSaveData>("_HeroAttri");
+            if (attri != null)
+            {
+                UserAttri.Strength = attri.Strength;
+                UserAttri.Agility = attri.Agility;
+                UserAttri.Intelligence = attri.Intelligence;
+                UserAttri.Spirit = attri.Spirit;
+                UserAttri.Stamina = attri.Stamina;
+                UserAttri.Luck = attri.Luck;
+            }
+            LoadEquipData(saves);
+            LoadItemData(saves);
+            LoadSkillData(saves);
+            LoadGeniusData(saves);
+            List<int> fashionIds = saves.LoadHeroDataList<int>("_BagFashion");
+            if (fashionIds != null)
+            {
+                BagFashionList = fashionIds.ConvertAll(id => Singleton<FashionManager>.Instance.GetFashionById(id).GetCopy());
+            }
+        }
+
+        private void LoadEquipData(LocalSaveDataManager saves)
+        {
+            if (saves.ContainsKey("_BagEquip"))
+            {
+                BagEquipList = saves.LoadHeroDataList<EquipSaveData>("_BagEquip").ConvertAll(t => new EquipInfo(t, this));
+                EquipedList.Clear();
+                foreach (EquipSaveData data in saves.LoadHeroDataList<EquipSaveData>("_WearEquip"))
+                {
+                    EquipInfo equip = new EquipInfo(data, this);
+                    EquipedList.Add(equip.EquipPosition, equip);
+                }
+                MakeEquipList.Clear();
+                MakeEquipMeltCost.Clear();
+                List<EquipSaveData> forge = saves.LoadHeroDataList<EquipSaveData>("_ForgeEquip");
+                Dictionary<string, int> costs = saves.LoadHeroData<Dictionary<string, int>>("_ForgeCost");
+                List<int> slots = new List<string>(costs.Keys).ConvertAll(int.Parse);
+                slots.Sort();
+                for (int i = 0; i < slots.Count; i++)
+                {
+                    MakeEquipList.Add(slots[i], new EquipInfo(forge[i], this));
+                    MakeEquipMeltCost.Add(slots[i], costs[slots[i].ToString()]);
+                }
+            }
+        }
+
+        private void LoadItemData(LocalSaveDataManager saves)
+        {
+            if (saves.ContainsKey("_Item"))
+            {
+                ItemInfoList.Clear();
+                foreach (KeyValuePair<string, int> item in saves.LoadHeroData<Dictionary<string, int>>("_Item"))
+                {
+                    ItemInfoList.Add(Singleton<ItemManager>.Instance.AllItemDic[int.Parse(item.Key)], item.Value);
+                }
+            }
+        }
+
+        private void LoadSkillData(LocalSaveDataManager saves)
+        {
+            if (saves.ContainsKey("_Skill"))
+            {
+                SkillList.Clear();
+                foreach (SkillSaveData data in saves.LoadHeroDataList<SkillSaveData>("_Skill"))
+                {
+                    SkillInfo skill = new SkillInfo(LocalData.Instance.SkillDataList.Find(t => t.ID == data.Id));
+                    skill.CurrentLevel = data.CurrentLevel;
+                    SkillList.Add(skill);
+                }
+                SkillSlotInfo.Clear();
+                foreach (SkillSlotSaveData data in saves.LoadHeroDataList<SkillSlotSaveData>("_SkillSlot"))
+                {
+                    SkillSlotInfo.Add(data.SlotId, SkillList.Find(t => t.Id == data.SkillId));
+                }
+            }
+        }
+
+        private void LoadGeniusData(LocalSaveDataManager saves)
+        {
+            if (saves.ContainsKey("_Genius"))
+            {
+                GeniusList.Clear();
+                foreach (GeniusSaveData data in saves.LoadHeroDataList<GeniusSaveData>("_Genius"))
+                {
+                    GeniusInfo genius = Singleton<GeniusManager>.Instance.GetGeniusInfoById(data.Id).GetCopy();
+                    genius.CurLevel = data.CurLevel;
+                    GeniusList.Add(genius);
+                }
+                GeniusSlotInfo.Clear();
+                foreach (GeniusSlotSaveData data in saves.LoadHeroDataList<GeniusSlotSaveData>("_GeniusSlot"))
+                {
+                    GeniusSlotInfo.Add(data.SlotId, GeniusList.Find(t => t.Id == data.GeniusId));
+                }
+                GeniusFragList.Clear();
+                foreach (GeniusFragSaveData data in saves.LoadHeroDataList<GeniusFragSaveData>("_GeniusFrag"))
+                {
+                    GeniusFragList.Add(data.Id, data.Num);
+                }
+            }
+        }
+    }
+}

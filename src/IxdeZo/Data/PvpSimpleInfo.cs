@@ -1,0 +1,68 @@
+using System;
+using LitJson;
+
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// Another player's hero as lists show it (opponents, ranks, profiles): who it is, its power,
+    /// level and ranks.
+    /// </summary>
+    public class PvpSimpleInfo
+    {
+        public string HeroUUID;
+        public int FightPower;
+        public string UserHeroName;
+        public HeroType HeroType;
+        public int CurLevel;
+        public int CurrentPvpRank;
+        public int CardType;
+        public int Privilege;
+        public int upgradeLevel;
+        public int CurMaxStage;
+        public int BonusScore;
+
+        public PvpSimpleInfo()
+        {
+        }
+
+        public PvpSimpleInfo(string heroUUID, int fightPower, string userHeroName, HeroType heroType, int curLevel, int pvpRank, int cardType, int privilege, int upgradeLevel, int curMaxStage, int bonusScore)
+        {
+            HeroUUID = heroUUID;
+            FightPower = fightPower;
+            UserHeroName = userHeroName;
+            HeroType = heroType;
+            CurLevel = curLevel;
+            CurrentPvpRank = pvpRank;
+            CardType = cardType;
+            Privilege = privilege;
+            this.upgradeLevel = upgradeLevel;
+            CurMaxStage = curMaxStage;
+            BonusScore = bonusScore;
+        }
+
+        /// <summary>
+        /// Reads the server's hero entry: "HeroUUID", "Name", "HeroType", "CurLevel" and "Power",
+        /// and, where present, "PvpRank", "CardType", "Privilege", "UpgradeLevel", "CurMaxStage"
+        /// and "BonusScore".
+        /// </summary>
+        public PvpSimpleInfo(JsonData data)
+        {
+            HeroUUID = data["HeroUUID"].ToString();
+            UserHeroName = data["Name"].ToString();
+            HeroType = (HeroType)Enum.Parse(typeof(HeroType), data["HeroType"].ToString());
+            CurLevel = int.Parse(data["CurLevel"].ToString());
+            FightPower = int.Parse(data["Power"].ToString());
+            CurrentPvpRank = ReadOptional(data, "PvpRank");
+            CardType = ReadOptional(data, "CardType");
+            Privilege = ReadOptional(data, "Privilege");
+            upgradeLevel = ReadOptional(data, "UpgradeLevel");
+            CurMaxStage = ReadOptional(data, "CurMaxStage");
+            BonusScore = ReadOptional(data, "BonusScore");
+        }
+
+        private static int ReadOptional(JsonData data, string key)
+        {
+            return data.ContainsKey(key) ? int.Parse(data[key].ToString()) : 0;
+        }
+    }
+}

@@ -1,0 +1,156 @@
+using System.Collections.Generic;
+using FensaVel.UI;
+
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// Makes rewards, grants them to the current hero and shows them.
+    /// </summary>
+    public static class RewardHelper
+    {
+        public static CommonRewardData GetCommonReward(CommonRewardType type, int id, int num)
+        {
+            return new CommonRewardData(type, id, num);
+        }
+
+        /// <summary>
+        /// Adds the reward to what the current hero has, and saves it. Guild gold, courage
+        /// essence, soul coins, VIP value and fashion vouchers are kept by other modules and are
+        /// not granted here.
+        /// </summary>
+        public static void GetReward(CommonRewardData reward, RewardSourceType source)
+        {
+            HeroInfo hero = User.Me.CurHero;
+            switch (reward.RewardType)
+            {
+                case CommonRewardType.Gold:
+                    hero.Gold += reward.Value;
+                    hero.SaveCommonData();
+                    break;
+                case CommonRewardType.Diamond:
+                    hero.Diamond += reward.Value;
+                    hero.SaveCommonData();
+                    break;
+                case CommonRewardType.Honour:
+                    hero.CurrentHonour += reward.Value;
+                    hero.TotalHonour += reward.Value;
+                    hero.SaveCommonData();
+                    break;
+                case CommonRewardType.Melten:
+                    hero.MeltValue += reward.Value;
+                    hero.SaveCommonData();
+                    break;
+                case CommonRewardType.Equip:
+                    hero.ForceAddEquipToBag(reward.Equip, source, true);
+                    break;
+                case CommonRewardType.Item:
+                    hero.AddNewItem(reward.Item, reward.Value, source);
+                    break;
+                case CommonRewardType.GeniusFrag:
+                    hero.AddGeniusFrag(reward.Genius.Id, reward.Value);
+                    break;
+                case CommonRewardType.Genius:
+                    hero.GainNewGenius(reward.Genius);
+                    break;
+                case CommonRewardType.Fashion:
+                    hero.GainFashion(reward.fashion);
+                    break;
+                case CommonRewardType.PetFrag:
+                    Singleton<PetManager>.Instance.AddPetFrag(reward.pet.PetID, reward.Value);
+                    break;
+                case CommonRewardType.Pet:
+                    Singleton<PetManager>.Instance.GainPet(reward.pet.PetID);
+                    break;
+                case CommonRewardType.Jewel:
+                    Singleton<JewelManager>.Instance.AddJewel(reward.RewardId, reward.Value);
+                    break;
+            }
+        }
+
+        public static void GetReward(List<CommonRewardData> rewardList, RewardSourceType source)
+        {
+            foreach (CommonRewardData reward in rewardList)
+            {
+                GetReward(reward, source);
+            }
+        }
+
+        /// <summary>
+        /// Reports the rewards to the analytics log as produced. The log has no field for the
+        /// reason of the change, so changeType is not part of the entry.
+        /// </summary>
+        public static void RewardFigureOut(List<CommonRewardData> rewardList, IxviVexDataLog.ChangeType changeType)
+        {
+            foreach (CommonRewardData reward in rewardList)
+            {
+                RewardFigureOut(changeType, reward);
+            }
+        }
+
+        public static void RewardFigureOut(IxviVexDataLog.ChangeType changeType, CommonRewardData reward)
+        {
+            IxviVexDataLog.LogItemProduce(reward.RewardId, reward.ToString(), reward.Value, GetOwnedNum(reward), RewardSourceType.Other, (int)reward.RewardType);
+        }
+
+        /// <summary>
+        /// How much of what the reward gives the current hero has; 0 for what the hero does not
+        /// count.
+        /// </summary>
+        private static int GetOwnedNum(CommonRewardData reward)
+        {
+            HeroInfo hero = User.Me.CurHero;
+            switch (reward.RewardType)
+            {
+                case CommonRewardType.Gold:
+                    return (int)hero.Gold;
+                case CommonRewardType.Diamond:
+                    return hero.Diamond;
+                case CommonRewardType.Honour:
+                    return hero.CurrentHonour;
+                case CommonRewardType.Melten:
+                    return hero.MeltValue;
+                case CommonRewardType.Item:
+                    return hero.ItemInfoList.ContainsKey(reward.Item) ? hero.ItemInfoList[reward.Item] : 0;
+                case CommonRewardType.GeniusFrag:
+                    return hero.GeniusFragList.ContainsKey(reward.RewardId) ? hero.GeniusFragList[reward.RewardId] : 0;
+                default:
+                    return 0;
+            }
+        }
+
+        public static void ShowCommonRewardPopup(CommonRewardData reward)
+        {
+            ShowCommonRewardPopup(new List<CommonRewardData> { reward });
+        }
+
+        /// <summary>
+        /// Queues the "CommonRewardPopup" window with the rewards ("RewardList"), after delay
+        /// seconds; when showTime is above 0 the window is closed that many seconds after it is
+        /// queued.
+        /// </summary>
+        public static void ShowCommonRewardPopup(List<CommonRewardData> rewardList, float delay = 0f, float showTime = 0f)
+        {
+            System.Action open = () => MMUIManager.Instance.EnqueueNewPopup("CommonRewardPopup", MMUIHelper.Hash("RewardList", rewardList));
+            if (delay > 0f)
+            {
+                TimeHelper.StartDelayAction(open, delay);
+            }
+            else
+            {
+                open();
+            }
+            if (showTime > 0f)
+            {
+                TimeHelper.StartDelayAction(() => MMUIManager.Instance.CloseWindow("CommonRewardPopup"), delay + showTime);
+            }
+        }
+
+        /// <summary>
+        /// Opens the tips window that describes the reward.
+        /// </summary>
+        public static void ShowCommonRewardTips(CommonRewardData reward)
+        {
+            MMUIManager.Instance.OpenWindow("EDCommonTipsPopup", MMUIHelper.Hash("ThisReward", reward));
+        }
+    }
+}

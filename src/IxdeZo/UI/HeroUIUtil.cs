@@ -1,0 +1,26 @@
+using IxdeZo.Data;
+
+namespace IxdeZo.UI
+{
+    /// <summary>
+    /// Texts about heroes for the UI.
+    /// </summary>
+    public static class HeroUIUtil
+    {
+        /// <summary>
+        /// The hero class's name (the HeroType name; no localized text names the classes).
+        /// </summary>
+        public static string GetHeroTypeDes(HeroType type)
+        {
+            return type.ToString();
+        }
+
+        /// <summary>
+        /// The class's nickname for the upgrade level, or its name below level 1.
+        /// </summary>
+        public static string GetHeroTypeDes(HeroType type, int upgradeLevel)
+        {
+            return Singleton<UpgradeManager>.Instance.GetHeroNickName(type, upgradeLevel);
+        }
+    }
+}
