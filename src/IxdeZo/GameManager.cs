@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using FensaVel.UI;
+using IxdeZo.Utils;
 using UnityEngine;
 
 namespace IxdeZo
@@ -66,6 +67,24 @@ namespace IxdeZo
             MonoSingleton<UIResourcesPreload>.Instance.Init(progress => Singleton<LoadProgressEvent>.Instance.ReportProgress(progress, "UI"));
 
             MonoSingleton<ServerManager>.Instance.Connect(ServerManager.ServerUri);
+        }
+
+        /// <summary>
+        /// Leaves the game: the cached saves and a logout go to the server, the connection closes,
+        /// and the start screen opens again.
+        /// </summary>
+        public void SendLogoutRequest()
+        {
+            var server = MonoSingleton<ServerManager>.Instance;
+            server.SendCachedEventToServer();
+            server.SendImmediately("logout", Json.GetJsonDataWithUUID());
+            server.Close();
+            IsGameStart = false;
+            foreach (var info in Singleton<MMUIManager>.Instance.AllUIWindowInfo.Values)
+            {
+                Singleton<MMUIManager>.Instance.CloseWindow(info.AssetName);
+            }
+            Singleton<MMUIManager>.Instance.OpenWindow("LoginWindow");
         }
 
         /// <summary>

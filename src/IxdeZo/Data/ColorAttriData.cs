@@ -6,6 +6,12 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class ColorAttriData
     {
+        public float Strength;
+        public float Agility;
+        public float Intelligence;
+        public float Spirit;
+        public float Stamina;
+        public float Luck;
         public int QualityLevel; // unique within one class's table
     }
 }

@@ -6,11 +6,16 @@ namespace IxdeZo.Data
 {
     /// <summary>
     /// Game-wide values read from the configuration tables: the weight of each attribute in the
-    /// power score, and the diamond price of the Nth purchase of a daily refresh.
+    /// power score, the honour cost of each skill level, and the diamond price of the Nth purchase of a daily refresh.
     /// </summary>
     public class CommonData : Singleton<CommonData>
     {
         public Dictionary<SLAttri, ObscuredFloat> AttriPointDic = new Dictionary<SLAttri, ObscuredFloat>();
+
+        /// <summary>
+        /// The honour that raising a skill from each level costs.
+        /// </summary>
+        public Dictionary<int, ObscuredInt> SkillLevelUpDic = new Dictionary<int, ObscuredInt>();
 
         [SingletonData("Init")]
         public override void InitLocalData()
@@ -19,6 +24,11 @@ namespace IxdeZo.Data
             foreach (AttriPointData data in MonoSingleton<LocalData>.Instance.AttriPointDataList)
             {
                 AttriPointDic.Add(data.Attri, data.Point);
+            }
+            SkillLevelUpDic.Clear();
+            foreach (LevelUpHonourData data in MonoSingleton<LocalData>.Instance.SkillLevelUpList)
+            {
+                SkillLevelUpDic.Add(data.Level, data.Honour);
             }
         }
 

@@ -1,3 +1,4 @@
+using LitJson;
 using System;
 
 namespace IxdeZo.Data
@@ -113,6 +114,18 @@ namespace IxdeZo.Data
         /// <summary>
         /// The name of what the reward gives; the reward type for the other rewards.
         /// </summary>
+        /// <summary>
+        /// The reward as the server reads it: its type, id and value.
+        /// </summary>
+        public JsonData GetJson()
+        {
+            JsonData data = new JsonData();
+            data["RewardType"] = RewardType.ToString();
+            data["RewardId"] = RewardId;
+            data["Value"] = Value;
+            return data;
+        }
+
         public override string ToString()
         {
             switch (RewardType)

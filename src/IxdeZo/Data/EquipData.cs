@@ -6,5 +6,20 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class EquipData
     {
+        public int ID;
+        public int QualityLevel;
+        public string EquipPosition;
+        public string MatchedHeroType;
+        public float HP;
+        public float PhyAttack;
+        public float MagAttack;
+        public float Critical;
+        public float Armour;
+        public float MagicRes;
+        public float Dodge;
+        public float Hit;
+        public float Tenacity;
+        public float Arp;
+        public float Mgp;
     }
 }

@@ -6,5 +6,9 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class FashionData
     {
+        public int FasionId;
+        public string FaName;
+        public string FaPosition;
+        public int Price;
     }
 }

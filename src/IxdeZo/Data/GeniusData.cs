@@ -6,5 +6,15 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class GeniusData
     {
+        public int Id;
+        public string Name;
+        public int QualityLevel;
+        public string OccupationType;
+        public int DiamondPrice;
+        public int GoldPrice;
+        public int ChangeFragNum;
+        public int UnlockNextLevelHonour;
+        public int GiftNum;
+        public int GuildGoldGet;
     }
 }

@@ -6,5 +6,9 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class ItemData
     {
+        public int ID;
+        public string Name;
+        public int DiamondPrice;
+        public int GoldPrice;
     }
 }

@@ -6,5 +6,7 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class LevelUpHonourData
     {
+        public int Level;
+        public int Honour;
     }
 }

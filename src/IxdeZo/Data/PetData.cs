@@ -6,5 +6,7 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class PetData
     {
+        public int PetID;
+        public string PetName;
     }
 }

@@ -33,9 +33,6 @@ namespace IxdeZo.Data
                 case TaskType.PvpRank:
                     task.CurrentValue = (int)hero.CurrentPvpRank;
                     break;
-                case TaskType.ArtifactNum:
-                    task.CurrentValue = hero.ArtifactList.Count;
-                    break;
                 case TaskType.GeniusNum:
                     task.CurrentValue = hero.GeniusList.Count;
                     break;
