@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 
 using IxdeZo.Data;
-using MessagePopup = FensaVel.UI.MessagePopup;
 
 public class SYMERIABrige : MonoBehaviour
 {

@@ -1,15 +1,8 @@
 using System;
 using UnityEngine;
-using com.velrara.asset;
 using FensaVel.UI;
-using com.game.Public.Message;
-using com.game.Utils;
 using IxdeZo.UI;
 using FensaVel.Guider;
-using com.game.vo;
-using FensaVel.EventID;
-using FensaVel.Sys;
-using FensaVel.PostProcess.ZoomBlur;
 using FensaVel;
 
 namespace FensaVel.Guider

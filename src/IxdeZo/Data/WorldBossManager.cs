@@ -5,9 +5,7 @@ using IxdeZo.Stage;
 using IxdeZo.Utils;
 using LitJson;
 using FensaVel.UI;
-using FensaVel.UIAnimation;
 using UnityEngine;
-using UnityEngine.UI;
 using XLua;
 
 namespace IxdeZo.Data
