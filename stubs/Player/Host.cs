@@ -30,11 +30,8 @@ namespace Player
             for (int i = 0; i + 1 < args.Length; i++)
                 if (args[i] == "--world") world = args[i + 1];
 
-            using (var server = GameServer.Server.Start(world))
+            using (var host = Session.Start(world, output))
             {
-                Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
-                var host = new Session(output);
-                host.Start();
                 var lines = new BlockingCollection<string>();
                 Task.Run(() =>
                 {
@@ -53,26 +50,36 @@ namespace Player
                     if (line.Trim() == "quit") break;
                     host.Execute(line);
                 }
-                Engine.Reset();
             }
             return 0;
         }
     }
 
     /// <summary>The running game: its frames, and the player's commands on its screen.</summary>
-    public class Session
+    public sealed class Session : IDisposable
     {
         private readonly TextWriter _output;
-        private readonly Stopwatch _clock = new Stopwatch();
+        private readonly GameServer.Server _server;
+        private readonly Stopwatch _clock = Stopwatch.StartNew();
         private double _lastFrame;
 
-        public Session(TextWriter output) { _output = output; }
+        private Session(GameServer.Server server, TextWriter output) { _server = server; _output = output; }
 
-        public void Start()
+        /// <summary>Starts the server stand-in with that world, points the game at it and starts the game.</summary>
+        public static Session Start(string worldFile, TextWriter output)
         {
-            _clock.Start();
+            var server = GameServer.Server.Start(worldFile);
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
+            var session = new Session(server, output);
             new GameObject("GameManager").AddComponent<IxdeZo.GameManager>();
-            RunFrames(0f);
+            session.RunFrames(0f);
+            return session;
+        }
+
+        public void Dispose()
+        {
+            Engine.Reset();
+            _server.Dispose();
         }
 
         /// <summary>Runs frames in real time for that many seconds (at least one frame).</summary>

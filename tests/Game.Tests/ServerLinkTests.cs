@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using IxdeZo;
+using LitJson;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("game")]
+    public class ServerLinkTests
+    {
+        private readonly GameFixture _game;
+
+        public ServerLinkTests(GameFixture game)
+        {
+            _game = game;
+        }
+
+        [Fact]
+        public void AReplyReachesTheListenersAndEndsTheWait()
+        {
+            var server = MonoSingleton<ServerManager>.Instance;
+            var received = new List<string>();
+            ServerManager.OnServerMessageDelegate listener = (eventName, data) => received.Add(eventName + " " + data.ToJson());
+            server.OnServerMessageEvent += listener;
+            try
+            {
+                server.Send("echoTest", new JsonData { ["n"] = 1 }, "echoTest");
+                Assert.True(server.IsWaiting);
+                Assert.True(server.WaitingObj.activeSelf);
+
+                _game.Session.RunFrames(1f);
+
+                Assert.Contains("echoTest {\"ok\":true}", received);
+                Assert.False(server.IsWaiting);
+                Assert.False(server.WaitingObj.activeSelf);
+            }
+            finally
+            {
+                server.OnServerMessageEvent -= listener;
+            }
+        }
+
+        [Fact]
+        public void ACachedSaveEventSendsOnlyItsNewestDataOnItsTimer()
+        {
+            var server = MonoSingleton<ServerManager>.Instance;
+            server.Send("heroCommonData", new JsonData { ["n"] = 1 });
+            server.Send("heroCommonData", new JsonData { ["n"] = 2 });
+            _game.Session.RunFrames(0.3f);
+            Assert.DoesNotContain("recv heroCommonData", _game.Log);
+
+            _game.Session.RunFrames(1.2f);
+
+            Assert.Contains("recv heroCommonData {\"n\":2}", _game.Log);
+            Assert.DoesNotContain("recv heroCommonData {\"n\":1}", _game.Log);
+        }
+    }
+}
