@@ -1,0 +1,15 @@
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// A guild boss level from the guild boss table.
+    /// </summary>
+    public class GuildBossInfo
+    {
+        public int LevelID;
+
+        public GuildBossInfo(GuildBossData data)
+        {
+            LevelID = data.LevelID;
+        }
+    }
+}
