@@ -1,4 +1,5 @@
 using IxdeZo;
+using IxdeZo.Data;
 using UnityEngine;
 
 /// <summary>
@@ -37,6 +38,23 @@ public class MMSDKBrige : MonoSingleton<MMSDKBrige>
     public void InitializeLanguage()
     {
         Debug.Log("SDK language: " + CurrentLanguage);
+    }
+
+    /// <summary>
+    /// Signs the player in: on Android through the bridge of the SDK the game is built with (its
+    /// answer comes back to the bridge); on another platform the device's local account signs in
+    /// at once.
+    /// </summary>
+    public void Login()
+    {
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            SYMERIABrige.Login();
+            IxviVexBrige.Login();
+            return;
+        }
+        SDKUserName = Singleton<AccountManager>.Instance.DeviceId;
+        StateChange(true);
     }
 
     /// <summary>

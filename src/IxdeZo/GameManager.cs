@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using FensaVel.UI;
+using IxdeZo.Data;
 using IxdeZo.Utils;
+using LitJson;
 using UnityEngine;
 
 namespace IxdeZo
@@ -45,7 +47,6 @@ namespace IxdeZo
             if (!string.IsNullOrEmpty(server))
             {
                 ServerManager.MainServerUri = "http://" + server + "/";
-                ServerManager.ServerUri = "ws://" + server;
             }
             if (GameObject.Find("UIRoot") == null)
             {
@@ -66,7 +67,29 @@ namespace IxdeZo
             RunSingletonData("InitEventListener");
             MonoSingleton<UIResourcesPreload>.Instance.Init(progress => Singleton<LoadProgressEvent>.Instance.ReportProgress(progress, "UI"));
 
-            MonoSingleton<ServerManager>.Instance.Connect(ServerManager.ServerUri);
+            MonoSingleton<MMSDKBrige>.Instance.Login();
+            DistrictManager.LoadDistrictList(() =>
+            {
+                Singleton<MMUIManager>.Instance.CloseWindow("LoadingPopup");
+                Singleton<MMUIManager>.Instance.OpenWindow("LoginWindow");
+            });
+        }
+
+        /// <summary>
+        /// Enters the hero of a createHero or selectHero reply into the game: its managers start
+        /// anew (a new hero, or one this device has saved nothing of) or read back its local saves,
+        /// take the reply's data, and the main hub opens.
+        /// </summary>
+        public void EnterGame(JsonData data, bool isNewHero)
+        {
+            User.Me.CurHero = new HeroInfo(data["heroData"]);
+            var heroUUID = User.Me.CurHero.HeroUUID;
+            var hasSaves = Singleton<LocalSaveDataManager>.Instance.DataKeyList.Exists(key => key.StartsWith(heroUUID));
+            RunSingletonData(isNewHero || !hasSaves ? "NewHeroData" : "LoadData");
+            Singleton<AccountManager>.Instance.RaiseServerData(data);
+            MonoSingleton<ServerManager>.Instance.RefreshTime(data["serverTime"].ToString());
+            IsGameStart = true;
+            Singleton<MMUIManager>.Instance.OpenWindow("CastleWindow");
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using FensaVel.UI;
 using IxdeZo.Utils;
 using LitJson;
 using UnityEngine;
@@ -5,9 +6,9 @@ using UnityEngine;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The player's account on the game server: its requests (create a hero, change the name) and
-    /// the hero data that the server's login, createHero, selectHero and refresh replies carry,
-    /// handed on to the managers through ServerDataEvent and ResetEvent.
+    /// The player's account on the game server: its requests (log in, create or choose a hero,
+    /// change the name) and the server's replies to them; the hero data that a reply carries goes
+    /// on to the managers through ServerDataEvent and ResetEvent.
     /// </summary>
     public class AccountManager : Singleton<AccountManager>
     {
@@ -16,7 +17,8 @@ namespace IxdeZo.Data
         public delegate void ResetEventHandler(JsonData data);
 
         /// <summary>
-        /// Raised with the data of each login, createHero, selectHero and refresh reply.
+        /// Raised with the data of each reply that carries the hero's data (createHero, selectHero,
+        /// refresh).
         /// </summary>
         public event ServerDataEventHandler ServerDataEvent;
 
@@ -37,12 +39,39 @@ namespace IxdeZo.Data
             MonoSingleton<ServerManager>.Instance.OnServerMessageEvent += OnServerMessage;
         }
 
+        /// <summary>
+        /// The login reply lists the account's heroes: with none the player creates one, else
+        /// chooses one. The createHero and selectHero replies enter their hero into the game; a
+        /// refresh reply hands the hero's data on again.
+        /// </summary>
         private void OnServerMessage(string eventName, JsonData data)
         {
-            if (eventName != "login" && eventName != "createHero" && eventName != "selectHero" && eventName != "refresh")
+            switch (eventName)
             {
-                return;
+                case "login":
+                    User.Me.HeroBaseList.Clear();
+                    for (int i = 0; i < data["heroList"].Count; i++)
+                    {
+                        User.Me.HeroBaseList.Add(new HeroInfo(data["heroList"][i]));
+                    }
+                    Singleton<MMUIManager>.Instance.OpenWindow(User.Me.HeroBaseList.Count == 0 ? "CreateHeroWindow" : "SelectHeroWindow");
+                    break;
+                case "createHero":
+                case "selectHero":
+                    MonoSingleton<GameManager>.Instance.EnterGame(data, eventName == "createHero");
+                    break;
+                case "refresh":
+                    RaiseServerData(data);
+                    break;
             }
+        }
+
+        /// <summary>
+        /// Hands the hero's data of a reply to the managers: ServerDataEvent, then ResetEvent when
+        /// the reply carries the daily reset flag "needRefreshCommonData".
+        /// </summary>
+        public void RaiseServerData(JsonData data)
+        {
             if (ServerDataEvent != null)
             {
                 ServerDataEvent(data);
@@ -51,6 +80,26 @@ namespace IxdeZo.Data
             {
                 ResetEvent(data);
             }
+        }
+
+        /// <summary>
+        /// Logs the signed-in account into the current district's server.
+        /// </summary>
+        public void Login()
+        {
+            JsonData data = new JsonData();
+            data["deviceId"] = DeviceId;
+            data["sdkUserName"] = MMSDKBrige.SDKUserName;
+            data["districtId"] = DistrictManager.CurDistrict.DisId;
+            data["versionCode"] = GameManager.LocalVersionCode;
+            MonoSingleton<ServerManager>.Instance.Send("login", data, "login");
+        }
+
+        public void SelectHero(string heroUUID)
+        {
+            JsonData data = new JsonData();
+            data["HeroUUID"] = heroUUID;
+            MonoSingleton<ServerManager>.Instance.Send("selectHero", data, "selectHero");
         }
 
         /// <summary>

@@ -1,11 +1,13 @@
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// One game server district: its id and the address of its server.
+    /// One game server district: its id, its name and the address of its server.
     /// </summary>
     public class DistrictInfo
     {
         public int DisId;
+
+        public string DisName;
 
         public string DisUrl;
     }
