@@ -1,9 +1,12 @@
 using IxdeZo;
+using IxdeZo.Data;
+using LitJson;
 using UnityEngine;
 
 /// <summary>
 /// The game's bridge to the platform SDKs: the signed-in account, the language, logout and
-/// purchases. The platform SDKs are not part of this build; what would go to them is logged.
+/// purchases. The platform SDKs are not part of this build; what would go to them is logged, and
+/// purchases go to the platform's billing.
 /// </summary>
 public class MMSDKBrige : MonoSingleton<MMSDKBrige>
 {
@@ -62,8 +65,25 @@ public class MMSDKBrige : MonoSingleton<MMSDKBrige>
         MonoSingleton<GameManager>.Instance.SendLogoutRequest();
     }
 
+    /// <summary>
+    /// Hands the order to the platform's billing; its answer comes back to PurchaseResult.
+    /// </summary>
     public void Purchase(string productId, string orderId, string productName, string productDescribe, float price)
     {
-        Debug.Log("SDK purchase: " + productId + ", " + orderId + ", " + productName + ", " + productDescribe + ", " + price);
+        JsonData order = new JsonData();
+        order["ProductID"] = productId;
+        order["OrderID"] = orderId;
+        order["ProductName"] = productName;
+        order["ProductDescribe"] = productDescribe;
+        order["Price"] = (double)price;
+        Billing.BillingService.Pay(gameObject.name, "PurchaseResult", order.ToJson());
+    }
+
+    /// <summary>
+    /// The billing's answer to a purchase, sent to this object by name, goes to the payment manager.
+    /// </summary>
+    public void PurchaseResult(string json)
+    {
+        Singleton<SDKPayMentManager>.Instance.GetMsgFromSDK(json);
     }
 }

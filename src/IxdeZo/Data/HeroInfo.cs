@@ -91,6 +91,49 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// A copy of another hero: the same values, in collections of its own.
+        /// </summary>
+        protected HeroInfo(HeroInfo hero)
+        {
+            HeroUUID = hero.HeroUUID;
+            UserHeroName = hero.UserHeroName;
+            HeroType = hero.HeroType;
+            CurLevel = hero.CurLevel;
+            CurExp = hero.CurExp;
+            Gold = hero.Gold;
+            diamond = hero.diamond;
+            MeltValue = hero.MeltValue;
+            CurrentHonour = hero.CurrentHonour;
+            TotalHonour = hero.TotalHonour;
+            FriendCoin = hero.FriendCoin;
+            BagCapacity = hero.BagCapacity;
+            CurMaxStage = hero.CurMaxStage;
+            LeftAttribute = hero.LeftAttribute;
+            StageChestGetList = new List<int>(hero.StageChestGetList);
+            TotalPower = hero.TotalPower;
+            CurrentPvpRank = hero.CurrentPvpRank;
+            TopPvpRank = hero.TopPvpRank;
+            UserAttri = hero.UserAttri.Multiply(1f);
+            BagEquipList = new List<EquipInfo>(hero.BagEquipList);
+            EquipedList = new Dictionary<EquipPos, EquipInfo>(hero.EquipedList);
+            MakeEquipList = new Dictionary<int, EquipInfo>(hero.MakeEquipList);
+            MakeEquipMeltCost = new Dictionary<int, int>(hero.MakeEquipMeltCost);
+            ItemInfoList = new Dictionary<ItemInfo, int>(hero.ItemInfoList);
+            SkillList = new List<SkillInfo>(hero.SkillList);
+            SkillSlotInfo = new Dictionary<int, SkillInfo>(hero.SkillSlotInfo);
+            GeniusList = new List<GeniusInfo>(hero.GeniusList);
+            GeniusSlotInfo = new Dictionary<int, GeniusInfo>(hero.GeniusSlotInfo);
+            GeniusFragList = new Dictionary<int, int>(hero.GeniusFragList);
+            BagFashionList = new List<FashionInfo>(hero.BagFashionList);
+            BodyFashionList = new Dictionary<FashionPos, FashionInfo>(hero.BodyFashionList);
+        }
+
+        public HeroInfo GetCopy()
+        {
+            return new HeroInfo(this);
+        }
+
+        /// <summary>
         /// Setting it casts "Diamond" on "Data" with the old and new values.
         /// </summary>
         public int Diamond
