@@ -83,7 +83,8 @@ public class MMSDKBrige : MonoSingleton<MMSDKBrige>
     }
 
     /// <summary>
-    /// Hands the order to the platform's billing; its answer comes back to PurchaseResult.
+    /// Hands the order to the platform's billing: on Android through the SDK's bridge, elsewhere
+    /// to the desktop store's billing; the answer comes back to PurchaseResult.
     /// </summary>
     public void Purchase(string productId, string orderId, string productName, string productDescribe, float price)
     {
