@@ -1,0 +1,141 @@
+using System;
+using System.Collections;
+using LitJson;
+
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// The state of the "new" badges: each flag says whether something waits for the player, and
+    /// NewLogicEvent names the badge group whose state may have changed.
+    /// </summary>
+    public class NewLogicManager : Singleton<NewLogicManager>
+    {
+        public event Action<string> NewLogicEvent;
+
+        // Set by the modules that own these rewards; false while no such module runs.
+        public bool HasNewVipReward;
+        public bool HaveNewGenius;
+        public bool HasNewGuild;
+        public bool HasNewStoreReward;
+        public bool HasNewPetDrawing;
+        public bool hasNewSign;
+        public bool HasNewApply;
+        public bool HasFriendsReward;
+
+        /// <summary>
+        /// A welcome task of a day already open is complete and not received, while the event runs.
+        /// </summary>
+        public bool HasNewHappySeven
+        {
+            get
+            {
+                HappySevenDayManager manager = HappySevenDayManager.Instance;
+                if (manager.IsActivityClose || manager.IsSevenDayClose)
+                {
+                    return false;
+                }
+                return manager.AllHappySevenActivityInfo.Exists(t => t.IsCompleted && !t.IsReceived && t.OpenDay <= (int)manager.OpenDay);
+            }
+        }
+
+        /// <summary>
+        /// The hero holds enough fragments of one of its geniuses to unlock its next level.
+        /// </summary>
+        public bool HaveAvailableGenius
+        {
+            get
+            {
+                HeroInfo hero = User.Me.CurHero;
+                return hero.GeniusList.Exists(g => hero.GeniusFragList.ContainsKey(g.Id) && hero.GeniusFragList[g.Id] >= g.unlockNextLevelHonour);
+            }
+        }
+
+        /// <summary>
+        /// A weekly welfare task is complete and not received while that activity is open.
+        /// </summary>
+        public bool HasNewFinishedActivity
+        {
+            get
+            {
+                return EDActivityManager.Instance.CheckActivityModel(ActivityModel.每周福利)
+                    && WeeklyActivityManager.Instance.AllWeeklyTaskInfo.Exists(t => t.IsCompleted && !t.IsReceived);
+            }
+        }
+
+        /// <summary>
+        /// A card the player holds has today's reward unclaimed.
+        /// </summary>
+        public bool HasNewCard
+        {
+            get
+            {
+                MonthCardManager manager = MonthCardManager.Instance;
+                return (manager.IsMonthCardUser && !manager.HasTodayMonthCardGet) || (manager.IsUltraCardUser && !manager.HasTodayUltraCardGet);
+            }
+        }
+
+        /// <summary>
+        /// The next stage chest (one per ten stages, claimed in order) is open: the hero's highest
+        /// stage is past ten times its id.
+        /// </summary>
+        public bool HasNewChestInBigMap
+        {
+            get
+            {
+                HeroInfo hero = User.Me.CurHero;
+                return hero.CurMaxStage > (hero.StageChestGetList.Count + 1) * 10;
+            }
+        }
+
+        /// <summary>
+        /// Listens after the card and welcome-event managers, so their login data is applied
+        /// before the badges are told to refresh.
+        /// </summary>
+        [SingletonData("InitEventListener", new string[] { "IxdeZo.Data.MonthCardManager.InitEventListener", "IxdeZo.Data.HappySevenDayManager.InitEventListener" })]
+        public override void InitEventListener()
+        {
+            MessageManager.Instance.AddListener(DataEventHandler, MessageType.Data);
+            MessageManager.Instance.AddListener(StageEventHandler, "Stage");
+            AccountManager.Instance.ServerDataEvent += HandleServerData;
+        }
+
+        private void DataEventHandler(string key, Hashtable hash)
+        {
+            if (key == "SetTaskValue" || key == "ReceiveTask" || key == "ReceiveSevenDay")
+            {
+                RaiseNewLogicEvent("NewTaskGet");
+                RaiseNewLogicEvent("UpdateActivityNew");
+            }
+            if (key == "getMonthCard" || key == "getUltraCard" || key == "purchaseMonthCard" || key == "purchaseUltraCard")
+            {
+                RaiseNewLogicEvent("NewCard");
+            }
+            if (key == "GetChestReward")
+            {
+                RaiseNewLogicEvent("NewBigMapChest");
+            }
+        }
+
+        private void StageEventHandler(string key, Hashtable hash)
+        {
+            if (key == "StageClear")
+            {
+                RaiseNewLogicEvent("NewBigMapChest");
+            }
+        }
+
+        private void HandleServerData(JsonData data)
+        {
+            RaiseNewLogicEvent("NewCard");
+            RaiseNewLogicEvent("NewTaskGet");
+        }
+
+        private void RaiseNewLogicEvent(string key)
+        {
+            if (NewLogicEvent != null)
+            {
+                NewLogicEvent(key);
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using IxdeZo.Data;
+using UnityEngine;
+
+namespace IxdeZo.UI
+{
+    /// <summary>
+    /// Builds the 3D models that windows show as previews.
+    /// </summary>
+    public static class ModelShowHelper
+    {
+        /// <summary>
+        /// The preview model of a hero class. Model art is not shipped, so this is a blank object
+        /// named after the class.
+        /// </summary>
+        public static GameObject CreateHeroShowModel(HeroType heroType)
+        {
+            return new GameObject(heroType.ToString());
+        }
+    }
+}
