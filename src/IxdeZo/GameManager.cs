@@ -76,18 +76,18 @@ namespace IxdeZo
         }
 
         /// <summary>
-        /// Enters the hero of a createHero or selectHero reply into the game: its managers start
-        /// anew (a new hero, or one this device has saved nothing of) or read back its local saves,
-        /// take the reply's data, and the main hub opens.
+        /// Enters the hero of a createHero or selectHero reply into the game: the server's time is
+        /// taken, its managers start anew (a new hero, or one this device has saved nothing of) or
+        /// read back its local saves, take the reply's data, and the main hub opens.
         /// </summary>
         public void EnterGame(JsonData data, bool isNewHero)
         {
             User.Me.CurHero = new HeroInfo(data["heroData"]);
             var heroUUID = User.Me.CurHero.HeroUUID;
             var hasSaves = Singleton<LocalSaveDataManager>.Instance.DataKeyList.Exists(key => key.StartsWith(heroUUID));
+            MonoSingleton<ServerManager>.Instance.RefreshTime(data["serverTime"].ToString());
             RunSingletonData(isNewHero || !hasSaves ? "NewHeroData" : "LoadData");
             Singleton<AccountManager>.Instance.RaiseServerData(data);
-            MonoSingleton<ServerManager>.Instance.RefreshTime(data["serverTime"].ToString());
             IsGameStart = true;
             Singleton<MMUIManager>.Instance.OpenWindow("CastleWindow");
         }
@@ -111,14 +111,16 @@ namespace IxdeZo
         }
 
         /// <summary>
-        /// Calls the methods of the game's Singletons that carry [SingletonData(phase)], each one
-        /// after the methods that it names in DependOn.
+        /// Calls the methods of the game's Singletons that carry [SingletonData(phase)], class by
+        /// class in the order of their full names, each one after the methods that it names in
+        /// DependOn.
         /// </summary>
         public static void RunSingletonData(string phase)
         {
             var methods = typeof(GameManager).Assembly.GetTypes()
                 .SelectMany(t => t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 .Where(m => m.GetCustomAttributes(typeof(SingletonDataAttribute), false).Cast<SingletonDataAttribute>().Any(a => a.Phase == phase))
+                .OrderBy(m => m.DeclaringType.FullName, StringComparer.Ordinal)
                 .ToList();
             var done = new HashSet<MethodInfo>();
             foreach (var method in methods)

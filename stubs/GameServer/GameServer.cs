@@ -16,7 +16,8 @@
 //                                                      // anything else as application/json; unknown paths get 404
 // A MESSAGE is any JSON object, sent as-is (usually {"eventName": ..., "data": ...}, sometimes with extra keys);
 // an "on" entry that is a single object counts as a one-element array. In every reply text the tokens
-// $NOW_MS (Unix ms), $NOW_S (Unix seconds) and $ADDRESS ("127.0.0.1:PORT") are replaced before sending.
+// $NOW_MS (Unix ms), $NOW_S (Unix seconds) and $ADDRESS ("127.0.0.1:PORT") are replaced before sending,
+// and in an answer $REQ.FIELD is replaced with that field of the request's data (e.g. a created hero's Name).
 using System.Collections.Concurrent;
 using System.Net;
 using System.Net.WebSockets;
@@ -24,6 +25,7 @@ using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
@@ -170,7 +172,9 @@ namespace GameServer
                     requestCounts[e] = n + 1;
                     entry = a[Math.Min(n, a.Count - 1)];
                 }
-                return Serialize(entry);
+                var data = frame["data"] as JsonObject;
+                return Serialize(entry).Select(m => Regex.Replace(m, @"\$REQ\.(\w+)",
+                    r => data != null && data[r.Groups[1].Value] is JsonValue v ? JsonSerializer.Serialize(v.ToString(), Json).Trim('"') : r.Value)).ToList();
             }
         }
 

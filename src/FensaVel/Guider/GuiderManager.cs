@@ -38,6 +38,7 @@ namespace FensaVel.Guider
         public override void InitNewHeroData()
         {
             UnlockedModuleList.Clear();
+            RefreshUnlockedModules();
         }
 
         [SingletonData("LoadData", new string[] { "IxdeZo.User.LoadCurHero" })]
