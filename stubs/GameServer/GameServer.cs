@@ -15,7 +15,8 @@
 //   "http": { "/getDistrictList": {"list": []} } }     // path -> reply; a JSON string is sent as raw text/plain,
 //                                                      // anything else as application/json; unknown paths get 404
 // A MESSAGE is any JSON object, sent as-is (usually {"eventName": ..., "data": ...}, sometimes with extra keys);
-// an "on" entry that is a single object counts as a one-element array. In every reply text the tokens
+// an "on" entry that is a single object counts as a one-element array; the message {"close": true} drops the
+// connection instead (as a lost network would). In every reply text the tokens
 // $NOW_MS (Unix ms), $NOW_S (Unix seconds) and $ADDRESS ("127.0.0.1:PORT") are replaced before sending,
 // and in an answer $REQ.FIELD is replaced with that field of the request's data (e.g. a created hero's Name).
 using System.Collections.Concurrent;
@@ -38,6 +39,7 @@ namespace GameServer
     public sealed class Server : IDisposable
     {
         static readonly JsonSerializerOptions Json = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+        const string CloseMessage = "{\"close\":true}";
         const string Ping = "{\"eventName\":\"heartBeat\",\"data\":{\"type\":\"ping\"}}";
 
         readonly JsonObject world;                       // guarded by lock (world)
@@ -141,7 +143,11 @@ namespace GameServer
                     if (!r.EndOfMessage) continue;
                     string text = Encoding.UTF8.GetString(message.ToArray());
                     message.SetLength(0);
-                    foreach (var m in Answer(text)) await c.Send(Fill(m));
+                    foreach (var m in Answer(text))
+                    {
+                        if (m == CloseMessage) { Log("close"); c.Socket.Abort(); return; }
+                        await c.Send(Fill(m));
+                    }
                 }
             }
             catch (WebSocketException) { }

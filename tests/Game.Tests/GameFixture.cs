@@ -6,8 +6,9 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// One game, started in this process the way the Player starts it, for the tests that call
-    /// into the running game. The game's log and the server's log are kept in Log.
+    /// One game, started in this process the way the Player starts it and entered with the
+    /// world's first hero, for the tests that call into the running game. The game's log and the
+    /// server's log are kept in Log.
     /// </summary>
     public sealed class GameFixture : IDisposable
     {
@@ -23,6 +24,10 @@ namespace Game.Tests
             Console.SetError(_syncLog);
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", PlayerRun.NewDataDir());
             Session = Session.Start(Path.Combine(AppContext.BaseDirectory, "worlds", "link.json"), _screen);
+            Session.RunFrames(1f);
+            Command("click btn_start");
+            Session.RunFrames(1f);
+            Command("click hero_0");
             Session.RunFrames(1f);
         }
 

@@ -54,5 +54,24 @@ namespace Game.Tests
             Assert.Contains("recv heroCommonData {\"n\":2}", _game.Log);
             Assert.DoesNotContain("recv heroCommonData {\"n\":1}", _game.Log);
         }
+
+        [Fact]
+        public void ALostConnectionIsOpenedAgainAndTheHeroRebound()
+        {
+            var server = MonoSingleton<ServerManager>.Instance;
+            server.Send("dropMe", new JsonData { ["n"] = 1 });
+
+            // Without the server's pings for eight seconds, the game reconnects.
+            for (var i = 0; i < 40 && !_game.Log.Contains("recv refresh"); i++)
+            {
+                _game.Session.RunFrames(0.5f);
+            }
+
+            Assert.Contains("[server] recv reConnect {\"myUUID\":\"hero-aldren\"", _game.Log);
+            Assert.Contains("[server] recv refresh {\"myUUID\":\"hero-aldren\"", _game.Log);
+            _game.Session.RunFrames(0.5f);
+            Assert.False(server.IsReconnecting);
+            Assert.False(server.WaitingObj.activeSelf);
+        }
     }
 }

@@ -7,15 +7,16 @@ namespace Game.Tests
         [Fact]
         public void TheStartLoadsTheDataOpensTheLoadingPopupAndJoinsTheServer()
         {
-            var run = PlayerRun.Start("wait 4\nshow\nquit\n");
+            var run = PlayerRun.Start("show\nwait 1.5\nshow\nclick btn_start\nwait 3.5\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
             // The localization tables are empty, so the first tip shows its key.
-            Assert.Contains("LoadingPopup", run.Screen);
-            Assert.Contains("label_progress  \"100%\"", run.Screen);
             Assert.Contains("label_hint  \"LOCAL_CS_TEXT_JG_15\"", run.Screen);
+            // The district list comes from the server that the setting names.
+            Assert.Contains("[server] http GET /district/district-list", run.Log);
+            Assert.Contains("label_district  \"Stand-in district\"", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
-            // The server's ping is answered.
+            // Once connected, the server's ping is answered.
             Assert.Contains("[server] recv heartBeat {\"type\":\"pong\"}", run.Log);
         }
     }

@@ -1,0 +1,61 @@
+using FensaVel.UI;
+using IxdeZo;
+using IxdeZo.Data;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("game")]
+    public class AccountTests
+    {
+        private readonly GameFixture _game;
+
+        public AccountTests(GameFixture game)
+        {
+            _game = game;
+        }
+
+        [Fact]
+        public void TheChosenHerosDataIsReadIntoUserMe()
+        {
+            var hero = User.Me.CurHero;
+
+            Assert.Equal(2, User.Me.HeroBaseList.Count);
+            Assert.Equal("hero-aldren", hero.HeroUUID);
+            Assert.Equal("Aldren", hero.UserHeroName);
+            Assert.Equal(HeroType.Knight, hero.HeroType);
+            Assert.Equal(12, hero.CurLevel);
+            Assert.Equal(3400f, hero.Gold);
+            Assert.Equal(120, hero.Diamond);
+            Assert.Equal(150, hero.CurrentPvpRank);
+            Assert.True(GameManager.IsGameStart);
+        }
+
+        [Theory]
+        [InlineData("", "LOCAL_TEXT_CS_439")]
+        [InlineData("myadmin", "LOCAL_TEXT_CS_441")]
+        [InlineData("two words", "LOCAL_TEXT_CS_441")]
+        [InlineData("Thirteenchars", "LOCAL_TEXT_CS_442")]
+        [InlineData("测试测试测试测试测试测", "LOCAL_TEXT_CS_442")]
+        public void AHerosNameIsChecked(string heroName, string message)
+        {
+            MMUIManager.Instance.OpenWindow("CreateHeroWindow");
+            _game.Command("type inputNickName " + heroName);
+            _game.Command("click CreateHeroWindow/btn_createHero");
+
+            Assert.Contains("label_message  \"" + message + "\"", _game.Command("show ShortPopUpWindow"));
+            MMUIManager.Instance.CloseWindow("ShortPopUpWindow");
+            MMUIManager.Instance.CloseWindow("CreateHeroWindow");
+        }
+
+        [Fact]
+        public void ARandomNameJoinsTwoWordsOfTheNameTable()
+        {
+            var words = new[] { "Bran", "dor", "wyn" };
+
+            var randomName = RandomNameManager.Instance.GenerateARandomName();
+
+            Assert.Contains(words, first => randomName.StartsWith(first) && System.Array.Exists(words, second => randomName == first + second));
+        }
+    }
+}
