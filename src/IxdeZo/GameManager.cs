@@ -115,7 +115,7 @@ namespace IxdeZo
         /// class in the order of their full names, each one after the methods that it names in
         /// DependOn.
         /// </summary>
-        public static void RunSingletonData(string phase)
+        private static void RunSingletonData(string phase)
         {
             var methods = typeof(GameManager).Assembly.GetTypes()
                 .SelectMany(t => t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

@@ -7,8 +7,6 @@ namespace IxdeZo.Data
     public class GuildBossData
     {
         public int LevelID;
-        public int BOSSID;
-        public int BOSSLevel;
         public string PrizeType1; // a CommonRewardType name
         public int PrizeID1;
         public int PrizeValue1;
@@ -18,6 +16,5 @@ namespace IxdeZo.Data
         public string PrizeType3; // a CommonRewardType name
         public int PrizeID3;
         public int PrizeValue3;
-        public int UltraID;
     }
 }

@@ -10,9 +10,9 @@ namespace IxdeZo.UI
     /// </summary>
     public class WaitingController : MonoBehaviour
     {
-        public float ReplyTimeout = 10f;
+        private const float ReplyTimeout = 10f;
 
-        public float ReconnectInterval = 3f;
+        private const float ReconnectInterval = 3f;
 
         private float _waited;
 
