@@ -40,6 +40,12 @@ namespace IxdeZo
         /// </summary>
         private const string ServerSetting = "GAME_SERVER";
 
+        /// <summary>
+        /// The hero's local saves that the LoadData methods read without checking that they are
+        /// there (tasks, upgrade, guild); a hero that lacks one of them on this device starts anew.
+        /// </summary>
+        private static readonly string[] SavesLoadedUnchecked = { "Task_Achievement", "_Upgrade", "_GuildSaveData" };
+
         protected override void Awake()
         {
             base.Awake();
@@ -77,14 +83,13 @@ namespace IxdeZo
 
         /// <summary>
         /// Enters the hero of a createHero or selectHero reply into the game: the server's time is
-        /// taken, its managers start anew (a new hero, or one this device has saved nothing of) or
+        /// taken, its managers start anew (a new hero, or one without its saves on this device) or
         /// read back its local saves, take the reply's data, and the main hub opens.
         /// </summary>
         public void EnterGame(JsonData data, bool isNewHero)
         {
             User.Me.CurHero = new HeroInfo(data["heroData"]);
-            var heroUUID = User.Me.CurHero.HeroUUID;
-            var hasSaves = Singleton<LocalSaveDataManager>.Instance.DataKeyList.Exists(key => key.StartsWith(heroUUID));
+            var hasSaves = SavesLoadedUnchecked.All(key => Singleton<LocalSaveDataManager>.Instance.ContainsKey(key));
             MonoSingleton<ServerManager>.Instance.RefreshTime(data["serverTime"].ToString());
             RunSingletonData(isNewHero || !hasSaves ? "NewHeroData" : "LoadData");
             Singleton<AccountManager>.Instance.RaiseServerData(data);

@@ -31,6 +31,24 @@ namespace Game.Tests
             Assert.True(GameManager.IsGameStart);
         }
 
+        [Fact]
+        public void AHeroWithItsSavesOnThisDeviceReadsThemBack()
+        {
+            // The saves that reading back needs: tasks, upgrade and guild.
+            EDTaskManager.Instance.Save();
+            GuildDataManager.Instance.MyGuildGoldNumber = 250;
+            UpgradeManager.Instance.currentLevel = 3;
+            UpgradeManager.Instance.Save();
+            UpgradeManager.Instance.currentLevel = 0;
+
+            AccountManager.Instance.SelectHero("hero-aldren");
+            _game.Session.RunFrames(1f);
+
+            Assert.Equal(3, (int)UpgradeManager.Instance.currentLevel);
+            Assert.Equal(250, (int)GuildDataManager.Instance.MyGuildGoldNumber);
+            Assert.True(MMUIManager.Instance.IsWindowOpen("CastleWindow"));
+        }
+
         [Theory]
         [InlineData("", "LOCAL_TEXT_CS_439")]
         [InlineData("myadmin", "LOCAL_TEXT_CS_441")]
