@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace BestHTTP
 {
-    public enum HTTPMethods { Get, Head, Post, Put, Delete, Patch }
+    public enum HTTPMethods { Get, Post }
 
     /// <summary>Called with the request and its response; the response is null when the request failed or timed out.</summary>
     public delegate void OnRequestFinishedDelegate(HTTPRequest originalRequest, HTTPResponse response);

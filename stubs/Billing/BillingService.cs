@@ -1,9 +1,8 @@
 // Stand-in for the store's billing service that the platform SDK hands a purchase to (the app
-// store's in-app billing). Nothing can be paid on this desktop platform: each request is recorded
+// store's in-app billing). Nothing can be paid on this desktop platform: each request is logged
 // and answered "not paid", the way the SDK answers the game - a message with the SDK's JSON answer
 // to a named object's method (Unity's UnitySendMessage), delivered on the main thread at the next
 // frame.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Billing
@@ -15,22 +14,11 @@ namespace Billing
         /// </summary>
         public const string NotPaidAnswer = "{\"isSuccess\":false,\"des\":\"Payment cancelled\"}";
 
-        private static readonly List<string> requests = new List<string>();
-
-        /// <summary>
-        /// Every purchase request received, oldest first, as the text the game sent.
-        /// </summary>
-        public static IReadOnlyList<string> Requests
-        {
-            get { return requests; }
-        }
-
         /// <summary>
         /// Takes a purchase request and answers receiverObject's receiverMethod with NotPaidAnswer.
         /// </summary>
         public static void Pay(string receiverObject, string receiverMethod, string request)
         {
-            requests.Add(request);
             Debug.Log("Billing: " + request + " -> not paid");
             Engine.Post(() =>
             {

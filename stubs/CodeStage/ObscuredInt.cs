@@ -21,7 +21,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator int(ObscuredInt value) { return value.Decrypted; }
 
         public static ObscuredInt operator ++(ObscuredInt input) { return new ObscuredInt(input.Decrypted + 1); }
-        public static ObscuredInt operator --(ObscuredInt input) { return new ObscuredInt(input.Decrypted - 1); }
 
         public override bool Equals(object obj) { return obj is ObscuredInt && Decrypted == ((ObscuredInt)obj).Decrypted; }
         public override int GetHashCode() { return Decrypted.GetHashCode(); }

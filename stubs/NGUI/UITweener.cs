@@ -1,16 +1,13 @@
 // Stand-in for NGUI's UITweener: the base of the tweens, run over frames while enabled.
-using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>While enabled it advances by Time.deltaTime, shaped by animationCurve, and calls its finish callbacks at an end.</summary>
+/// <summary>While enabled it advances by Time.deltaTime, shaped by animationCurve, and sends callWhenFinished at an end.</summary>
 public abstract class UITweener : MonoBehaviour
 {
     public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
     public float duration = 1f;
-    public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-    /// <summary>Receives the message callWhenFinished; the tween's own object when not set.</summary>
-    public GameObject eventReceiver;
+    /// <summary>The message that the tween's object receives at an end.</summary>
     public string callWhenFinished;
 
     private float mFactor;
@@ -33,9 +30,8 @@ public abstract class UITweener : MonoBehaviour
         if (mForward ? mFactor < 1f : mFactor > 0f) return;
 
         enabled = false;
-        EventDelegate.Execute(onFinished);
         if (!string.IsNullOrEmpty(callWhenFinished))
-            (eventReceiver != null ? eventReceiver : gameObject).SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
+            gameObject.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
     }
 
     /// <summary>Applies the tween at that point of its curve (0 is from, 1 is to).</summary>

@@ -64,10 +64,9 @@ namespace UnityEngine
                 else Call(t.Owner, t.Method, null);
             }
 
-            ResumeCoroutines(false);
+            ResumeCoroutines();
             foreach (var b in _behaviours.ToArray())
                 if (Runs(b) && _started.Contains(b)) Call(b, "LateUpdate", null);
-            ResumeCoroutines(true);
 
             while (_destroyQueue.Count > 0)
             {
@@ -132,7 +131,7 @@ namespace UnityEngine
                 foreach (var c in g.components.ToArray())
                 {
                     if (!(c is MonoBehaviour b) || !_awake.Contains(b)) continue;
-                    StopCoroutines(b, co => true);
+                    StopCoroutines(b);
                     if (b.enabled) Call(b, "OnDisable", null);
                 }
             }
@@ -188,7 +187,7 @@ namespace UnityEngine
             {
                 if (active && b.enabled) Call(b, "OnDisable", null);
                 Call(b, "OnDestroy", null);
-                StopCoroutines(b, co => true);
+                StopCoroutines(b);
                 CancelInvoke(b, null);
                 _behaviours.Remove(b);
                 _awake.Remove(b);
@@ -220,9 +219,7 @@ namespace UnityEngine
             if (m == null) return false;
             try
             {
-                var args = m.GetParameters().Length == 0 ? new object[0] : new[] { arg };
-                var result = m.Invoke(target, args);
-                if (result is IEnumerator routine && target is MonoBehaviour mb) StartCoroutine(mb, routine, method);
+                m.Invoke(target, m.GetParameters().Length == 0 ? new object[0] : new[] { arg });
             }
             catch (TargetInvocationException e)
             {
@@ -233,9 +230,9 @@ namespace UnityEngine
         #endregion
 
         #region coroutines and invoke
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine { Owner = owner, Routine = routine, MethodName = methodName };
+            var co = new Coroutine { Owner = owner, Routine = routine };
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
@@ -247,23 +244,16 @@ namespace UnityEngine
             return co;
         }
 
+        /// <summary>Runs a coroutine to its next yield; it resumes when its WaitForSeconds is over, else at the next frame.</summary>
         private static void Step(Coroutine co)
         {
-            co.Waiting = null;
-            co.WaitUntil = 0f;
             bool more;
             try { more = co.Routine.MoveNext(); }
             catch (Exception e) { Debug.LogException(e); more = false; }
             if (!more) { Finish(co); return; }
-            var current = co.Routine.Current;
-            if (current is WaitForSeconds w) co.WaitUntil = Time.time + w.Seconds;
-            else if (current is Coroutine || current is WaitForEndOfFrame || current is AsyncOperation) co.Waiting = current;
-            else if (current is IEnumerator nested) co.Waiting = StartCoroutine(co.Owner, nested, null);
-            co.Waiting = co.Waiting ?? FrameMarker;
+            co.WaitUntil = co.Routine.Current is WaitForSeconds w ? Time.time + w.Seconds : 0f;
             co.LastFrame = Time.frameCount;
         }
-
-        private static readonly object FrameMarker = new object();
 
         private static void Finish(Coroutine co)
         {
@@ -271,24 +261,15 @@ namespace UnityEngine
             _coroutines.Remove(co);
         }
 
-        private static void ResumeCoroutines(bool endOfFrame)
+        private static void ResumeCoroutines()
         {
             foreach (var co in _coroutines.ToArray())
-            {
-                if (co.Done || co.LastFrame == Time.frameCount && !endOfFrame) continue;
-                bool ready;
-                if (co.Waiting is WaitForEndOfFrame) ready = endOfFrame;
-                else if (endOfFrame) ready = false;
-                else if (co.Waiting is Coroutine other) ready = other.Done;
-                else if (co.Waiting is AsyncOperation op) ready = op.isDone;
-                else ready = Time.time >= co.WaitUntil;
-                if (ready) Step(co);
-            }
+                if (!co.Done && co.LastFrame != Time.frameCount && Time.time >= co.WaitUntil) Step(co);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (var co in _coroutines.Where(c => c.Owner == (object)owner && which(c)).ToArray()) Finish(co);
+            foreach (var co in _coroutines.Where(c => c.Owner == (object)owner).ToArray()) Finish(co);
         }
 
         internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
@@ -299,11 +280,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             _timers.RemoveAll(t => t.Owner == (object)owner && (method == null || t.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return _timers.Any(t => t.Owner == (object)owner && (method == null || t.Method == method));
         }
         #endregion
     }

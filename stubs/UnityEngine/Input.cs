@@ -1,13 +1,10 @@
-// Stand-in for UnityEngine.Input and KeyCode: there is no keyboard or mouse here, so no key is ever down and the pointer stays at zero.
+// Stand-in for UnityEngine.Input and KeyCode: there is no keyboard here, so no key is ever down.
 namespace UnityEngine
 {
-    public enum KeyCode { A = 97, D = 100, R = 114, U = 117 }
+    public enum KeyCode { A = 97, D = 100 }
 
     public static class Input
     {
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
-
         public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetKeyUp(KeyCode key) { return false; }
     }
 }
