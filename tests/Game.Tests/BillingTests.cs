@@ -22,7 +22,7 @@ namespace Game.Tests
             SDKPayMentManager.Instance.StartPurchase(card);
             _game.Session.RunFrames(0.2f);
 
-            Assert.Contains(Billing.BillingService.Requests, order => order.Contains("\"ProductID\":\"MONTHCARD\""));
+            Assert.Contains("Billing: {\"ProductID\":\"MONTHCARD\"", _game.Log);
             Assert.Contains("label_message  \"Payment cancelled\"", _game.Command("show ShortPopUpWindow"));
             Assert.DoesNotContain("recv buy", _game.Log);
             Assert.Equal(times, card.PurchaseTimes);
