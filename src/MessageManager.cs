@@ -3,14 +3,6 @@ using System.Collections.Generic;
 using IxdeZo.Data;
 
 /// <summary>
-/// The channels that CastEvent names through a constant.
-/// </summary>
-public static class MessageType
-{
-    public const string Data = "Data";
-}
-
-/// <summary>
 /// The game's event bus: listeners register for a channel ("Data", "Adventure" ...) and each event
 /// cast on it reaches them in the order they registered.
 /// </summary>

@@ -17,6 +17,10 @@ namespace FensaVel.Helper
         private float value;
         private List<CounterEvent> eventList = new List<CounterEvent>();
 
+        /// <summary>
+        /// An event of the counter: the value at which its action runs, and whether the counter
+        /// stops there.
+        /// </summary>
         private class CounterEvent
         {
             public float Time;
@@ -24,6 +28,9 @@ namespace FensaVel.Helper
             public bool StopCounter;
         }
 
+        /// <summary>
+        /// The hidden object whose Update ticks the running counters.
+        /// </summary>
         private class CounterDriver : MonoBehaviour
         {
             public List<TimeCounter> Counters = new List<TimeCounter>();

@@ -112,9 +112,6 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// The name of what the reward gives; the reward type for the other rewards.
-        /// </summary>
-        /// <summary>
         /// The reward as the server reads it: its type, id and value.
         /// </summary>
         public JsonData GetJson()
@@ -126,6 +123,9 @@ namespace IxdeZo.Data
             return data;
         }
 
+        /// <summary>
+        /// The name of what the reward gives; the reward type for the other rewards.
+        /// </summary>
         public override string ToString()
         {
             switch (RewardType)

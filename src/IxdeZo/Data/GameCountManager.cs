@@ -15,18 +15,6 @@ namespace IxdeZo.Data
         public Dictionary<int, int> JewelGetList = new Dictionary<int, int>();
         public Dictionary<int, int> JewelUseList = new Dictionary<int, int>();
 
-        [SingletonData("NewHeroData")]
-        public override void InitNewHeroData()
-        {
-            ItemGetList.Clear();
-            ItemUseList.Clear();
-            GeniusGetList.Clear();
-            GeniusUseList.Clear();
-            PetGetList.Clear();
-            JewelGetList.Clear();
-            JewelUseList.Clear();
-        }
-
         /// <summary>
         /// Hands out the counts for the rebirth request: all of them as save data, and each table
         /// on its own.

@@ -7,12 +7,12 @@ namespace IxdeZo.Data
     /// </summary>
     public class GameCountSaveData
     {
-        public Dictionary<int, int> ItemGetList = new Dictionary<int, int>();
-        public Dictionary<int, int> ItemUseList = new Dictionary<int, int>();
-        public Dictionary<int, int> GeniusGetList = new Dictionary<int, int>();
-        public Dictionary<int, int> GeniusUseList = new Dictionary<int, int>();
-        public Dictionary<int, int> PetGetList = new Dictionary<int, int>();
-        public Dictionary<int, int> JewelGetList = new Dictionary<int, int>();
-        public Dictionary<int, int> JewelUseList = new Dictionary<int, int>();
+        public Dictionary<int, int> ItemGetList;
+        public Dictionary<int, int> ItemUseList;
+        public Dictionary<int, int> GeniusGetList;
+        public Dictionary<int, int> GeniusUseList;
+        public Dictionary<int, int> PetGetList;
+        public Dictionary<int, int> JewelGetList;
+        public Dictionary<int, int> JewelUseList;
     }
 }

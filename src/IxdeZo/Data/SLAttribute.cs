@@ -17,10 +17,6 @@ namespace IxdeZo.Data
         public float Arp;
         public float Mgp;
 
-        public SLAttribute()
-        {
-        }
-
         /// <summary>
         /// The attributes of one refine table row at the given level: the row's values times the
         /// level.

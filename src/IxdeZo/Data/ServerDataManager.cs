@@ -53,14 +53,14 @@ namespace IxdeZo.Data
         public void SaveGuildData(GuildCommonSaveData guildData)
         {
             JsonData data = Json.GetJsonDataWithUUID();
-            data["guildGold"] = (int)guildData.MyGuildGold;
+            data["guildGold"] = guildData.MyGuildGold;
             MonoSingleton<ServerManager>.Instance.Send("guildSaveData", data);
         }
 
         public void SaveGuildBossRewardData(GuildBossRewardSaveData rewardData)
         {
             JsonData data = Json.GetJsonDataWithUUID();
-            data["guildRankRewardRecord"] = (bool)rewardData.GuildRankPrizeRecord;
+            data["guildRankRewardRecord"] = rewardData.GuildRankPrizeRecord;
             data["totalDamageRewardRecord"] = JsonHelper.Serialize(rewardData.BossTotalDamagePrizeRecordList);
             data["killRewardRecord"] = JsonHelper.Serialize(rewardData.BossKillPrizeRecordList);
             MonoSingleton<ServerManager>.Instance.Send("guildBossSaveData", data);
@@ -69,7 +69,7 @@ namespace IxdeZo.Data
         public void SaveWorldBossData(WorldBossModuleSaveData bossData)
         {
             JsonData data = Json.GetJsonDataWithUUID();
-            data["myCourageEssence"] = (int)bossData.MyCourageMedalNumber;
+            data["myCourageEssence"] = bossData.MyCourageMedalNumber;
             data["killRewardRecord"] = JsonHelper.Serialize(bossData.BossKillPrizeRecordList);
             MonoSingleton<ServerManager>.Instance.Send("worldBossSaveData", data);
         }

@@ -19,25 +19,25 @@ namespace IxdeZo.Data
             switch (task.TaskTypeKey)
             {
                 case TaskType.LevelUp:
-                    task.CurrentValue = (int)hero.CurLevel;
+                    task.CurrentValue = hero.CurLevel;
                     break;
                 case TaskType.FightPower:
                     task.CurrentValue = (int)hero.TotalPower;
                     break;
                 case TaskType.SkillLevel:
-                    task.CurrentValue = hero.SkillList.FindAll(t => (int)t.CurrentLevel >= task.Para2).Count;
+                    task.CurrentValue = hero.SkillList.FindAll(t => t.CurrentLevel >= task.Para2).Count;
                     break;
                 case TaskType.SkillNum:
                     task.CurrentValue = hero.SkillList.Count;
                     break;
                 case TaskType.PvpRank:
-                    task.CurrentValue = (int)hero.CurrentPvpRank;
+                    task.CurrentValue = hero.CurrentPvpRank;
                     break;
                 case TaskType.GeniusNum:
                     task.CurrentValue = hero.GeniusList.Count;
                     break;
                 case TaskType.NormoalStage:
-                    task.CurrentValue = (int)hero.CurMaxStage;
+                    task.CurrentValue = hero.CurMaxStage;
                     break;
             }
         }

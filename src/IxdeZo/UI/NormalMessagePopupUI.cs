@@ -36,7 +36,7 @@ namespace IxdeZo.UI
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
         {
             base.OnWindowOpen(hash, windowInfoData);
-            label_content.text = hash.Contains("content") ? hash["content"].ToString() : string.Empty;
+            label_content.text = hash["content"].ToString();
             _yesAction = hash["action_yes"] as Action;
         }
 

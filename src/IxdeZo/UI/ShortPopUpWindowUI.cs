@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using FensaVel.UI;
-using UnityEngine;
 
 namespace IxdeZo.UI
 {
@@ -23,8 +22,7 @@ namespace IxdeZo.UI
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
         {
             base.OnWindowOpen(hash, windowInfoData);
-            var messages = hash["MessageList"] as List<string>;
-            label_message.text = messages == null ? string.Empty : string.Join("\n", messages.ToArray());
+            label_message.text = string.Join("\n", (List<string>)hash["MessageList"]);
             CancelInvoke("Close");
             Invoke("Close", ShowSeconds);
         }

@@ -32,7 +32,7 @@ namespace IxdeZo.UI
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
         {
             base.OnWindowOpen(hash, windowInfoData);
-            label_content.text = hash.Contains("content") ? hash["content"].ToString() : string.Empty;
+            label_content.text = hash["content"].ToString();
             _confirmAction = hash["action_confirm"] as Action;
         }
 
