@@ -199,6 +199,7 @@ namespace Player
             if (!c.enabled) return null;
             if (c is UILabel label) return "\"" + label.text.Replace("\n", "\\n") + "\"";
             if (c is UIInput input) return "[" + input.value + "]";
+            if (c is UISlider slider) return "slider:" + slider.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
             if (c is UISprite sprite) return string.IsNullOrEmpty(sprite.spriteName) ? null : "sprite:" + sprite.spriteName;
             if (c is UITexture texture) return texture.mainTexture == null ? null : "texture:" + texture.mainTexture.name;
             if (c is UIButton button) return button.isEnabled ? null : "(disabled)";

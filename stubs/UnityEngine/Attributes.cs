@@ -6,6 +6,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
 
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute { }
+
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute { }
 
@@ -15,4 +18,10 @@ namespace UnityEngine
         public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
     }
+}
+
+namespace UnityEngine.Scripting
+{
+    /// <summary>Keeps a class from the build's code stripping; there is no stripping here.</summary>
+    public sealed class Preserve : Attribute { }
 }
