@@ -147,7 +147,7 @@ public class ActivityRewardItemUI : MonoBehaviour {
 			frame.spriteName = IxdeZo.UI.EquipUIUtil.GetFashionFrameName(fashionReward);
 			label_name.text = fashionReward.LocalName+"x"+thisReward.Value.ToString();
 			if (label_detail != null) {
-				label_detail.text = thisReward.fashion.LocalName;
+				label_detail.text = fashionReward.LocalName;
 			}
 			break;
 		case CommonRewardType.Melten:

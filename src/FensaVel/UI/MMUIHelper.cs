@@ -5,14 +5,14 @@ namespace FensaVel.UI
 {
     /// <summary>
     /// Helpers of the UI code: finding objects below a window, building the hashtables that
-    /// windows and events take.
+    /// windows and events take, texts, clearing a parent.
     /// </summary>
     public static class MMUIHelper
     {
         /// <summary>
         /// The first object of that name below the parent, searched breadth first; null if none.
         /// </summary>
-        public static Transform FindDeepChild(GameObject parent, string name)
+        public static Transform FindDeepChild(this GameObject parent, string name)
         {
             var queue = new Queue();
             queue.Enqueue(parent.transform);
@@ -31,7 +31,7 @@ namespace FensaVel.UI
             return null;
         }
 
-        public static T FindDeepChild<T>(GameObject parent, string name) where T : Component
+        public static T FindDeepChild<T>(this GameObject parent, string name) where T : Component
         {
             var child = FindDeepChild(parent, name);
             return child == null ? null : child.GetComponent<T>();
@@ -48,6 +48,33 @@ namespace FensaVel.UI
                 hash[args[i]] = args[i + 1];
             }
             return hash;
+        }
+
+        /// <summary>
+        /// The parts one after another as text: ("x", 50) gives "x50".
+        /// </summary>
+        public static string BuildString(params object[] parts)
+        {
+            return string.Concat(parts);
+        }
+
+        /// <summary>
+        /// The colour as NGUI's colour markup reads it: "RRGGBB" in hex.
+        /// </summary>
+        public static string RGB2Hex(Color color)
+        {
+            return string.Format("{0:X2}{1:X2}{2:X2}", (int)(color.r * 255f + 0.5f), (int)(color.g * 255f + 0.5f), (int)(color.b * 255f + 0.5f));
+        }
+
+        /// <summary>
+        /// Destroys every child of the parent (at the end of the frame, as Destroy does).
+        /// </summary>
+        public static void DestroyAllChildren(Transform parent)
+        {
+            foreach (Transform child in parent)
+            {
+                Object.Destroy(child.gameObject);
+            }
         }
     }
 }

@@ -2,10 +2,12 @@ namespace IxdeZo.Data
 {
     /// <summary>
     /// One activity's details. Para1 is its first parameter as text, e.g. the price factor of a
-    /// discount ("0.8").
+    /// discount ("0.8"); it runs from BeginDate to EndDate.
     /// </summary>
     public class ActivityInfo
     {
         public string Para1;
+        public System.DateTime BeginDate;
+        public System.DateTime EndDate;
     }
 }

@@ -5,7 +5,7 @@ namespace IxdeZo.Data
 {
     /// <summary>
     /// A reward: its type, the amount, and what it gives (the equipment, item, genius, fashion or
-    /// pet; for a jewel only its ID). RewardHelper.GetReward grants it to the current hero.
+    /// pet, jewel or, for a fashion voucher, the fashion). RewardHelper.GetReward grants it to the current hero.
     /// </summary>
     public class CommonRewardData
     {
@@ -20,6 +20,11 @@ namespace IxdeZo.Data
         public GeniusInfo Genius;
         public FashionInfo fashion;
         public PetInfo pet;
+        public JewelBaseInfo jewel;
+        /// <summary>
+        /// For a fashion voucher, the fashion that it gives.
+        /// </summary>
+        public FashionInfo FashionReward;
 
         /// <summary>
         /// A currency reward.
@@ -31,8 +36,8 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// A reward given by table ID: the item, genius, fashion or pet is looked up in its
-        /// manager; a jewel keeps only the ID. Currencies ignore the ID. Equipment cannot be given
+        /// A reward given by table ID: the item, genius, fashion, voucher's fashion, pet or jewel
+        /// is looked up in its manager. Currencies ignore the ID. Equipment cannot be given
         /// by ID and is left empty, like the currencies.
         /// </summary>
         public CommonRewardData(CommonRewardType type, int id, int value)
@@ -55,6 +60,10 @@ namespace IxdeZo.Data
                     pet = Singleton<PetManager>.Instance.AllPetList[id];
                     break;
                 case CommonRewardType.Jewel:
+                    jewel = Singleton<JewelManager>.Instance.AllJewelList[id];
+                    break;
+                case CommonRewardType.FashionReward:
+                    FashionReward = Singleton<FashionManager>.Instance.GetFashionByRewardId(id);
                     break;
                 default:
                     return;

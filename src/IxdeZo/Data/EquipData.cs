@@ -7,6 +7,7 @@ namespace IxdeZo.Data
     public class EquipData
     {
         public int ID;
+        public string Name;
         public int QualityLevel;
         public string EquipPosition;
         public string MatchedHeroType;

@@ -10,6 +10,7 @@ namespace IxdeZo.Data
     public class EquipInfo
     {
         public int ID;
+        public string Name;
         public int QualityLevel;
         public EquipPos EquipPosition;
         public MatchedHeroType MatchedHeroType;
@@ -30,10 +31,17 @@ namespace IxdeZo.Data
         public EquipInfo(EquipData data)
         {
             ID = data.ID;
+            Name = data.Name;
             QualityLevel = data.QualityLevel;
             EquipPosition = (EquipPos)Enum.Parse(typeof(EquipPos), data.EquipPosition);
             MatchedHeroType = (MatchedHeroType)Enum.Parse(typeof(MatchedHeroType), data.MatchedHeroType);
             BaseAttribute = new SLAttribute(data);
+        }
+
+        /// <summary>The name as the player reads it: Name is its key in the localization tables.</summary>
+        public string LocalName
+        {
+            get { return LocalizationHelper.FormatString(Name); }
         }
 
         /// <summary>

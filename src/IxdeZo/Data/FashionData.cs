@@ -10,5 +10,8 @@ namespace IxdeZo.Data
         public string FaName;
         public string FaPosition;
         public int Price;
+        public string MatchedType;
+        public int PosId;
+        public int RewardId;
     }
 }

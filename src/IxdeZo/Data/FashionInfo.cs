@@ -12,6 +12,12 @@ namespace IxdeZo.Data
         public string FaName;
         public FashionPos FaPosition;
         public int Price;
+        public MatchedHeroType MatchedType;
+        public int PosId;
+        /// <summary>
+        /// The ID of the fashion voucher (a FashionReward reward) that gives this fashion.
+        /// </summary>
+        public int RewardId;
         /// <summary>
         /// Set when a hero gains a fashion it did not have, so that it is shown as new.
         /// </summary>
@@ -23,6 +29,15 @@ namespace IxdeZo.Data
             FaName = data.FaName;
             FaPosition = (FashionPos)Enum.Parse(typeof(FashionPos), data.FaPosition);
             Price = data.Price;
+            MatchedType = (MatchedHeroType)Enum.Parse(typeof(MatchedHeroType), data.MatchedType);
+            PosId = data.PosId;
+            RewardId = data.RewardId;
+        }
+
+        /// <summary>The name as the player reads it: Name is its key in the localization tables.</summary>
+        public string LocalName
+        {
+            get { return LocalizationHelper.FormatString(FaName); }
         }
 
         public FashionInfo GetCopy()

@@ -23,6 +23,11 @@ namespace IxdeZo.Data
             return AllFashionList.Find(t => t.FasionId == id);
         }
 
+        public FashionInfo GetFashionByRewardId(int rewardId)
+        {
+            return AllFashionList.Find(t => t.RewardId == rewardId);
+        }
+
         /// <summary>
         /// Casts the current hero's worn fashions as "RefreshRoleFashion" on "Data" (newValue: a
         /// FashionCptData, 0 for an empty position), for the view of the hero's role to dress it.

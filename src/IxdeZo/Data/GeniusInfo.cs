@@ -46,6 +46,12 @@ namespace IxdeZo.Data
             GuildGoldGet = data.GuildGoldGet;
         }
 
+        /// <summary>The name as the player reads it: Name is its key in the localization tables.</summary>
+        public string LocalName
+        {
+            get { return LocalizationHelper.FormatString(Name); }
+        }
+
         public string GeniusName
         {
             get { return Name; }

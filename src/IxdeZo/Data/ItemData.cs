@@ -10,5 +10,6 @@ namespace IxdeZo.Data
         public string Name;
         public int DiamondPrice;
         public int GoldPrice;
+        public string ItemType;
     }
 }

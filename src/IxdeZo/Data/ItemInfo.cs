@@ -10,6 +10,7 @@ namespace IxdeZo.Data
         public string Name;
         public int DiamondPrice;
         public int GoldPrice;
+        public ItemType ThisItemType;
 
         public ItemInfo(ItemData data)
         {
@@ -17,6 +18,18 @@ namespace IxdeZo.Data
             Name = data.Name;
             DiamondPrice = data.DiamondPrice;
             GoldPrice = data.GoldPrice;
+            ThisItemType = string.IsNullOrEmpty(data.ItemType) ? ItemType.Common : (ItemType)System.Enum.Parse(typeof(ItemType), data.ItemType);
+        }
+
+        public bool IsJewelBox
+        {
+            get { return ThisItemType == ItemType.JewelBox; }
+        }
+
+        /// <summary>The name as the player reads it: Name is its key in the localization tables.</summary>
+        public string LocalName
+        {
+            get { return LocalizationHelper.FormatString(Name); }
         }
     }
 }

@@ -6,5 +6,10 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class JewelData
     {
+        public int Id;
+        public string Name;
+        public int Level;
+        public string JewelType;
+        public string JewelEffectType;
     }
 }

@@ -4,10 +4,16 @@ using CodeStage.AntiCheat.ObscuredTypes;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The current hero's jewels: how many of each kind are in the bag and how many are equipped.
+    /// The jewel table, and the current hero's jewels: how many of each kind are in the bag and how
+    /// many are equipped.
     /// </summary>
     public class JewelManager : Singleton<JewelManager>
     {
+        /// <summary>
+        /// Every kind of jewel of the jewel table, by ID.
+        /// </summary>
+        public Dictionary<int, JewelBaseInfo> AllJewelList = new Dictionary<int, JewelBaseInfo>();
+
         /// <summary>
         /// Jewel ID to the count in the bag.
         /// </summary>
@@ -31,6 +37,15 @@ namespace IxdeZo.Data
         {
             outSaveList = ToSaveList(EquipedJewelList);
             LocalSaveDataManager.Instance.SaveHeroData("_EquipedJewel", outSaveList);
+        }
+
+        [SingletonData("Init")]
+        public override void InitLocalData()
+        {
+            foreach (JewelData data in LocalData.Instance.AllJewelData)
+            {
+                AllJewelList.Add(data.Id, new JewelBaseInfo(data));
+            }
         }
 
         [SingletonData("NewHeroData")]

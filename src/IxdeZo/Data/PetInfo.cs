@@ -15,6 +15,12 @@ namespace IxdeZo.Data
             PetName = data.PetName;
         }
 
+        /// <summary>The name as the player reads it: Name is its key in the localization tables.</summary>
+        public string LocalName
+        {
+            get { return LocalizationHelper.FormatString(PetName); }
+        }
+
         public PetInfo GetCopy()
         {
             return (PetInfo)MemberwiseClone();

@@ -146,6 +146,14 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// Opens the popup in which the player chooses the reward of a choose box.
+        /// </summary>
+        public static void ShowChooseReward(ItemInfo item)
+        {
+            MMUIManager.Instance.OpenWindow("ChooseRewardPopup", MMUIHelper.Hash("ItemInfo", item));
+        }
+
+        /// <summary>
         /// Opens the tips window that describes the reward.
         /// </summary>
         public static void ShowCommonRewardTips(CommonRewardData reward)
