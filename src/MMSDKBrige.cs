@@ -18,12 +18,22 @@ public class MMSDKBrige : MonoSingleton<MMSDKBrige>
         None,
         SYMERIA,
         IxviVex,
+        QuickSDK,
+        MiSDK,
+        Samsung,
+        Sanxiang,
     }
 
     /// <summary>
     /// The platform account's user name, set when the SDK signs the player in.
     /// </summary>
     public static string SDKUserName = string.Empty;
+
+    /// <summary>
+    /// The SDK's session token and its user ID, set when the SDK signs the player in.
+    /// </summary>
+    public static string SessionID = string.Empty;
+    public static string Platform_User_ID = string.Empty;
 
     public AndroidSDKType AndroidSdkType;
 
@@ -53,6 +63,12 @@ public class MMSDKBrige : MonoSingleton<MMSDKBrige>
         {
             SYMERIABrige.Login();
             IxviVexBrige.Login();
+            if (AndroidSdkType == AndroidSDKType.MiSDK)
+            {
+                SDKBridge.Login(string.Empty);
+            }
+            SamsungSDKBrige.Login();
+            SanxiangSDK.Login();
             return;
         }
         SDKUserName = Singleton<AccountManager>.Instance.DeviceId;
@@ -98,6 +114,12 @@ public class MMSDKBrige : MonoSingleton<MMSDKBrige>
         {
             SYMERIABrige.Pay(order.ToJson());
             IxviVexBrige.Pay(order.ToJson());
+            if (AndroidSdkType == AndroidSDKType.MiSDK)
+            {
+                SDKBridge.Pay(order.ToJson());
+            }
+            SamsungSDKBrige.Pay(order.ToJson());
+            SanxiangSDK.Pay(order.ToJson());
             return;
         }
         Billing.BillingService.Pay(gameObject.name, "PurchaseResult", order.ToJson());

@@ -1,5 +1,4 @@
 using System;
-using IxdeZo.Events;
 using UnityEngine;
 using TaskInfo = quicksdk.TaskInfo;
 using TaskInfoResult = quicksdk.TaskInfoResult;

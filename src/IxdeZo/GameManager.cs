@@ -73,6 +73,12 @@ namespace IxdeZo
             RunSingletonData("InitEventListener");
             MonoSingleton<UIResourcesPreload>.Instance.Init(progress => Singleton<LoadProgressEvent>.Instance.ReportProgress(progress, "UI"));
 
+            // The SDKs answer their receivers by the objects' names; voice messages need their engine.
+            new GameObject("SDKMessageManager").AddComponent<SDKMessageManager>();
+            MonoSingleton<MMSDKBrige>.Instance.gameObject.AddComponent<QuickSDKEventListener>();
+            MonoSingleton<MMSDKBrige>.Instance.gameObject.AddComponent<SamsungSDKBrige>();
+            MonoSingleton<MMSDKBrige>.Instance.gameObject.AddComponent<SanxiangSDK>();
+            MonoSingleton<VoiceChatManager>.Instance.Init();
             MonoSingleton<MMSDKBrige>.Instance.Login();
             DistrictManager.LoadDistrictList(() =>
             {

@@ -20,6 +20,11 @@ namespace UnityEngine
             throw new NotSupportedException("no Android runtime here");
         }
 
+        public ReturnType Call<ReturnType>(string methodName, params object[] args)
+        {
+            throw new NotSupportedException("no Android runtime here");
+        }
+
         public void Dispose()
         {
             throw new NotSupportedException("no Android runtime here");
