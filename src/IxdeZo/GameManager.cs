@@ -67,6 +67,7 @@ namespace IxdeZo
             Singleton<LocalizationHelper>.Instance.InitNecessaryData();
             Singleton<LocalizationHelper>.Instance.InitLocalData();
 
+            MonoSingleton<IxdeZo.Lua.LuaBehavManager>.Instance.RunLua();
             Singleton<MMUIManager>.Instance.InitLocalData();
             Singleton<MMUIManager>.Instance.OpenWindow("LoadingPopup");
             RunSingletonData("Init");

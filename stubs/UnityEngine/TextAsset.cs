@@ -6,5 +6,7 @@ namespace UnityEngine
         public TextAsset(string text) { this.text = text; }
 
         public string text { get; private set; }
+
+        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
     }
 }

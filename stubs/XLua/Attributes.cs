@@ -1,4 +1,4 @@
-// Stand-ins for xLua's code-generation attributes. Here they mark code only; no Lua runs.
+// Stand-ins for xLua's attributes: code-generation marks, and the callback mark of the wraps.
 using System;
 
 namespace XLua
@@ -21,4 +21,13 @@ namespace XLua
     }
 
     public class CSharpCallLuaAttribute : Attribute { }
+}
+
+namespace XLua
+{
+    /// <summary>Marks a static method that native Lua calls back; nothing to do on .NET.</summary>
+    public class MonoPInvokeCallbackAttribute : Attribute
+    {
+        public MonoPInvokeCallbackAttribute(Type type) { }
+    }
 }

@@ -34,6 +34,22 @@ namespace FensaVel.UI
             OpenWindow(windowName, null);
         }
 
+        /// <summary>
+        /// Has every window made so far that Lua drives fetch its Lua functions again at its next
+        /// opening.
+        /// </summary>
+        public void ClearAllLuaDelegate()
+        {
+            foreach (var info in AllUIWindowInfo.Values)
+            {
+                var luaWindow = info.Window as IxdeZo.Lua.UILuaBehavior;
+                if (luaWindow != null)
+                {
+                    luaWindow.ClearLuaDelegate();
+                }
+            }
+        }
+
         public void OpenWindow(string windowName, Hashtable hash)
         {
             MMUIWindowInfo info;

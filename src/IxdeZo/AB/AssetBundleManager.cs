@@ -1,27 +1,35 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
 namespace IxdeZo.AB
 {
     /// <summary>
-    /// Holds the game's asset bundles. The data bundle ("AssetBundles/data" beside the game) is
-    /// loaded when first asked for.
+    /// Holds the game's asset bundles (the folders under "AssetBundles" beside the game: "data",
+    /// "lua"); each is loaded when first asked for.
     /// </summary>
     public class AssetBundleManager : Singleton<AssetBundleManager>
     {
-        private AssetBundle _assetBundleData;
+        private readonly Dictionary<string, AssetBundle> _assetBundles = new Dictionary<string, AssetBundle>();
 
         public AssetBundle AssetBundleData
         {
-            get
+            get { return GetAssetBundle("data"); }
+        }
+
+        /// <summary>
+        /// The bundle of that name ("data", "lua"), loaded at its first use.
+        /// </summary>
+        public AssetBundle GetAssetBundle(string name)
+        {
+            AssetBundle bundle;
+            if (!_assetBundles.TryGetValue(name, out bundle))
             {
-                if (_assetBundleData == null)
-                {
-                    _assetBundleData = AssetBundle.LoadFromFile(Path.Combine(AppContext.BaseDirectory, "AssetBundles", "data"));
-                }
-                return _assetBundleData;
+                bundle = AssetBundle.LoadFromFile(Path.Combine(AppContext.BaseDirectory, "AssetBundles", name));
+                _assetBundles[name] = bundle;
             }
+            return bundle;
         }
     }
 }
