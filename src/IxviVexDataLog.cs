@@ -26,6 +26,14 @@ public static class IxviVexDataLog
         GuildSend,
     }
 
+    /// <summary>
+    /// What gold or diamonds were spent on.
+    /// </summary>
+    public enum ConsumeChangeType
+    {
+        Other,
+    }
+
     public static void LogLoginOff(int type, int value)
     {
         Debug.Log("IxviVex LogLoginOff: " + type + ", " + value);

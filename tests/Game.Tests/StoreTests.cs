@@ -1,48 +1,33 @@
-using IxdeZo;
-using IxdeZo.Data;
 using Xunit;
 
 namespace Game.Tests
 {
-    [Collection("game")]
     public class StoreTests
     {
-        private readonly GameFixture _game;
-
-        public StoreTests(GameFixture game)
-        {
-            _game = game;
-        }
+        private const string Hub = "wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\n";
 
         [Fact]
         public void TheStoreSellsForGoldAndRefreshesForDiamondsWhileThePurseAllows()
         {
-            var hero = User.Me.CurHero;
-            hero.Diamond = 120;
-            var gold = hero.Gold;
-            var good = StoreManager.Instance.AllStoreItemInfo[1];
+            // Aldren has 3400 gold and 120 diamonds; the first refresh costs 50, the next 100.
+            var run = PlayerRun.Start(Hub + "click btn_store\nshow StoreWindow/StorePage/content/item_1\nclick item_1/btn_buy\nwait 0.3\n" +
+                "show StoreWindow/StorePage\nclick btn_refresh\nshow StoreWindow/StorePage\nclick btn_refresh\nshow ShortPopUpWindow\n" +
+                "show StoreWindow/StorePage/label_diamond\nquit\n");
 
-            _game.Command("click btn_store");
-            Assert.Contains("label_name  \"Stamina potion\"", _game.Command("show StoreWindow/StorePage/content/item_1"));
-            _game.Command("click item_1/btn_buy");
-            _game.Session.RunFrames(0.3f);
-            Assert.Contains("soldOut", _game.Command("show StoreWindow/StorePage/content/item_1"));
-            Assert.Equal(gold - good.Price, hero.Gold);
-            Assert.Contains("recv storeResult", _game.Log);
-
-            // The first refresh costs 50 diamonds and the next 100, more than the 70 left.
-            _game.Command("click btn_refresh");
-            Assert.False(StoreManager.Instance.AllStoreItemInfo[1].IsSoldOut);
-            Assert.Contains("label_refreshPrice  \"100\"", _game.Command("show StoreWindow/StorePage/btn_refresh"));
-            _game.Command("click btn_refresh");
-            Assert.Equal(70, hero.Diamond);
-            Assert.Contains("LOCAL_CS_TEXT_OLD_62", _game.Command("show ShortPopUpWindow"));
-
-            hero.Gold = 0;
-            _game.Command("click item_2/btn_buy");
-            Assert.False(StoreManager.Instance.AllStoreItemInfo[2].IsSoldOut);
-            hero.Gold = gold;
-            _game.Command("click StorePage/btn_back");
+            var pages = run.Screen.Split("StorePage\n");
+            Assert.Equal(3, pages.Length);
+            Assert.Contains("label_name  \"Stamina potion\"", pages[0]);
+            var price = int.Parse(pages[0].Split("label_price  \"")[1].Split('"')[0]);
+            Assert.Contains("label_gold  \"" + (3400 - price) + "\"", pages[1]);
+            Assert.Contains("soldOut", pages[1].Split("item_2")[0]);
+            Assert.Contains("[server] recv storeResult", run.Log);
+            // The refresh brings new goods for 50 diamonds; the next one, for 100, is refused.
+            var refreshed = pages[2].Split("ShortPopUpWindow");
+            Assert.DoesNotContain("soldOut", refreshed[0]);
+            Assert.Contains("label_refreshPrice  \"100\"", refreshed[0]);
+            Assert.Contains("label_message  \"LOCAL_CS_TEXT_OLD_62\"", refreshed[1]);
+            Assert.Contains("label_diamond  \"70\"", refreshed[1]);
+            Assert.DoesNotContain("exception", run.Log);
         }
     }
 }

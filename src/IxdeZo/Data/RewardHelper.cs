@@ -118,6 +118,31 @@ namespace IxdeZo.Data
             }
         }
 
+        /// <summary>
+        /// Takes the price in gold or diamonds from the current hero and saves it; when the hero
+        /// has less, shows lackMessage, takes nothing and answers false.
+        /// </summary>
+        public static bool IsCostAvailable(UsedItemType type, int price, string lackMessage, IxviVexDataLog.ConsumeChangeType consumeType)
+        {
+            HeroInfo hero = User.Me.CurHero;
+            float has = type == UsedItemType.Gold ? hero.Gold : type == UsedItemType.Diamond ? hero.Diamond : 0;
+            if (has < price)
+            {
+                MessageHelper.ShowShortMessage(lackMessage);
+                return false;
+            }
+            if (type == UsedItemType.Gold)
+            {
+                hero.Gold -= price;
+            }
+            else
+            {
+                hero.Diamond -= price;
+            }
+            hero.SaveCommonData();
+            return true;
+        }
+
         public static void ShowCommonRewardPopup(CommonRewardData reward)
         {
             ShowCommonRewardPopup(new List<CommonRewardData> { reward });

@@ -144,24 +144,10 @@ namespace IxdeZo.UI
             {
                 return;
             }
-            HeroInfo hero = User.Me.CurHero;
-            if (info.ThisUsedItemType == UsedItemType.Diamond)
+            string lack = info.ThisUsedItemType == UsedItemType.Diamond ? "LOCAL_CS_TEXT_OLD_62" : "LOCAL_CS_TEXT_OLD_40";
+            if (!RewardHelper.IsCostAvailable(info.ThisUsedItemType, info.Price, LocalizationHelper.FormatString(lack), IxviVexDataLog.ConsumeChangeType.Other))
             {
-                if (hero.Diamond < info.Price)
-                {
-                    MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_62"));
-                    return;
-                }
-                hero.Diamond -= info.Price;
-            }
-            else
-            {
-                if (hero.Gold < info.Price)
-                {
-                    MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_40"));
-                    return;
-                }
-                hero.Gold -= info.Price;
+                return;
             }
             StoreManager.Instance.PurchaseItem(info);
         }
@@ -171,13 +157,10 @@ namespace IxdeZo.UI
         /// </summary>
         private void RefreshStore(GameObject button)
         {
-            int price = StoreManager.Instance.CurrentRefreshPrice;
-            if (User.Me.CurHero.Diamond < price)
+            if (!RewardHelper.IsCostAvailable(UsedItemType.Diamond, StoreManager.Instance.CurrentRefreshPrice, LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_62"), IxviVexDataLog.ConsumeChangeType.Other))
             {
-                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_62"));
                 return;
             }
-            User.Me.CurHero.Diamond -= price;
             StoreManager.Instance.RefreshStoreItemInfo();
         }
     }
