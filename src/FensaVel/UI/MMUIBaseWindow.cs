@@ -17,6 +17,39 @@ namespace FensaVel.UI
 
         public MMUIWindowInfo WindowInfo;
 
+        /// <summary>
+        /// Whether a window opened again while it shows is raised above the open windows.
+        /// </summary>
+        public bool AutoSetDepth = true;
+
+        /// <summary>
+        /// Moves the depth of the panels below the window's own panel by depthDiff.
+        /// </summary>
+        public void UpdateChildPanels(int depthDiff)
+        {
+            foreach (UIPanel panel in gameObject.GetComponentsInChildren<UIPanel>())
+            {
+                if (panel != Panel)
+                {
+                    panel.depth += depthDiff;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Puts the panels below the window's own panel at the window's sorting order.
+        /// </summary>
+        public void UpdateChildSortOrder(int sortingOrder)
+        {
+            foreach (UIPanel panel in gameObject.GetComponentsInChildren<UIPanel>())
+            {
+                if (panel != Panel)
+                {
+                    panel.sortingOrder = sortingOrder;
+                }
+            }
+        }
+
         public virtual void LoadContent()
         {
         }

@@ -167,7 +167,7 @@ namespace IxdeZo.UI
                // fixed sprite.
                if(User.Me.CurHero.ItemInfoList[theItem] > 0)
                {
-                   spriteIcon.spriteName = ItemUIUtil.GetItemName(theItem);
+                   spriteIcon.spriteName = ItemUIUtil.GetItemSpriteName(theItem);
                    label_price.text= User.Me.CurHero.ItemInfoList[theItem].ToString();
                }
                else
