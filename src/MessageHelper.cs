@@ -29,4 +29,12 @@ public static class MessageHelper
         }
         MMUIManager.Instance.OpenWindow("NormalTextPopup", hash);
     }
+
+    /// <summary>
+    /// Asks the question in NormalMessagePopup; yes runs yesAction. No call blocks the game.
+    /// </summary>
+    public static void ShowNormalMessage(string content, Action yesAction, bool blockGame)
+    {
+        MMUIManager.Instance.OpenWindow("NormalMessagePopup", MMUIHelper.Hash("content", content, "action_yes", yesAction));
+    }
 }

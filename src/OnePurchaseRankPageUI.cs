@@ -3,7 +3,6 @@ using IxdeZo.Data;
 using FensaVel.UI;
 using UnityEngine;
 using FensaVel;
-using FensaVel.Common;
 using XLua;
 
 /// <summary>

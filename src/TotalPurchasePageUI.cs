@@ -17,7 +17,7 @@ public class TotalPurchasePageUI : BaseSecondPage {
         public TotalPurchasePageUI() { }
 
         public void Register(string type) {
-            Singleton<IxdeZo.Data.MessageManager>.Instance.AddListener(EventHandler, type);
+            Singleton<MessageManager>.Instance.AddListener(EventHandler, type);
         }
         public void Obsolete() {
 

@@ -8,8 +8,8 @@ namespace Game.Tests
         public void ADiamondProductGoesToTheBillingAndNothingIsBought()
         {
             var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nshow CastleWindow\nclick btn_purchase\n" +
-                "show EDPurchasePopup/pages/PurchasePage/content/product_2\nclick product_2/btn_buy\nwait 0.3\nshow ShortPopUpWindow\n" +
-                "show EDPurchasePopup/pages/PurchasePage/label_purchaseValue\nquit\n");
+                "show EDPurchasePopup/PurchasePage/content/product_2\nclick product_2/btn_buy\nwait 0.3\nshow ShortPopUpWindow\n" +
+                "show EDPurchasePopup/PurchasePage/label_purchaseValue\nquit\n");
 
             // Sharing is off on this platform, so the hub offers no share.
             Assert.Contains("btn_purchase", run.Screen);

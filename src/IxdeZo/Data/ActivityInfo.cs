@@ -6,6 +6,8 @@ namespace IxdeZo.Data
     /// </summary>
     public class ActivityInfo
     {
+        public ActivityModel Model;
+        public System.Collections.Generic.Dictionary<int, ActivityDetailInfo> DetailDic = new System.Collections.Generic.Dictionary<int, ActivityDetailInfo>();
         public string Para1;
         public System.DateTime BeginDate;
         public System.DateTime EndDate;
