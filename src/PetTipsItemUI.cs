@@ -7,6 +7,7 @@ using FensaVel.UI;
 using UnityEngine;
 using IxdeZo;
 using IxdeZo.Data;
+using IxdeZo.UI;
 
 public class PetTipsItemUI : MonoBehaviour {
 

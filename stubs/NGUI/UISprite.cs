@@ -4,5 +4,8 @@ public class UISprite : UIWidget
     [UnityEngine.SerializeField]
     private string mSpriteName = string.Empty;
 
+    /// <summary>How much of a filled sprite shows, from 0 to 1.</summary>
+    public float fillAmount = 1f;
+
     public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
 }

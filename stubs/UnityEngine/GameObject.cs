@@ -29,6 +29,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return _activeSelf; } }
+        public int layer;
         public bool activeInHierarchy
         {
             get { return !isAsset && !destroyed && _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
@@ -120,6 +121,12 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
+    }
+
+    /// <summary>A box collider: only its size (no physics runs).</summary>
+    public class BoxCollider : Component
+    {
+        public Vector3 size;
     }
 
     public class Behaviour : Component

@@ -38,6 +38,27 @@ namespace FensaVel.UI
         }
 
         /// <summary>
+        /// The first object of that name below the other parent (the object it is called on only
+        /// names where the call is made).
+        /// </summary>
+        public static T FindDeepChild<T>(this GameObject self, GameObject parent, string name) where T : Component
+        {
+            return FindDeepChild<T>(parent, name);
+        }
+
+        /// <summary>
+        /// Puts the object and everything below it on the layer.
+        /// </summary>
+        public static void SetLayer(GameObject go, int layer)
+        {
+            go.layer = layer;
+            foreach (Transform child in go.transform)
+            {
+                SetLayer(child.gameObject, layer);
+            }
+        }
+
+        /// <summary>
         /// A hashtable from key, value, key, value ...
         /// </summary>
         public static Hashtable Hash(params object[] args)

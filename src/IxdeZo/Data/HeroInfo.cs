@@ -54,6 +54,8 @@ namespace IxdeZo.Data
         public List<SkillInfo> SkillList = new List<SkillInfo>();
         public Dictionary<int, SkillInfo> SkillSlotInfo = new Dictionary<int, SkillInfo>();
         public List<GeniusInfo> GeniusList = new List<GeniusInfo>();
+        /// <summary>The hero's pets (PetManager's CurrentPetList for the current hero).</summary>
+        public List<PetInfo> MyPetInfoList = new List<PetInfo>();
         /// <summary>
         /// The genius in each slot; null for an empty slot.
         /// </summary>

@@ -17,5 +17,23 @@ namespace IxdeZo.Data
                 AllItemDic.Add(data.ID, new ItemInfo(data));
             }
         }
+
+        /// <summary>
+        /// How many items of that ID the current hero has.
+        /// </summary>
+        public int GetItemNumById(int id)
+        {
+            ItemInfo item = AllItemDic[id];
+            return User.Me.CurHero.ItemInfoList.ContainsKey(item) ? User.Me.CurHero.ItemInfoList[item] : 0;
+        }
+
+        /// <summary>
+        /// The current hero spends that many items of the ID; the items are saved and
+        /// "ItemChange" is cast on "Data".
+        /// </summary>
+        public void UseItem(int id, int num)
+        {
+            User.Me.CurHero.AddNewItem(AllItemDic[id], -num, RewardSourceType.Other);
+        }
     }
 }

@@ -39,6 +39,14 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// The hero has a pet that is summoned and waits for a slot.
+        /// </summary>
+        public bool HasAvailablePet
+        {
+            get { return PetManager.Instance.CurrentPetList.Exists(t => t.CurrentPetState == PetState.Available); }
+        }
+
+        /// <summary>
         /// The hero holds enough fragments of one of its geniuses to unlock its next level.
         /// </summary>
         public bool HaveAvailableGenius
@@ -109,6 +117,10 @@ namespace IxdeZo.Data
             if (key == "getMonthCard" || key == "getUltraCard" || key == "purchaseMonthCard" || key == "purchaseUltraCard")
             {
                 RaiseNewLogicEvent("NewCard");
+            }
+            if (key == "GeneratePet" || key == "BackPet" || key == "PetStarUp")
+            {
+                RaiseNewLogicEvent("NewPet");
             }
             if (key == "GetChestReward")
             {

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace IxdeZo.Data
 {
     /// <summary>
@@ -8,5 +10,12 @@ namespace IxdeZo.Data
     {
         public int PetID;
         public string PetName;
+        public PetQualityType Quality;
+        public PetMoveType MoveType;
+        /// <summary>Where the pet can be had, as its detail popup lists it.</summary>
+        public List<PetSourceType> ComeFrom = new List<PetSourceType>();
+        public string SkillName;
+        public string SkillDes;
+        public string SkillType;
     }
 }

@@ -1,24 +1,144 @@
+using System.Collections.Generic;
+
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// One pet of the pet table, with the state it has for the current hero.
+    /// One pet of the pet table, with the state it has for the current hero: its level, stars,
+    /// rank and colour.
     /// </summary>
     public class PetInfo
     {
         public int PetID;
         public string PetName;
         public PetState CurrentPetState;
+        public PetQualityType ThisQuality;
+        public PetMoveType PetMoveType;
+        public PetColorType ColorType;
+        public List<PetSourceType> PetComeFrom;
+        public List<PetSkillInfo> PetSkillList = new List<PetSkillInfo>();
+        public int CurrentLevel = 1;
+        public int CurrentStar;
+        public int PetRank;
 
         public PetInfo(PetData data)
         {
             PetID = data.PetID;
             PetName = data.PetName;
+            ThisQuality = data.Quality;
+            PetMoveType = data.MoveType;
+            PetComeFrom = data.ComeFrom;
+            PetSkillList.Add(new PetSkillInfo { Name = data.SkillName, Des = data.SkillDes, Type = data.SkillType });
         }
 
         /// <summary>The name as the player reads it: Name is its key in the localization tables.</summary>
         public string LocalName
         {
             get { return LocalizationHelper.FormatString(PetName); }
+        }
+
+        private bool IsOwned
+        {
+            get { return PetManager.Instance.CurrentPetList.Contains(this); }
+        }
+
+        private int FragNum
+        {
+            get { return PetManager.Instance.PetFragDic[this]; }
+        }
+
+        /// <summary>
+        /// The fragments that the next star takes (the first one summons the pet); -1 at the
+        /// highest star.
+        /// </summary>
+        public int NextStarUnlockNum
+        {
+            get
+            {
+                PetUpData row = LocalData.Instance.PetStarUpList.Find(t => t.CurLevel == CurrentStar);
+                return row == null ? -1 : row.NeedNum;
+            }
+        }
+
+        public bool IsPetStarAvailable
+        {
+            get { return IsOwned && NextStarUnlockNum != -1 && FragNum >= NextStarUnlockNum; }
+        }
+
+        /// <summary>The pet has a next level, and the hero holds the food it takes.</summary>
+        public bool IsPetLevelAvailable
+        {
+            get
+            {
+                PetUpData row = LocalData.Instance.PetLevelUpList.Find(t => t.CurLevel == CurrentLevel);
+                return IsOwned && row != null && ItemManager.Instance.GetItemNumById(PetManager.FeedItemId) >= row.NeedNum;
+            }
+        }
+
+        /// <summary>The skill has a next level, and the hero holds the food it takes.</summary>
+        public bool IsPetSkillAvailable
+        {
+            get
+            {
+                PetUpData row = LocalData.Instance.PetSkillUpList.Find(t => t.CurLevel == PetSkillList[0].CurLevel);
+                return IsOwned && row != null && ItemManager.Instance.GetItemNumById(PetManager.FeedItemId) >= row.NeedNum;
+            }
+        }
+
+        public bool HasRank
+        {
+            get { return PetRank > 0; }
+        }
+
+        /// <summary>The quality's highest rank (the skill power table's RankMaxLevel).</summary>
+        public bool IsMaxRank
+        {
+            get
+            {
+                PetSkillPowerData row = LocalData.Instance.PetSkillPowerDataList.Find(t => t.Quality == ThisQuality.ToString());
+                return row == null || PetRank >= row.RankMaxLevel;
+            }
+        }
+
+        /// <summary>The fragments that the next rank takes.</summary>
+        public int NextRankUpNum
+        {
+            get { return LocalData.Instance.PetRankUpList.Find(t => t.Id == PetID).NeedNum; }
+        }
+
+        public float RankLife
+        {
+            get { return PetManager.Instance.PetRankLife[PetID] * PetRank; }
+        }
+
+        public float RankAttack
+        {
+            get { return PetManager.Instance.PetRankAttack[PetID] * PetRank; }
+        }
+
+        /// <summary>
+        /// The power: the skill power of the pet's quality, raised by level, star and rank.
+        /// </summary>
+        public int FightPower
+        {
+            get
+            {
+                PetSkillPowerData row = LocalData.Instance.PetSkillPowerDataList.Find(t => t.Quality == ThisQuality.ToString());
+                int skill = row == null ? 0 : row.Value * PetSkillList[0].CurLevel;
+                return skill + CurrentLevel * 10 + CurrentStar * 50 + (int)(RankLife + RankAttack);
+            }
+        }
+
+        /// <summary>
+        /// Spends the fragments of the next star and raises it; casts "PetStarUp" with the old and
+        /// new values.
+        /// </summary>
+        public void StarUp()
+        {
+            PetInfo old = GetCopy();
+            PetManager.Instance.PetFragDic[this] -= NextStarUnlockNum;
+            CurrentStar++;
+            PetManager.Instance.SavePetData(out _);
+            MessageManager.Instance.CastEvent("Data", old, GetCopy(), "PetStarUp");
         }
 
         public PetInfo GetCopy()

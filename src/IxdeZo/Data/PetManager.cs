@@ -19,6 +19,14 @@ namespace IxdeZo.Data
         /// The unlocked assist slots, keyed from 1; an empty slot holds null.
         /// </summary>
         public Dictionary<int, PetInfo> CurrentPetSlot = new Dictionary<int, PetInfo>();
+        /// <summary>Each pet's life and attack gained by one rank, keyed by pet ID.</summary>
+        public Dictionary<int, float> PetRankLife = new Dictionary<int, float>();
+        public Dictionary<int, float> PetRankAttack = new Dictionary<int, float>();
+
+        /// <summary>The item that pets eat to rise in level and skill.</summary>
+        public const int FeedItemId = 30;
+        /// <summary>The item that a rebirth takes.</summary>
+        public const int RebornItemId = 45;
 
         [SingletonData("Init")]
         public override void InitLocalData()
@@ -26,6 +34,11 @@ namespace IxdeZo.Data
             foreach (PetData data in LocalData.Instance.AllPetData)
             {
                 AllPetList.Add(data.PetID, new PetInfo(data));
+            }
+            foreach (PetRankUpData data in LocalData.Instance.PetRankUpList)
+            {
+                PetRankLife.Add(data.Id, data.Life);
+                PetRankAttack.Add(data.Id, data.Attack);
             }
         }
 
@@ -65,8 +78,7 @@ namespace IxdeZo.Data
 
         public void AddPetFrag(int petId, int num)
         {
-            PetInfo pet = AllPetList[petId];
-            PetFragDic[pet] = (PetFragDic.ContainsKey(pet) ? PetFragDic[pet] : 0) + num;
+            PetFragDic[AllPetList[petId]] += num;
             SavePetData();
         }
 
@@ -98,12 +110,15 @@ namespace IxdeZo.Data
             List<PetSaveData> list = new List<PetSaveData>();
             foreach (PetInfo pet in AllPetList.Values)
             {
-                if (CurrentPetList.Contains(pet) || PetFragDic.ContainsKey(pet))
+                if (CurrentPetList.Contains(pet) || PetFragDic[pet] > 0)
                 {
                     PetSaveData data = new PetSaveData();
                     data.PetID = pet.PetID;
                     data.PetState = CurrentPetList.Contains(pet) ? pet.CurrentPetState.ToString() : string.Empty;
-                    data.FragNum = PetFragDic.ContainsKey(pet) ? PetFragDic[pet] : 0;
+                    data.FragNum = PetFragDic[pet];
+                    data.CurLevel = pet.CurrentLevel;
+                    data.CurStar = pet.CurrentStar;
+                    data.Rank = pet.PetRank;
                     list.Add(data);
                 }
             }
@@ -126,10 +141,10 @@ namespace IxdeZo.Data
                         pet.CurrentPetState = (PetState)Enum.Parse(typeof(PetState), data.PetState);
                         CurrentPetList.Add(pet);
                     }
-                    if (data.FragNum > 0)
-                    {
-                        PetFragDic.Add(pet, data.FragNum);
-                    }
+                    PetFragDic[pet] = data.FragNum;
+                    pet.CurrentLevel = data.CurLevel;
+                    pet.CurrentStar = data.CurStar;
+                    pet.PetRank = data.Rank;
                 }
             }
             List<PetSaveData> slotList = LocalSaveDataManager.Instance.LoadHeroDataList<PetSaveData>("_PetSlotData");
@@ -143,11 +158,99 @@ namespace IxdeZo.Data
             RefreshPetSlot();
         }
 
+        /// <summary>
+        /// Starts the hero's pets anew: none owned, no fragments, every pet at its first level and
+        /// star. The hero's pet list is this manager's CurrentPetList.
+        /// </summary>
         private void ClearHeroData()
         {
+            CurrentPetList = User.Me.CurHero.MyPetInfoList;
             CurrentPetList.Clear();
             PetFragDic.Clear();
             CurrentPetSlot.Clear();
+            foreach (PetInfo pet in AllPetList.Values)
+            {
+                PetFragDic.Add(pet, 0);
+                pet.CurrentPetState = PetState.Lock;
+                pet.CurrentLevel = 1;
+                pet.CurrentStar = 0;
+                pet.PetRank = 0;
+            }
+        }
+
+        /// <summary>
+        /// Summons a pet the hero does not have from the fragments its first star takes; false,
+        /// with a message, when the fragments are too few.
+        /// </summary>
+        public bool GeneratePet(PetInfo pet)
+        {
+            if (PetFragDic[pet] < pet.NextStarUnlockNum)
+            {
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_307"));
+                return false;
+            }
+            PetFragDic[pet] -= pet.NextStarUnlockNum;
+            pet.CurrentStar = 1;
+            GainPet(pet.PetID);
+            MessageManager.Instance.CastEvent("Data", "GeneratePet");
+            return true;
+        }
+
+        /// <summary>
+        /// Puts the pet of the slot back among the available pets and empties the slot.
+        /// </summary>
+        public void BackPet(int slotId)
+        {
+            CurrentPetSlot[slotId].CurrentPetState = PetState.Available;
+            CurrentPetSlot[slotId] = null;
+            SavePetData();
+            SavePetSlotData(out _);
+            MessageManager.Instance.CastEvent("Data", "BackPet");
+        }
+
+        /// <summary>
+        /// Raises the pet's rank with the fragments it takes; a message when it is at its highest
+        /// rank or the fragments are too few. Casts "PetRankUp".
+        /// </summary>
+        public void PetRankUp(PetInfo pet)
+        {
+            if (pet.IsMaxRank)
+            {
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_213"));
+                return;
+            }
+            if (PetFragDic[pet] < pet.NextRankUpNum)
+            {
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_307"));
+                return;
+            }
+            PetFragDic[pet] -= pet.NextRankUpNum;
+            pet.PetRank++;
+            SavePetData();
+            MessageManager.Instance.CastEvent("Data", "PetRankUp");
+        }
+
+        /// <summary>
+        /// A rebirth (its item already spent): the pet goes back to its first level, and the food
+        /// that its levels took is given back. Casts "RebornPet".
+        /// </summary>
+        public void RebornPetByItem(PetInfo pet)
+        {
+            int food = 0;
+            foreach (PetUpData row in LocalData.Instance.PetLevelUpList)
+            {
+                if (row.CurLevel < pet.CurrentLevel)
+                {
+                    food += row.NeedNum;
+                }
+            }
+            pet.CurrentLevel = 1;
+            SavePetData();
+            if (food > 0)
+            {
+                User.Me.CurHero.AddNewItem(ItemManager.Instance.AllItemDic[FeedItemId], food, RewardSourceType.Other);
+            }
+            MessageManager.Instance.CastEvent("Data", "RebornPet");
         }
     }
 }

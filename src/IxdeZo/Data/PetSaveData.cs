@@ -13,5 +13,8 @@ namespace IxdeZo.Data
         public string PetState;
         public int FragNum;
         public int SlotId;
+        public int CurLevel;
+        public int CurStar;
+        public int Rank;
     }
 }

@@ -154,6 +154,17 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// Puts the object under the parent with that local scale and position, and returns it.
+        /// </summary>
+        public static UnityEngine.GameObject AddPrefab(UnityEngine.Transform parent, UnityEngine.GameObject go, UnityEngine.Vector3 scale, UnityEngine.Vector3 position)
+        {
+            go.transform.parent = parent;
+            go.transform.localScale = scale;
+            go.transform.localPosition = position;
+            return go;
+        }
+
+        /// <summary>
         /// Opens the tips window that describes the reward.
         /// </summary>
         public static void ShowCommonRewardTips(CommonRewardData reward)

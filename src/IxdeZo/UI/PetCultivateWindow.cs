@@ -73,7 +73,7 @@ namespace IxdeZo.UI
 
         public void Register(string type)
         {
-            Singleton<Data.MessageManager>.Instance.AddListener(new Data.MessageDelegate(EventHandler), type);
+            Singleton<MessageManager>.Instance.AddListener(new Data.MessageDelegate(EventHandler), type);
         }
 
         public void Obsolete()
