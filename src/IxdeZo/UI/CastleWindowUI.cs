@@ -296,6 +296,8 @@ namespace IxdeZo.UI
 
             // The big map has its own handler, so it is not matched by name in ContentBtnClick.
             UIEventListener.Get(btn_bigMap).onClick = OpenBigMap;
+            // The pet window's start: no line of the game opens it by name.
+            UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_pet").gameObject).onClick = delegate { MMUIManager.Instance.OpenWindow("PetWindow"); };
         }
 
 

@@ -31,6 +31,7 @@ namespace IxdeZo.UI
         public void SetPet(PetInfo pet)
         {
             thePet = pet;
+            name = "petBook_" + pet.PetID;
             petIcon.spriteName = PetUIUtil.GetPetIconName(pet);
             frame.spriteName = PetUIUtil.GetPetFrameName(pet);
             label_name.text = pet.LocalName;
