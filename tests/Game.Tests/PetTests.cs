@@ -1,0 +1,49 @@
+using IxdeZo;
+using IxdeZo.Data;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("game")]
+    public class PetTests
+    {
+        private readonly GameFixture _game;
+
+        public PetTests(GameFixture game)
+        {
+            _game = game;
+        }
+
+        [Fact]
+        public void APetIsSummonedFromItsFragmentsRankedUpAndItsRebirthTakesItsStone()
+        {
+            _game.Command("click btn_pet");
+            Assert.Contains("label_fill  \"0/10\"", _game.Command("show petBook_1"));
+            _game.Command("click petBook_1");
+            _game.Command("click btn_starUp");
+            // Too few fragments: the summon is refused and the pet stays out of the hero's list.
+            Assert.Contains("LOCAL_TEXT_CS_307", _game.Command("show ShortPopUpWindow"));
+            Assert.Empty(User.Me.CurHero.MyPetInfoList);
+
+            PetManager.Instance.AddPetFrag(1, 20);
+            _game.Command("click btn_starUp");
+            PetInfo pet = PetManager.Instance.AllPetList[1];
+            Assert.Contains(pet, User.Me.CurHero.MyPetInfoList);
+            Assert.Equal(10, PetManager.Instance.PetFragDic[pet]);
+
+            _game.Command("click btn_petCultivate");
+            Assert.Contains("label_petName  \"Ember\"", _game.Command("show PetCultivateWindow"));
+            _game.Command("click detailPage_levelUp/btn_rankUp");
+            _game.Command("click PetRankUpPopup/btn_rankUp");
+            Assert.Equal(1, pet.PetRank);
+            Assert.Equal(5, PetManager.Instance.PetFragDic[pet]);
+            Assert.Contains("label_currentLife  \"100\"", _game.Command("show PetRankUpPopup"));
+            _game.Command("click PetRankUpPopup/btn_close");
+
+            _game.Command("click btn_reborn");
+            Assert.Contains("label_rebornPrice  \"0/1\"", _game.Command("show PetRebornPopup"));
+            _game.Command("click btn_confirm");
+            Assert.Contains("LOCAL_TEXT_CS_641", _game.Command("show ShortPopUpWindow"));
+        }
+    }
+}
