@@ -17,6 +17,8 @@ namespace Game.Tests
         [Fact]
         public void APetIsSummonedFromItsFragmentsRankedUpAndItsRebirthTakesItsStone()
         {
+            // The shared game may be on another window after the other tests: back to the hub.
+            FensaVel.UI.MMUIManager.Instance.OpenWindow("CastleWindow");
             _game.Command("click btn_pet");
             Assert.Contains("label_fill  \"0/10\"", _game.Command("show petBook_1"));
             _game.Command("click petBook_1");
