@@ -13,6 +13,7 @@ namespace UnityEngine
         internal bool isAsset;
         private bool _activeSelf = true;
 
+        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
 
         internal GameObject(string name, bool asset)
@@ -65,6 +66,16 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+        /// <summary>The first such component on this object or the nearest parent that has one.</summary>
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                object c = t.gameObject.GetComponent(typeof(T));
+                if (c != null) return (T)c;
+            }
+            return default(T);
+        }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
         public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
 

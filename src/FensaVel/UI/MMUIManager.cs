@@ -91,6 +91,8 @@ namespace FensaVel.UI
                 info.Window.InitEventListener();
             }
             info.Window.OnWindowOpen(hash ?? new Hashtable(), info);
+            // The tutorial's guiders start on a window's opening.
+            MessageManager.Instance.CastEvent("UI", "OpenWindow", MMUIHelper.Hash("WindowName", windowName));
         }
 
         public void CloseWindow(string windowName)
