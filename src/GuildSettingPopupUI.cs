@@ -2,6 +2,7 @@ using System.Collections;
 using System;
 using FensaVel.UI;
 using UnityEngine;
+using IxdeZo;
 using IxdeZo.Data;
 using IxdeZo.UI;
 /// <summary>

@@ -520,7 +520,8 @@ namespace IxdeZo.Data
 
     public enum GuildTechBonusType
     {
-        HP, Damage
+        HP, Damage,
+        HitPoint = HP
     }
     #endregion
 

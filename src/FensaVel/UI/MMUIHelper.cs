@@ -49,5 +49,16 @@ namespace FensaVel.UI
             }
             return hash;
         }
+
+        /// <summary>
+        /// Destroys every child of parent (at the end of the frame).
+        /// </summary>
+        public static void DestroyAllChildren(Transform parent)
+        {
+            foreach (Transform child in parent)
+            {
+                Object.Destroy(child.gameObject);
+            }
+        }
     }
 }

@@ -10,5 +10,6 @@ namespace IxdeZo.Data
         public string ValueDescribe; // the setting's name, e.g. CreateGuildCost
         public float CostValue;
         public float GetValue1; // the guild gold that a donation gives
+        public float GetValue2; // the guild exp that a donation gives
     }
 }

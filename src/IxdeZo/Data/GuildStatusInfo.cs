@@ -23,6 +23,16 @@ namespace IxdeZo.Data
         public GuildGiftModuleInfo GiftInfo;
 
         /// <summary>
+        /// The guild's highest level, at which GuildDataManager adds half a donation's guild gold.
+        /// </summary>
+        public const int MaxLevel = 10;
+
+        public bool IsMaxLevel
+        {
+            get { return BasicGuildData.GuildLevel >= MaxLevel; }
+        }
+
+        /// <summary>
         /// Not in a guild, with empty guild data and modules.
         /// </summary>
         public GuildStatusInfo()

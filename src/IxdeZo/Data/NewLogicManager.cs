@@ -21,6 +21,8 @@ namespace IxdeZo.Data
         public bool hasNewSign;
         public bool HasNewApply;
         public bool HasFriendsReward;
+        public bool IsNewGuildBossLoot;
+        public bool IsGuildTaskAvailable;
 
         /// <summary>
         /// A welcome task of a day already open is complete and not received, while the event runs.

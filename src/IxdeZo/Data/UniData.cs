@@ -14,5 +14,10 @@ namespace IxdeZo.Data
         /// The name of the server's time zone, shown after the server time.
         /// </summary>
         public string TimeZoneStr;
+
+        /// <summary>
+        /// The highest stage a hero must have cleared to join the guild battle.
+        /// </summary>
+        public int GuildBattleNeedMaxStage;
     }
 }

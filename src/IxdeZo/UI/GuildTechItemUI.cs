@@ -57,7 +57,7 @@ namespace IxdeZo.UI
 			shineK.SetActive (false);
 
 			//icon
-			if (data.bonusType == GuildTechType.GuildGoldRate) {
+			if (data.bonusType == GuildTechBonusType.HitPoint) {
 				GetComponent<UISprite> ().spriteName = "kj_1_" + data.techLevel;
 			} else {
 				GetComponent<UISprite> ().spriteName = "kj_2_" + data.techLevel;

@@ -22,5 +22,13 @@ namespace IxdeZo.UI
         {
             return Singleton<UpgradeManager>.Instance.GetHeroNickName(type, upgradeLevel);
         }
+
+        /// <summary>
+        /// The sprite of a head frame by its id.
+        /// </summary>
+        public static string GetHeadFrameSpriteName(int frameId)
+        {
+            return "headFrame_" + frameId;
+        }
     }
 }

@@ -1,0 +1,46 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    public class GuildTests
+    {
+        private const string Hub = "wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_consorita\nwait 1\n";
+
+        [Fact]
+        public void WithoutAGuildTheHeroCreatesOneAfterTheChecks()
+        {
+            var run = PlayerRun.Start(Hub + "show GuildScroll\nclick btn_create\nclick btn_createGuild\nshow ShortPopUpWindow\n" +
+                "type inputName Lions\nclick btn_createGuild\nclick btn_yes\nwait 1\nshow ShortPopUpWindow\n" +
+                "click btn_createGuild\nclick btn_yes\nwait 1\nshow GuildMainWindow\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            // The recommended guilds are listed; an empty name is refused here, a taken one by the server.
+            Assert.Contains("guildName  \"Iron Wolves\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_593\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_279\"", run.Screen);
+            Assert.Contains("[server] recv createAGuild {\"myUUID\":\"hero-aldren\",\"guildName\":\"Lions\",\"badgeID\":\"1\"", run.Log);
+            Assert.Contains("guildName  \"Lions\"", run.Screen.Substring(run.Screen.IndexOf("GuildMainWindow")));
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void AHeroSearchesJoinsAndDonates()
+        {
+            var run = PlayerRun.Start(Hub + "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n" +
+                "show GuildMainWindow/guildName\nclick btn_donate\nwait 1\nclick btn_donate2\nwait 1\nshow DonateLog/itemParent\n" +
+                "show btn_curGuildGold\nclick btn_donate2\nwait 1\nshow ShortPopUpWindow\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            Assert.Contains("[server] recv searchGuild {\"myUUID\":\"hero-aldren\",\"searchString\":\"owl\"}", run.Log);
+            Assert.Contains("[server] recv joinAGuild {\"myUUID\":\"hero-aldren\",\"targetGuildID\":\"12\"}", run.Log);
+            Assert.Contains("guildName  \"Night Owls\"", run.Screen);
+            // The second donation level costs diamonds and gives 60 guild gold; the refreshed log
+            // has two lines; the day's last chance is then used up.
+            Assert.Contains("[server] recv guildDonate {\"myUUID\":\"hero-aldren\",\"donateLvl\":\"2\",\"getGold\":\"60\",\"getExp\":\"100\"}", run.Log);
+            Assert.Equal(2, run.Screen.Split("GuildLogItem(Clone)").Length - 1);
+            Assert.Contains("goldLabel  \"60\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_290\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+    }
+}
