@@ -12,7 +12,6 @@ using IxdeZo.Data;
 using FensaVel;
 using FensaVel.UI;
 using DG.Tweening;
-using FensaVel.EventSystem;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public class ChooseGuildBadgePopup : MMUIBaseWindow {

@@ -150,12 +150,18 @@ namespace Player
                     yield return item;
         }
 
-        /// <summary>An object by its path from a root, or by the unique tail of that path.</summary>
+        /// <summary>An object by its path from a root, or by the unique tail of that path; "PATH#N" is
+        /// the Nth (from 1) of the objects that PATH names, such as the items of a list.</summary>
         public GameObject Find(string path)
         {
             var all = Active().ToList();
+            var hash = path.LastIndexOf('#');
+            int nth;
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) path = path.Substring(0, hash);
+            else nth = 0;
             var exact = all.Where(a => a.path == path).ToList();
             var matches = exact.Count > 0 ? exact : all.Where(a => a.path.EndsWith("/" + path)).ToList();
+            if (nth > 0 && nth <= matches.Count) return matches[nth - 1].go;
             if (matches.Count == 1) return matches[0].go;
             _output.WriteLine(matches.Count == 0 ? "no such object: " + path
                 : "more than one object is " + path + ": " + string.Join(", ", matches.Select(m => m.path)));

@@ -10,6 +10,7 @@ namespace Game.Tests
         public void WithoutAGuildTheHeroCreatesOneAfterTheChecks()
         {
             var run = PlayerRun.Start(Hub + "show GuildScroll\nclick btn_create\nclick btn_createGuild\nshow ShortPopUpWindow\n" +
+                "click btn_chooseBadge\nclick GuildBadgeIcon(Clone)#4\n" +
                 "type inputName Lions\nclick btn_createGuild\nclick btn_yes\nwait 1\nshow ShortPopUpWindow\n" +
                 "click btn_createGuild\nclick btn_yes\nwait 1\nshow GuildMainWindow\nquit\n");
 
@@ -18,17 +19,21 @@ namespace Game.Tests
             Assert.Contains("guildName  \"Iron Wolves\"", run.Screen);
             Assert.Contains("label_message  \"LOCAL_TEXT_CS_593\"", run.Screen);
             Assert.Contains("label_message  \"LOCAL_TEXT_CS_279\"", run.Screen);
-            Assert.Contains("[server] recv createAGuild {\"myUUID\":\"hero-aldren\",\"guildName\":\"Lions\",\"badgeID\":\"1\"", run.Log);
-            Assert.Contains("guildName  \"Lions\"", run.Screen.Substring(run.Screen.IndexOf("GuildMainWindow")));
+            Assert.Contains("[server] recv createAGuild {\"myUUID\":\"hero-aldren\",\"guildName\":\"Lions\",\"badgeID\":\"4\"", run.Log);
+            var main = run.Screen.Substring(run.Screen.IndexOf("GuildMainWindow"));
+            Assert.Contains("guildName  \"Lions\"", main);
+            Assert.Contains("guildIcon  sprite:5.8_tb_4", main);
             Assert.DoesNotContain("exception", run.Log);
         }
 
         [Fact]
-        public void AHeroSearchesJoinsAndDonates()
+        public void AHeroSearchesJoinsDonatesAndLearnsATech()
         {
             var run = PlayerRun.Start(Hub + "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n" +
-                "show GuildMainWindow/guildName\nclick btn_donate\nwait 1\nclick btn_donate2\nwait 1\nshow DonateLog/itemParent\n" +
-                "show btn_curGuildGold\nclick btn_donate2\nwait 1\nshow ShortPopUpWindow\nquit\n");
+                "show GuildMainWindow/guildName\nclick barButtonT\nclick GuildTechItem(Clone)#1\nclick btn_learn\nshow ShortPopUpWindow\nclick btn_back\n" +
+                "click btn_donate\nwait 1\nclick btn_donate2\nwait 1\nshow DonateLog/itemParent\n" +
+                "show btn_curGuildGold\nclick btn_donate2\nwait 1\nshow ShortPopUpWindow\n" +
+                "click btn_back\nclick barButtonT\nclick GuildTechItem(Clone)#1\nclick btn_learn\nwait 1\nshow GuildTechWindow\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
             Assert.Contains("[server] recv searchGuild {\"myUUID\":\"hero-aldren\",\"searchString\":\"owl\"}", run.Log);
@@ -40,6 +45,13 @@ namespace Game.Tests
             Assert.Equal(2, run.Screen.Split("GuildLogItem(Clone)").Length - 1);
             Assert.Contains("goldLabel  \"60\"", run.Screen);
             Assert.Contains("label_message  \"LOCAL_TEXT_CS_290\"", run.Screen);
+            // The first tier of the HP tech costs 50 guild gold: refused without gold, learned after the
+            // donation, which leaves 10 and gives +2% HP.
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_614\"", run.Screen);
+            Assert.Contains("[server] recv learnGuildTech {\"myUUID\":\"hero-aldren\",\"level\":\"1\",\"type\":\"HP\"}", run.Log);
+            var tech = run.Screen.Substring(run.Screen.LastIndexOf("GuildTechWindow"));
+            Assert.Contains("ggoldLabel  \"10\"", tech);
+            Assert.Contains("hplabel  \"+2%\"", tech);
             Assert.DoesNotContain("exception", run.Log);
         }
     }
