@@ -64,6 +64,17 @@ namespace IxdeZo.Data
             }
         }
 
+        /// <summary>The name and the description as the player reads them.</summary>
+        public string LocalName
+        {
+            get { return LocalizationHelper.FormatString(TaskNameTag); }
+        }
+
+        public string LocalDescription
+        {
+            get { return LocalizationHelper.FormatString(TaskDesTag); }
+        }
+
         public virtual string TaskSource
         {
             get

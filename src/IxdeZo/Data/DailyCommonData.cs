@@ -11,5 +11,6 @@ namespace IxdeZo.Data
 		public int LeftStageRushTime;
 		public int LeftDungeonStageRushTime;
 		public int PvpTime;
+		public int GuildTaskTimes;
 	}
 }

@@ -3,7 +3,7 @@ using LitJson;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The hero's daily counters (PvP tries left, black-store refreshes bought). They go back to
+    /// The hero's daily counters (PvP tries left, black-store and guild task refreshes bought). They go back to
     /// the day's start values when the server says a new day has begun, and are saved locally on
     /// every change.
     /// </summary>
@@ -12,6 +12,8 @@ namespace IxdeZo.Data
         private int _leftPvpRushTime;
 
         private int _blackStoreTimesNum;
+
+        private int _guildTaskRefreshTimes;
 
         public int LeftPvpRushTime
         {
@@ -29,6 +31,16 @@ namespace IxdeZo.Data
             set
             {
                 _blackStoreTimesNum = value;
+                Save();
+            }
+        }
+
+        public int GuildTaskRefreshTimes
+        {
+            get { return _guildTaskRefreshTimes; }
+            set
+            {
+                _guildTaskRefreshTimes = value;
                 Save();
             }
         }
@@ -61,6 +73,7 @@ namespace IxdeZo.Data
             {
                 _leftPvpRushTime = data.LeftPvpRushTime;
                 _blackStoreTimesNum = data.BlackStoreTimes_Num;
+                _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
             }
         }
 
@@ -72,6 +85,7 @@ namespace IxdeZo.Data
         {
             _leftPvpRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].PvpTime;
             _blackStoreTimesNum = 0;
+            _guildTaskRefreshTimes = 0;
             Save();
         }
 
@@ -80,6 +94,7 @@ namespace IxdeZo.Data
             DailyCommonSaveData data = new DailyCommonSaveData();
             data.LeftPvpRushTime = _leftPvpRushTime;
             data.BlackStoreTimes_Num = _blackStoreTimesNum;
+            data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }

@@ -41,6 +41,11 @@ namespace IxdeZo.Data
 			set;
 		}
 
+		public string TaskJumpKey {
+			get;
+			set;
+		}
+
 		public GuildTaskType TheTaskType {
 			get;
 			set;

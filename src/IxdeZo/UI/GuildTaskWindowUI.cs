@@ -235,7 +235,7 @@ namespace IxdeZo.UI
 					break;
 				case CommonRewardType.Item:
 					rw1n.text = data.RewardList [0].Item.LocalName;
-					rw1i.spriteName = ItemUIUtil.GetItemName (data.RewardList [0].Item);
+					rw1i.spriteName = ItemUIUtil.GetItemSpriteName (data.RewardList [0].Item);
 					break;
 				case CommonRewardType.Gold:
 					rw1n.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_7");
@@ -255,7 +255,7 @@ namespace IxdeZo.UI
 					break;
 				case CommonRewardType.Item:
 					rw2n.text = data.RewardList [1].Item.LocalName;
-					rw2i.spriteName = ItemUIUtil.GetItemName (data.RewardList [1].Item);
+					rw2i.spriteName = ItemUIUtil.GetItemSpriteName (data.RewardList [1].Item);
 					break;
 				case CommonRewardType.Gold:
 					rw2n.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_7");
