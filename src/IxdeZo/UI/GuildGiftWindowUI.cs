@@ -75,7 +75,7 @@ public class GuildGiftWindowUI : FensaVel.UI.MMUIBaseWindow {
     }
     
     public void Register(string type) {
-        Singleton<IxdeZo.Data.MessageManager>.Instance.AddListener(new IxdeZo.Data.MessageDelegate(this.EventHandler), type);
+        Singleton<MessageManager>.Instance.AddListener(new IxdeZo.Data.MessageDelegate(this.EventHandler), type);
     }
     
     public void Obsolete() {

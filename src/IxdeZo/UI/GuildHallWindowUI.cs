@@ -135,7 +135,7 @@ public class GuildHallWindowUI : FensaVel.UI.MMUIBaseWindow {
     }
     
     public void Register(string type) {
-        Singleton<IxdeZo.Data.MessageManager>.Instance.AddListener(new IxdeZo.Data.MessageDelegate(this.EventHandler), type);
+        Singleton<MessageManager>.Instance.AddListener(new IxdeZo.Data.MessageDelegate(this.EventHandler), type);
     }
     
     public void Obsolete() {
