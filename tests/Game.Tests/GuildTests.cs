@@ -7,12 +7,14 @@ namespace Game.Tests
         private const string Hub = "wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_consorita\nwait 1\n";
 
         [Fact]
-        public void WithoutAGuildTheHeroCreatesOneAfterTheChecks()
+        public void WithoutAGuildTheHeroCreatesOneAfterTheChecksAndSeesTheGifts()
         {
             var run = PlayerRun.Start(Hub + "show GuildScroll\nclick btn_create\nclick btn_createGuild\nshow ShortPopUpWindow\n" +
                 "click btn_chooseBadge\nclick GuildBadgeIcon(Clone)#4\n" +
                 "type inputName Lions\nclick btn_createGuild\nclick btn_yes\nwait 1\nshow ShortPopUpWindow\n" +
-                "click btn_createGuild\nclick btn_yes\nwait 1\nshow GuildMainWindow\nquit\n");
+                "click btn_createGuild\nclick btn_yes\nwait 1\nshow GuildMainWindow\n" +
+                "click barButtonG\nwait 1\nshow RequestScroll\nclick GeniusRequestItem0/btn_send\nshow ShortPopUpWindow\n" +
+                "click btn_request\nshow GuildGeniusRequestPopup\nclick acceptBtn\nshow GuildGeniusRequestPopup\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
             // The recommended guilds are listed; an empty name is refused here, a taken one by the server.
@@ -23,6 +25,13 @@ namespace Game.Tests
             var main = run.Screen.Substring(run.Screen.IndexOf("GuildMainWindow"));
             Assert.Contains("guildName  \"Lions\"", main);
             Assert.Contains("guildIcon  sprite:5.8_tb_4", main);
+            // Mira's request for Flame fragments is listed; Aldren has none to give, and no genius
+            // to ask for, so the request popup is empty and its accept button closes it.
+            Assert.Contains("geniusName  \"Flame\"", main);
+            Assert.Contains("explabel  \"3/10\"", main);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_582\"", main);
+            Assert.Contains("emptyInfo  \"\"", main);
+            Assert.EndsWith("no such object: GuildGeniusRequestPopup\n", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
 

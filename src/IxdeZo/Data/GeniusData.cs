@@ -16,5 +16,6 @@ namespace IxdeZo.Data
         public int UnlockNextLevelHonour;
         public int GiftNum;
         public int GuildGoldGet;
+        public int RequestNum;
     }
 }

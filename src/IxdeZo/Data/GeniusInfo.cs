@@ -30,7 +30,16 @@ namespace IxdeZo.Data
         /// The guild gold that giving one fragment earns.
         /// </summary>
         public int GuildGoldGet;
+        /// <summary>
+        /// How many fragments of it a guild request asks for.
+        /// </summary>
+        public int RequestNum;
         public int CurLevel;
+
+        public int CurrentLevel
+        {
+            get { return CurLevel; }
+        }
 
         public GeniusInfo(GeniusData data)
         {
@@ -44,6 +53,7 @@ namespace IxdeZo.Data
             unlockNextLevelHonour = data.UnlockNextLevelHonour;
             GiftNum = data.GiftNum;
             GuildGoldGet = data.GuildGoldGet;
+            RequestNum = data.RequestNum;
         }
 
         /// <summary>The name as the player reads it: Name is its key in the localization tables.</summary>

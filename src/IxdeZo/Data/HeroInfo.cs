@@ -59,7 +59,8 @@ namespace IxdeZo.Data
         /// </summary>
         public Dictionary<int, GeniusInfo> GeniusSlotInfo = new Dictionary<int, GeniusInfo>();
         /// <summary>
-        /// Genius ID to the count of its fragments.
+        /// Genius ID to the count of its fragments; every genius of the table has an entry, as
+        /// the callers read it by ID.
         /// </summary>
         public Dictionary<int, int> GeniusFragList = new Dictionary<int, int>();
         public List<FashionInfo> BagFashionList = new List<FashionInfo>();
@@ -76,6 +77,7 @@ namespace IxdeZo.Data
         {
             HeroUUID = data["HeroUUID"].ToString();
             UserHeroName = data["Name"].ToString();
+            Singleton<GeniusManager>.Instance.AllGeniusList.ForEach(g => GeniusFragList[g.Id] = 0);
             HeroType = (HeroType)Enum.Parse(typeof(HeroType), data["HeroType"].ToString());
             CurLevel = (int)ReadOptional(data, "CurLevel");
             CurExp = ReadOptional(data, "CurExp");
@@ -470,10 +472,9 @@ namespace IxdeZo.Data
                 {
                     GeniusSlotInfo.Add(data.SlotId, GeniusList.Find(t => t.Id == data.GeniusId));
                 }
-                GeniusFragList.Clear();
                 foreach (GeniusFragSaveData data in saves.LoadHeroDataList<GeniusFragSaveData>("_GeniusFrag"))
                 {
-                    GeniusFragList.Add(data.Id, data.Num);
+                    GeniusFragList[data.Id] = data.Num;
                 }
             }
         }
