@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using FensaVel.UI;
 using UnityEngine;
+using IxdeZo;
 using IxdeZo.Data;
 using IxdeZo.UI;
 

@@ -32,6 +32,7 @@ public static class IxviVexDataLog
     public enum ConsumeChangeType
     {
         Other,
+        GuildStorePurchase,
     }
 
     public static void LogLoginOff(int type, int value)

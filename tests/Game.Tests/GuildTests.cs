@@ -72,5 +72,28 @@ namespace Game.Tests
             Assert.Contains("title  \"GUILD_TASK_NAME_4\"", tasks[tasks.Length - 1]);
             Assert.DoesNotContain("exception", run.Log);
         }
+
+        [Fact]
+        public void TheGuildStorePageSellsForGuildGoldAndRefreshes()
+        {
+            var run = PlayerRun.Start(Hub + "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n" +
+                "click btn_donate\nwait 1\nclick btn_donate2\nwait 1\nclick btn_back\nclick btn_shop\n" +
+                "click GuildStoreItem(Clone)/btn_purchase#1\nshow StoreWindow\nclick GuildStoreItem(Clone)/btn_purchase#2\nshow ShortPopUpWindow\n" +
+                "click GuildPage/btn_refresh\nshow GuildPage\nclick GuildPage/btn_back\nshow GuildMainWindow/guildName\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            // The 60 guild gold of the donation buy the first item (30), which is then sold out; the
+            // second (70) is refused; the day's first refresh is free and puts the first item back.
+            var pages = run.Screen.Split("GuildPage");
+            Assert.Contains("label_guildCoin  \"30\"", pages[1]);
+            Assert.Contains("soldOut", pages[1]);
+            Assert.Contains("[server] recv storeResult {\"myUUID\":\"hero-aldren\",\"storeType\":\"guildStore\",\"usedItemType\":\"GuildGold\",\"itemName\":\"Stamina potion\",\"price\":30", run.Log);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_373\"", run.Screen);
+            Assert.DoesNotContain("soldOut", pages[2]);
+            Assert.Contains("label_refreshPrice  \"30\"", pages[2]);
+            // Back returns to the guild window that opened the store.
+            Assert.Contains("guildName  \"Stand-in Guild\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
     }
 }

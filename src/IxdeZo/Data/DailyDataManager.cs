@@ -3,7 +3,7 @@ using LitJson;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The hero's daily counters (PvP tries left, black-store and guild task refreshes bought). They go back to
+    /// The hero's daily counters (PvP tries left, black-store, guild task and guild store refreshes bought). They go back to
     /// the day's start values when the server says a new day has begun, and are saved locally on
     /// every change.
     /// </summary>
@@ -14,6 +14,8 @@ namespace IxdeZo.Data
         private int _blackStoreTimesNum;
 
         private int _guildTaskRefreshTimes;
+
+        private int _guildStoreRefreshTime;
 
         public int LeftPvpRushTime
         {
@@ -45,6 +47,39 @@ namespace IxdeZo.Data
             }
         }
 
+        public int GuildStoreRefreshTime
+        {
+            get { return _guildStoreRefreshTime; }
+            set
+            {
+                _guildStoreRefreshTime = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// Pays today's next guild store or guild task refresh in diamonds and counts it; with too
+        /// few diamonds it says so and refuses.
+        /// </summary>
+        public bool IsRefreshTimeAvailable(PurchaseTimesType type)
+        {
+            int times = type == PurchaseTimesType.GuildStore ? _guildStoreRefreshTime : _guildTaskRefreshTimes;
+            int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, times);
+            if (!RewardHelper.IsCostAvailable(UsedItemType.Diamond, price, LocalizationHelper.FormatString("LOCAL_TEXT_CS_600"), IxviVexDataLog.ConsumeChangeType.Other))
+            {
+                return false;
+            }
+            if (type == PurchaseTimesType.GuildStore)
+            {
+                GuildStoreRefreshTime += 1;
+            }
+            else
+            {
+                GuildTaskRefreshTimes += 1;
+            }
+            return true;
+        }
+
         [SingletonData("InitEventListener")]
         public override void InitEventListener()
         {
@@ -74,6 +109,7 @@ namespace IxdeZo.Data
                 _leftPvpRushTime = data.LeftPvpRushTime;
                 _blackStoreTimesNum = data.BlackStoreTimes_Num;
                 _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
+                _guildStoreRefreshTime = data.GuildStoreRefreshTime;
             }
         }
 
@@ -86,6 +122,7 @@ namespace IxdeZo.Data
             _leftPvpRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].PvpTime;
             _blackStoreTimesNum = 0;
             _guildTaskRefreshTimes = 0;
+            _guildStoreRefreshTime = 0;
             Save();
         }
 
@@ -95,6 +132,7 @@ namespace IxdeZo.Data
             data.LeftPvpRushTime = _leftPvpRushTime;
             data.BlackStoreTimes_Num = _blackStoreTimesNum;
             data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
+            data.GuildStoreRefreshTime = _guildStoreRefreshTime;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }

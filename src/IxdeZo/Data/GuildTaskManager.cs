@@ -206,15 +206,10 @@ namespace IxdeZo.Data
         /// <summary>Draws all three slots again, for today's refresh price in diamonds.</summary>
         public void RefreshAllTask()
         {
-            int price = GuildRefreshPrice;
-            if (User.Me.CurHero.Diamond < price)
+            if (!Singleton<DailyDataManager>.Instance.IsRefreshTimeAvailable(PurchaseTimesType.GuildTask))
             {
-                // The donation's "too few diamonds" text.
-                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_600"));
                 return;
             }
-            User.Me.CurHero.Diamond -= price;
-            Singleton<DailyDataManager>.Instance.GuildTaskRefreshTimes += 1;
             for (int slot = 1; slot <= 3; slot++)
             {
                 CurrentGuildTaskDic[slot] = null;

@@ -7,5 +7,6 @@ namespace IxdeZo.Data
     {
         BlackStore,
         GuildTask,
+        GuildStore,
     }
 }

@@ -125,11 +125,17 @@ namespace IxdeZo.Data
         public static bool IsCostAvailable(UsedItemType type, int price, string lackMessage, IxviVexDataLog.ConsumeChangeType consumeType)
         {
             HeroInfo hero = User.Me.CurHero;
-            float has = type == UsedItemType.Gold ? hero.Gold : type == UsedItemType.Diamond ? hero.Diamond : 0;
+            float has = type == UsedItemType.Gold ? hero.Gold : type == UsedItemType.Diamond ? hero.Diamond
+                : type == UsedItemType.GuildGold ? (int)Singleton<GuildDataManager>.Instance.MyGuildGoldNumber : 0;
             if (has < price)
             {
                 MessageHelper.ShowShortMessage(lackMessage);
                 return false;
+            }
+            if (type == UsedItemType.GuildGold)
+            {
+                Singleton<GuildDataManager>.Instance.MyGuildGoldNumber -= price;
+                return true;
             }
             if (type == UsedItemType.Gold)
             {

@@ -43,6 +43,13 @@ namespace IxdeZo.Data
             MonoSingleton<ServerManager>.Instance.Send("commonStoreData", data);
         }
 
+        public void SaveGuildStoreData(List<GuildStoreSaveData> storeList)
+        {
+            JsonData data = Json.GetJsonDataWithUUID();
+            data["GuildStoreData"] = JsonHelper.Serialize(storeList);
+            MonoSingleton<ServerManager>.Instance.Send("guildStoreData", data);
+        }
+
         public void SaveUpgradeData(UpgradeSaveData upgradeData)
         {
             JsonData data = Json.GetJsonDataWithUUID();
