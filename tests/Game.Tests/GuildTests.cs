@@ -42,7 +42,7 @@ namespace Game.Tests
                 "show GuildMainWindow/guildName\nclick barButtonT\nclick GuildTechItem(Clone)#1\nclick btn_learn\nshow ShortPopUpWindow\nclick btn_back\n" +
                 "click btn_donate\nwait 1\nclick btn_donate2\nwait 1\nshow DonateLog/itemParent\n" +
                 "show btn_curGuildGold\nclick btn_donate2\nwait 1\nshow ShortPopUpWindow\n" +
-                "click btn_back\nclick barButtonT\nclick GuildTechItem(Clone)#1\nclick btn_learn\nwait 1\nshow GuildTechWindow\n" +
+                "click btn_back\nshow barButtonTsk\nclick barButtonT\nclick GuildTechItem(Clone)#1\nclick btn_learn\nwait 1\nshow GuildTechWindow\n" +
                 "click btn_back\nclick barButtonTsk\nshow GuildTaskWindow\nclick Task1/btn_accept\nclick Task2/btn_accept\nclick Task3/btn_accept\n" +
                 "show GuildTaskWindow\nquit\n");
 
@@ -63,8 +63,9 @@ namespace Game.Tests
             var tech = run.Screen.Substring(run.Screen.LastIndexOf("GuildTechWindow"));
             Assert.Contains("ggoldLabel  \"10\"", tech);
             Assert.Contains("hplabel  \"+2%\"", tech);
-            // The day's donation completes the donation task, whose slot gets the fourth task once
-            // its reward is taken; the other two tasks are not done.
+            // The day's donation completes the donation task (the task button shows its badge), whose
+            // slot gets the fourth task once its reward is taken; the other two tasks are not done.
+            Assert.Contains("barButtonTsk\n  haveNew  sprite:haveNew", run.Screen);
             var tasks = run.Screen.Split("GuildTaskWindow");
             Assert.Contains("title  \"GUILD_TASK_NAME_1\"", tasks[tasks.Length - 2]);
             Assert.Equal(1, tasks[tasks.Length - 2].Split("      get").Length - 1);

@@ -29,6 +29,11 @@ namespace IxdeZo.Data
             get { return MonoSingleton<LocalData>.Instance.DailyCommonData[0].GuildTaskTimes; }
         }
 
+        public bool HasTaskToReceive
+        {
+            get { return FinishedGuildTaskList.Count < GuildDailyTimes && CurrentGuildTaskDic.Values.Any(t => t != null && t.IsCompleted); }
+        }
+
         /// <summary>The diamonds that the next refresh of all three tasks costs today.</summary>
         public int GuildRefreshPrice
         {

@@ -22,7 +22,14 @@ namespace IxdeZo.Data
         public bool HasNewApply;
         public bool HasFriendsReward;
         public bool IsNewGuildBossLoot;
-        public bool IsGuildTaskAvailable;
+
+        /// <summary>
+        /// A guild task is completed and waits for its reward, while the day's tasks last.
+        /// </summary>
+        public bool IsGuildTaskAvailable
+        {
+            get { return Singleton<GuildTaskManager>.Instance.HasTaskToReceive; }
+        }
 
         /// <summary>
         /// A welcome task of a day already open is complete and not received, while the event runs.
