@@ -3,9 +3,9 @@ using LitJson;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The hero's daily counters (PvP tries left, black-store, guild task and guild store refreshes bought). They go back to
-    /// the day's start values when the server says a new day has begun, and are saved locally on
-    /// every change.
+    /// The hero's daily counters (PvP tries left, black-store, guild task and guild store
+    /// refreshes bought). They go back to the day's start values when the server says a new day
+    /// has begun, and are saved locally on every change.
     /// </summary>
     public class DailyDataManager : Singleton<DailyDataManager>
     {
