@@ -80,7 +80,8 @@ namespace Game.Tests
             var run = PlayerRun.Start(Hub + "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n" +
                 "click btn_donate\nwait 1\nclick btn_donate2\nwait 1\nclick btn_back\nclick btn_shop\n" +
                 "click GuildStoreItem(Clone)/btn_purchase#1\nshow StoreWindow\nclick GuildStoreItem(Clone)/btn_purchase#2\nshow ShortPopUpWindow\n" +
-                "click GuildPage/btn_refresh\nshow GuildPage\nclick GuildPage/btn_back\nshow GuildMainWindow/guildName\nquit\n");
+                "click GuildPage/btn_refresh\nshow GuildPage\nclick GuildPage/btn_back\nshow GuildMainWindow/guildName\n" +
+                "click btn_back\nclick btn_consorita\nwait 1\nshow GuildMainWindow/leaderName\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
             // The 60 guild gold of the donation buy the first item (30), which is then sold out; the
@@ -92,8 +93,11 @@ namespace Game.Tests
             Assert.Contains("label_message  \"LOCAL_TEXT_CS_373\"", run.Screen);
             Assert.DoesNotContain("soldOut", pages[2]);
             Assert.Contains("label_refreshPrice  \"30\"", pages[2]);
-            // Back returns to the guild window that opened the store.
+            // Back returns to the guild window that opened the store; from the hub, a hero in a guild
+            // goes to it through the server's guild data.
             Assert.Contains("guildName  \"Stand-in Guild\"", run.Screen);
+            Assert.Contains("[server] recv initGuildMainDataWithoutMemberList {\"myUUID\":\"hero-aldren\"}", run.Log);
+            Assert.EndsWith("leaderName  \"Aldren\"\n", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
     }
