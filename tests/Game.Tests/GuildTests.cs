@@ -71,6 +71,8 @@ namespace Game.Tests
             Assert.Equal(1, tasks[tasks.Length - 2].Split("      get").Length - 1);
             Assert.DoesNotContain("GUILD_TASK_NAME_1", tasks[tasks.Length - 1]);
             Assert.Contains("title  \"GUILD_TASK_NAME_4\"", tasks[tasks.Length - 1]);
+            // Its rewards include 30 guild gold, added to the 10 that the tech left.
+            Assert.Contains("goldLabel  \"40\"", tasks[tasks.Length - 1]);
             Assert.DoesNotContain("exception", run.Log);
         }
 

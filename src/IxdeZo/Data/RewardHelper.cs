@@ -14,9 +14,9 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Adds the reward to what the current hero has, and saves it. Guild gold, courage
-        /// essence, soul coins, VIP value and fashion vouchers are kept by other modules and are
-        /// not granted here.
+        /// Adds the reward to what the current hero has, and saves it; guild gold goes to the
+        /// guild's purse. Courage essence, soul coins, VIP value and fashion vouchers are kept by
+        /// other modules and are not granted here.
         /// </summary>
         public static void GetReward(CommonRewardData reward, RewardSourceType source)
         {
@@ -35,6 +35,9 @@ namespace IxdeZo.Data
                     hero.CurrentHonour += reward.Value;
                     hero.TotalHonour += reward.Value;
                     hero.SaveCommonData();
+                    break;
+                case CommonRewardType.GuildGold:
+                    Singleton<GuildDataManager>.Instance.MyGuildGoldNumber += reward.Value;
                     break;
                 case CommonRewardType.Melten:
                     hero.MeltValue += reward.Value;
