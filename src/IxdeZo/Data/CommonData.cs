@@ -17,9 +17,15 @@ namespace IxdeZo.Data
         /// </summary>
         public Dictionary<int, ObscuredInt> SkillLevelUpDic = new Dictionary<int, ObscuredInt>();
 
+        /// <summary>
+        /// The friend coins that one friend's gift brings (UniData's setting).
+        /// </summary>
+        public int SendFriendCoinNumOnce;
+
         [SingletonData("Init")]
         public override void InitLocalData()
         {
+            SendFriendCoinNumOnce = MonoSingleton<UniData>.Instance.SendFriendCoinNumOnce;
             AttriPointDic.Clear();
             foreach (AttriPointData data in MonoSingleton<LocalData>.Instance.AttriPointDataList)
             {

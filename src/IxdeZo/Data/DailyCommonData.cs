@@ -11,5 +11,7 @@ namespace IxdeZo.Data
 		public int LeftStageRushTime;
 		public int LeftDungeonStageRushTime;
 		public int PvpTime;
+		public int FriCoinSendTime;
+		public int FriCoinReceiveTime;
 	}
 }

@@ -26,5 +26,7 @@ namespace IxdeZo.Data
 		public int DressStoreRefreshTime;
 		public int WorldStoreRefreshTime;
 		public int BattleStoreRefreshTime;
+		public int LeftFriCoinSendTime;
+		public int LeftFriCoinReceiveTime;
 	}
 }

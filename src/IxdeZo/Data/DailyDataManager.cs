@@ -3,7 +3,8 @@ using LitJson;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The hero's daily counters (PvP tries left, black-store refreshes bought). They go back to
+    /// The hero's daily counters (PvP tries left, black-store refreshes bought, friend coins that
+    /// may still be sent and taken). They go back to
     /// the day's start values when the server says a new day has begun, and are saved locally on
     /// every change.
     /// </summary>
@@ -12,6 +13,30 @@ namespace IxdeZo.Data
         private int _leftPvpRushTime;
 
         private int _blackStoreTimesNum;
+
+        private int _leftFriCoinSendTime;
+
+        private int _leftFriCoinReceiveTime;
+
+        public int LeftFriCoinSendTime
+        {
+            get { return _leftFriCoinSendTime; }
+            set
+            {
+                _leftFriCoinSendTime = value;
+                Save();
+            }
+        }
+
+        public int LeftFriCoinReceiveTime
+        {
+            get { return _leftFriCoinReceiveTime; }
+            set
+            {
+                _leftFriCoinReceiveTime = value;
+                Save();
+            }
+        }
 
         public int LeftPvpRushTime
         {
@@ -61,16 +86,21 @@ namespace IxdeZo.Data
             {
                 _leftPvpRushTime = data.LeftPvpRushTime;
                 _blackStoreTimesNum = data.BlackStoreTimes_Num;
+                _leftFriCoinSendTime = data.LeftFriCoinSendTime;
+                _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
             }
         }
 
         /// <summary>
         /// Applies the daily refresh: the PvP tries go back to the day's allowance (the PvpTime of
-        /// the DailyCommonData table) and the bought refreshes to 0.
+        /// the DailyCommonData table), so do the friend coins (its FriCoinSendTime and
+        /// FriCoinReceiveTime), and the bought refreshes go to 0.
         /// </summary>
         public void ConfirmRefresh()
         {
             _leftPvpRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].PvpTime;
+            _leftFriCoinSendTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].FriCoinSendTime;
+            _leftFriCoinReceiveTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].FriCoinReceiveTime;
             _blackStoreTimesNum = 0;
             Save();
         }
@@ -80,6 +110,8 @@ namespace IxdeZo.Data
             DailyCommonSaveData data = new DailyCommonSaveData();
             data.LeftPvpRushTime = _leftPvpRushTime;
             data.BlackStoreTimes_Num = _blackStoreTimesNum;
+            data.LeftFriCoinSendTime = _leftFriCoinSendTime;
+            data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }

@@ -20,6 +20,18 @@ namespace IxdeZo.Data
         public int upgradeLevel;
         public int CurMaxStage;
         public int BonusScore;
+        public int RebornLevel;
+        public int FrameID;
+        public string GuildName = string.Empty;
+        public System.Collections.Generic.Dictionary<int, GeniusInfo> GeniusSlotInfo = new System.Collections.Generic.Dictionary<int, GeniusInfo>();
+
+        /// <summary>
+        /// The upgrade and rebirth levels together, which name the class's nickname.
+        /// </summary>
+        public int TotalLevel
+        {
+            get { return upgradeLevel + RebornLevel; }
+        }
 
         public PvpSimpleInfo()
         {
@@ -58,6 +70,43 @@ namespace IxdeZo.Data
             upgradeLevel = ReadOptional(data, "UpgradeLevel");
             CurMaxStage = ReadOptional(data, "CurMaxStage");
             BonusScore = ReadOptional(data, "BonusScore");
+        }
+
+        /// <summary>
+        /// The profile's genius slots ("GeniusSlot": slot number to genius id), where present.
+        /// </summary>
+        public void RefreshGeniusSlot(JsonData data)
+        {
+            GeniusSlotInfo.Clear();
+            if (data.ContainsKey("GeniusSlot"))
+            {
+                foreach (string slot in data["GeniusSlot"].Keys)
+                {
+                    GeniusSlotInfo[int.Parse(slot)] = Singleton<GeniusManager>.Instance.GetGeniusInfoById(int.Parse(data["GeniusSlot"][slot].ToString()));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The profile's fashion, which this client's popup does not show.
+        /// </summary>
+        public void RefreshFashionData(JsonData data)
+        {
+        }
+
+        /// <summary>
+        /// The profile's pets, which this client's popup does not show.
+        /// </summary>
+        public void RefreshPetData(JsonData data)
+        {
+        }
+
+        /// <summary>
+        /// The profile's guild name ("GuildName"), where present.
+        /// </summary>
+        public void RefreshGuildData(JsonData data)
+        {
+            GuildName = data.ContainsKey("GuildName") ? data["GuildName"].ToString() : string.Empty;
         }
 
         private static int ReadOptional(JsonData data, string key)

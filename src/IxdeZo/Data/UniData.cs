@@ -14,5 +14,20 @@ namespace IxdeZo.Data
         /// The name of the server's time zone, shown after the server time.
         /// </summary>
         public string TimeZoneStr;
+
+        /// <summary>
+        /// The most friends that a hero may have.
+        /// </summary>
+        public int FriendLimit;
+
+        /// <summary>
+        /// The level from which a hero may chat.
+        /// </summary>
+        public int MinChatLevel;
+
+        /// <summary>
+        /// The friend coins that one friend's gift brings.
+        /// </summary>
+        public int SendFriendCoinNumOnce;
     }
 }

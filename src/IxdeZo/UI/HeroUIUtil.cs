@@ -22,5 +22,27 @@ namespace IxdeZo.UI
         {
             return Singleton<UpgradeManager>.Instance.GetHeroNickName(type, upgradeLevel);
         }
+
+        /// <summary>
+        /// The head sprite of the hero's class (as the chat's player card shows it).
+        /// </summary>
+        public static string GetHeroHeadIconName(HeroType type)
+        {
+            switch (type)
+            {
+                case HeroType.Knight: return "ding_2_1";
+                case HeroType.Warrior: return "ding_2_2";
+                case HeroType.Archer: return "ding_2_3";
+                default: return "ding_2_4";
+            }
+        }
+
+        /// <summary>
+        /// The sprite of a head frame by its id.
+        /// </summary>
+        public static string GetHeadFrameSpriteName(int frameId)
+        {
+            return "headFrame_" + frameId;
+        }
     }
 }

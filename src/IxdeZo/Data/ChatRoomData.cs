@@ -1,0 +1,9 @@
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// A chat room of the room list (a row of the list holds two).
+    /// </summary>
+    public class ChatRoomData
+    {
+    }
+}
