@@ -6,9 +6,7 @@ namespace UnityEngine
     public static class Input
     {
         public static bool GetKeyDown(KeyCode key) { return false; }
-
         public static bool GetKeyUp(KeyCode key) { return false; }
-
         public static Vector3 mousePosition { get { return new Vector3(0, 0, 0); } }
     }
 }
