@@ -10,9 +10,17 @@ public static class NGUIText
     /// <summary>The size that measuring uses, set from fontSize by Update.</summary>
     public static int finalSize = 16;
 
+    /// <summary>The width that a label's text may take; there is no wrapping here, so nothing reads it.</summary>
+    public static int regionWidth;
+
     public static void Update(bool request)
     {
         finalSize = fontSize;
+    }
+
+    public static void Update()
+    {
+        Update(true);
     }
 
     /// <summary>The printed width (widest line) and height (lines times the size) of the text.</summary>

@@ -9,6 +9,9 @@ public class UIButton : MonoBehaviour
     /// <summary>The sprite that the button shows in its normal state.</summary>
     public string normalSprite;
 
+    /// <summary>The colour of the button's target in its normal state.</summary>
+    public Color defaultColor = Color.white;
+
     [SerializeField]
     private bool mIsEnabled = true;
 

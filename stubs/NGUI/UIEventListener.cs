@@ -5,7 +5,12 @@ public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
 
+    public delegate void BoolDelegate(GameObject go, bool state);
+
     public VoidDelegate onClick;
+
+    /// <summary>Set by the game for a press and release; the Player only taps, so nothing presses here.</summary>
+    public BoolDelegate onPress;
 
     private void OnClick()
     {

@@ -9,6 +9,19 @@ public class UILabel : UIWidget
 
     public string text { get { return mText; } set { mText = value ?? string.Empty; } }
 
+    public int fontSize { get { return mFontSize; } set { mFontSize = value; } }
+
+    /// <summary>The printed size of the text at this label's font size.</summary>
+    public UnityEngine.Vector2 TextLength
+    {
+        get
+        {
+            UpdateNGUIText();
+            NGUIText.Update();
+            return NGUIText.CalculatePrintedSize(mText);
+        }
+    }
+
     /// <summary>Pushes this label's font settings into NGUIText, for measuring text as this label prints it.</summary>
     public void UpdateNGUIText()
     {

@@ -5,4 +5,7 @@ public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
     public int height = 100;
+    public int width = 100;
+    /// <summary>The drawing order among the widgets of a panel.</summary>
+    public int depth;
 }

@@ -5,5 +5,6 @@ namespace IxdeZo.Data
     /// </summary>
     public class ChatRoomData
     {
+        public string RoomName;
     }
 }

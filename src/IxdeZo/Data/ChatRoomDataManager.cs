@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using FensaVel.UI;
 using IxdeZo.UI;
 using LitJson;
 using UnityEngine;
@@ -7,15 +6,23 @@ using UnityEngine;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The chat: the lines of the room that the hero is in (sent with "sendChatMessage", pushed by
-    /// the server as "chatMessage"), the emotions that a line may hold, the hero's black list and
-    /// the last two lines that it sent. Each new line is cast on "Data" as "NewChatLine".
+    /// The chat rooms: the lines of the room that is shown (sent with "sendChatMessage", pushed by
+    /// the server as "chatMessage"; each new line is cast on "Data" as "NewChatLine"), the emotions
+    /// that a line may hold, the last two lines that the hero sent, the red packs sent into the
+    /// rooms and the hero's black list (kept in the hero's local saves).
     /// </summary>
     public class ChatRoomDataManager : Singleton<ChatRoomDataManager>
     {
-        public List<ChatLineData> ChatLineList = new List<ChatLineData>();
-        public List<string> BlackList = new List<string>();
+        private const string BlackListKey = "BlackList";
+
+        /// <summary>
+        /// Whether the guild's room is shown rather than the world's.
+        /// </summary>
         public bool isInGuildRoom;
+
+        private List<BlackListInfo> _blackList;
+
+        public List<ChatLineData> ChatLineList = new List<ChatLineData>();
         public ChatterAuthor MyAuthor = ChatterAuthor.normal;
         public string p1chatline;
         public string p2chatline;
@@ -26,29 +33,57 @@ namespace IxdeZo.Data
         public float EmotionTopThreshold = float.MaxValue;
         public float EmotionBottomThreshold = float.MinValue;
 
-        [SingletonData("InitEventListener", new string[] { })]
+        /// <summary>
+        /// The room shown, the lines of a red pack's takers and the red pack that the hero opened
+        /// (the red-pack popups read them).
+        /// </summary>
+        public ChatRoomData CurrentRoomData = new ChatRoomData();
+        public List<ChatLineData> RedPackResultList = new List<ChatLineData>();
+        public LuckyPackState waitingPack;
+
+        [SingletonData("InitEventListener")]
         public override void InitEventListener()
         {
             MonoSingleton<ServerManager>.Instance.OnServerMessageEvent += OnServerMessage;
         }
 
-        private void OnServerMessage(string eventName, JsonData data)
+        [SingletonData("NewHeroData")]
+        public override void InitNewHeroData()
         {
-            if (eventName != "chatMessage")
+            _blackList = null;
+        }
+
+        public List<BlackListInfo> BlackList
+        {
+            get
+            {
+                if (_blackList == null)
+                {
+                    _blackList = LocalSaveDataManager.Instance.LoadHeroDataList<BlackListInfo>(BlackListKey) ?? new List<BlackListInfo>();
+                }
+                return _blackList;
+            }
+        }
+
+        /// <summary>
+        /// The sender's lines leave the chat, and its later lines are not taken.
+        /// </summary>
+        public void AddToBlackList(string uuid, string name, HeroType heroType)
+        {
+            ChatLineList.RemoveAll(line => line.SenderUUID == uuid);
+            Singleton<MessageManager>.Instance.CastEvent("Data", "NewChatLine");
+            if (BlackList.Exists(t => t.UUID == uuid))
             {
                 return;
             }
-            string senderUUID = data["SenderUUID"].ToString();
-            if (BlackList.Contains(senderUUID))
-            {
-                return;
-            }
-            HeroType type = (HeroType)System.Enum.Parse(typeof(HeroType), data["HeroType"].ToString());
-            ChatLineData line = new ChatLineData(data["SenderName"].ToString(), int.Parse(data["Privilege"].ToString()),
-                data["Content"].ToString(), senderUUID, TimeHelper.TimeStampToDateTime(data["Time"].ToString()), isInGuildRoom, type,
-                (bool)data["IsVoice"], data["FileId"].ToString(), int.Parse(data["Length"].ToString()));
-            ChatLineList.Add(line);
-            MessageManager.Instance.CastEvent("Data", "NewChatLine");
+            BlackList.Add(new BlackListInfo { UUID = uuid, Name = name, HeroType = heroType });
+            LocalSaveDataManager.Instance.SaveHeroData(BlackListKey, BlackList);
+        }
+
+        public void RemoveFromBlackList(string uuid)
+        {
+            BlackList.RemoveAll(t => t.UUID == uuid);
+            LocalSaveDataManager.Instance.SaveHeroData(BlackListKey, BlackList);
         }
 
         public void SendAChatMessage(ChatLineData line)
@@ -90,24 +125,105 @@ namespace IxdeZo.Data
             return (GameObject)Resources.Load("NewResource/Prefab/UI/Emotion/" + prefebName);
         }
 
-        /// <summary>
-        /// The sender's lines go, and its later lines are not taken.
-        /// </summary>
-        public void AddToBlackList(string uuid, string name, HeroType type)
-        {
-            if (!BlackList.Contains(uuid))
-            {
-                BlackList.Add(uuid);
-            }
-            ChatLineList.RemoveAll(line => line.SenderUUID == uuid);
-            MessageManager.Instance.CastEvent("Data", "NewChatLine");
-        }
-
         public void BanAPlayer(string uuid)
         {
             JsonData sendData = new JsonData();
             sendData["HeroUUID"] = uuid;
             MonoSingleton<ServerManager>.Instance.Send("banChatPlayer", sendData);
+        }
+
+        /// <summary>
+        /// Sends a red pack into the world's room: "sendRedPack" with its text, the number of
+        /// shares, the diamonds it hands out and its size.
+        /// </summary>
+        public void SendRedPack(string content, int totalNum, int totalDiamond, RedPackTypeEnum type)
+        {
+            MonoSingleton<ServerManager>.Instance.Send("sendRedPack", GetRedPackJson(content, totalNum, totalDiamond, type), "sendRedPack");
+        }
+
+        /// <summary>
+        /// The same, into the guild's room ("sendGuildRedPack").
+        /// </summary>
+        public void SendGuildRedPack(string content, int totalNum, int totalDiamond, RedPackTypeEnum type)
+        {
+            MonoSingleton<ServerManager>.Instance.Send("sendGuildRedPack", GetRedPackJson(content, totalNum, totalDiamond, type), "sendGuildRedPack");
+        }
+
+        private JsonData GetRedPackJson(string content, int totalNum, int totalDiamond, RedPackTypeEnum type)
+        {
+            JsonData jd = new JsonData();
+            jd["HeroUUID"] = User.Me.CurHero.HeroUUID;
+            jd["Content"] = content;
+            jd["TotalNum"] = totalNum;
+            jd["TotalDiamond"] = totalDiamond;
+            jd["RedPackType"] = type.ToString();
+            return jd;
+        }
+
+        /// <summary>
+        /// Asks to open the red pack of a chat line ("openRedPack").
+        /// </summary>
+        public void OpenRedPack(string redPackID)
+        {
+            JsonData jd = new JsonData();
+            jd["HeroUUID"] = User.Me.CurHero.HeroUUID;
+            jd["RedPackID"] = redPackID;
+            MonoSingleton<ServerManager>.Instance.Send("openRedPack", jd, "openRedPack");
+        }
+
+        /// <summary>
+        /// Asks for the diamonds that the opened red pack gave the hero ("getRedPackDiamond"), once.
+        /// </summary>
+        public void GetRedPackDiamond(string redPackID, int diamondCount)
+        {
+            waitingPack.isDiamondGet = true;
+            JsonData jd = new JsonData();
+            jd["HeroUUID"] = User.Me.CurHero.HeroUUID;
+            jd["RedPackID"] = redPackID;
+            jd["DiamondCount"] = diamondCount;
+            MonoSingleton<ServerManager>.Instance.Send("getRedPackDiamond", jd, "getRedPackDiamond");
+        }
+
+        private void OnServerMessage(string eventName, JsonData data)
+        {
+            if (eventName == "chatMessage")
+            {
+                HandleChatMessage(data);
+                return;
+            }
+            if (eventName != "sendRedPack" && eventName != "sendGuildRedPack")
+            {
+                return;
+            }
+            // A sent red pack's reply carries "isSuccess" and the "TotalDiamond" it hands out,
+            // which the hero pays; the send popup closes and "SendRedPack" is cast on "Data". A
+            // refused one carries "error".
+            if (!bool.Parse(data["isSuccess"].ToString()))
+            {
+                MessageHelper.ShowShortMessage(data["error"].ToString());
+                return;
+            }
+            User.Me.CurHero.Diamond -= int.Parse(data["TotalDiamond"].ToString());
+            FensaVel.UI.MMUIManager.Instance.CloseWindow("RedPackSendPopup");
+            Singleton<MessageManager>.Instance.CastEvent("Data", "SendRedPack");
+        }
+
+        /// <summary>
+        /// A line that the server pushes into the room, unless its sender is on the black list.
+        /// </summary>
+        private void HandleChatMessage(JsonData data)
+        {
+            string senderUUID = data["SenderUUID"].ToString();
+            if (BlackList.Exists(t => t.UUID == senderUUID))
+            {
+                return;
+            }
+            HeroType type = (HeroType)System.Enum.Parse(typeof(HeroType), data["HeroType"].ToString());
+            ChatLineData line = new ChatLineData(data["SenderName"].ToString(), int.Parse(data["Privilege"].ToString()),
+                data["Content"].ToString(), senderUUID, TimeHelper.TimeStampToDateTime(data["Time"].ToString()), isInGuildRoom, type,
+                (bool)data["IsVoice"], data["FileId"].ToString(), int.Parse(data["Length"].ToString()));
+            ChatLineList.Add(line);
+            Singleton<MessageManager>.Instance.CastEvent("Data", "NewChatLine");
         }
     }
 }
