@@ -1,0 +1,98 @@
+using System.Collections.Generic;
+using IxdeZo.Data;
+using IxdeZo.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class FriendsTests
+    {
+        private const string EnterAndOpenFriends = "wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_friend\nwait 0.3\n";
+
+        [Fact]
+        public void FriendsSendAndTakeCoinsAskAndAnswerRequestsAndDelete()
+        {
+            var run = PlayerRun.Start(EnterAndOpenFriends +
+                "show FriendsWindow/FriendListPage\nclick FriendInfoItem0/btn_send\nclick FriendInfoItem0/btn_get\nwait 0.3\n" +
+                "show FriendsWindow/FriendListPage/content\nclick FriendInfoItem0\nwait 0.3\nshow CommonHeroInfoPopup\nclick CommonHeroInfoPopup/btn_close\n" +
+                "click btn_addFriend\nclick FriendSendItem0/btn_add\nwait 0.3\nshow FriendsWindow/AddFriendPage/content\n" +
+                "type AddFriendPage/input hero-aldren\nclick AddFriendPage/btn_search\nwait 0.3\nclick FriendSendItem0/btn_add\nshow ShortPopUpWindow\n" +
+                "type AddFriendPage/input hero-brann\nclick AddFriendPage/btn_search\nwait 0.3\nclick FriendSendItem0/btn_add\nshow ShortPopUpWindow\n" +
+                "click btn_applyFriend\nshow FriendsWindow/ApplyFriendPage\nclick FriendApplyItem0/btn_agree\nwait 0.3\n" +
+                "click FriendApplyItem0/btn_ignore\nwait 0.3\nshow FriendsWindow/ApplyFriendPage\nclick btn_fbFriend\nshow FriendsWindow/FbFriendPage\n" +
+                "click btn_friendList\nclick FriendListPage/btn_delete\nclick FriendInfoItem0/btn_delete\nclick FriendListPage/btn_confirmDelete\nwait 0.3\n" +
+                "show FriendsWindow/FriendListPage\nquit\n");
+
+            var screens = run.Screen.Split("FriendListPage\n");
+            Assert.Contains("label_friendNum  \"1/50\"", screens[1]);
+            Assert.Contains("HeroName  \"Brann Lv14\"", screens[1]);
+            // Sent and taken: the row shows both as done. A tap on the row shows the player.
+            Assert.Contains("btn_haveSend", run.Screen);
+            Assert.Contains("btn_haveGet", run.Screen);
+            Assert.Contains("[server] recv receiveFriendCoin {\"HeroUUID\":\"hero-brann\",\"myUUID\":\"hero-aldren\"}", run.Log);
+            Assert.Contains("CommonHeroInfoPopup\n  headIcon  sprite:ding_2_2", run.Screen);
+            // A recommended player is asked once; the searched hero itself and a friend are refused.
+            Assert.Contains("[server] recv sendFriendRequest {\"myUUID\":\"hero-aldren\",\"heroUUIDList\":[{\"HeroUUID\":\"hero-dain\"}]}", run.Log);
+            Assert.Contains("btn_isApply", run.Screen);
+            Assert.Contains("[server] recv searchFriend {\"HeroUUID\":\"hero-aldren\"}", run.Log);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_274\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_87\"", run.Screen);
+            Assert.Equal(1, run.Log.Split("recv sendFriendRequest").Length - 1);
+            // Cora's request is accepted, Finn's ignored.
+            Assert.Contains("label_totalApplyNum  \"2\"", run.Screen);
+            Assert.Contains("[server] recv addFriend {\"myUUID\":\"hero-aldren\",\"targetUUID\":\"hero-cora\",\"friendRequestId\":\"req-cora\"}", run.Log);
+            Assert.Contains("[server] recv ignoreFriend {\"myUUID\":\"hero-aldren\",\"friendRequestId\":\"req-finn\"}", run.Log);
+            Assert.Contains("label_totalApplyNum  \"0\"", run.Screen);
+            // No social-network SDK on this platform: the page stays empty.
+            Assert.Contains("FbFriendPage\n  btn_back\n  emptyPage", run.Screen);
+            // Brann, chosen for deletion, leaves; Cora stays.
+            Assert.Contains("[server] recv deleteFriend {\"myUUID\":\"hero-aldren\",\"heroUUIDList\":[{\"HeroUUID\":\"hero-brann\"}]}", run.Log);
+            Assert.Contains("label_friendNum  \"1/50\"", screens[2]);
+            Assert.Contains("HeroName  \"Cora Lv10\"", screens[2]);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void ChatSendsALineWithAnEmotionShowsTheRoomsLinesAndBlacksASender()
+        {
+            var run = PlayerRun.Start(EnterAndOpenFriends +
+                "click btn_chat\ntype ChatPage/chatInput hi all\nclick emotion_smile\nclick ChatPage/btn_send\nwait 0.3\n" +
+                "show FriendsWindow/ChatPage/chatContent\nclick ChatColumn1/SenderName\nshow ChatterInfoPopup\n" +
+                "click ChatterInfoPopup/btn_black\nclick ChatterInfoPopup/btn_close\nshow FriendsWindow/ChatPage/chatContent\n" +
+                "type ChatPage/chatInput /smile/smile/smile/smile/smile/smile\nclick ChatPage/btn_send\nshow ShortPopUpWindow\nquit\n");
+
+            Assert.Contains("[server] recv sendChatMessage {\"SenderUUID\":\"hero-aldren\",\"SenderName\":\"Aldren\",\"Privilege\":0," +
+                "\"HeroType\":\"Knight\",\"Content\":\"hi all/smile\"", run.Log);
+            var lists = run.Screen.Split("chatContent\n");
+            // The own line and Cora's, each with its emotion laid out beside the text.
+            Assert.Contains("SenderName  \"Aldren\"", lists[1]);
+            Assert.Contains("labelPrefeb(Clone)  \"hi all\"", lists[1]);
+            Assert.Contains("SenderName  \"Cora\"", lists[1]);
+            Assert.Contains("smile(Clone)  sprite:smile", lists[1]);
+            Assert.Contains("ChatterInfoPopup\n  headIcon  sprite:ding_2_3", run.Screen);
+            Assert.Contains("label_name  \"Cora\"", run.Screen);
+            Assert.DoesNotContain("Cora", lists[2]);
+            // More than five emotions in a line are refused and not sent.
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_503\"", run.Screen);
+            Assert.Equal(1, run.Log.Split("recv sendChatMessage").Length - 1);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void FriendsSortByCoinToTakeThenLikabilityThenPower()
+        {
+            var friends = new List<FriendInfo>
+            {
+                new FriendInfo { UUID = "none", ReceiveState = ReceiveState.NotAvailable, Likability = 90, Power = 900 },
+                new FriendInfo { UUID = "taken", ReceiveState = ReceiveState.Received, Likability = 1, Power = 1 },
+                new FriendInfo { UUID = "weak", ReceiveState = ReceiveState.Available, Likability = 5, Power = 100 },
+                new FriendInfo { UUID = "strong", ReceiveState = ReceiveState.Available, Likability = 5, Power = 500 },
+                new FriendInfo { UUID = "liked", ReceiveState = ReceiveState.Available, Likability = 8, Power = 50 },
+            };
+
+            friends.Sort(new BaseFriendsItem.FriendComparer());
+
+            Assert.Equal(new[] { "liked", "strong", "weak", "taken", "none" }, friends.ConvertAll(f => f.UUID));
+        }
+    }
+}
