@@ -12,7 +12,7 @@ namespace Game.Tests
         [Fact]
         public void FriendsSendAndTakeCoinsAskAndAnswerRequestsAndDelete()
         {
-            var run = PlayerRun.Start(EnterAndOpenFriends +
+            var run = PlayerRun.Start(EnterAndOpenFriends.Replace("click btn_friend", "show CastleWindow\nclick btn_friend") +
                 "show FriendsWindow/FriendListPage\nclick FriendInfoItem0/btn_send\nclick FriendInfoItem0/btn_get\nwait 0.3\n" +
                 "show FriendsWindow/FriendListPage/content\nclick FriendInfoItem0\nwait 0.3\nshow CommonHeroInfoPopup\nclick CommonHeroInfoPopup/btn_close\n" +
                 "click btn_addFriend\nclick FriendSendItem0/btn_add\nwait 0.3\nshow FriendsWindow/AddFriendPage/content\n" +
@@ -21,8 +21,12 @@ namespace Game.Tests
                 "click btn_applyFriend\nshow FriendsWindow/ApplyFriendPage\nclick FriendApplyItem0/btn_agree\nwait 0.3\n" +
                 "click FriendApplyItem0/btn_ignore\nwait 0.3\nshow FriendsWindow/ApplyFriendPage\nclick btn_fbFriend\nshow FriendsWindow/FbFriendPage\n" +
                 "click btn_friendList\nclick FriendListPage/btn_delete\nclick FriendInfoItem0/btn_delete\nclick FriendListPage/btn_confirmDelete\nwait 0.3\n" +
-                "show FriendsWindow/FriendListPage\nquit\n");
+                "show FriendsWindow/FriendListPage\nclick btn_close\nshow CastleWindow\nquit\n");
 
+            // The hub's friend badge: a request waits and a coin is there to take; after both, none.
+            var hubs = run.Screen.Split("CastleWindow\n");
+            Assert.Matches("btn_friend\n *haveNew", hubs[1]);
+            Assert.DoesNotMatch("btn_friend\n *haveNew", hubs[2]);
             var screens = run.Screen.Split("FriendListPage\n");
             Assert.Contains("label_friendNum  \"1/50\"", screens[1]);
             Assert.Contains("HeroName  \"Brann Lv14\"", screens[1]);

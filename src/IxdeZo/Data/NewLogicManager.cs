@@ -19,8 +19,26 @@ namespace IxdeZo.Data
         public bool HasNewStoreReward;
         public bool HasNewPetDrawing;
         public bool hasNewSign;
-        public bool HasNewApply;
-        public bool HasFriendsReward;
+
+        /// <summary>
+        /// A friend request waits for an answer.
+        /// </summary>
+        public bool HasNewApply
+        {
+            get { return FriendsManager.Instance.FriendRequestList.Count > 0; }
+        }
+
+        /// <summary>
+        /// A friend's coin is there to take, and the hero may still take coins today.
+        /// </summary>
+        public bool HasFriendsReward
+        {
+            get
+            {
+                return DailyDataManager.Instance.LeftFriCoinReceiveTime > 0
+                    && FriendsManager.Instance.FriendsList.Exists(t => t.ReceiveState == ReceiveState.Available);
+            }
+        }
 
         /// <summary>
         /// A welcome task of a day already open is complete and not received, while the event runs.
@@ -88,10 +106,10 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Listens after the card and welcome-event managers, so their login data is applied
+        /// Listens after the card, welcome-event and friends' managers, so their login data is applied
         /// before the badges are told to refresh.
         /// </summary>
-        [SingletonData("InitEventListener", new string[] { "IxdeZo.Data.MonthCardManager.InitEventListener", "IxdeZo.Data.HappySevenDayManager.InitEventListener" })]
+        [SingletonData("InitEventListener", new string[] { "IxdeZo.Data.MonthCardManager.InitEventListener", "IxdeZo.Data.HappySevenDayManager.InitEventListener", "IxdeZo.Data.FriendsManager.InitEventListener" })]
         public override void InitEventListener()
         {
             MessageManager.Instance.AddListener(DataEventHandler, MessageType.Data);
