@@ -99,4 +99,51 @@ namespace Game.Tests
             Assert.Equal(new[] { "liked", "strong", "weak", "taken", "none" }, friends.ConvertAll(f => f.UUID));
         }
     }
+
+    [Collection("game")]
+    public class ChatLayoutTests
+    {
+        public ChatLayoutTests(GameFixture game)
+        {
+        }
+
+        [Fact]
+        public void AChatLineWrapsItsTextAndEmotionsIntoLinesOfTheLabelsWidth()
+        {
+            var label = new UnityEngine.GameObject("line").AddComponent<UIEmotionLabel>();
+            label.width = 100;
+            label.fontSize = 24;
+
+            // 16 letters take 96 of the 100 (12 each at half scale): the emotion (30 wide) goes to
+            // the next line, which is as high as the emotion.
+            label.text = "abcdefghijklmnop/smile";
+            label.ShowEmotionLabel();
+            Assert.Equal(2, label.TotalLineCount);
+            Assert.Equal(26 + 32, label.TotalHeight);
+            Assert.Equal(100, label.TotalWidth);
+            var emotion = label.transform.Find("smile(Clone)");
+            Assert.Equal(new UnityEngine.Vector3(15, -58, 0), emotion.localPosition);
+
+            // One line: as wide as its text.
+            var shortLine = new UnityEngine.GameObject("short").AddComponent<UIEmotionLabel>();
+            shortLine.width = 100;
+            shortLine.fontSize = 24;
+            shortLine.text = "abc";
+            shortLine.ShowEmotionLabel();
+            Assert.Equal(1, shortLine.TotalLineCount);
+            Assert.Equal(18, shortLine.TotalWidth);
+
+            // Text wider than the line breaks where less than a character's room (24) is left:
+            // 13 letters (78) on the first line, the other 7 (42) on the next.
+            var longLine = new UnityEngine.GameObject("long").AddComponent<UIEmotionLabel>();
+            longLine.width = 100;
+            longLine.fontSize = 24;
+            longLine.text = "abcdefghijklmnopqrst";
+            longLine.ShowEmotionLabel();
+            Assert.Equal(2, longLine.TotalLineCount);
+            var pieces = longLine.gameObject.GetComponentsInChildren<UILabel>();
+            Assert.Contains(pieces, piece => piece.text == "abcdefghijklm" && piece.transform.localPosition.y == -26);
+            Assert.Contains(pieces, piece => piece.text == "nopqrst" && piece.transform.localPosition.y == -52);
+        }
+    }
 }
