@@ -6,8 +6,8 @@ using UnityEngine;
 namespace IxdeZo.UI
 {
     /// <summary>
-    /// Another player's hero (a getSimpleInfo reply, under "Hero"): its head, name, class, level and
-    /// power, with a button that asks it to be friends.
+    /// Another player's hero (a getSimpleInfo reply, under "Hero"): its head, name, class, level,
+    /// power and guild.
     /// </summary>
     public class CommonHeroInfoPopupUI : MMUIBaseWindow
     {
@@ -16,7 +16,6 @@ namespace IxdeZo.UI
         private UILabel label_heroType;
         private UILabel label_power;
         private UILabel label_guildName;
-        private PvpSimpleInfo hero;
 
         public override void LoadContent()
         {
@@ -31,14 +30,12 @@ namespace IxdeZo.UI
         {
             UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_close").gameObject).onClick = go =>
                 MMUIManager.Instance.CloseWindow("CommonHeroInfoPopup");
-            UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_addFriend").gameObject).onClick = go =>
-                FriendsManager.Instance.SendFriendRequest(new FriendInfo { UUID = hero.HeroUUID });
         }
 
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
         {
             base.OnWindowOpen(hash, windowInfoData);
-            hero = hash["Hero"] as PvpSimpleInfo;
+            PvpSimpleInfo hero = hash["Hero"] as PvpSimpleInfo;
             headIcon.spriteName = HeroUIUtil.GetHeroHeadIconName(hero.HeroType);
             label_name.text = hero.UserHeroName + " Lv" + hero.CurLevel;
             label_heroType.text = HeroUIUtil.GetHeroTypeDes(hero.HeroType, hero.TotalLevel);
