@@ -1,7 +1,6 @@
 using System.Collections;
 using FensaVel.UI;
 using IxdeZo.Data;
-using UnityEngine;
 
 namespace IxdeZo.UI
 {
