@@ -4,8 +4,8 @@ namespace IxdeZo.Data
 {
     /// <summary>
     /// The hero's daily counters (PvP tries left, black-store, guild task and guild store
-    /// refreshes bought). They go back to the day's start values when the server says a new day
-    /// has begun, and are saved locally on every change.
+    /// refreshes bought, friend coins that may still be sent and taken). They go back to the day's
+    /// start values when the server says a new day has begun, and are saved locally on every change.
     /// </summary>
     public class DailyDataManager : Singleton<DailyDataManager>
     {
@@ -16,6 +16,29 @@ namespace IxdeZo.Data
         private int _guildTaskRefreshTimes;
 
         private int _guildStoreRefreshTime;
+        private int _leftFriCoinSendTime;
+
+        private int _leftFriCoinReceiveTime;
+
+        public int LeftFriCoinSendTime
+        {
+            get { return _leftFriCoinSendTime; }
+            set
+            {
+                _leftFriCoinSendTime = value;
+                Save();
+            }
+        }
+
+        public int LeftFriCoinReceiveTime
+        {
+            get { return _leftFriCoinReceiveTime; }
+            set
+            {
+                _leftFriCoinReceiveTime = value;
+                Save();
+            }
+        }
 
         public int LeftPvpRushTime
         {
@@ -110,16 +133,21 @@ namespace IxdeZo.Data
                 _blackStoreTimesNum = data.BlackStoreTimes_Num;
                 _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
                 _guildStoreRefreshTime = data.GuildStoreRefreshTime;
+                _leftFriCoinSendTime = data.LeftFriCoinSendTime;
+                _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
             }
         }
 
         /// <summary>
         /// Applies the daily refresh: the PvP tries go back to the day's allowance (the PvpTime of
-        /// the DailyCommonData table) and the bought refreshes to 0.
+        /// the DailyCommonData table), so do the friend coins (its FriCoinSendTime and
+        /// FriCoinReceiveTime), and the bought refreshes go to 0.
         /// </summary>
         public void ConfirmRefresh()
         {
             _leftPvpRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].PvpTime;
+            _leftFriCoinSendTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].FriCoinSendTime;
+            _leftFriCoinReceiveTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].FriCoinReceiveTime;
             _blackStoreTimesNum = 0;
             _guildTaskRefreshTimes = 0;
             _guildStoreRefreshTime = 0;
@@ -133,6 +161,8 @@ namespace IxdeZo.Data
             data.BlackStoreTimes_Num = _blackStoreTimesNum;
             data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
             data.GuildStoreRefreshTime = _guildStoreRefreshTime;
+            data.LeftFriCoinSendTime = _leftFriCoinSendTime;
+            data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }
