@@ -16,6 +16,7 @@ public static class IxviVexDataLog
         HappySevenReward,
         MonthCardReward,
         UltraCardReward,
+        MailReceive,
     }
 
     /// <summary>

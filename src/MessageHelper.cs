@@ -4,7 +4,8 @@ using FensaVel.UI;
 
 /// <summary>
 /// Shows the game's message popups: short messages that fade by themselves (ShortPopUpWindow) and
-/// a text with a title (NormalTextPopup), whose action runs when the player closes it.
+/// a text with a title (NormalTextPopup), whose action runs when the player closes it, and a question
+/// (NormalMessagePopup), whose action runs on yes.
 /// </summary>
 public static class MessageHelper
 {
@@ -28,5 +29,10 @@ public static class MessageHelper
             hash["BlockGame"] = true;
         }
         MMUIManager.Instance.OpenWindow("NormalTextPopup", hash);
+    }
+
+    public static void ShowNormalMessage(string content, Action yesAction)
+    {
+        MMUIManager.Instance.OpenWindow("NormalMessagePopup", MMUIHelper.Hash("content", content, "action_yes", yesAction));
     }
 }

@@ -137,5 +137,10 @@ namespace UnityEngine
                     Engine.Call(this, value ? "OnEnable" : "OnDisable", null);
             }
         }
+
+        public bool isActiveAndEnabled
+        {
+            get { return _enabled && gameObject != null && gameObject.activeInHierarchy; }
+        }
     }
 }

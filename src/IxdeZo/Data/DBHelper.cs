@@ -14,5 +14,14 @@ namespace IxdeZo.Data
         {
             return string.Join(",", list);
         }
+
+        /// <summary>
+        /// A saved value as text. The local saves are kept as plain JSON text (LocalSaveDataManager),
+        /// so the text is already readable.
+        /// </summary>
+        public string DecryptString(string raw)
+        {
+            return raw;
+        }
     }
 }

@@ -15,6 +15,7 @@ namespace IxdeZo.Data
         public string UserHeroName;
         public HeroType HeroType;
         public int CurLevel;
+        public int RoleLevel { get { return CurLevel; } }
         public float CurExp;
         public float Gold;
         private int diamond;

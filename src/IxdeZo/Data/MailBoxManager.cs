@@ -1,15 +1,22 @@
+using System;
 using System.Collections.Generic;
 using LitJson;
 
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The hero's mailbox. Receiving a mail asks the server to hand it over; on the server's yes
-    /// the mail's rewards go to the hero and the mail counts as received.
+    /// The hero's mailbox. The mails come from the server when the mailbox asks for them.
+    /// Receiving a mail asks the server to hand it over; on the server's yes the mail's rewards go
+    /// to the hero and the mail counts as received.
     /// </summary>
     public class MailBoxManager : Singleton<MailBoxManager>
     {
         public List<MailData> CurrentMailDataList = new List<MailData>();
+
+        /// <summary>
+        /// The mail that the mail popup shows.
+        /// </summary>
+        public MailData BeingReadingMail;
 
         [SingletonData("InitEventListener")]
         public override void InitEventListener()
@@ -21,6 +28,27 @@ namespace IxdeZo.Data
         public override void InitNewHeroData()
         {
             CurrentMailDataList.Clear();
+        }
+
+        /// <summary>
+        /// Sends "getMailList"; the reply's "MailList" replaces the mails.
+        /// </summary>
+        public void AskForServerData()
+        {
+            JsonData jd = new JsonData();
+            jd["HeroUUID"] = User.Me.CurHero.HeroUUID;
+            MonoSingleton<ServerManager>.Instance.Send("getMailList", jd, "getMailList");
+        }
+
+        /// <summary>
+        /// Asks for every mail not received yet.
+        /// </summary>
+        public void TryReceiveAllMails()
+        {
+            foreach (MailData mail in CurrentMailDataList.FindAll(t => !t.IsReceived))
+            {
+                TryReceiveAMail(mail);
+            }
         }
 
         /// <summary>
@@ -44,6 +72,38 @@ namespace IxdeZo.Data
             {
                 HandleReceiveMail(data);
             }
+            else if (key == "getMailList")
+            {
+                HandleMailList(data);
+            }
+        }
+
+        /// <summary>
+        /// Each mail of "MailList" carries "MailID", "MailTitle", "MailText", "SendTime",
+        /// "SenderName", its "mailTag" name, "IsReceived" and its "Rewards" (RewardType, RewardId,
+        /// Value). Casts "ZeroMail" on "Data" for an empty mailbox, else "RecieveAMail"; purchase
+        /// mails left from an unfinished purchase are then received.
+        /// </summary>
+        private void HandleMailList(JsonData data)
+        {
+            CurrentMailDataList.Clear();
+            JsonData list = data["MailList"];
+            for (int i = 0; i < list.Count; i++)
+            {
+                JsonData one = list[i];
+                MailData mail = new MailData();
+                mail.MailID = one["MailID"].ToString();
+                mail.MailTitle = one["MailTitle"].ToString();
+                mail.MailText = one["MailText"].ToString();
+                mail.SendTime = one["SendTime"].ToString();
+                mail.SenderName = one["SenderName"].ToString();
+                mail.mailTag = (MailTag)Enum.Parse(typeof(MailTag), one["mailTag"].ToString());
+                mail.IsReceived = bool.Parse(one["IsReceived"].ToString());
+                mail.RewardInMailList = JsonHelper.JsonToClasses<CommonRewardSaveData>(one["Rewards"].ToJson()).ConvertAll(t => new CommonRewardData(t));
+                CurrentMailDataList.Add(mail);
+            }
+            Singleton<MessageManager>.Instance.CastEvent("Data", CurrentMailDataList.Count == 0 ? "ZeroMail" : "RecieveAMail");
+            Singleton<SDKPayMentManager>.Instance.HandleMailDealMails();
         }
 
         /// <summary>

@@ -12,5 +12,9 @@ namespace IxdeZo.Data
         public List<CommonRewardData> RewardInMailList = new List<CommonRewardData>();
         public MailTag mailTag;
         public bool IsReceived;
+        public string MailTitle;
+        public string MailText;
+        public string SendTime;
+        public string SenderName;
     }
 }

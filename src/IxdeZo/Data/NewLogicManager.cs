@@ -39,6 +39,14 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// A mail of the mailbox is not received yet.
+        /// </summary>
+        public bool hasNewMail
+        {
+            get { return MailBoxManager.Instance.CurrentMailDataList.Exists(t => !t.IsReceived); }
+        }
+
+        /// <summary>
         /// The hero holds enough fragments of one of its geniuses to unlock its next level.
         /// </summary>
         public bool HaveAvailableGenius
@@ -113,6 +121,10 @@ namespace IxdeZo.Data
             if (key == "GetChestReward")
             {
                 RaiseNewLogicEvent("NewBigMapChest");
+            }
+            if (key == "RecieveAMail" || key == "ZeroMail")
+            {
+                RaiseNewLogicEvent("NewMail");
             }
         }
 

@@ -14,5 +14,24 @@ namespace IxdeZo.Data
         /// The name of the server's time zone, shown after the server time.
         /// </summary>
         public string TimeZoneStr;
+
+        /// <summary>
+        /// Whether the settings offer logging out.
+        /// </summary>
+        public bool IsLogoutOpen;
+
+        /// <summary>
+        /// The red packs: the diamonds each size hands out, into how many shares, and the VIP
+        /// level that sending it needs.
+        /// </summary>
+        public int RedPack_S_TotalDiamond;
+        public int RedPack_S_TotalNum;
+        public int RedPack_S_NeedVIPLevel;
+        public int RedPack_M_TotalDiamond;
+        public int RedPack_M_TotalNum;
+        public int RedPack_M_NeedVIPLevel;
+        public int RedPack_L_TotalDiamond;
+        public int RedPack_L_TotalNum;
+        public int RedPack_L_NeedVIPLevel;
     }
 }

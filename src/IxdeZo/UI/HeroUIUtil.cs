@@ -22,5 +22,23 @@ namespace IxdeZo.UI
         {
             return Singleton<UpgradeManager>.Instance.GetHeroNickName(type, upgradeLevel);
         }
+
+        /// <summary>
+        /// The head icon of the hero's class.
+        /// </summary>
+        public static string GetHeroHeadIconName(HeroInfo hero)
+        {
+            switch (hero.HeroType)
+            {
+                case HeroType.Warrior:
+                    return "ding_2_2";
+                case HeroType.Archer:
+                    return "ding_2_3";
+                case HeroType.Mage:
+                    return "ding_2_4";
+                default:
+                    return "ding_2_1";
+            }
+        }
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using MiniJSON;
 using FensaVel;
 using FensaVel.UI;
 using FensaVel.Helper;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using FensaVel;
-using MiniJSON;
 using IxdeZo.Data;
 
 namespace IxdeZo.UI
