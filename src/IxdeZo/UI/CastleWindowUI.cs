@@ -296,6 +296,10 @@ namespace IxdeZo.UI
 
             // The big map has its own handler, so it is not matched by name in ContentBtnClick.
             UIEventListener.Get(btn_bigMap).onClick = OpenBigMap;
+
+            // No window of the game opens the settings or the red pack's sending; the hub does.
+            UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_settings").gameObject).onClick = btn => MMUIManager.Instance.OpenWindow("SettingPopup");
+            UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_redPack").gameObject).onClick = btn => MMUIManager.Instance.OpenWindow("RedPackSendPopup");
         }
 
 
