@@ -24,21 +24,22 @@ namespace IxdeZo.UI
         }
 
         /// <summary>
-        /// The head icon of the hero's class.
+        /// The head sprite of the hero's class (as the chat's player card shows it).
         /// </summary>
+        public static string GetHeroHeadIconName(HeroType type)
+        {
+            switch (type)
+            {
+                case HeroType.Knight: return "ding_2_1";
+                case HeroType.Warrior: return "ding_2_2";
+                case HeroType.Archer: return "ding_2_3";
+                default: return "ding_2_4";
+            }
+        }
+
         public static string GetHeroHeadIconName(HeroInfo hero)
         {
-            switch (hero.HeroType)
-            {
-                case HeroType.Warrior:
-                    return "ding_2_2";
-                case HeroType.Archer:
-                    return "ding_2_3";
-                case HeroType.Mage:
-                    return "ding_2_4";
-                default:
-                    return "ding_2_1";
-            }
+            return GetHeroHeadIconName(hero.HeroType);
         }
     }
 }

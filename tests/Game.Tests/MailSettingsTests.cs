@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MailSettingsTests
+    {
+        private const string EnterHub = "wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\n";
+
+        [Fact]
+        public void TheSettingsPagesWorkAndTheChosenLanguageIsReadAtTheNextStart()
+        {
+            var dataDir = PlayerRun.NewDataDir();
+            var run = PlayerRun.Start(EnterHub + "click btn_settings\nshow btn_quit\nclick btn_setting\nclick btn_quality_2\nshow VolumePage\n" +
+                "click SettingPopup/btn_close\nclick btn_settings\nclick btn_announce\nshow AnnouncementPopup\nclick btn_confirm\n" +
+                "click btn_setlan\nclick btn_Russian\nclick btn_blackList\nshow BlackListPopup/EmptyInfo\nclick BlackListPopup/btn_close\n" +
+                "type input_changeCode GIFT-2026\nclick btn_get\nclick btn_localLog\nwait 1\nshow ShortPopUpWindow\n" +
+                "click btn_quit\nclick btn_yes\nwait 1\nshow LoginWindow\nquit\n", null, dataDir);
+
+            Assert.Contains("label_id  \"ID:hero-aldren\"", run.Screen);
+            Assert.Contains("btn_quality_2\n    choose  sprite:choose", run.Screen);
+            Assert.DoesNotContain("btn_quality_0\n    choose", run.Screen);
+            Assert.Contains("label_annnouceTitle  \"Welcome to the stand-in district\"", run.Screen);
+            Assert.Contains("EmptyInfo  \"EmptyInfo\"", run.Screen);
+            Assert.Contains("[server] recv changeCode {\"HeroUUID\":\"hero-aldren\",\"Code\":\"GIFT-2026\"}", run.Log);
+            // The sent log carries the hero's saves; the server's 200 gets the success text.
+            Assert.Contains("[server] http POST /log/send-local-log sdkUserName=", run.Log);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_652\"", run.Screen);
+            // The announcement's confirm queues the activity popup, which opens once the settings close.
+            Assert.Contains("No window EDActivityPopup", run.Log);
+            Assert.Contains("[server] recv logout", run.Log);
+            Assert.Contains("label_district  \"Stand-in district\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+
+            var next = PlayerRun.Start("wait 1.5\nquit\n", null, dataDir);
+            Assert.Contains("SDK language: Russian", next.Log);
+        }
+
+        [Fact]
+        public void TheMailboxShowsTheServersMailsOpensOneAndTakesTheRewards()
+        {
+            var run = PlayerRun.Start(EnterHub + "click btn_settings\nclick btn_mail\nwait 1\nshow MailBoxPopup\nshow btn_mail\n" +
+                "click MailColumn0\nclick OpenMailPopup/ReceiveButton\nshow OpenMailPopup\nclick OpenMailPopup/CloseButton\n" +
+                "click MailColumn1\nshow OpenMailPopup\nclick OpenMailPopup/ReceiveButton\nwait 1\nshow MailColumn1\nshow btn_mail\nquit\n");
+
+            // Newest last from the server, shown first: the received arena prize, then the gift.
+            var box = run.Screen.Substring(run.Screen.IndexOf("MailBoxPopup"));
+            Assert.True(box.IndexOf("Arena prize") < box.IndexOf("Maintenance gift"));
+            Assert.Contains("haveNew  sprite:haveNew", run.Screen);
+            // A received mail's popup stays open on receive and sends nothing.
+            Assert.Contains("MainLabel  \"Your rank this week.\"", run.Screen);
+            Assert.Contains("SenderLabel  \"GM\"", run.Screen);
+            Assert.Equal(2, run.Log.Split("[server] recv receiveMail").Length);
+            Assert.Contains("[server] recv receiveMail {\"HeroUUID\":\"hero-aldren\",\"MailID\":\"mail-1\"}", run.Log);
+            var row = run.Screen.Substring(run.Screen.LastIndexOf("MailColumn1"));
+            Assert.Contains("AlreadyRec  sprite:AlreadyRec", row);
+            Assert.DoesNotContain("haveNew", row);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void TakeAllAsksForEachMailAndAnEmptyMailboxSaysSo()
+        {
+            var world = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "world.json")));
+            var reply = world["on"]["getMailList"][0]["data"];
+            var mails = reply["MailList"].AsArray();
+            mails[1]["IsReceived"] = false;
+            var run = PlayerRun.Start(EnterHub + "click btn_settings\nclick btn_mail\nwait 1\nclick RecieveAllButton\nwait 1\nshow MailBoxScroll\nquit\n", world.ToJsonString());
+
+            Assert.Contains("\"MailID\":\"mail-1\"}", run.Log);
+            Assert.Contains("\"MailID\":\"mail-2\"}", run.Log);
+            Assert.Equal(2, run.Screen.Split("AlreadyRec  sprite").Length - 1);
+
+            reply["MailList"] = new JsonArray();
+            var empty = PlayerRun.Start(EnterHub + "click btn_settings\nclick btn_mail\nwait 1\nshow MailBoxPopup\nquit\n", world.ToJsonString());
+            Assert.Contains("EmptyInfo  \"EmptyInfo\"", empty.Screen);
+            Assert.DoesNotContain("MailColumn", empty.Screen);
+        }
+
+        [Fact]
+        public void ARedPackIsSentOnlyWithTheDiamondsItCosts()
+        {
+            var run = PlayerRun.Start(EnterHub + "click btn_redPack\nclick pack_m\nshow pack_m\nshow pack_s\nclick sendBtn\nshow NormalMessagePopup\nclick btn_no\n" +
+                "click btn_redPack\nshow pack_s\ntype InputField hello all\nclick sendBtn\nwait 1\nshow RedPackSendPopup\nquit\n");
+
+            // Aldren's 120 diamonds do not reach the middle pack's 300: the message, and no request.
+            Assert.Contains("vip_label  \"LOCAL_TEXT_CS_521\"\n  outline  sprite:outline\npack_s", run.Screen);
+            Assert.Contains("label_content  \"LOCAL_TEXT_CS_517\"", run.Screen);
+            // Each opening starts on the small pack, which is sent and closes the popup.
+            Assert.Contains("outline  sprite:outline", run.Screen.Substring(run.Screen.LastIndexOf("pack_s")));
+            Assert.Contains("[server] recv sendRedPack {\"HeroUUID\":\"hero-aldren\",\"Content\":\"hello all\",\"TotalNum\":5,\"TotalDiamond\":100,\"RedPackType\":\"small\"}", run.Log);
+            Assert.Equal(2, run.Log.Split("recv sendRedPack").Length);
+            Assert.Contains("no such object: RedPackSendPopup", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+    }
+}
