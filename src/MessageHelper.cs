@@ -31,7 +31,10 @@ public static class MessageHelper
         MMUIManager.Instance.OpenWindow("NormalTextPopup", hash);
     }
 
-    public static void ShowNormalMessage(string content, Action yesAction)
+    /// <summary>
+    /// Asks the question in NormalMessagePopup; yes runs yesAction. No call blocks the game.
+    /// </summary>
+    public static void ShowNormalMessage(string content, Action yesAction, bool blockGame = false)
     {
         MMUIManager.Instance.OpenWindow("NormalMessagePopup", MMUIHelper.Hash("content", content, "action_yes", yesAction));
     }

@@ -118,6 +118,31 @@ namespace IxdeZo.Data
             }
         }
 
+        /// <summary>
+        /// Takes the price in gold or diamonds from the current hero and saves it; when the hero
+        /// has less, shows lackMessage, takes nothing and answers false.
+        /// </summary>
+        public static bool IsCostAvailable(UsedItemType type, int price, string lackMessage, IxviVexDataLog.ConsumeChangeType consumeType)
+        {
+            HeroInfo hero = User.Me.CurHero;
+            float has = type == UsedItemType.Gold ? hero.Gold : type == UsedItemType.Diamond ? hero.Diamond : 0;
+            if (has < price)
+            {
+                MessageHelper.ShowShortMessage(lackMessage);
+                return false;
+            }
+            if (type == UsedItemType.Gold)
+            {
+                hero.Gold -= price;
+            }
+            else
+            {
+                hero.Diamond -= price;
+            }
+            hero.SaveCommonData();
+            return true;
+        }
+
         public static void ShowCommonRewardPopup(CommonRewardData reward)
         {
             ShowCommonRewardPopup(new List<CommonRewardData> { reward });
@@ -151,6 +176,17 @@ namespace IxdeZo.Data
         public static void ShowChooseReward(ItemInfo item)
         {
             MMUIManager.Instance.OpenWindow("ChooseRewardPopup", MMUIHelper.Hash("ItemInfo", item));
+        }
+
+        /// <summary>
+        /// Puts the object under the parent with that local scale and position, and returns it.
+        /// </summary>
+        public static UnityEngine.GameObject AddPrefab(UnityEngine.Transform parent, UnityEngine.GameObject go, UnityEngine.Vector3 scale, UnityEngine.Vector3 position)
+        {
+            go.transform.parent = parent;
+            go.transform.localScale = scale;
+            go.transform.localPosition = position;
+            return go;
         }
 
         /// <summary>

@@ -300,6 +300,8 @@ namespace IxdeZo.UI
             // No window of the game opens the settings or the red pack's sending; the hub does.
             UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_settings").gameObject).onClick = btn => MMUIManager.Instance.OpenWindow("SettingPopup");
             UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_redPack").gameObject).onClick = btn => MMUIManager.Instance.OpenWindow("RedPackSendPopup");
+            // The pet window's start: no line of the game opens it by name.
+            UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_pet").gameObject).onClick = delegate { MMUIManager.Instance.OpenWindow("PetWindow"); };
         }
 
 
