@@ -4,7 +4,8 @@ using FensaVel.UI;
 
 /// <summary>
 /// Shows the game's message popups: short messages that fade by themselves (ShortPopUpWindow) and
-/// a text with a title (NormalTextPopup), whose action runs when the player closes it.
+/// a text with a title (NormalTextPopup), whose action runs when the player closes it, and a question
+/// (NormalMessagePopup), whose action runs on yes.
 /// </summary>
 public static class MessageHelper
 {
@@ -33,7 +34,7 @@ public static class MessageHelper
     /// <summary>
     /// Asks the question in NormalMessagePopup; yes runs yesAction. No call blocks the game.
     /// </summary>
-    public static void ShowNormalMessage(string content, Action yesAction, bool blockGame)
+    public static void ShowNormalMessage(string content, Action yesAction, bool blockGame = false)
     {
         MMUIManager.Instance.OpenWindow("NormalMessagePopup", MMUIHelper.Hash("content", content, "action_yes", yesAction));
     }

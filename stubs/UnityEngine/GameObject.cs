@@ -123,8 +123,8 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
     }
 
-    /// <summary>A box collider: only its size (no physics runs).</summary>
-    public class BoxCollider : Component
+    /// <summary>A box collider: only its size and whether it is enabled (no physics runs).</summary>
+    public class BoxCollider : Behaviour
     {
         public Vector3 size;
     }
@@ -143,6 +143,11 @@ namespace UnityEngine
                 if (gameObject != null && gameObject.activeInHierarchy && Engine.IsAwake(this))
                     Engine.Call(this, value ? "OnEnable" : "OnDisable", null);
             }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return _enabled && gameObject != null && gameObject.activeInHierarchy; }
         }
     }
 }

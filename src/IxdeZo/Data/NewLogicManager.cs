@@ -67,6 +67,14 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// A mail of the mailbox is not received yet.
+        /// </summary>
+        public bool hasNewMail
+        {
+            get { return MailBoxManager.Instance.CurrentMailDataList.Exists(t => !t.IsReceived); }
+        }
+
+        /// <summary>
         /// The hero has a pet that is summoned and waits for a slot.
         /// </summary>
         public bool HasAvailablePet
@@ -153,6 +161,10 @@ namespace IxdeZo.Data
             if (key == "GetChestReward")
             {
                 RaiseNewLogicEvent("NewBigMapChest");
+            }
+            if (key == "RecieveAMail" || key == "ZeroMail")
+            {
+                RaiseNewLogicEvent("NewMail");
             }
         }
 
