@@ -26,6 +26,21 @@ public static class IxviVexDataLog
         GuildSend,
     }
 
+    public enum MoneyType
+    {
+        Melten,
+    }
+
+    public enum ConsumeChangeType
+    {
+        MakeEquip,
+    }
+
+    public static void LogConsumeMoney(MoneyType type, int count, int left, ConsumeChangeType change, string detail)
+    {
+        Debug.Log("IxviVex LogConsumeMoney: " + type + ", " + count + ", " + left + ", " + change + ", " + detail);
+    }
+
     public static void LogLoginOff(int type, int value)
     {
         Debug.Log("IxviVex LogLoginOff: " + type + ", " + value);

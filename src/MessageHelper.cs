@@ -16,6 +16,14 @@ public static class MessageHelper
     /// <summary>
     /// With blockGame the popup cannot be closed, so the game goes no further.
     /// </summary>
+    /// <summary>
+    /// Asks the question in NormalMessagePopup: yes runs yesAction, no runs noAction.
+    /// </summary>
+    public static void ShowNormalMessage(string content, Action noAction, Action yesAction)
+    {
+        MMUIManager.Instance.OpenWindow("NormalMessagePopup", MMUIHelper.Hash("content", content, "action_yes", yesAction, "action_no", noAction));
+    }
+
     public static void ShowNormalText(string content, string title, Action yesAction = null, bool blockGame = false)
     {
         var hash = MMUIHelper.Hash("Content", content, "Title", title);

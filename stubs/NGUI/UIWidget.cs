@@ -5,4 +5,5 @@ public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
     public int height = 100;
+    public int depth;
 }

@@ -12,7 +12,7 @@ namespace FensaVel.UI
         /// <summary>
         /// The first object of that name below the parent, searched breadth first; null if none.
         /// </summary>
-        public static Transform FindDeepChild(GameObject parent, string name)
+        public static Transform FindDeepChild(this GameObject parent, string name)
         {
             var queue = new Queue();
             queue.Enqueue(parent.transform);
@@ -31,7 +31,7 @@ namespace FensaVel.UI
             return null;
         }
 
-        public static T FindDeepChild<T>(GameObject parent, string name) where T : Component
+        public static T FindDeepChild<T>(this GameObject parent, string name) where T : Component
         {
             var child = FindDeepChild(parent, name);
             return child == null ? null : child.GetComponent<T>();
@@ -40,6 +40,33 @@ namespace FensaVel.UI
         /// <summary>
         /// A hashtable from key, value, key, value ...
         /// </summary>
+        /// <summary>
+        /// Joins the values' texts.
+        /// </summary>
+        public static string BuildString(params object[] args)
+        {
+            return string.Concat(args);
+        }
+
+        /// <summary>
+        /// Destroys every child of parent (at the end of the frame, as Destroy does).
+        /// </summary>
+        public static void DestroyAllChildren(Transform parent)
+        {
+            foreach (Transform child in parent)
+            {
+                Object.Destroy(child.gameObject);
+            }
+        }
+
+        /// <summary>
+        /// The colour as NGUI's colour tag writes it: RRGGBB in hex.
+        /// </summary>
+        public static string RGB2Hex(Color color)
+        {
+            return string.Format("{0:X2}{1:X2}{2:X2}", (int)(color.r * 255f), (int)(color.g * 255f), (int)(color.b * 255f));
+        }
+
         public static Hashtable Hash(params object[] args)
         {
             var hash = new Hashtable();

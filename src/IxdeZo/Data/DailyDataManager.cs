@@ -13,6 +13,8 @@ namespace IxdeZo.Data
 
         private int _blackStoreTimesNum;
 
+        private int _buildTimeNum;
+
         public int LeftPvpRushTime
         {
             get { return _leftPvpRushTime; }
@@ -31,6 +33,52 @@ namespace IxdeZo.Data
                 _blackStoreTimesNum = value;
                 Save();
             }
+        }
+
+        /// <summary>
+        /// The smithy's offers rerolled today.
+        /// </summary>
+        public int BuildTime_Num
+        {
+            get { return _buildTimeNum; }
+            set
+            {
+                _buildTimeNum = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// The rerolls left today: the hero's privilege row's BuildTime less those made.
+        /// </summary>
+        public int LeftBuildTime
+        {
+            get
+            {
+                int privilege = Singleton<PrivilegeManager>.Instance.UserPrivilege;
+                return MonoSingleton<LocalData>.Instance.PrivilegeDataList.Find(t => t.ID == privilege).BuildTime - _buildTimeNum;
+            }
+        }
+
+        /// <summary>
+        /// Whether one more purchase of the type (a Build reroll) can be made today: one must be
+        /// left and the hero must have the diamonds that the type's price for the times made asks,
+        /// which are then paid. Too few diamonds show a message.
+        /// </summary>
+        public bool IsRefreshTimeAvailable(PurchaseTimesType type)
+        {
+            if (LeftBuildTime <= 0)
+            {
+                return false;
+            }
+            int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, _buildTimeNum);
+            if (User.Me.CurHero.Diamond < price)
+            {
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_62"));
+                return false;
+            }
+            User.Me.CurHero.Diamond -= price;
+            return true;
         }
 
         [SingletonData("InitEventListener")]
@@ -61,6 +109,7 @@ namespace IxdeZo.Data
             {
                 _leftPvpRushTime = data.LeftPvpRushTime;
                 _blackStoreTimesNum = data.BlackStoreTimes_Num;
+                _buildTimeNum = data.BuildTime_Num;
             }
         }
 
@@ -72,6 +121,7 @@ namespace IxdeZo.Data
         {
             _leftPvpRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].PvpTime;
             _blackStoreTimesNum = 0;
+            _buildTimeNum = 0;
             Save();
         }
 
@@ -80,6 +130,7 @@ namespace IxdeZo.Data
             DailyCommonSaveData data = new DailyCommonSaveData();
             data.LeftPvpRushTime = _leftPvpRushTime;
             data.BlackStoreTimes_Num = _blackStoreTimesNum;
+            data.BuildTime_Num = _buildTimeNum;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }

@@ -10,6 +10,11 @@ namespace IxdeZo.Data
         public int QualityLevel;
         public string EquipPosition;
         public string MatchedHeroType;
+        public string NameTag;
+        /// <summary>
+        /// The number of jewel sockets.
+        /// </summary>
+        public int JewelNum;
         public float HP;
         public float PhyAttack;
         public float MagAttack;

@@ -14,6 +14,8 @@ namespace IxdeZo.Data
         public EquipPos EquipPosition;
         public MatchedHeroType MatchedHeroType;
         public EquipColor EquipColor;
+        public string NameTag;
+        public int JewelNum;
         /// <summary>
         /// The battle attributes of the table row.
         /// </summary>
@@ -34,6 +36,8 @@ namespace IxdeZo.Data
             EquipPosition = (EquipPos)Enum.Parse(typeof(EquipPos), data.EquipPosition);
             MatchedHeroType = (MatchedHeroType)Enum.Parse(typeof(MatchedHeroType), data.MatchedHeroType);
             BaseAttribute = new SLAttribute(data);
+            NameTag = data.NameTag;
+            JewelNum = data.JewelNum;
         }
 
         /// <summary>
@@ -54,6 +58,8 @@ namespace IxdeZo.Data
             EquipPosition = other.EquipPosition;
             MatchedHeroType = other.MatchedHeroType;
             EquipColor = other.EquipColor;
+            NameTag = other.NameTag;
+            JewelNum = other.JewelNum;
             BaseAttribute = other.BaseAttribute;
             ColorAttribute = other.ColorAttribute;
             IsNew = other.IsNew;
@@ -86,6 +92,29 @@ namespace IxdeZo.Data
         public int MeltValue
         {
             get { return Singleton<EquipManager>.Instance.EquipColorMeltDic[EquipColor]; }
+        }
+
+        public string LocalName
+        {
+            get { return LocalizationHelper.FormatString(NameTag); }
+        }
+
+        /// <summary>
+        /// The level shown for the quality level: the display table's row of its five-level step.
+        /// </summary>
+        public int DisplayLevel
+        {
+            get { return LocalData.Instance.EquipDisplayData[Singleton<EquipManager>.Instance.GetClosestLevel(QualityLevel) / 5].DisplayLevel; }
+        }
+
+        public int Point
+        {
+            get { return Singleton<EquipManager>.Instance.GetPoint(this); }
+        }
+
+        public bool IsEquiped
+        {
+            get { return User.Me.CurHero.EquipedList.ContainsValue(this); }
         }
 
         public EquipInfo GetCopy()

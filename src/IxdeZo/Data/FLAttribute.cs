@@ -41,5 +41,22 @@ namespace IxdeZo.Data
             result.Luck = Luck * ratio;
             return result;
         }
+
+        /// <summary>
+        /// The attributes that are not zero, in FLAttri order.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<FLAttri, float> GetNonEmptyAttriList()
+        {
+            var list = new System.Collections.Generic.Dictionary<FLAttri, float>();
+            foreach (FLAttri attri in System.Enum.GetValues(typeof(FLAttri)))
+            {
+                float value = (float)typeof(FLAttribute).GetField(attri.ToString()).GetValue(this);
+                if (value != 0f)
+                {
+                    list.Add(attri, value);
+                }
+            }
+            return list;
+        }
     }
 }

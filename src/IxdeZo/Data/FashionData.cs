@@ -10,5 +10,7 @@ namespace IxdeZo.Data
         public string FaName;
         public string FaPosition;
         public int Price;
+        public MatchedHeroType MatchedType;
+        public int PosId;
     }
 }

@@ -12,6 +12,11 @@ namespace IxdeZo.Data
         public string FaName;
         public FashionPos FaPosition;
         public int Price;
+        public MatchedHeroType MatchedType;
+        /// <summary>
+        /// The number of the costume among those of its class and position (its sprite's last part).
+        /// </summary>
+        public int PosId;
         /// <summary>
         /// Set when a hero gains a fashion it did not have, so that it is shown as new.
         /// </summary>
@@ -23,6 +28,8 @@ namespace IxdeZo.Data
             FaName = data.FaName;
             FaPosition = (FashionPos)Enum.Parse(typeof(FashionPos), data.FaPosition);
             Price = data.Price;
+            MatchedType = data.MatchedType;
+            PosId = data.PosId;
         }
 
         public FashionInfo GetCopy()

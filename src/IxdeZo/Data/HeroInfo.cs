@@ -18,7 +18,7 @@ namespace IxdeZo.Data
         public float CurExp;
         public float Gold;
         private int diamond;
-        public int MeltValue;
+        private int meltValue;
         public int CurrentHonour;
         public int TotalHonour;
         public int FriendCoin;
@@ -81,7 +81,7 @@ namespace IxdeZo.Data
             CurExp = ReadOptional(data, "CurExp");
             Gold = ReadOptional(data, "Gold");
             diamond = (int)ReadOptional(data, "Diamond");
-            MeltValue = (int)ReadOptional(data, "MeltValue");
+            meltValue = (int)ReadOptional(data, "MeltValue");
             CurrentHonour = (int)ReadOptional(data, "CurrentHonour");
             TotalHonour = (int)ReadOptional(data, "TotalHonour");
             FriendCoin = (int)ReadOptional(data, "FriendCoin");
@@ -102,7 +102,7 @@ namespace IxdeZo.Data
             CurExp = hero.CurExp;
             Gold = hero.Gold;
             diamond = hero.diamond;
-            MeltValue = hero.MeltValue;
+            meltValue = hero.meltValue;
             CurrentHonour = hero.CurrentHonour;
             TotalHonour = hero.TotalHonour;
             FriendCoin = hero.FriendCoin;
@@ -144,6 +144,21 @@ namespace IxdeZo.Data
                 int oldValue = diamond;
                 diamond = value;
                 Singleton<MessageManager>.Instance.CastEvent("Data", oldValue, value, "Diamond");
+            }
+        }
+
+        /// <summary>
+        /// What melting gave and making spends. Setting it casts "Melt" on "Data" with the old and
+        /// new values.
+        /// </summary>
+        public int MeltValue
+        {
+            get { return meltValue; }
+            set
+            {
+                int oldValue = meltValue;
+                meltValue = value;
+                Singleton<MessageManager>.Instance.CastEvent("Data", oldValue, value, "Melt");
             }
         }
 
@@ -370,7 +385,7 @@ namespace IxdeZo.Data
                 CurLevel = common.CurLevel;
                 CurExp = common.CurExp;
                 Gold = common.Gold;
-                MeltValue = common.MeltValue;
+                meltValue = common.MeltValue;
                 CurrentHonour = common.CurrentHonour;
                 TotalHonour = common.TotalHonour;
                 FriendCoin = common.FriendCoin;

@@ -16,6 +16,28 @@ namespace IxdeZo.Data
         /// Jewel ID to the count equipped.
         /// </summary>
         public Dictionary<ObscuredInt, ObscuredInt> EquipedJewelList = new Dictionary<ObscuredInt, ObscuredInt>();
+        /// <summary>
+        /// Every kind of jewel from the jewel table, by ID.
+        /// </summary>
+        public Dictionary<int, JewelBaseInfo> AllJewelList = new Dictionary<int, JewelBaseInfo>();
+        /// <summary>
+        /// For each equipment position, its sockets (numbered from 1) and the jewel in each (null
+        /// when empty).
+        /// </summary>
+        public Dictionary<EquipPos, Dictionary<ObscuredInt, JewelBaseInfo>> EquipJewelDic = new Dictionary<EquipPos, Dictionary<ObscuredInt, JewelBaseInfo>>();
+
+        [SingletonData("Init")]
+        public override void InitLocalData()
+        {
+            foreach (JewelData data in LocalData.Instance.AllJewelData)
+            {
+                AllJewelList.Add(data.ID, data.JewelType == JewelType.Super.ToString() ? new SuperJewelInfo(data) : new JewelBaseInfo(data));
+            }
+            foreach (EquipPos pos in System.Enum.GetValues(typeof(EquipPos)))
+            {
+                EquipJewelDic.Add(pos, new Dictionary<ObscuredInt, JewelBaseInfo>());
+            }
+        }
 
         /// <summary>
         /// Puts jewels into the bag, saves it and casts "JewelChange" on "Data".

@@ -8,5 +8,9 @@ namespace IxdeZo.Data
     {
         public int ID;
         public int TargetDiamond;
+        /// <summary>
+        /// The smithy rerolls a day.
+        /// </summary>
+        public int BuildTime;
     }
 }

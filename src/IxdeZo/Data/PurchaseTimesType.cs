@@ -6,5 +6,6 @@ namespace IxdeZo.Data
     public enum PurchaseTimesType
     {
         BlackStore,
+        Build,
     }
 }

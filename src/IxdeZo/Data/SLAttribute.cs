@@ -50,5 +50,23 @@ namespace IxdeZo.Data
             Arp = data.Arp;
             Mgp = data.Mgp;
         }
+
+        /// <summary>
+        /// The attributes that are not zero, in SLAttri order (those that the set holds).
+        /// </summary>
+        public System.Collections.Generic.Dictionary<SLAttri, float> GetNonEmptyAttriList()
+        {
+            var list = new System.Collections.Generic.Dictionary<SLAttri, float>();
+            foreach (SLAttri attri in System.Enum.GetValues(typeof(SLAttri)))
+            {
+                System.Reflection.FieldInfo field = typeof(SLAttribute).GetField(attri.ToString());
+                float value = field == null ? 0f : (float)field.GetValue(this);
+                if (value != 0f)
+                {
+                    list.Add(attri, value);
+                }
+            }
+            return list;
+        }
     }
 }

@@ -8,7 +8,6 @@
  */
 using System;
 using System.Collections;
-using IxdeZo.Communication;
 using IxdeZo.Data;
 using FensaVel.Guider;
 using FensaVel.UI;

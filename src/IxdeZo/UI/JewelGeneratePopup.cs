@@ -11,7 +11,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using com.alriro.lib.core;
-using flyLib.tableRelate;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 using IxdeZo.Data;

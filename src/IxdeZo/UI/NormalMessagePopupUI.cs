@@ -6,8 +6,8 @@ using UnityEngine;
 namespace IxdeZo.UI
 {
     /// <summary>
-    /// A question with yes and no: it shows "content"; yes runs "action_yes" and closes, no only
-    /// closes.
+    /// A question with yes and no: it shows "content"; yes runs "action_yes" and closes, no runs
+    /// "action_no" (if given) and closes.
     /// </summary>
     public class NormalMessagePopupUI : MMUIBaseWindow
     {
@@ -18,6 +18,8 @@ namespace IxdeZo.UI
         private GameObject btn_no;
 
         private Action _yesAction;
+
+        private Action _noAction;
 
         public override void LoadContent()
         {
@@ -30,7 +32,7 @@ namespace IxdeZo.UI
         {
             base.OnInitialize();
             UIEventListener.Get(btn_yes).onClick = Yes;
-            UIEventListener.Get(btn_no).onClick = Close;
+            UIEventListener.Get(btn_no).onClick = No;
         }
 
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
@@ -38,6 +40,7 @@ namespace IxdeZo.UI
             base.OnWindowOpen(hash, windowInfoData);
             label_content.text = hash["content"].ToString();
             _yesAction = hash["action_yes"] as Action;
+            _noAction = hash["action_no"] as Action;
         }
 
         private void Yes(GameObject btn)
@@ -45,6 +48,15 @@ namespace IxdeZo.UI
             if (_yesAction != null)
             {
                 _yesAction();
+            }
+            Close(btn);
+        }
+
+        private void No(GameObject btn)
+        {
+            if (_noAction != null)
+            {
+                _noAction();
             }
             Close(btn);
         }

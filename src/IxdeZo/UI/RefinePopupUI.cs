@@ -11,10 +11,8 @@ using System;
 using IxdeZo.Data;
 using FensaVel.UI;
 using UnityEngine;
-using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Diagnostics;
-using UnityEngine.UI.Extensions;
 using Debug = UnityEngine.Debug;
 
 namespace IxdeZo.UI
