@@ -5,7 +5,7 @@ namespace FensaVel.UI
 {
     /// <summary>
     /// Helpers of the UI code: finding objects below a window, building the hashtables that
-    /// windows and events take.
+    /// windows and events take, texts, clearing a parent.
     /// </summary>
     public static class MMUIHelper
     {
@@ -40,33 +40,6 @@ namespace FensaVel.UI
         /// <summary>
         /// A hashtable from key, value, key, value ...
         /// </summary>
-        /// <summary>
-        /// Joins the values' texts.
-        /// </summary>
-        public static string BuildString(params object[] args)
-        {
-            return string.Concat(args);
-        }
-
-        /// <summary>
-        /// Destroys every child of parent (at the end of the frame, as Destroy does).
-        /// </summary>
-        public static void DestroyAllChildren(Transform parent)
-        {
-            foreach (Transform child in parent)
-            {
-                Object.Destroy(child.gameObject);
-            }
-        }
-
-        /// <summary>
-        /// The colour as NGUI's colour tag writes it: RRGGBB in hex.
-        /// </summary>
-        public static string RGB2Hex(Color color)
-        {
-            return string.Format("{0:X2}{1:X2}{2:X2}", (int)(color.r * 255f), (int)(color.g * 255f), (int)(color.b * 255f));
-        }
-
         public static Hashtable Hash(params object[] args)
         {
             var hash = new Hashtable();
@@ -75,6 +48,33 @@ namespace FensaVel.UI
                 hash[args[i]] = args[i + 1];
             }
             return hash;
+        }
+
+        /// <summary>
+        /// The parts one after another as text: ("x", 50) gives "x50".
+        /// </summary>
+        public static string BuildString(params object[] parts)
+        {
+            return string.Concat(parts);
+        }
+
+        /// <summary>
+        /// The colour as NGUI's colour markup reads it: "RRGGBB" in hex.
+        /// </summary>
+        public static string RGB2Hex(Color color)
+        {
+            return string.Format("{0:X2}{1:X2}{2:X2}", (int)(color.r * 255f + 0.5f), (int)(color.g * 255f + 0.5f), (int)(color.b * 255f + 0.5f));
+        }
+
+        /// <summary>
+        /// Destroys every child of the parent (at the end of the frame, as Destroy does).
+        /// </summary>
+        public static void DestroyAllChildren(Transform parent)
+        {
+            foreach (Transform child in parent)
+            {
+                Object.Destroy(child.gameObject);
+            }
         }
     }
 }

@@ -7,10 +7,10 @@ namespace IxdeZo.Data
     public class EquipData
     {
         public int ID;
+        public string Name;
         public int QualityLevel;
         public string EquipPosition;
         public string MatchedHeroType;
-        public string NameTag;
         /// <summary>
         /// The number of jewel sockets.
         /// </summary>

@@ -10,11 +10,11 @@ namespace IxdeZo.Data
     public class EquipInfo
     {
         public int ID;
+        public string Name;
         public int QualityLevel;
         public EquipPos EquipPosition;
         public MatchedHeroType MatchedHeroType;
         public EquipColor EquipColor;
-        public string NameTag;
         public int JewelNum;
         /// <summary>
         /// The battle attributes of the table row.
@@ -32,12 +32,18 @@ namespace IxdeZo.Data
         public EquipInfo(EquipData data)
         {
             ID = data.ID;
+            Name = data.Name;
             QualityLevel = data.QualityLevel;
             EquipPosition = (EquipPos)Enum.Parse(typeof(EquipPos), data.EquipPosition);
             MatchedHeroType = (MatchedHeroType)Enum.Parse(typeof(MatchedHeroType), data.MatchedHeroType);
             BaseAttribute = new SLAttribute(data);
-            NameTag = data.NameTag;
             JewelNum = data.JewelNum;
+        }
+
+        /// <summary>The name as the player reads it: Name is its key in the localization tables.</summary>
+        public string LocalName
+        {
+            get { return LocalizationHelper.FormatString(Name); }
         }
 
         /// <summary>
@@ -57,8 +63,8 @@ namespace IxdeZo.Data
             QualityLevel = other.QualityLevel;
             EquipPosition = other.EquipPosition;
             MatchedHeroType = other.MatchedHeroType;
+            Name = other.Name;
             EquipColor = other.EquipColor;
-            NameTag = other.NameTag;
             JewelNum = other.JewelNum;
             BaseAttribute = other.BaseAttribute;
             ColorAttribute = other.ColorAttribute;
@@ -92,11 +98,6 @@ namespace IxdeZo.Data
         public int MeltValue
         {
             get { return Singleton<EquipManager>.Instance.EquipColorMeltDic[EquipColor]; }
-        }
-
-        public string LocalName
-        {
-            get { return LocalizationHelper.FormatString(NameTag); }
         }
 
         /// <summary>

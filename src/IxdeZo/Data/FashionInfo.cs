@@ -13,10 +13,11 @@ namespace IxdeZo.Data
         public FashionPos FaPosition;
         public int Price;
         public MatchedHeroType MatchedType;
-        /// <summary>
-        /// The number of the costume among those of its class and position (its sprite's last part).
-        /// </summary>
         public int PosId;
+        /// <summary>
+        /// The ID of the fashion voucher (a FashionReward reward) that gives this fashion.
+        /// </summary>
+        public int RewardId;
         /// <summary>
         /// Set when a hero gains a fashion it did not have, so that it is shown as new.
         /// </summary>
@@ -28,8 +29,15 @@ namespace IxdeZo.Data
             FaName = data.FaName;
             FaPosition = (FashionPos)Enum.Parse(typeof(FashionPos), data.FaPosition);
             Price = data.Price;
-            MatchedType = data.MatchedType;
+            MatchedType = (MatchedHeroType)Enum.Parse(typeof(MatchedHeroType), data.MatchedType);
             PosId = data.PosId;
+            RewardId = data.RewardId;
+        }
+
+        /// <summary>The name as the player reads it: Name is its key in the localization tables.</summary>
+        public string LocalName
+        {
+            get { return LocalizationHelper.FormatString(FaName); }
         }
 
         public FashionInfo GetCopy()

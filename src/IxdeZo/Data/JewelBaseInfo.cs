@@ -4,43 +4,41 @@ using System.Collections.Generic;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// One kind of jewel from the jewel table. JewelManager holds one object per kind; the bag and
-    /// the sockets count and hold those objects.
+    /// One kind of jewel of the jewel table: its type, the attribute that it adds and its level.
+    /// JewelManager.AllJewelList holds them by ID.
     /// </summary>
     public class JewelBaseInfo
     {
         public int Id;
+        public string Name;
         public int Level;
         public JewelType ThisJewelType;
         public JewelEffectType JewelEffectlType;
         public float Value;
-        /// <summary>
-        /// The gold that making the next level out of three of these costs.
-        /// </summary>
         public int Price;
-        private string nameTag;
-        private string desTag;
+        public string Des;
 
         public JewelBaseInfo(JewelData data)
         {
-            Id = data.ID;
+            Id = data.Id;
+            Name = data.Name;
             Level = data.Level;
             ThisJewelType = (JewelType)Enum.Parse(typeof(JewelType), data.JewelType);
-            JewelEffectlType = (JewelEffectType)Enum.Parse(typeof(JewelEffectType), data.EffectType);
+            JewelEffectlType = (JewelEffectType)Enum.Parse(typeof(JewelEffectType), data.JewelEffectType);
             Value = data.Value;
             Price = data.Price;
-            nameTag = data.NameTag;
-            desTag = data.DesTag;
+            Des = data.Des;
         }
 
+        /// <summary>The name as the player reads it: Name is its key in the localization tables.</summary>
         public string LocalName
         {
-            get { return LocalizationHelper.FormatString(nameTag); }
+            get { return LocalizationHelper.FormatString(Name); }
         }
 
         public string LocalDes
         {
-            get { return LocalizationHelper.FormatString(desTag); }
+            get { return LocalizationHelper.FormatString(Des); }
         }
 
         /// <summary>

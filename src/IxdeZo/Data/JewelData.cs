@@ -1,19 +1,24 @@
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// One row of the jewel table. A common jewel adds Value to the attribute of its effect type; the
-    /// next level of a jewel is the row with the next ID.
+    /// One row of the jewel table.
     /// </summary>
     [System.Serializable]
     public class JewelData
     {
-        public int ID;
+        public int Id;
+        public string Name;
         public int Level;
         public string JewelType;
-        public string EffectType;
+        public string JewelEffectType;
+        /// <summary>
+        /// What a common jewel adds to the attribute of its effect type.
+        /// </summary>
         public float Value;
+        /// <summary>
+        /// The gold that making the next level (the row with the next ID) out of three costs.
+        /// </summary>
         public int Price;
-        public string NameTag;
-        public string DesTag;
+        public string Des;
     }
 }

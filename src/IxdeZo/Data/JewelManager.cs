@@ -4,10 +4,16 @@ using CodeStage.AntiCheat.ObscuredTypes;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The current hero's jewels: how many of each kind are in the bag and how many are equipped.
+    /// The jewel table, and the current hero's jewels: how many of each kind are in the bag and how
+    /// many are equipped.
     /// </summary>
     public class JewelManager : Singleton<JewelManager>
     {
+        /// <summary>
+        /// Every kind of jewel of the jewel table, by ID.
+        /// </summary>
+        public Dictionary<int, JewelBaseInfo> AllJewelList = new Dictionary<int, JewelBaseInfo>();
+
         /// <summary>
         /// Jewel ID to the count in the bag.
         /// </summary>
@@ -17,27 +23,10 @@ namespace IxdeZo.Data
         /// </summary>
         public Dictionary<ObscuredInt, ObscuredInt> EquipedJewelList = new Dictionary<ObscuredInt, ObscuredInt>();
         /// <summary>
-        /// Every kind of jewel from the jewel table, by ID.
-        /// </summary>
-        public Dictionary<int, JewelBaseInfo> AllJewelList = new Dictionary<int, JewelBaseInfo>();
-        /// <summary>
         /// For each equipment position, its sockets (numbered from 1) and the jewel in each (null
         /// when empty).
         /// </summary>
         public Dictionary<EquipPos, Dictionary<ObscuredInt, JewelBaseInfo>> EquipJewelDic = new Dictionary<EquipPos, Dictionary<ObscuredInt, JewelBaseInfo>>();
-
-        [SingletonData("Init")]
-        public override void InitLocalData()
-        {
-            foreach (JewelData data in LocalData.Instance.AllJewelData)
-            {
-                AllJewelList.Add(data.ID, data.JewelType == JewelType.Super.ToString() ? new SuperJewelInfo(data) : new JewelBaseInfo(data));
-            }
-            foreach (EquipPos pos in System.Enum.GetValues(typeof(EquipPos)))
-            {
-                EquipJewelDic.Add(pos, new Dictionary<ObscuredInt, JewelBaseInfo>());
-            }
-        }
 
         /// <summary>
         /// Puts jewels into the bag, saves it and casts "JewelChange" on "Data".
@@ -53,6 +42,19 @@ namespace IxdeZo.Data
         {
             outSaveList = ToSaveList(EquipedJewelList);
             LocalSaveDataManager.Instance.SaveHeroData("_EquipedJewel", outSaveList);
+        }
+
+        [SingletonData("Init")]
+        public override void InitLocalData()
+        {
+            foreach (JewelData data in LocalData.Instance.AllJewelData)
+            {
+                AllJewelList.Add(data.Id, data.JewelType == JewelType.Super.ToString() ? new SuperJewelInfo(data) : new JewelBaseInfo(data));
+            }
+            foreach (EquipPos pos in System.Enum.GetValues(typeof(EquipPos)))
+            {
+                EquipJewelDic.Add(pos, new Dictionary<ObscuredInt, JewelBaseInfo>());
+            }
         }
 
         [SingletonData("NewHeroData")]
