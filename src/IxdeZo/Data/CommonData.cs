@@ -16,6 +16,11 @@ namespace IxdeZo.Data
         /// The honour that raising a skill from each level costs.
         /// </summary>
         public Dictionary<int, ObscuredInt> SkillLevelUpDic = new Dictionary<int, ObscuredInt>();
+        /// <summary>
+        /// The diamonds that enlarging a bag of each capacity costs; a capacity without a row is the
+        /// largest.
+        /// </summary>
+        public Dictionary<int, int> EnlargeBagCost = new Dictionary<int, int>();
 
         [SingletonData("Init")]
         public override void InitLocalData()
@@ -29,6 +34,11 @@ namespace IxdeZo.Data
             foreach (LevelUpHonourData data in MonoSingleton<LocalData>.Instance.SkillLevelUpList)
             {
                 SkillLevelUpDic.Add(data.Level, data.Honour);
+            }
+            EnlargeBagCost.Clear();
+            foreach (EnlargeBagData data in MonoSingleton<LocalData>.Instance.EnlargeBagDataList)
+            {
+                EnlargeBagCost.Add(data.Capacity, data.DiamondCost);
             }
         }
 

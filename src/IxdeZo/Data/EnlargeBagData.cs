@@ -6,5 +6,10 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class EnlargeBagData
     {
+        /// <summary>
+        /// The bag capacity that the row enlarges (by ten).
+        /// </summary>
+        public int Capacity;
+        public int DiamondCost;
     }
 }

@@ -190,6 +190,23 @@ namespace IxdeZo.Data
             }
         }
 
+        public bool IsBagFull
+        {
+            get { return BagEquipList.Count >= BagCapacity; }
+        }
+
+        /// <summary>
+        /// Pays the diamonds for the capacity, adds ten to it, saves and casts "EnlargeBagCap" on
+        /// "Data".
+        /// </summary>
+        public void EnlargeBagCap()
+        {
+            Diamond -= Singleton<CommonData>.Instance.EnlargeBagCost[BagCapacity];
+            BagCapacity += 10;
+            SaveCommonData();
+            Singleton<MessageManager>.Instance.CastEvent("Data", "EnlargeBagCap");
+        }
+
         /// <summary>
         /// Adds items of the kind, saves them and casts "ItemChange" on "Data".
         /// </summary>

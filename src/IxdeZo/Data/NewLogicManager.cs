@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using LitJson;
 
 namespace IxdeZo.Data
@@ -60,6 +61,14 @@ namespace IxdeZo.Data
                 return EDActivityManager.Instance.CheckActivityModel(ActivityModel.每周福利)
                     && WeeklyActivityManager.Instance.AllWeeklyTaskInfo.Exists(t => t.IsCompleted && !t.IsReceived);
             }
+        }
+
+        /// <summary>
+        /// The hero holds a jewel box to open.
+        /// </summary>
+        public bool HasAvailableJewelBag
+        {
+            get { return User.Me.CurHero.ItemInfoList.Any(t => t.Key.IsJewelBox && t.Value > 0); }
         }
 
         /// <summary>

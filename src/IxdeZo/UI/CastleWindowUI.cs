@@ -296,6 +296,8 @@ namespace IxdeZo.UI
 
             // The big map has its own handler, so it is not matched by name in ContentBtnClick.
             UIEventListener.Get(btn_bigMap).onClick = OpenBigMap;
+            // The bag's start (no hub button of the game opens it).
+            UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_bag").gameObject).onClick = go => MMUIManager.Instance.OpenWindow("BagWindow");
         }
 
 
