@@ -14,7 +14,7 @@ namespace Game.Tests
                 "click btn_startMelt\nclick btn_yes\nshow meltPage\nshow MeltWindow/bottomButton/valueLabel\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
-            Assert.Contains("eName  \"Iron ", run.Screen);
+            Assert.Contains("eName  \"Iron sword\"", run.Screen);
             Assert.Contains("label_message  \"LOCAL_TEXT_CS_499\"", run.Screen);
             Assert.Contains("valueLabel  \"5\"", run.Screen);
             Assert.Contains("label_message  \"LOCAL_CS_TEXT_OLD_42\"", run.Screen);
@@ -22,6 +22,44 @@ namespace Game.Tests
             Assert.Contains("EquipItem(Clone)  sprite:10", run.Screen);
             Assert.Contains("des_noEquip", run.Screen);
             Assert.Contains("valueLabel  \"13\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+    
+        [Fact]
+        public void TheBagWearsAPieceAndEnlargesUntilTheDiamondsRunOut()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_weapon\n" +
+                "click makeEquip1/btn_startMake\nclick btn_back\nclick btn_bag\nshow bagCapacity\nclick EquipItem_0_0\n" +
+                "show thisEquip/label_eTitle\nclick thisEquip/btn_loadOrUnload\nshow bagCapacity\nshow des_noEquip\n" +
+                "click enlargeButton\nclick btn_purchase\nshow ShortPopUpWindow\nshow bagCapacity\nclick btn_purchase\nshow ShortPopUpWindow\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            Assert.Contains("valueLabel  \"1/40\"", run.Screen);
+            Assert.Contains("Iron sword[-] Lv10", run.Screen);
+            // Worn, the piece leaves the bag; 100 of the 120 diamonds enlarge it, the next 200 are refused.
+            Assert.Contains("valueLabel  \"0/40\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_498\"", run.Screen);
+            Assert.Contains("valueLabel  \"0/50\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_CS_TEXT_OLD_62\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void JewelsAreMadeIntoTheNextLevelAndPutIntoTheWornPiece()
+        {
+            // The offline reward gives four level-1 rubies and gold.
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_offLineReward\nwait 0.5\n" +
+                "click btn_weapon\nclick makeEquip1/btn_startMake\nclick btn_back\nclick btn_bag\nclick EquipItem_0_0\nclick thisEquip/btn_loadOrUnload\n" +
+                "click btn_Jewel\nclick btn_jewelUp\nclick JewelGeneratePopup/jewelList/JewelItem(Clone)\nclick JewelGeneratePopup/jewelList/JewelItem(Clone)\n" +
+                "click JewelGeneratePopup/jewelList/JewelItem(Clone)\nclick btn_generate\nwait 0.6\nshow JewelGeneratePopup/jewelList\nclick JewelGeneratePopup/btn_close\nclick btn_Equip\n" +
+                "click BagWindow/btn_melt\nclick btn_make\nclick makeEquip1/eIcon\nclick EquipDetailPopup/btn_jewel\nclick jewel1/emptyJewel\n" +
+                "click ChangeJewelItem0/btn_change\nshow JewelEquipDetailPopup/jewelDes\nclick curJewel/btn_change\nshow JewelEquipDetailPopup/panel/jewel1\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            Assert.Contains("[server] recv getOfflineReward", run.Log);
+            Assert.Contains("JewelItem(Clone)  sprite:1_2", run.Screen);
+            Assert.Contains("label_attri  \"Strength +12\"", run.Screen);
+            Assert.Contains("emptyJewel", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
     }

@@ -41,7 +41,14 @@ namespace IxdeZo.Data
         public FLAttribute UserAttri = new FLAttribute();
 
         public List<EquipInfo> BagEquipList = new List<EquipInfo>();
+        /// <summary>
+        /// The worn equipment: every position, null where nothing is worn.
+        /// </summary>
         public Dictionary<EquipPos, EquipInfo> EquipedList = new Dictionary<EquipPos, EquipInfo>();
+        /// <summary>
+        /// The refining of every equipment position.
+        /// </summary>
+        public Dictionary<EquipPos, RefineInfo> PosRefineData = new Dictionary<EquipPos, RefineInfo>();
         /// <summary>
         /// The smithy's offers and their melt costs, keyed by the offer's slot.
         /// </summary>
@@ -88,6 +95,13 @@ namespace IxdeZo.Data
             BagCapacity = (int)ReadOptional(data, "BagCapacity");
             CurMaxStage = (int)ReadOptional(data, "CurMaxStage");
             LeftAttribute = (int)ReadOptional(data, "LeftAttribute");
+            foreach (EquipPos pos in Enum.GetValues(typeof(EquipPos)))
+            {
+                EquipedList.Add(pos, null);
+                RefineInfo refine = new RefineInfo();
+                refine.EquipPosition = pos;
+                PosRefineData.Add(pos, refine);
+            }
         }
 
         /// <summary>
@@ -116,6 +130,7 @@ namespace IxdeZo.Data
             UserAttri = hero.UserAttri.Multiply(1f);
             BagEquipList = new List<EquipInfo>(hero.BagEquipList);
             EquipedList = new Dictionary<EquipPos, EquipInfo>(hero.EquipedList);
+            PosRefineData = new Dictionary<EquipPos, RefineInfo>(hero.PosRefineData);
             MakeEquipList = new Dictionary<int, EquipInfo>(hero.MakeEquipList);
             MakeEquipMeltCost = new Dictionary<int, int>(hero.MakeEquipMeltCost);
             ItemInfoList = new Dictionary<ItemInfo, int>(hero.ItemInfoList);
@@ -188,6 +203,37 @@ namespace IxdeZo.Data
             {
                 SaveEquipData();
             }
+        }
+
+        /// <summary>
+        /// Wears the bag piece in its position; the piece worn there before goes back to the bag
+        /// and the position's sockets are made anew. Saves and casts "ChangeEquip" on "Data".
+        /// </summary>
+        public void WearEquip(EquipInfo equip)
+        {
+            EquipInfo old = EquipedList[equip.EquipPosition];
+            BagEquipList.Remove(equip);
+            if (old != null)
+            {
+                BagEquipList.Add(old);
+            }
+            equip.IsNew = false;
+            EquipedList[equip.EquipPosition] = equip;
+            Singleton<JewelManager>.Instance.ResetSockets(equip.EquipPosition, equip.JewelNum);
+            SaveEquipData();
+            Singleton<MessageManager>.Instance.CastEvent("Data", "ChangeEquip");
+        }
+
+        /// <summary>
+        /// Takes off the piece worn in the position into the bag (its jewels go to the jewel bag).
+        /// </summary>
+        public void GetOffEquip(EquipPos pos)
+        {
+            BagEquipList.Add(EquipedList[pos]);
+            EquipedList[pos] = null;
+            Singleton<JewelManager>.Instance.ResetSockets(pos, 0);
+            SaveEquipData();
+            Singleton<MessageManager>.Instance.CastEvent("Data", "ChangeEquip");
         }
 
         public bool IsBagFull
@@ -316,7 +362,10 @@ namespace IxdeZo.Data
             wear = new List<EquipSaveData>();
             foreach (EquipInfo equip in EquipedList.Values)
             {
-                wear.Add(equip.GetSaveData());
+                if (equip != null)
+                {
+                    wear.Add(equip.GetSaveData());
+                }
             }
             forge = new List<EquipSaveData>();
             List<int> slots = new List<int>(MakeEquipList.Keys);
@@ -435,11 +484,14 @@ namespace IxdeZo.Data
             if (saves.ContainsKey("_BagEquip"))
             {
                 BagEquipList = saves.LoadHeroDataList<EquipSaveData>("_BagEquip").ConvertAll(t => new EquipInfo(t, this));
-                EquipedList.Clear();
+                foreach (EquipPos pos in new List<EquipPos>(EquipedList.Keys))
+                {
+                    EquipedList[pos] = null;
+                }
                 foreach (EquipSaveData data in saves.LoadHeroDataList<EquipSaveData>("_WearEquip"))
                 {
                     EquipInfo equip = new EquipInfo(data, this);
-                    EquipedList.Add(equip.EquipPosition, equip);
+                    EquipedList[equip.EquipPosition] = equip;
                 }
                 MakeEquipList.Clear();
                 MakeEquipMeltCost.Clear();
