@@ -24,7 +24,7 @@ namespace Game.Tests
             Assert.Contains("valueLabel  \"13\"", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
-    
+
         [Fact]
         public void TheBagWearsAPieceAndEnlargesUntilTheDiamondsRunOut()
         {
@@ -60,6 +60,23 @@ namespace Game.Tests
             Assert.Contains("JewelItem(Clone)  sprite:1_2", run.Screen);
             Assert.Contains("label_attri  \"Strength +12\"", run.Screen);
             Assert.Contains("emptyJewel", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void TheWornPositionIsRefinedToItsRanksLimitAndTheRankUpNeedsItsItems()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_weapon\n" +
+                "click makeEquip1/btn_startMake\nclick btn_back\nclick btn_bag\nclick EquipItem_0_0\nclick thisEquip/btn_loadOrUnload\n" +
+                "click BagWindow/btn_melt\nclick btn_make\nclick makeEquip1/eIcon\nclick EquipDetailPopup/btn_refine\n" +
+                "click RefinePopup/normalRefine/btn_refine\nclick RefinePopup/normalRefine/btn_refine\nshow RefinePopup\nclick btn_rankUp\nshow ShortPopUpWindow\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            // Two refines of 1000 gold reach the first rank's limit (2); the rank-up needs two potions.
+            Assert.Contains("+2 Iron sword", run.Screen);
+            Assert.Contains("label_attri  \"PhyAttack 4 > 6\"", run.Screen);
+            Assert.Contains("num  \"0/2\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_CS_TEXT_OLD_66\"", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
     }

@@ -236,6 +236,47 @@ namespace IxdeZo.Data
             Singleton<MessageManager>.Instance.CastEvent("Data", "ChangeEquip");
         }
 
+        /// <summary>
+        /// Refines the position one level for its gold, saves and casts "Refine" on "Data".
+        /// </summary>
+        public void RefineLevelUp(EquipPos pos)
+        {
+            RefineInfo refine = PosRefineData[pos];
+            Gold -= Singleton<EquipRefineManager>.Instance.RefineGoldCostDic[refine.CurLevel];
+            refine.CurLevel += 1;
+            SaveRefineData();
+        }
+
+        /// <summary>
+        /// Raises the position's refine rank for its gold and items, saves and casts "Refine".
+        /// </summary>
+        public void RefineRankUp(EquipPos pos)
+        {
+            RefineInfo refine = PosRefineData[pos];
+            RefineRankUpInfo cost = Singleton<EquipRefineManager>.Instance.RefineRankUpDic[refine.CurRank + 1];
+            Gold -= cost.GoldCost;
+            foreach (KeyValuePair<ItemInfo, int> item in cost.ExtraCostList)
+            {
+                ItemInfoList[item.Key] -= item.Value;
+            }
+            refine.CurRank += 1;
+            string itemData;
+            SaveItemData(out itemData);
+            SaveRefineData();
+        }
+
+        private void SaveRefineData()
+        {
+            SaveCommonData();
+            Dictionary<string, List<int>> refines = new Dictionary<string, List<int>>();
+            foreach (RefineInfo refine in PosRefineData.Values)
+            {
+                refines.Add(refine.EquipPosition.ToString(), new List<int> { refine.CurLevel, refine.CurRank });
+            }
+            LocalSaveDataManager.Instance.SaveHeroData("_Refine", refines);
+            Singleton<MessageManager>.Instance.CastEvent("Data", "Refine");
+        }
+
         public bool IsBagFull
         {
             get { return BagEquipList.Count >= BagCapacity; }
@@ -469,6 +510,15 @@ namespace IxdeZo.Data
                 UserAttri.Luck = attri.Luck;
             }
             LoadEquipData(saves);
+            if (saves.ContainsKey("_Refine"))
+            {
+                foreach (KeyValuePair<string, List<int>> refine in saves.LoadHeroData<Dictionary<string, List<int>>>("_Refine"))
+                {
+                    RefineInfo info = PosRefineData[(EquipPos)Enum.Parse(typeof(EquipPos), refine.Key)];
+                    info.CurLevel = refine.Value[0];
+                    info.CurRank = refine.Value[1];
+                }
+            }
             LoadItemData(saves);
             LoadSkillData(saves);
             LoadGeniusData(saves);

@@ -17,5 +17,17 @@ namespace IxdeZo.Data
                 AllItemDic.Add(data.ID, new ItemInfo(data));
             }
         }
+
+        /// <summary>
+        /// A new hero counts every kind of item, none of each.
+        /// </summary>
+        [SingletonData("NewHeroData")]
+        public override void InitNewHeroData()
+        {
+            foreach (ItemInfo item in AllItemDic.Values)
+            {
+                User.Me.CurHero.ItemInfoList[item] = 0;
+            }
+        }
     }
 }

@@ -68,5 +68,11 @@ namespace IxdeZo.Data
             }
             return list;
         }
+
+        public float GetAttri(SLAttri attri)
+        {
+            System.Reflection.FieldInfo field = typeof(SLAttribute).GetField(attri.ToString());
+            return field == null ? 0f : (float)field.GetValue(this);
+        }
     }
 }

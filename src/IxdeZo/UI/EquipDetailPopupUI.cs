@@ -8,7 +8,8 @@ namespace IxdeZo.UI
     /// <summary>
     /// The detail of a piece of equipment ("EquipInfo"): the piece, and beside it the piece worn in
     /// its position. "FromWindow" "Bag" lets the piece be worn; an offer of the smithy ("Store") is
-    /// only shown. The worn piece can be taken off, and its jewels are reached from here.
+    /// only shown. The worn piece can be taken off; its jewels and the position's refining
+    /// (RefinePopup) are reached from here.
     /// </summary>
     public class EquipDetailPopupUI : MMUIBaseWindow
     {
@@ -16,6 +17,7 @@ namespace IxdeZo.UI
         private ChangeEquipItemUI curEquip;
         private GameObject btn_close;
         private GameObject btn_jewel;
+        private GameObject btn_refine;
         private string fromWindow;
         private EquipInfo equipInfo;
 
@@ -25,6 +27,7 @@ namespace IxdeZo.UI
             curEquip = MMUIHelper.FindDeepChild<ChangeEquipItemUI>(gameObject, "curEquip");
             btn_close = MMUIHelper.FindDeepChild(gameObject, "btn_close").gameObject;
             btn_jewel = MMUIHelper.FindDeepChild(gameObject, "btn_jewel").gameObject;
+            btn_refine = MMUIHelper.FindDeepChild(gameObject, "btn_refine").gameObject;
         }
 
         public override void OnInitialize()
@@ -32,6 +35,7 @@ namespace IxdeZo.UI
             base.OnInitialize();
             UIEventListener.Get(btn_close).onClick = go => MMUIManager.Instance.CloseWindow("EquipDetailPopup");
             UIEventListener.Get(btn_jewel).onClick = go => MMUIManager.Instance.OpenWindow("JewelEquipDetailPopup", MMUIHelper.Hash("EquipPos", equipInfo.EquipPosition));
+            UIEventListener.Get(btn_refine).onClick = go => MMUIManager.Instance.OpenWindow("RefinePopup", MMUIHelper.Hash("EquipInfo", equipInfo));
             MessageManager.Instance.AddListener(EventHandler, "Data");
         }
 
