@@ -29,11 +29,17 @@ public static class IxviVexDataLog
     public enum MoneyType
     {
         Melten,
+        Diamond,
     }
 
+    /// <summary>
+    /// What gold or diamonds were spent on.
+    /// </summary>
     public enum ConsumeChangeType
     {
+        Other,
         MakeEquip,
+        BuyItem,
     }
 
     public static void LogConsumeMoney(MoneyType type, int count, int left, ConsumeChangeType change, string detail)
