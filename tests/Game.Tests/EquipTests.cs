@@ -64,12 +64,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheWornPositionIsRefinedToItsRanksLimitAndTheRankUpNeedsItsItems()
+        public void TheWornPositionIsRefinedToItsRanksLimitAndRanksUpWithBoughtItems()
         {
             var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_weapon\n" +
                 "click makeEquip1/btn_startMake\nclick btn_back\nclick btn_bag\nclick EquipItem_0_0\nclick thisEquip/btn_loadOrUnload\n" +
                 "click BagWindow/btn_melt\nclick btn_make\nclick makeEquip1/eIcon\nclick EquipDetailPopup/btn_refine\n" +
-                "click RefinePopup/normalRefine/btn_refine\nclick RefinePopup/normalRefine/btn_refine\nshow RefinePopup\nclick btn_rankUp\nshow ShortPopUpWindow\nquit\n");
+                "click RefinePopup/normalRefine/btn_refine\nclick RefinePopup/normalRefine/btn_refine\nshow RefinePopup\nclick btn_rankUp\nshow ShortPopUpWindow\n" +
+                "click RankUpItem(Clone)/btn_add\nclick btn_diamondTip\nclick btn_diamondTip\nclick ItemFromDetailPopup/bg/btn_close\nclick btn_rankUp\nshow RefinePopup/refineLevel\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
             // Two refines of 1000 gold reach the first rank's limit (2); the rank-up needs two potions.
@@ -77,7 +78,26 @@ namespace Game.Tests
             Assert.Contains("label_attri  \"PhyAttack 4 > 6\"", run.Screen);
             Assert.Contains("num  \"0/2\"", run.Screen);
             Assert.Contains("label_message  \"LOCAL_CS_TEXT_OLD_66\"", run.Screen);
+            // Two stones bought for diamonds (ItemFromDetailPopup) raise the rank: the limit goes on.
+            Assert.Contains("label_nextLevel  \"3\"", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
-    }
+    
+        [Fact]
+        public void ABagItemShowsItsDetailAndIsSold()
+        {
+            // The offline reward gives two stamina potions (500 gold each).
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_offLineReward\nwait 0.5\n" +
+                "click btn_bag\nclick btn_Item\nclick BagItem_0_0\nshow BagItemDetailPopup\nclick BagItemDetailPopup/btn_sell\n" +
+                "click SellItemPopup/btn_sell\nshow SellItemPopup\nclick SellItemPopup/btn_sell\nshow SellItemPopup\nshow itemPage\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            Assert.Contains("label_name  \"Stamina potion\"", run.Screen);
+            Assert.Contains("label_num  \"1\"", run.Screen);
+            // The last one sold closes the popup and leaves the item page empty.
+            Assert.Contains("no such object: SellItemPopup", run.Screen);
+            Assert.DoesNotContain("BagItem_0_0", run.Screen.Substring(run.Screen.LastIndexOf("itemPage")));
+            Assert.DoesNotContain("exception", run.Log);
+        }
+}
 }

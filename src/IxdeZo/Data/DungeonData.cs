@@ -6,5 +6,7 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class DungeonData
     {
+        public int ID;
+        public int UnlockStage;
     }
 }

@@ -497,22 +497,15 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// A new hero uses its class's tables and gets the smithy's three offers.
+        /// A new hero gets the smithy's three offers.
         /// </summary>
         [SingletonData("NewHeroData")]
         public override void InitNewHeroData()
         {
-            this.SetTableToUseBasedOnCurHero(User.Me.CurHero.HeroType);
             for (int posId = 1; posId <= 3; posId++)
             {
                 this.CreateEquipToMake(posId);
             }
-        }
-
-        [SingletonData("LoadData")]
-        public void LoadEquipTable()
-        {
-            this.SetTableToUseBasedOnCurHero(User.Me.CurHero.HeroType);
         }
 
         private void InitAllEquip()

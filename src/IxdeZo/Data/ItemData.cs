@@ -11,5 +11,9 @@ namespace IxdeZo.Data
         public int DiamondPrice;
         public int GoldPrice;
         public string ItemType;
+        /// <summary>
+        /// Where the item is found: its dungeon's ID, or 0 for the store.
+        /// </summary>
+        public int FromDungeonId;
     }
 }

@@ -11,6 +11,19 @@ namespace IxdeZo.Data
         public int DiamondPrice;
         public int GoldPrice;
         public ItemType ThisItemType;
+        /// <summary>
+        /// The dungeon that drops the item (FromType FromDungeon).
+        /// </summary>
+        public int FromDungeonId;
+
+        /// <summary>
+        /// Where the item is found.
+        /// </summary>
+        public enum ItemFromType
+        {
+            FromStore,
+            FromDungeon,
+        }
 
         public ItemInfo(ItemData data)
         {
@@ -18,7 +31,21 @@ namespace IxdeZo.Data
             Name = data.Name;
             DiamondPrice = data.DiamondPrice;
             GoldPrice = data.GoldPrice;
+            FromDungeonId = data.FromDungeonId;
             ThisItemType = string.IsNullOrEmpty(data.ItemType) ? ItemType.Common : (ItemType)System.Enum.Parse(typeof(ItemType), data.ItemType);
+        }
+
+        public ItemFromType FromType
+        {
+            get { return FromDungeonId == 0 ? ItemFromType.FromStore : ItemFromType.FromDungeon; }
+        }
+
+        /// <summary>
+        /// The diamonds that buying one costs.
+        /// </summary>
+        public int CommonDiamondPrice
+        {
+            get { return DiamondPrice; }
         }
 
         public bool IsJewelBox
