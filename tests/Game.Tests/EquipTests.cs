@@ -50,13 +50,14 @@ namespace Game.Tests
             // The offline reward gives four level-1 rubies and gold.
             var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_offLineReward\nwait 0.5\n" +
                 "click btn_weapon\nclick makeEquip1/btn_startMake\nclick btn_back\nclick btn_bag\nclick EquipItem_0_0\nclick thisEquip/btn_loadOrUnload\n" +
-                "click btn_Jewel\nclick btn_jewelUp\nclick JewelGeneratePopup/jewelList/JewelItem(Clone)\nclick JewelGeneratePopup/jewelList/JewelItem(Clone)\n" +
+                "click btn_Jewel\nclick BagWindow/jewelPage/jewelList/JewelItem(Clone)\nshow JewelDetailPopup/jewelNum\nclick JewelDetailPopup/btn_jewel\nclick JewelGeneratePopup/jewelList/JewelItem(Clone)\nclick JewelGeneratePopup/jewelList/JewelItem(Clone)\n" +
                 "click JewelGeneratePopup/jewelList/JewelItem(Clone)\nclick btn_generate\nwait 0.6\nshow JewelGeneratePopup/jewelList\nclick JewelGeneratePopup/btn_close\nclick btn_Equip\n" +
                 "click BagWindow/btn_melt\nclick btn_make\nclick makeEquip1/eIcon\nclick EquipDetailPopup/btn_jewel\nclick jewel1/emptyJewel\n" +
                 "click ChangeJewelItem0/btn_change\nshow JewelEquipDetailPopup/jewelDes\nclick curJewel/btn_change\nshow JewelEquipDetailPopup/panel/jewel1\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
             Assert.Contains("[server] recv getOfflineReward", run.Log);
+            Assert.Contains("label_num  \"4\"", run.Screen);
             Assert.Contains("JewelItem(Clone)  sprite:1_2", run.Screen);
             Assert.Contains("label_attri  \"Strength +12\"", run.Screen);
             Assert.Contains("emptyJewel", run.Screen);
