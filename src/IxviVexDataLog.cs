@@ -38,6 +38,7 @@ public static class IxviVexDataLog
     public enum ConsumeChangeType
     {
         Other,
+        GuildStorePurchase,
         MakeEquip,
         BuyItem,
     }

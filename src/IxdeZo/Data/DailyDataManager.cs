@@ -3,9 +3,9 @@ using LitJson;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The hero's daily counters (PvP tries left, black-store refreshes bought). They go back to
-    /// the day's start values when the server says a new day has begun, and are saved locally on
-    /// every change.
+    /// The hero's daily counters (PvP tries left, black-store, guild task and guild store
+    /// refreshes bought). They go back to the day's start values when the server says a new day
+    /// has begun, and are saved locally on every change.
     /// </summary>
     public class DailyDataManager : Singleton<DailyDataManager>
     {
@@ -14,6 +14,10 @@ namespace IxdeZo.Data
         private int _blackStoreTimesNum;
 
         private int _buildTimeNum;
+
+        private int _guildTaskRefreshTimes;
+
+        private int _guildStoreRefreshTime;
 
         public int LeftPvpRushTime
         {
@@ -31,6 +35,26 @@ namespace IxdeZo.Data
             set
             {
                 _blackStoreTimesNum = value;
+                Save();
+            }
+        }
+
+        public int GuildTaskRefreshTimes
+        {
+            get { return _guildTaskRefreshTimes; }
+            set
+            {
+                _guildTaskRefreshTimes = value;
+                Save();
+            }
+        }
+
+        public int GuildStoreRefreshTime
+        {
+            get { return _guildStoreRefreshTime; }
+            set
+            {
+                _guildStoreRefreshTime = value;
                 Save();
             }
         }
@@ -61,23 +85,30 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Whether one more purchase of the type (a Build reroll) can be made today: one must be
-        /// left and the hero must have the diamonds that the type's price for the times made asks,
-        /// which are then paid. Too few diamonds show a message.
+        /// Pays today's next guild store or guild task refresh, or smithy reroll (Build, while one
+        /// is left; the smithy counts it), in diamonds and counts it; with too few diamonds it says
+        /// so and refuses.
         /// </summary>
         public bool IsRefreshTimeAvailable(PurchaseTimesType type)
         {
-            if (LeftBuildTime <= 0)
+            if (type == PurchaseTimesType.Build && LeftBuildTime <= 0)
             {
                 return false;
             }
-            int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, _buildTimeNum);
-            if (User.Me.CurHero.Diamond < price)
+            int times = type == PurchaseTimesType.GuildStore ? _guildStoreRefreshTime : type == PurchaseTimesType.Build ? _buildTimeNum : _guildTaskRefreshTimes;
+            int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, times);
+            if (!RewardHelper.IsCostAvailable(UsedItemType.Diamond, price, LocalizationHelper.FormatString("LOCAL_TEXT_CS_600"), IxviVexDataLog.ConsumeChangeType.Other))
             {
-                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_62"));
                 return false;
             }
-            User.Me.CurHero.Diamond -= price;
+            if (type == PurchaseTimesType.GuildStore)
+            {
+                GuildStoreRefreshTime += 1;
+            }
+            else if (type == PurchaseTimesType.GuildTask)
+            {
+                GuildTaskRefreshTimes += 1;
+            }
             return true;
         }
 
@@ -110,6 +141,8 @@ namespace IxdeZo.Data
                 _leftPvpRushTime = data.LeftPvpRushTime;
                 _blackStoreTimesNum = data.BlackStoreTimes_Num;
                 _buildTimeNum = data.BuildTime_Num;
+                _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
+                _guildStoreRefreshTime = data.GuildStoreRefreshTime;
             }
         }
 
@@ -122,6 +155,8 @@ namespace IxdeZo.Data
             _leftPvpRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].PvpTime;
             _blackStoreTimesNum = 0;
             _buildTimeNum = 0;
+            _guildTaskRefreshTimes = 0;
+            _guildStoreRefreshTime = 0;
             Save();
         }
 
@@ -131,6 +166,8 @@ namespace IxdeZo.Data
             data.LeftPvpRushTime = _leftPvpRushTime;
             data.BlackStoreTimes_Num = _blackStoreTimesNum;
             data.BuildTime_Num = _buildTimeNum;
+            data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
+            data.GuildStoreRefreshTime = _guildStoreRefreshTime;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }

@@ -7,5 +7,7 @@ namespace IxdeZo.Data
     {
         BlackStore,
         Build,
+        GuildTask,
+        GuildStore,
     }
 }

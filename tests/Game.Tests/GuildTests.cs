@@ -1,0 +1,106 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    public class GuildTests
+    {
+        private const string Hub = "wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_consorita\nwait 1\n";
+
+        [Fact]
+        public void WithoutAGuildTheHeroCreatesOneAfterTheChecksAndSeesTheGifts()
+        {
+            var run = PlayerRun.Start(Hub + "show GuildScroll\nclick btn_create\nclick btn_createGuild\nshow ShortPopUpWindow\n" +
+                "click btn_chooseBadge\nclick GuildBadgeIcon(Clone)#4\n" +
+                "type inputName Lions\nclick btn_createGuild\nclick btn_yes\nwait 1\nshow ShortPopUpWindow\n" +
+                "click btn_createGuild\nclick btn_yes\nwait 1\nshow GuildMainWindow\n" +
+                "click barButtonG\nwait 1\nshow RequestScroll\nclick GeniusRequestItem0/btn_send\nshow ShortPopUpWindow\n" +
+                "click btn_request\nshow GuildGeniusRequestPopup\nclick acceptBtn\nshow GuildGeniusRequestPopup\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            // The recommended guilds are listed; an empty name is refused here, a taken one by the server.
+            Assert.Contains("guildName  \"Iron Wolves\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_593\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_279\"", run.Screen);
+            Assert.Contains("[server] recv createAGuild {\"myUUID\":\"hero-aldren\",\"guildName\":\"Lions\",\"badgeID\":\"4\"", run.Log);
+            var main = run.Screen.Substring(run.Screen.IndexOf("GuildMainWindow"));
+            Assert.Contains("guildName  \"Lions\"", main);
+            Assert.Contains("guildIcon  sprite:5.8_tb_4", main);
+            // Mira's request for Flame fragments is listed; Aldren has none to give, and no genius
+            // to ask for, so the request popup is empty and its accept button closes it.
+            Assert.Contains("geniusName  \"Flame\"", main);
+            Assert.Contains("explabel  \"3/10\"", main);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_582\"", main);
+            Assert.Contains("emptyInfo  \"\"", main);
+            Assert.EndsWith("no such object: GuildGeniusRequestPopup\n", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void AHeroSearchesJoinsDonatesLearnsATechAndFinishesATask()
+        {
+            var run = PlayerRun.Start(Hub + "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n" +
+                "show GuildMainWindow/guildName\nclick barButtonT\nclick GuildTechItem(Clone)#1\nclick btn_learn\nshow ShortPopUpWindow\nclick btn_back\n" +
+                "click btn_donate\nwait 1\nclick btn_donate2\nwait 1\nshow DonateLog/itemParent\n" +
+                "show btn_curGuildGold\nclick btn_donate2\nwait 1\nshow ShortPopUpWindow\n" +
+                "click btn_back\nshow barButtonTsk\nclick barButtonT\nclick GuildTechItem(Clone)#1\nclick btn_learn\nwait 1\nshow GuildTechWindow\n" +
+                "click btn_back\nclick barButtonTsk\nshow GuildTaskWindow\nclick Task1/btn_accept\nclick Task2/btn_accept\nclick Task3/btn_accept\n" +
+                "show GuildTaskWindow\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            Assert.Contains("[server] recv searchGuild {\"myUUID\":\"hero-aldren\",\"searchString\":\"owl\"}", run.Log);
+            Assert.Contains("[server] recv joinAGuild {\"myUUID\":\"hero-aldren\",\"targetGuildID\":\"12\"}", run.Log);
+            Assert.Contains("guildName  \"Night Owls\"", run.Screen);
+            // The second donation level costs diamonds and gives 60 guild gold; the refreshed log
+            // has two lines; the day's last chance is then used up.
+            Assert.Contains("[server] recv guildDonate {\"myUUID\":\"hero-aldren\",\"donateLvl\":\"2\",\"getGold\":\"60\",\"getExp\":\"100\"}", run.Log);
+            Assert.Equal(2, run.Screen.Split("GuildLogItem(Clone)").Length - 1);
+            Assert.Contains("goldLabel  \"60\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_290\"", run.Screen);
+            // The first tier of the HP tech costs 50 guild gold: refused without gold, learned after the
+            // donation, which leaves 10 and gives +2% HP.
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_614\"", run.Screen);
+            Assert.Contains("[server] recv learnGuildTech {\"myUUID\":\"hero-aldren\",\"level\":\"1\",\"type\":\"HP\"}", run.Log);
+            var tech = run.Screen.Substring(run.Screen.LastIndexOf("GuildTechWindow"));
+            Assert.Contains("ggoldLabel  \"10\"", tech);
+            Assert.Contains("hplabel  \"+2%\"", tech);
+            // The day's donation completes the donation task (the task button shows its badge), whose
+            // slot gets the fourth task once its reward is taken; the other two tasks are not done.
+            Assert.Contains("barButtonTsk\n  haveNew  sprite:haveNew", run.Screen);
+            var tasks = run.Screen.Split("GuildTaskWindow");
+            Assert.Contains("title  \"GUILD_TASK_NAME_1\"", tasks[tasks.Length - 2]);
+            Assert.Equal(1, tasks[tasks.Length - 2].Split("      get").Length - 1);
+            Assert.DoesNotContain("GUILD_TASK_NAME_1", tasks[tasks.Length - 1]);
+            Assert.Contains("title  \"GUILD_TASK_NAME_4\"", tasks[tasks.Length - 1]);
+            // Its rewards include 30 guild gold, added to the 10 that the tech left.
+            Assert.Contains("goldLabel  \"40\"", tasks[tasks.Length - 1]);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void TheGuildStorePageSellsForGuildGoldAndRefreshes()
+        {
+            var run = PlayerRun.Start(Hub + "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n" +
+                "click btn_donate\nwait 1\nclick btn_donate2\nwait 1\nclick btn_back\nclick btn_shop\n" +
+                "click GuildStoreItem(Clone)/btn_purchase#1\nshow StoreWindow\nclick GuildStoreItem(Clone)/btn_purchase#2\nshow ShortPopUpWindow\n" +
+                "click GuildPage/btn_refresh\nshow GuildPage\nclick GuildPage/btn_back\nshow GuildMainWindow/guildName\n" +
+                "click btn_back\nclick btn_consorita\nwait 1\nshow GuildMainWindow/leaderName\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            // The 60 guild gold of the donation buy the first item (30), which is then sold out; the
+            // second (70) is refused; the day's first refresh is free and puts the first item back.
+            var pages = run.Screen.Split("GuildPage");
+            Assert.Contains("label_guildCoin  \"30\"", pages[1]);
+            Assert.Contains("soldOut", pages[1]);
+            Assert.Contains("[server] recv storeResult {\"myUUID\":\"hero-aldren\",\"storeType\":\"guildStore\",\"usedItemType\":\"GuildGold\",\"itemName\":\"Stamina potion\",\"price\":30", run.Log);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_373\"", run.Screen);
+            Assert.DoesNotContain("soldOut", pages[2]);
+            Assert.Contains("label_refreshPrice  \"30\"", pages[2]);
+            // Back returns to the guild window that opened the store; from the hub, a hero in a guild
+            // goes to it through the server's guild data.
+            Assert.Contains("guildName  \"Stand-in Guild\"", run.Screen);
+            Assert.Contains("[server] recv initGuildMainDataWithoutMemberList {\"myUUID\":\"hero-aldren\"}", run.Log);
+            Assert.EndsWith("leaderName  \"Aldren\"\n", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+    }
+}
