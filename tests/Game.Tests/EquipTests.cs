@@ -11,7 +11,8 @@ namespace Game.Tests
             var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_weapon\nwait 0.5\n" +
                 "show makeEquip1/eName\nclick makeEquip1/btn_startMake\nshow ShortPopUpWindow\nshow MeltWindow/bottomButton/valueLabel\n" +
                 "click makeEquip2/btn_startMake\nshow ShortPopUpWindow\nclick btn_melt\nshow meltPage/equipList\n" +
-                "click btn_startMelt\nclick btn_yes\nshow meltPage\nshow MeltWindow/bottomButton/valueLabel\nquit\n");
+                "click btn_startMelt\nclick btn_yes\nshow meltPage\nshow MeltWindow/bottomButton/valueLabel\n" +
+                "click btn_make\nclick btn_refresh\nshow makePage/btn_refresh\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
             Assert.Contains("eName  \"Iron sword\"", run.Screen);
@@ -22,6 +23,8 @@ namespace Game.Tests
             Assert.Contains("EquipItem(Clone)  sprite:10", run.Screen);
             Assert.Contains("des_noEquip", run.Screen);
             Assert.Contains("valueLabel  \"13\"", run.Screen);
+            // A reroll costs 20 diamonds; the next one is shown at 40.
+            Assert.Contains("valueLabel  \"40\"", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
 
