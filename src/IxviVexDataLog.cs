@@ -27,6 +27,12 @@ public static class IxviVexDataLog
         GuildSend,
     }
 
+    public enum MoneyType
+    {
+        Melten,
+        Diamond,
+    }
+
     /// <summary>
     /// What gold or diamonds were spent on.
     /// </summary>
@@ -34,6 +40,13 @@ public static class IxviVexDataLog
     {
         Other,
         GuildStorePurchase,
+        MakeEquip,
+        BuyItem,
+    }
+
+    public static void LogConsumeMoney(MoneyType type, int count, int left, ConsumeChangeType change, string detail)
+    {
+        Debug.Log("IxviVex LogConsumeMoney: " + type + ", " + count + ", " + left + ", " + change + ", " + detail);
     }
 
     public static void LogLoginOff(int type, int value)

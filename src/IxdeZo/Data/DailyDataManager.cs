@@ -13,6 +13,8 @@ namespace IxdeZo.Data
 
         private int _blackStoreTimesNum;
 
+        private int _buildTimeNum;
+
         private int _guildTaskRefreshTimes;
 
         private int _guildStoreRefreshTime;
@@ -81,12 +83,42 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Pays today's next guild store or guild task refresh in diamonds and counts it; with too
-        /// few diamonds it says so and refuses.
+        /// The smithy's offers rerolled today.
+        /// </summary>
+        public int BuildTime_Num
+        {
+            get { return _buildTimeNum; }
+            set
+            {
+                _buildTimeNum = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// The rerolls left today: the hero's privilege row's BuildTime less those made.
+        /// </summary>
+        public int LeftBuildTime
+        {
+            get
+            {
+                int privilege = Singleton<PrivilegeManager>.Instance.UserPrivilege;
+                return MonoSingleton<LocalData>.Instance.PrivilegeDataList.Find(t => t.ID == privilege).BuildTime - _buildTimeNum;
+            }
+        }
+
+        /// <summary>
+        /// Pays today's next guild store or guild task refresh, or smithy reroll (Build, while one
+        /// is left; the smithy counts it), in diamonds and counts it; with too few diamonds it says
+        /// so and refuses.
         /// </summary>
         public bool IsRefreshTimeAvailable(PurchaseTimesType type)
         {
-            int times = type == PurchaseTimesType.GuildStore ? _guildStoreRefreshTime : _guildTaskRefreshTimes;
+            if (type == PurchaseTimesType.Build && LeftBuildTime <= 0)
+            {
+                return false;
+            }
+            int times = type == PurchaseTimesType.GuildStore ? _guildStoreRefreshTime : type == PurchaseTimesType.Build ? _buildTimeNum : _guildTaskRefreshTimes;
             int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, times);
             if (!RewardHelper.IsCostAvailable(UsedItemType.Diamond, price, LocalizationHelper.FormatString("LOCAL_TEXT_CS_600"), IxviVexDataLog.ConsumeChangeType.Other))
             {
@@ -96,7 +128,7 @@ namespace IxdeZo.Data
             {
                 GuildStoreRefreshTime += 1;
             }
-            else
+            else if (type == PurchaseTimesType.GuildTask)
             {
                 GuildTaskRefreshTimes += 1;
             }
@@ -131,6 +163,7 @@ namespace IxdeZo.Data
             {
                 _leftPvpRushTime = data.LeftPvpRushTime;
                 _blackStoreTimesNum = data.BlackStoreTimes_Num;
+                _buildTimeNum = data.BuildTime_Num;
                 _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
                 _guildStoreRefreshTime = data.GuildStoreRefreshTime;
                 _leftFriCoinSendTime = data.LeftFriCoinSendTime;
@@ -149,6 +182,7 @@ namespace IxdeZo.Data
             _leftFriCoinSendTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].FriCoinSendTime;
             _leftFriCoinReceiveTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].FriCoinReceiveTime;
             _blackStoreTimesNum = 0;
+            _buildTimeNum = 0;
             _guildTaskRefreshTimes = 0;
             _guildStoreRefreshTime = 0;
             Save();
@@ -159,6 +193,7 @@ namespace IxdeZo.Data
             DailyCommonSaveData data = new DailyCommonSaveData();
             data.LeftPvpRushTime = _leftPvpRushTime;
             data.BlackStoreTimes_Num = _blackStoreTimesNum;
+            data.BuildTime_Num = _buildTimeNum;
             data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
             data.GuildStoreRefreshTime = _guildStoreRefreshTime;
             data.LeftFriCoinSendTime = _leftFriCoinSendTime;

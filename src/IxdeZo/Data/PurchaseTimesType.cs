@@ -6,6 +6,7 @@ namespace IxdeZo.Data
     public enum PurchaseTimesType
     {
         BlackStore,
+        Build,
         GuildTask,
         GuildStore,
     }

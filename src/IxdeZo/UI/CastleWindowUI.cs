@@ -302,6 +302,8 @@ namespace IxdeZo.UI
             UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_redPack").gameObject).onClick = btn => MMUIManager.Instance.OpenWindow("RedPackSendPopup");
             // The pet window's start: no line of the game opens it by name.
             UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_pet").gameObject).onClick = delegate { MMUIManager.Instance.OpenWindow("PetWindow"); };
+            // The bag's start (no hub button of the game opens it).
+            UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_bag").gameObject).onClick = go => MMUIManager.Instance.OpenWindow("BagWindow");
         }
 
 
