@@ -17,5 +17,10 @@ namespace IxdeZo.Data
                 AllItemDic.Add(data.ID, new ItemInfo(data));
             }
         }
+
+        public ItemInfo GetItemInfoByID(int id)
+        {
+            return AllItemDic[id];
+        }
     }
 }
