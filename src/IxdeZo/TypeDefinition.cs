@@ -156,7 +156,9 @@ namespace IxdeZo.Data
     /// </summary>
     public enum ActivityDetailStatus
     {
-        FINISHED = 0, NOT_COMPLETE = 1, COMPLETE_BUT_NOT_RECEIVED = 2
+        FINISHED = 0, NOT_COMPLETE = 1, COMPLETE_BUT_NOT_RECEIVED = 2,
+        // The name that the activity rows use for a taken reward.
+        ALREADY_RECEIVED = FINISHED
     }
 
     public enum ActivityNeededType

@@ -17,7 +17,7 @@
 // A MESSAGE is any JSON object, sent as-is (usually {"eventName": ..., "data": ...}, sometimes with extra keys);
 // an "on" entry that is a single object counts as a one-element array; the message {"close": true} drops the
 // connection instead (as a lost network would). In every reply text the tokens
-// $NOW_MS (Unix ms), $NOW_S (Unix seconds) and $ADDRESS ("127.0.0.1:PORT") are replaced before sending,
+// $NOW_MS (Unix ms), $NOW_S (Unix seconds), $NOW_DATE (local "yyyy-MM-dd HH:mm:ss") and $ADDRESS ("127.0.0.1:PORT") are replaced before sending,
 // and in an answer $REQ.FIELD is replaced with that field of the request's data (e.g. a created hero's Name).
 using System.Collections.Concurrent;
 using System.Net;
@@ -197,6 +197,7 @@ namespace GameServer
             var now = DateTimeOffset.UtcNow;
             return text.Replace("$NOW_MS", now.ToUnixTimeMilliseconds().ToString())
                        .Replace("$NOW_S", now.ToUnixTimeSeconds().ToString())
+                       .Replace("$NOW_DATE", now.LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss"))
                        .Replace("$ADDRESS", Address);
         }
 

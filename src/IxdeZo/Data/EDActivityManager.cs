@@ -1,15 +1,26 @@
+using System;
 using System.Collections.Generic;
+using LitJson;
 
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// Knows which activities are open now, by their ActivityModel, and the details of each.
+    /// Knows which activities are open now, by their ActivityModel, and the details of each. The
+    /// activities come with the hero's data ("activityList"); one is open from its BeginDate until
+    /// its EndDate. A reward that is due is asked of the server ("getActivityReward").
     /// </summary>
     public class EDActivityManager : Singleton<EDActivityManager>
     {
         public List<ActivityModel> OpenActivityModels = new List<ActivityModel>();
 
         public Dictionary<ActivityModel, ActivityInfo> AllActivityDic = new Dictionary<ActivityModel, ActivityInfo>();
+
+        [SingletonData("InitEventListener")]
+        public override void InitEventListener()
+        {
+            AccountManager.Instance.ServerDataEvent += HandleLoginOrRefreshEvent;
+            MonoSingleton<ServerManager>.Instance.OnServerMessageEvent += OnServerMessage;
+        }
 
         public bool CheckActivityModel(ActivityModel model)
         {
@@ -24,6 +35,98 @@ namespace IxdeZo.Data
             ActivityInfo activity;
             AllActivityDic.TryGetValue(model, out activity);
             return activity;
+        }
+
+        /// <summary>
+        /// The activities' data ("activityData") holds "activityList" and the rewards of the
+        /// rankings' places ("rankRewards"), which the ranking managers read. Each activity:
+        /// "Model" (its ActivityModel, by name or number), "BeginDate" and "EndDate" (server
+        /// timestamps), "Para1", and "Details" (DetailId, DetailDes, TargetValue, CurrentValue,
+        /// Status, RewardList of saved rewards).
+        /// </summary>
+        private void HandleLoginOrRefreshEvent(JsonData loginData)
+        {
+            if (!loginData.ContainsKey("activityData"))
+            {
+                return;
+            }
+            JsonData data = loginData["activityData"];
+            EDTotalRankManager.Instance.HandleServerActivityData(data);
+            ConsumeRankManager.Instance.HandleServerActivityData(data);
+            OpenActivityModels.Clear();
+            AllActivityDic.Clear();
+            DateTime now = MonoSingleton<ServerManager>.Instance.CurrentServerTime;
+            foreach (JsonData item in data["activityList"])
+            {
+                ActivityInfo activity = new ActivityInfo();
+                activity.Model = (ActivityModel)Enum.Parse(typeof(ActivityModel), item["Model"].ToString());
+                activity.BeginDate = TimeHelper.TimeStampToDateTime(item["BeginDate"].ToString());
+                activity.EndDate = TimeHelper.TimeStampToDateTime(item["EndDate"].ToString());
+                activity.Para1 = item.ContainsKey("Para1") ? item["Para1"].ToString() : string.Empty;
+                foreach (JsonData d in item["Details"])
+                {
+                    ActivityDetailInfo detail = new ActivityDetailInfo();
+                    detail.Model = activity.Model;
+                    detail.DetailId = (int)d["DetailId"];
+                    detail.DetailDes = d["DetailDes"].ToString();
+                    detail.TargetValue = (int)d["TargetValue"];
+                    detail.CurrentValue = (int)d["CurrentValue"];
+                    detail.Status = (ActivityDetailStatus)Enum.Parse(typeof(ActivityDetailStatus), d["Status"].ToString());
+                    detail.RewardList = JsonHelper.JsonToClasses<CommonRewardSaveData>(d["RewardList"].ToJson()).ConvertAll(t => new CommonRewardData(t));
+                    activity.DetailDic[detail.DetailId] = detail;
+                }
+                AllActivityDic[activity.Model] = activity;
+                if (now >= activity.BeginDate && now < activity.EndDate)
+                {
+                    OpenActivityModels.Add(activity.Model);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Asks for a reward that is due. An activity that has ended closes instead.
+        /// </summary>
+        public void TryGetReward(ActivityDetailInfo detail)
+        {
+            if (detail.Status != ActivityDetailStatus.COMPLETE_BUT_NOT_RECEIVED)
+            {
+                return;
+            }
+            if (MonoSingleton<ServerManager>.Instance.CurrentServerTime >= GetActivity(detail.Model).EndDate)
+            {
+                OpenActivityModels.Remove(detail.Model);
+                MessageHelper.ShowShortMessage("This activity has ended.");
+                Singleton<MessageManager>.Instance.CastEvent("Data", "ActivityEnd");
+                return;
+            }
+            JsonData jsonData = new JsonData();
+            jsonData["HeroUUID"] = User.Me.CurHero.HeroUUID;
+            jsonData["Model"] = (int)detail.Model;
+            jsonData["DetailId"] = detail.DetailId;
+            MonoSingleton<ServerManager>.Instance.Send("getActivityReward", jsonData, "getActivityReward");
+        }
+
+        /// <summary>
+        /// A granted reward's reply names the step ("Model", "DetailId"); the hero gets that step's
+        /// rewards. A refused one carries "error".
+        /// </summary>
+        private void OnServerMessage(string eventName, JsonData data)
+        {
+            if (eventName != "getActivityReward")
+            {
+                return;
+            }
+            if (!bool.Parse(data["isSuccess"].ToString()))
+            {
+                MessageHelper.ShowShortMessage(data["error"].ToString());
+                return;
+            }
+            ActivityModel model = (ActivityModel)Enum.Parse(typeof(ActivityModel), data["Model"].ToString());
+            ActivityDetailInfo detail = GetActivity(model).DetailDic[int.Parse(data["DetailId"].ToString())];
+            detail.Status = ActivityDetailStatus.FINISHED;
+            RewardHelper.GetReward(detail.RewardList, RewardSourceType.Activity);
+            RewardHelper.ShowCommonRewardPopup(detail.RewardList);
+            Singleton<MessageManager>.Instance.CastEvent("Data", "GetActivityReward");
         }
     }
 }

@@ -16,10 +16,6 @@ namespace IxdeZo.Data
         /// Jewel ID to the count equipped.
         /// </summary>
         public Dictionary<ObscuredInt, ObscuredInt> EquipedJewelList = new Dictionary<ObscuredInt, ObscuredInt>();
-        /// <summary>
-        /// Every kind of jewel, by jewel ID.
-        /// </summary>
-        public List<JewelBaseInfo> AllJewelList = new List<JewelBaseInfo>();
 
         /// <summary>
         /// Puts jewels into the bag, saves it and casts "JewelChange" on "Data".

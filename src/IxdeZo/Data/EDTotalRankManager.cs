@@ -1,0 +1,113 @@
+using System.Collections.Generic;
+using LitJson;
+
+namespace IxdeZo.Data
+{
+    /// <summary>
+    /// The rankings of the rank window and of the power ranking activity: each is asked of the
+    /// server, and its reply fills the list and is cast on "Data" under the request's name. The
+    /// rewards of the power ranking's places come with the activities' data.
+    /// </summary>
+    public class EDTotalRankManager : Singleton<EDTotalRankManager>
+    {
+        public List<PvpSimpleInfo> PowerRank = new List<PvpSimpleInfo>();
+        public List<PvpSimpleInfo> BonusRank = new List<PvpSimpleInfo>();
+        public List<ActivityPowerInfo> ActivityPowerRank = new List<ActivityPowerInfo>();
+        public List<RankRewardInfo> PowerRankRewardInfo = new List<RankRewardInfo>();
+
+        [SingletonData("InitEventListener")]
+        public override void InitEventListener()
+        {
+            MonoSingleton<ServerManager>.Instance.OnServerMessageEvent += OnServerMessage;
+        }
+
+        /// <summary>
+        /// The rewards of the power ranking's places, from the activities' data.
+        /// </summary>
+        public void HandleServerActivityData(JsonData data)
+        {
+            PowerRankRewardInfo.Clear();
+            JsonHelper.JsonToClasses<RankRewardData>(data["rankRewards"]["power"].ToJson()).ForEach(t => PowerRankRewardInfo.Add(new RankRewardInfo(t)));
+        }
+
+        public void GetPowerRank()
+        {
+            Ask("getPowerRank");
+        }
+
+        public void GetBonusRank()
+        {
+            Ask("getBonusRank");
+        }
+
+        public void GetStageRank()
+        {
+            Ask("getStageRank");
+        }
+
+        public void GetGuildPowerRank()
+        {
+            Ask("getGuildTotalPowerRank");
+        }
+
+        public void GetGuildBattleRank()
+        {
+            Ask("getGuildBattleRank");
+        }
+
+        public void GetActivityPowerRank()
+        {
+            Ask("getActivityPowerRank");
+        }
+
+        private static void Ask(string eventName)
+        {
+            JsonData jsonData = new JsonData();
+            jsonData["HeroUUID"] = User.Me.CurHero.HeroUUID;
+            MonoSingleton<ServerManager>.Instance.Send(eventName, jsonData, eventName);
+        }
+
+        /// <summary>
+        /// The power and bonus replies carry "rankList" (heroes as PvpSimpleInfo reads them, with
+        /// their "Rank") and "myRank"; the power ranking activity's carries "rankList" of Rank and
+        /// Name.
+        /// </summary>
+        private void OnServerMessage(string eventName, JsonData data)
+        {
+            if (eventName == "getPowerRank")
+            {
+                User.Me.CurHero.PowerRank = (int)data["myRank"];
+                ReadRank(data["rankList"], PowerRank, (info, rank) => info.PowerRank = rank);
+            }
+            else if (eventName == "getBonusRank")
+            {
+                User.Me.CurHero.BonusRank = (int)data["myRank"];
+                ReadRank(data["rankList"], BonusRank, (info, rank) => info.BonusRank = rank);
+            }
+            else if (eventName == "getActivityPowerRank")
+            {
+                ActivityPowerRank.Clear();
+                foreach (JsonData item in data["rankList"])
+                {
+                    ActivityPowerRank.Add(new ActivityPowerInfo { Rank = (int)item["Rank"], Name = item["Name"].ToString() });
+                }
+            }
+            else
+            {
+                return;
+            }
+            Singleton<MessageManager>.Instance.CastEvent("Data", eventName);
+        }
+
+        private static void ReadRank(JsonData list, List<PvpSimpleInfo> rank, System.Action<PvpSimpleInfo, int> setRank)
+        {
+            rank.Clear();
+            foreach (JsonData item in list)
+            {
+                PvpSimpleInfo info = new PvpSimpleInfo(item);
+                setRank(info, (int)item["Rank"]);
+                rank.Add(info);
+            }
+        }
+    }
+}
