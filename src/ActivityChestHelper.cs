@@ -5,9 +5,7 @@
  * redraws. Clicking any other chest opens a popup listing its rewards.
  */
 using IxdeZo.Data;
-using UniLua;
 using UnityEngine;
-using IxdeZo.Hotfix;
 using FensaVel.UI;
 public class ActivityChestHelper : MonoBehaviour
 {

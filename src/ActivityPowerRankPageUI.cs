@@ -10,7 +10,6 @@ using System.Collections;
 using IxdeZo.Data;
 using System.Collections.Generic;
 using FensaVel.UI;
-using UniLua;
 using IxdeZo;
 using System;
 

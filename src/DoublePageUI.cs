@@ -1,5 +1,6 @@
 using IxdeZo;
 using IxdeZo.Data;
+using IxdeZo.UI;
 using FensaVel;
 using FensaVel.Guider;
 using FensaVel.UI;

@@ -10,6 +10,11 @@ public static class GeniusUIUtil
         return genius.Id.ToString();
     }
 
+    public static string GetGeniusIconSprite(int geniusId)
+    {
+        return geniusId.ToString();
+    }
+
     public static string GetGeniusFrameSprite(GeniusInfo genius)
     {
         return "kuang_" + genius.QualityLevel;

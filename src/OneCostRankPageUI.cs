@@ -3,9 +3,7 @@ using UnityEngine;
 using FensaVel.UI;
 using FensaVel;
 using XLua;
-using FensaVel.Json;
 using IxdeZo.Data;
-using FensaVel.Common;
 
 /// <summary>
 /// Server spending leaderboard page. One panel lists the rank rewards; the other lists the ranks

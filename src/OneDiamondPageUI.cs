@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using IxdeZo.Data;
+using IxdeZo.UI;
 using FensaVel.UI;
 using UnityEngine;
 using FensaVel;

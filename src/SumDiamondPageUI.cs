@@ -17,7 +17,7 @@ public class SumDiamondPageUI : BaseSecondPage {
         public SumDiamondPageUI() { }
 
         public void Register(string type) {
-            Singleton<IxdeZo.Data.MessageManager>.Instance.AddListener(EventHandler, type);
+            Singleton<MessageManager>.Instance.AddListener(EventHandler, type);
         }
         public void Obsolete() {
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using IxdeZo.Data;
+using IxdeZo.UI;
 using FensaVel.UI;
 
 /// <summary>

@@ -880,6 +880,7 @@ namespace IxdeZo.Data
         CommonJewleLevel = 19,//普通宝石
         SuperJewelLevel = 20,//超级宝石
         IdPlaySdk = 21,
+        BuyDiamond = 22,//七日购买
     }
     #endregion
 

@@ -9,6 +9,8 @@ namespace XLua
 
     public class LuaCallCSharpAttribute : Attribute
     {
+        public GenFlag GenFlag;
+
         public LuaCallCSharpAttribute() { }
         public LuaCallCSharpAttribute(GenFlag flag) { }
     }

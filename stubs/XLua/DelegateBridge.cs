@@ -12,6 +12,8 @@ namespace XLua
         private static NotSupportedException NoLua() { return new NotSupportedException("no Lua runs in this build"); }
 
         public void __Gen_Delegate_Imp9(object p0) { throw NoLua(); }
+        public void __Gen_Delegate_Imp10(object p0, object p1) { throw NoLua(); }
+        public void __Gen_Delegate_Imp12(object p0, object p1, object p2) { throw NoLua(); }
         public void __Gen_Delegate_Imp44(object p0, object p1) { throw NoLua(); }
         public int __Gen_Delegate_Imp56(object p0, object p1) { throw NoLua(); }
         public dynamic __Gen_Delegate_Imp90(object p0, int p1) { throw NoLua(); }

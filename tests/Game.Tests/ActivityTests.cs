@@ -17,7 +17,8 @@ namespace Game.Tests
         [Fact]
         public void SigningInTakesTodaysPrizeOnceADay()
         {
-            float gold = User.Me.CurHero.Gold;
+            int honour = User.Me.CurHero.CurrentHonour;
+            MMUIManager.Instance.OpenWindow("CastleWindow");
             _game.Command("click btn_signIn");
             Assert.Contains("progressText  \"0/3\"", _game.Command("show SignUpWindow"));
 
@@ -25,13 +26,13 @@ namespace Game.Tests
             _game.Session.RunFrames(0.2f);
 
             Assert.Contains("progressText  \"1/3\"", _game.Command("show SignUpWindow"));
-            Assert.Equal(gold + 500, User.Me.CurHero.Gold);
+            Assert.Equal(honour + 20, User.Me.CurHero.CurrentHonour);
             Assert.Contains("recv signUpData", _game.Log);
 
             _game.Command("click SignUpWindow/SignUpButton");
 
             Assert.Contains("label_message  \"You have already signed in today.\"", _game.Command("show ShortPopUpWindow"));
-            Assert.Equal(gold + 500, User.Me.CurHero.Gold);
+            Assert.Equal(honour + 20, User.Me.CurHero.CurrentHonour);
             Assert.Contains("progressText  \"1/3\"", _game.Command("show SignUpWindow"));
             MMUIManager.Instance.CloseWindow("ShortPopUpWindow");
             MMUIManager.Instance.CloseWindow("SignUpWindow");

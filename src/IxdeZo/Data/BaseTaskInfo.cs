@@ -20,6 +20,10 @@ namespace IxdeZo.Data
         /// </summary>
         public int Para2;
         public TaskType TaskTypeKey;
+        /// <summary>
+        /// The key of the screen that the task's go button opens (JumpHelper.JumpTo).
+        /// </summary>
+        public string TaskJumpKey;
         public DataGetType TheDataGetType;
         public List<CommonRewardData> RewardList = new List<CommonRewardData>();
         /// <summary>
@@ -61,6 +65,17 @@ namespace IxdeZo.Data
                     return (byte)TaskCompleteType.Complete;
                 }
                 return (byte)TaskCompleteType.Uncomplete;
+            }
+        }
+
+        /// <summary>
+        /// The description as the player reads it, with the target filled in.
+        /// </summary>
+        public string LocalDescription
+        {
+            get
+            {
+                return LocalizationHelper.FormatString(TaskDesTag, TargetValue);
             }
         }
 

@@ -35,6 +35,9 @@ namespace IxdeZo.Data
         public float TotalPower;
         public int CurrentPvpRank;
         public int TopPvpRank;
+        public int PowerRank;
+        public int BonusRank;
+        public int BonusScore;
         /// <summary>
         /// The points given to each base attribute.
         /// </summary>

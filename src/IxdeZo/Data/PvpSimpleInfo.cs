@@ -20,6 +20,8 @@ namespace IxdeZo.Data
         public int upgradeLevel;
         public int CurMaxStage;
         public int BonusScore;
+        public int PowerRank;
+        public int BonusRank;
 
         public PvpSimpleInfo()
         {

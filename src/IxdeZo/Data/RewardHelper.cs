@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using FensaVel.UI;
+using UnityEngine;
 
 namespace IxdeZo.Data
 {
@@ -115,6 +116,17 @@ namespace IxdeZo.Data
                     return hero.GeniusFragList.ContainsKey(reward.RewardId) ? hero.GeniusFragList[reward.RewardId] : 0;
                 default:
                     return 0;
+            }
+        }
+
+        /// <summary>
+        /// Makes the object a button (tap feedback), unless it is one already.
+        /// </summary>
+        public static void AddButtonEvent(GameObject btn)
+        {
+            if (btn.GetComponent<UIButton>() == null)
+            {
+                btn.AddComponent<UIButton>();
             }
         }
 

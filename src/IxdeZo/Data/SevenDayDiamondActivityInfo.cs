@@ -8,12 +8,19 @@ namespace IxdeZo.Data
     /// </summary>
     public class SevenDayDiamondActivityInfo : BaseTaskInfo
     {
+        /// <summary>
+        /// The diamonds that the purchase costs.
+        /// </summary>
+        public int Price;
+
         public SevenDayDiamondActivityInfo(SevenDayActivity data)
         {
             ID = data.ID;
             TaskName = data.ActivityName;
             TaskDesTag = data.LocalDesTag;
             TargetValue = data.NeededNum;
+            Price = data.Price;
+            TaskTypeKey = TaskType.BuyDiamond;
             RewardList.Add(new CommonRewardData((CommonRewardType)Enum.Parse(typeof(CommonRewardType), data.RewardType), data.RewardID, data.RewardNum));
         }
 

@@ -9,6 +9,14 @@ namespace IxdeZo.Data
     public static class TaskDataHelper
     {
         /// <summary>
+        /// A ranked amount as the lists show it: whole, with thousands separated ("12,500").
+        /// </summary>
+        public static string TaskValueStringHelper(float value)
+        {
+            return ((long)value).ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
         /// Reads the task's progress from the current hero's data. Counted items use Para2 as the
         /// level they must reach: SkillLevel 5 counts the skills at level 5 or above. Task types
         /// that count events keep their progress here, since only their events carry it.

@@ -13,6 +13,15 @@ namespace IxdeZo.Data
 
         public List<WeeklyActivityInfo> AllWeeklyTaskInfo = new List<WeeklyActivityInfo>();
 
+        /// <summary>
+        /// Takes a task's rewards; the activity pages redraw on "GetActivityReward".
+        /// </summary>
+        public void ReceiveTask(BaseTaskInfo task)
+        {
+            task.FinishTask();
+            Singleton<MessageManager>.Instance.CastEvent("Data", "GetActivityReward");
+        }
+
         [SingletonData("Init")]
         public override void InitLocalData()
         {

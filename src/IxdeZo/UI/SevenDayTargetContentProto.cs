@@ -1,10 +1,8 @@
 using UnityEngine;
-using UnityEngine.UI;
 using FensaVel.UI;
 using LitJson;
 using DG.Tweening;
 using IxdeZo.UI;
-using UnityEngine.EventSystems;
 using FensaVel;
 
 namespace IxdeZo.UI

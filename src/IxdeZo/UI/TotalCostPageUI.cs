@@ -18,7 +18,7 @@ namespace IxdeZo.UI {
         public TotalCostPageUI() { }
 
         public void Register(string type) {
-            Singleton<IxdeZo.Data.MessageManager>.Instance.AddListener(EventHandler, type);
+            Singleton<MessageManager>.Instance.AddListener(EventHandler, type);
         }
         public void Obsolete() {
 

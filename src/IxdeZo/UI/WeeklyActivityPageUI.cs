@@ -6,7 +6,6 @@
  */
 using System.Collections.Generic;
 using IxdeZo.Data;
-using IxdeZo.LitJson;
 using IxdeZo.UI;
 using FensaVel.UI;
 using UnityEngine;
