@@ -37,5 +37,36 @@ namespace Game.Tests
             MMUIManager.Instance.CloseWindow("ShortPopUpWindow");
             MMUIManager.Instance.CloseWindow("SignUpWindow");
         }
+
+        [Fact]
+        public void TheActivitiesShowTheOpenOnesAndGiveARewardThatIsDue()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_activity\nwait 0.3\n" +
+                "show EDActivityPopup/buttonGrid\nclick SingleActivityItem0/btn_get\nwait 0.5\nshow DailyCostPage\n" +
+                "click btn_ActivityPowerRankPage\nwait 0.5\nshow ActivityPowerRankPage/rankScrollView\nquit\n");
+
+            var screens = run.Screen.Split("\nDailyCostPage\n");
+            Assert.Contains("btn_TotalLoginPage", screens[0]);
+            // The total cost activity has ended, so it has no button.
+            Assert.DoesNotContain("btn_TotalCostPage", screens[0]);
+            Assert.Contains("[server] recv getActivityReward {\"HeroUUID\":\"hero-aldren\",\"Model\":27,\"DetailId\":1}", run.Log);
+            Assert.Matches("label_name  \"Spend 50 diamonds today\"\\s+label_process  \"60/50\"\\s+btn_finish", screens[1]);
+            Assert.Contains("label_name  \"Borin\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void SevenDaysShowTheDaysTasksAndGiveACompletedOne()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_sevenDay\nwait 0.3\n" +
+                "click SingleSevenDayItem0/btn_get\nwait 0.3\nshow EDSevenDayPopup/contentBg/contentPanel\nclick btn_day2\nshow EDSevenDayPopup/contentBg/contentPanel\nquit\n");
+
+            var screens = run.Screen.Split("contentPanel\n");
+            Assert.Matches("label_name  \"Clear stage 30\"\\s+label_process  \"25/30\"\\s+btn_go", screens[1]);
+            Assert.Matches("label_name  \"Reach level 10\"\\s+label_process  \"12/10\"\\s+btn_finish", screens[1]);
+            Assert.Contains("label_name  \"Reach level 15\"", screens[2]);
+            Assert.Contains("[server] recv happySeven", run.Log);
+            Assert.DoesNotContain("exception", run.Log);
+        }
     }
 }

@@ -238,6 +238,8 @@ namespace IxdeZo.Data
 				IsSevenDayClose = true;
 			}
 			RefreshHappySeven();
+			// The tasks read their progress from the hero that has just come in.
+			RefreshData();
 		}
 
 		public void RefreshHappySeven()
