@@ -37,13 +37,18 @@ namespace Game.Tests
             MMUIManager.Instance.CloseWindow("ShortPopUpWindow");
             MMUIManager.Instance.CloseWindow("SignUpWindow");
         }
+    }
 
+    /// <summary>The jobs that the default world sets up, each in a Player of its own.</summary>
+    public class ActivityPlayerTests
+    {
         [Fact]
         public void TheActivitiesShowTheOpenOnesAndGiveARewardThatIsDue()
         {
             var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_activity\nwait 0.3\n" +
                 "show EDActivityPopup/buttonGrid\nclick SingleActivityItem0/btn_get\nwait 0.5\nshow DailyCostPage\n" +
-                "click btn_ActivityPowerRankPage\nwait 0.5\nshow ActivityPowerRankPage/rankScrollView\nquit\n");
+                "click btn_ActivityPowerRankPage\nwait 0.5\nshow ActivityPowerRankPage/rankScrollView\n" +
+                "click btn_PlatePage\nclick PlatePage/btn_go\nwait 2.5\nclick PlatePage/btn_go\nshow ShortPopUpWindow\nquit\n");
 
             var screens = run.Screen.Split("\nDailyCostPage\n");
             Assert.Contains("btn_TotalLoginPage", screens[0]);
@@ -52,6 +57,9 @@ namespace Game.Tests
             Assert.Contains("[server] recv getActivityReward {\"HeroUUID\":\"hero-aldren\",\"Model\":27,\"DetailId\":1}", run.Log);
             Assert.Matches("label_name  \"Spend 50 diamonds today\"\\s+label_process  \"60/50\"\\s+btn_finish", screens[1]);
             Assert.Contains("label_name  \"Borin\"", run.Screen);
+            // The lucky plate has one turn: it is sent to the server, and a second one is refused.
+            Assert.Contains("[server] recv turnPlate {\"HeroUUID\":\"hero-aldren\",\"Plate\":\"BossKill\"", run.Log);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_465\"", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
 

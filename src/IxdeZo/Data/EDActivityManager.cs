@@ -39,7 +39,7 @@ namespace IxdeZo.Data
 
         /// <summary>
         /// The activities' data ("activityData") holds "activityList" and the rewards of the
-        /// rankings' places ("rankRewards"), which the ranking managers read. Each activity:
+        /// rankings' places ("rankRewards") and the plates ("plates"), which their managers read. Each activity:
         /// "Model" (its ActivityModel, by name or number), "BeginDate" and "EndDate" (server
         /// timestamps), "Para1", and "Details" (DetailId, DetailDes, TargetValue, CurrentValue,
         /// Status, RewardList of saved rewards).
@@ -53,6 +53,7 @@ namespace IxdeZo.Data
             JsonData data = loginData["activityData"];
             EDTotalRankManager.Instance.HandleServerActivityData(data);
             ConsumeRankManager.Instance.HandleServerActivityData(data);
+            TurnPlateManager.Instance.HandleServerActivityData(data);
             OpenActivityModels.Clear();
             AllActivityDic.Clear();
             DateTime now = MonoSingleton<ServerManager>.Instance.CurrentServerTime;

@@ -135,6 +135,20 @@ namespace IxdeZo.Data
             ShowCommonRewardPopup(new List<CommonRewardData> { reward });
         }
 
+        public static void ShowCommonRewardPopup(CommonRewardData[] rewards)
+        {
+            ShowCommonRewardPopup(new List<CommonRewardData>(rewards));
+        }
+
+        /// <summary>
+        /// Queues the "CommonRewardPopup" window with the rewards and the action to run when it
+        /// closes ("CallBack").
+        /// </summary>
+        public static void ShowCommonRewardPopup(List<CommonRewardData> rewardList, System.Action onClose)
+        {
+            MMUIManager.Instance.EnqueueNewPopup("CommonRewardPopup", MMUIHelper.Hash("RewardList", rewardList, "CallBack", onClose));
+        }
+
         /// <summary>
         /// Queues the "CommonRewardPopup" window with the rewards ("RewardList"), after delay
         /// seconds; when showTime is above 0 the window is closed that many seconds after it is
