@@ -67,12 +67,19 @@ namespace IxdeZo
             Singleton<LocalizationHelper>.Instance.InitNecessaryData();
             Singleton<LocalizationHelper>.Instance.InitLocalData();
 
+            MonoSingleton<IxdeZo.Lua.LuaBehavManager>.Instance.RunLua();
             Singleton<MMUIManager>.Instance.InitLocalData();
             Singleton<MMUIManager>.Instance.OpenWindow("LoadingPopup");
             RunSingletonData("Init");
             RunSingletonData("InitEventListener");
             MonoSingleton<UIResourcesPreload>.Instance.Init(progress => Singleton<LoadProgressEvent>.Instance.ReportProgress(progress, "UI"));
 
+            // The SDKs answer their receivers by the objects' names; voice messages need their engine.
+            new GameObject("SDKMessageManager").AddComponent<SDKMessageManager>();
+            MonoSingleton<MMSDKBrige>.Instance.gameObject.AddComponent<QuickSDKEventListener>();
+            MonoSingleton<MMSDKBrige>.Instance.gameObject.AddComponent<SamsungSDKBrige>();
+            MonoSingleton<MMSDKBrige>.Instance.gameObject.AddComponent<SanxiangSDK>();
+            MonoSingleton<VoiceChatManager>.Instance.Init();
             MonoSingleton<MMSDKBrige>.Instance.Login();
             DistrictManager.LoadDistrictList(() =>
             {

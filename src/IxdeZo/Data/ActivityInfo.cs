@@ -7,9 +7,9 @@ namespace IxdeZo.Data
     public class ActivityInfo
     {
         public ActivityModel Model;
+        public System.Collections.Generic.Dictionary<int, ActivityDetailInfo> DetailDic = new System.Collections.Generic.Dictionary<int, ActivityDetailInfo>();
         public string Para1;
         public System.DateTime BeginDate;
         public System.DateTime EndDate;
-        public System.Collections.Generic.Dictionary<int, ActivityDetailInfo> DetailDic = new System.Collections.Generic.Dictionary<int, ActivityDetailInfo>();
     }
 }

@@ -15,6 +15,19 @@ namespace IxdeZo.Data
 
         public Dictionary<ActivityModel, ActivityInfo> AllActivityDic = new Dictionary<ActivityModel, ActivityInfo>();
 
+        /// <summary>
+        /// Whether the hero has bought the develop fund, whose steps then give their rewards.
+        /// </summary>
+        public bool IsFundPurchase;
+
+        /// <summary>
+        /// The develop fund's price in diamonds: its activity's Para1.
+        /// </summary>
+        public int FundPrice
+        {
+            get { return int.Parse(GetActivity(ActivityModel.成长基金).Para1); }
+        }
+
         [SingletonData("InitEventListener")]
         public override void InitEventListener()
         {
@@ -38,8 +51,8 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// The activities' data ("activityData") holds "activityList" and the rewards of the
-        /// rankings' places ("rankRewards") and the plates ("plates"), which their managers read. Each activity:
+        /// The activities' data ("activityData") holds "activityList", the rewards of the rankings'
+        /// places ("rankRewards") and the plates ("plates"), which their managers read. Each activity:
         /// "Model" (its ActivityModel, by name or number), "BeginDate" and "EndDate" (server
         /// timestamps), "Para1", and "Details" (DetailId, DetailDes, TargetValue, CurrentValue,
         /// Status, RewardList of saved rewards).
@@ -54,6 +67,8 @@ namespace IxdeZo.Data
             EDTotalRankManager.Instance.HandleServerActivityData(data);
             ConsumeRankManager.Instance.HandleServerActivityData(data);
             TurnPlateManager.Instance.HandleServerActivityData(data);
+            PurchaseRankManager.Instance.HandleServerActivityData(data);
+            IsFundPurchase = data.ContainsKey("isFundPurchase") && (bool)data["isFundPurchase"];
             OpenActivityModels.Clear();
             AllActivityDic.Clear();
             DateTime now = MonoSingleton<ServerManager>.Instance.CurrentServerTime;
@@ -66,7 +81,7 @@ namespace IxdeZo.Data
                 activity.Para1 = item.ContainsKey("Para1") ? item["Para1"].ToString() : string.Empty;
                 foreach (JsonData d in item["Details"])
                 {
-                    ActivityDetailInfo detail = new ActivityDetailInfo();
+                    ActivityDetailInfo detail = activity.Model == ActivityModel.特权礼包 ? new PriviGiftDetailInfo(d) : new ActivityDetailInfo();
                     detail.Model = activity.Model;
                     detail.DetailId = (int)d["DetailId"];
                     detail.DetailDes = d["DetailDes"].ToString();
@@ -108,11 +123,75 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// Buys the develop fund once, when the hero has its price in diamonds: the server is asked
+        /// ("purchaseDevelopFund"), and its granted reply takes the price.
+        /// </summary>
+        public void PurchaseDevelopFund()
+        {
+            if (IsFundPurchase)
+            {
+                return;
+            }
+            if (User.Me.CurHero.Diamond < FundPrice)
+            {
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_62"));
+                return;
+            }
+            JsonData jsonData = new JsonData();
+            jsonData["HeroUUID"] = User.Me.CurHero.HeroUUID;
+            MonoSingleton<ServerManager>.Instance.Send("purchaseDevelopFund", jsonData, "purchaseDevelopFund");
+        }
+
+        /// <summary>
+        /// Buys the gift pack: the server is asked ("getPrivilegeGift"); its granted reply takes the
+        /// price in diamonds and gives the pack's rewards.
+        /// </summary>
+        public void TryGetPrivilegeGiftReward(PriviGiftDetailInfo gift)
+        {
+            JsonData jsonData = new JsonData();
+            jsonData["HeroUUID"] = User.Me.CurHero.HeroUUID;
+            jsonData["DetailId"] = gift.DetailId;
+            MonoSingleton<ServerManager>.Instance.Send("getPrivilegeGift", jsonData, "getPrivilegeGift");
+        }
+
+        /// <summary>
+        /// A granted gift is paid and counted; one taken as often as it may be is done.
+        /// </summary>
+        private void HandlePrivilegeGift(JsonData data)
+        {
+            if (!bool.Parse(data["isSuccess"].ToString()))
+            {
+                MessageHelper.ShowShortMessage(data["error"].ToString());
+                return;
+            }
+            PriviGiftDetailInfo gift = (PriviGiftDetailInfo)GetActivity(ActivityModel.特权礼包).DetailDic[int.Parse(data["DetailId"].ToString())];
+            User.Me.CurHero.Diamond -= gift.Price;
+            gift.ReceiveTimes++;
+            if (gift.ReceiveTimes >= gift.AvailableTimes)
+            {
+                gift.Status = ActivityDetailStatus.RECEIVED;
+            }
+            RewardHelper.GetReward(gift.RewardList, RewardSourceType.Privilege);
+            RewardHelper.ShowCommonRewardPopup(gift.RewardList);
+            Singleton<MessageManager>.Instance.CastEvent("Data", "GetActivityReward");
+        }
+
+        /// <summary>
         /// A granted reward's reply names the step ("Model", "DetailId"); the hero gets that step's
         /// rewards. A refused one carries "error".
         /// </summary>
         private void OnServerMessage(string eventName, JsonData data)
         {
+            if (eventName == "getPrivilegeGift")
+            {
+                HandlePrivilegeGift(data);
+            }
+            if (eventName == "purchaseDevelopFund" && bool.Parse(data["isSuccess"].ToString()))
+            {
+                User.Me.CurHero.Diamond -= FundPrice;
+                IsFundPurchase = true;
+                Singleton<MessageManager>.Instance.CastEvent("Data", "PurchaseDevelopFund");
+            }
             if (eventName != "getActivityReward")
             {
                 return;
