@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using FensaVel.UI;
 using IxdeZo;
+using IxdeZo.Data;
 using Xunit;
 
 namespace Game.Tests
@@ -36,6 +38,43 @@ namespace Game.Tests
             Assert.Contains("progressText  \"1/3\"", _game.Command("show SignUpWindow"));
             MMUIManager.Instance.CloseWindow("ShortPopUpWindow");
             MMUIManager.Instance.CloseWindow("SignUpWindow");
+        }
+
+        [Fact]
+        public void AnActivityStepsRewardIsAskedOnlyWhileItIsDueAndTheActivityRuns()
+        {
+            var activity = new ActivityInfo { Model = ActivityModel.累计登陆, EndDate = ServerManager.Instance.CurrentServerTime.AddSeconds(-1) };
+            var taken = new ActivityDetailInfo { Model = activity.Model, DetailId = 1, Status = ActivityDetailStatus.FINISHED };
+            var due = new ActivityDetailInfo { Model = activity.Model, DetailId = 2, Status = ActivityDetailStatus.COMPLETE_BUT_NOT_RECEIVED };
+            activity.DetailDic[1] = taken;
+            activity.DetailDic[2] = due;
+            EDActivityManager.Instance.AllActivityDic[activity.Model] = activity;
+            EDActivityManager.Instance.OpenActivityModels.Add(activity.Model);
+
+            EDActivityManager.Instance.TryGetReward(taken);
+            EDActivityManager.Instance.TryGetReward(due);
+
+            Assert.Contains("label_message  \"This activity has ended.\"", _game.Command("show ShortPopUpWindow"));
+            Assert.False(EDActivityManager.Instance.CheckActivityModel(activity.Model));
+            Assert.DoesNotContain("recv getActivityReward", _game.Log);
+            MMUIManager.Instance.CloseWindow("ShortPopUpWindow");
+            EDActivityManager.Instance.AllActivityDic.Remove(activity.Model);
+        }
+
+        [Fact]
+        public void AnActivitysStepsListDueRewardsFirstThenOpenStepsThenTakenOnes()
+        {
+            var steps = new List<ActivityDetailInfo>
+            {
+                new ActivityDetailInfo { DetailId = 1, Status = ActivityDetailStatus.FINISHED },
+                new ActivityDetailInfo { DetailId = 2, Status = ActivityDetailStatus.NOT_COMPLETE },
+                new ActivityDetailInfo { DetailId = 4, Status = ActivityDetailStatus.COMPLETE_BUT_NOT_RECEIVED },
+                new ActivityDetailInfo { DetailId = 3, Status = ActivityDetailStatus.COMPLETE_BUT_NOT_RECEIVED },
+            };
+
+            steps.Sort(new ActivityDetailComparer<ActivityDetailInfo>());
+
+            Assert.Equal(new[] { 3, 4, 2, 1 }, steps.ConvertAll(t => t.DetailId));
         }
     }
 
