@@ -68,6 +68,12 @@ namespace IxdeZo.Data
             }
         }
 
+        /// <summary>The name and the description as the player reads them.</summary>
+        public string LocalName
+        {
+            get { return LocalizationHelper.FormatString(TaskNameTag); }
+        }
+
         /// <summary>
         /// The description as the player reads it, with the target filled in.
         /// </summary>

@@ -3,15 +3,19 @@ using LitJson;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The hero's daily counters (PvP tries left, black-store refreshes bought). They go back to
-    /// the day's start values when the server says a new day has begun, and are saved locally on
-    /// every change.
+    /// The hero's daily counters (PvP tries left, black-store, guild task and guild store
+    /// refreshes bought). They go back to the day's start values when the server says a new day
+    /// has begun, and are saved locally on every change.
     /// </summary>
     public class DailyDataManager : Singleton<DailyDataManager>
     {
         private int _leftPvpRushTime;
 
         private int _blackStoreTimesNum;
+
+        private int _guildTaskRefreshTimes;
+
+        private int _guildStoreRefreshTime;
 
         public int LeftPvpRushTime
         {
@@ -31,6 +35,49 @@ namespace IxdeZo.Data
                 _blackStoreTimesNum = value;
                 Save();
             }
+        }
+
+        public int GuildTaskRefreshTimes
+        {
+            get { return _guildTaskRefreshTimes; }
+            set
+            {
+                _guildTaskRefreshTimes = value;
+                Save();
+            }
+        }
+
+        public int GuildStoreRefreshTime
+        {
+            get { return _guildStoreRefreshTime; }
+            set
+            {
+                _guildStoreRefreshTime = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// Pays today's next guild store or guild task refresh in diamonds and counts it; with too
+        /// few diamonds it says so and refuses.
+        /// </summary>
+        public bool IsRefreshTimeAvailable(PurchaseTimesType type)
+        {
+            int times = type == PurchaseTimesType.GuildStore ? _guildStoreRefreshTime : _guildTaskRefreshTimes;
+            int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, times);
+            if (!RewardHelper.IsCostAvailable(UsedItemType.Diamond, price, LocalizationHelper.FormatString("LOCAL_TEXT_CS_600"), IxviVexDataLog.ConsumeChangeType.Other))
+            {
+                return false;
+            }
+            if (type == PurchaseTimesType.GuildStore)
+            {
+                GuildStoreRefreshTime += 1;
+            }
+            else
+            {
+                GuildTaskRefreshTimes += 1;
+            }
+            return true;
         }
 
         [SingletonData("InitEventListener")]
@@ -61,6 +108,8 @@ namespace IxdeZo.Data
             {
                 _leftPvpRushTime = data.LeftPvpRushTime;
                 _blackStoreTimesNum = data.BlackStoreTimes_Num;
+                _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
+                _guildStoreRefreshTime = data.GuildStoreRefreshTime;
             }
         }
 
@@ -72,6 +121,8 @@ namespace IxdeZo.Data
         {
             _leftPvpRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].PvpTime;
             _blackStoreTimesNum = 0;
+            _guildTaskRefreshTimes = 0;
+            _guildStoreRefreshTime = 0;
             Save();
         }
 
@@ -80,6 +131,8 @@ namespace IxdeZo.Data
             DailyCommonSaveData data = new DailyCommonSaveData();
             data.LeftPvpRushTime = _leftPvpRushTime;
             data.BlackStoreTimes_Num = _blackStoreTimesNum;
+            data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
+            data.GuildStoreRefreshTime = _guildStoreRefreshTime;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }
