@@ -28,8 +28,8 @@ namespace Game.Tests
             // The sent log carries the hero's saves; the server's 200 gets the success text.
             Assert.Contains("[server] http POST /log/send-local-log sdkUserName=", run.Log);
             Assert.Contains("label_message  \"LOCAL_TEXT_CS_652\"", run.Screen);
-            // The announcement's confirm queues the activity popup, which opens once the settings close.
-            Assert.Contains("No window EDActivityPopup", run.Log);
+            // The announcement's confirm queues the activity popup, which is in the window table.
+            Assert.DoesNotContain("No window EDActivityPopup", run.Log);
             Assert.Contains("[server] recv logout", run.Log);
             Assert.Contains("label_district  \"Stand-in district\"", run.Screen);
             Assert.DoesNotContain("exception", run.Log);

@@ -51,8 +51,8 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// The activities' data ("activityData") holds "activityList" and the rewards of the
-        /// rankings' places ("rankRewards"), which the ranking managers read. Each activity:
+        /// The activities' data ("activityData") holds "activityList", the rewards of the rankings'
+        /// places ("rankRewards") and the plates ("plates"), which their managers read. Each activity:
         /// "Model" (its ActivityModel, by name or number), "BeginDate" and "EndDate" (server
         /// timestamps), "Para1", and "Details" (DetailId, DetailDes, TargetValue, CurrentValue,
         /// Status, RewardList of saved rewards).
@@ -64,6 +64,9 @@ namespace IxdeZo.Data
                 return;
             }
             JsonData data = loginData["activityData"];
+            EDTotalRankManager.Instance.HandleServerActivityData(data);
+            ConsumeRankManager.Instance.HandleServerActivityData(data);
+            TurnPlateManager.Instance.HandleServerActivityData(data);
             PurchaseRankManager.Instance.HandleServerActivityData(data);
             IsFundPurchase = data.ContainsKey("isFundPurchase") && (bool)data["isFundPurchase"];
             OpenActivityModels.Clear();

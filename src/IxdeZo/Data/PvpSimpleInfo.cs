@@ -32,6 +32,8 @@ namespace IxdeZo.Data
         {
             get { return upgradeLevel + RebornLevel; }
         }
+        public int PowerRank;
+        public int BonusRank;
 
         public PvpSimpleInfo()
         {

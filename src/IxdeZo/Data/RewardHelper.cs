@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using FensaVel.UI;
+using UnityEngine;
 
 namespace IxdeZo.Data
 {
@@ -122,6 +123,17 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// Makes the object a button (tap feedback), unless it is one already.
+        /// </summary>
+        public static void AddButtonEvent(GameObject btn)
+        {
+            if (btn.GetComponent<UIButton>() == null)
+            {
+                btn.AddComponent<UIButton>();
+            }
+        }
+
+        /// <summary>
         /// Takes the price in gold or diamonds from the current hero and saves it; when the hero
         /// has less, shows lackMessage, takes nothing and answers false.
         /// </summary>
@@ -155,6 +167,20 @@ namespace IxdeZo.Data
         public static void ShowCommonRewardPopup(CommonRewardData reward)
         {
             ShowCommonRewardPopup(new List<CommonRewardData> { reward });
+        }
+
+        public static void ShowCommonRewardPopup(CommonRewardData[] rewards)
+        {
+            ShowCommonRewardPopup(new List<CommonRewardData>(rewards));
+        }
+
+        /// <summary>
+        /// Queues the "CommonRewardPopup" window with the rewards and the action to run when it
+        /// closes ("CallBack").
+        /// </summary>
+        public static void ShowCommonRewardPopup(List<CommonRewardData> rewardList, System.Action onClose)
+        {
+            MMUIManager.Instance.EnqueueNewPopup("CommonRewardPopup", MMUIHelper.Hash("RewardList", rewardList, "CallBack", onClose));
         }
 
         /// <summary>

@@ -23,5 +23,14 @@ namespace IxdeZo.UI
             }
             return Math.Max(0, (int)ago.TotalMinutes) + "m";
         }
+
+        /// <summary>
+        /// A time left as a countdown: "2d 05:03:09", or "05:03:09" under a day.
+        /// </summary>
+        public static string GetTimeShow(TimeSpan left)
+        {
+            string clock = string.Format("{0:00}:{1:00}:{2:00}", left.Hours, left.Minutes, left.Seconds);
+            return left.Days > 0 ? left.Days + "d " + clock : clock;
+        }
     }
 }
