@@ -16,6 +16,7 @@ public static class IxviVexDataLog
         HappySevenReward,
         MonthCardReward,
         UltraCardReward,
+        MailReceive,
     }
 
     /// <summary>
@@ -26,12 +27,26 @@ public static class IxviVexDataLog
         GuildSend,
     }
 
+    public enum MoneyType
+    {
+        Melten,
+        Diamond,
+    }
+
     /// <summary>
     /// What gold or diamonds were spent on.
     /// </summary>
     public enum ConsumeChangeType
     {
         Other,
+        GuildStorePurchase,
+        MakeEquip,
+        BuyItem,
+    }
+
+    public static void LogConsumeMoney(MoneyType type, int count, int left, ConsumeChangeType change, string detail)
+    {
+        Debug.Log("IxviVex LogConsumeMoney: " + type + ", " + count + ", " + left + ", " + change + ", " + detail);
     }
 
     public static void LogLoginOff(int type, int value)

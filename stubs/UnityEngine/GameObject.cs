@@ -86,6 +86,8 @@ namespace UnityEngine
                 .SelectMany(g => g.GetComponents<T>()).ToArray();
         }
 
+        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
+
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -134,8 +136,8 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
     }
 
-    /// <summary>A box collider: only its size (no physics runs).</summary>
-    public class BoxCollider : Component
+    /// <summary>A box collider: only its size and whether it is enabled (no physics runs).</summary>
+    public class BoxCollider : Behaviour
     {
         public Vector3 size;
     }
@@ -154,6 +156,11 @@ namespace UnityEngine
                 if (gameObject != null && gameObject.activeInHierarchy && Engine.IsAwake(this))
                     Engine.Call(this, value ? "OnEnable" : "OnDisable", null);
             }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return _enabled && gameObject != null && gameObject.activeInHierarchy; }
         }
     }
 }

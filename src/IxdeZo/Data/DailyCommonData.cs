@@ -11,5 +11,8 @@ namespace IxdeZo.Data
 		public int LeftStageRushTime;
 		public int LeftDungeonStageRushTime;
 		public int PvpTime;
+		public int GuildTaskTimes;
+		public int FriCoinSendTime;
+		public int FriCoinReceiveTime;
 	}
 }

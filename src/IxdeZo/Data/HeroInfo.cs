@@ -15,10 +15,11 @@ namespace IxdeZo.Data
         public string UserHeroName;
         public HeroType HeroType;
         public int CurLevel;
+        public int RoleLevel { get { return CurLevel; } }
         public float CurExp;
         public float Gold;
         private int diamond;
-        public int MeltValue;
+        private int meltValue;
         public int CurrentHonour;
         public int TotalHonour;
         public int FriendCoin;
@@ -35,13 +36,23 @@ namespace IxdeZo.Data
         public float TotalPower;
         public int CurrentPvpRank;
         public int TopPvpRank;
+        public int PowerRank;
+        public int BonusRank;
+        public int BonusScore;
         /// <summary>
         /// The points given to each base attribute.
         /// </summary>
         public FLAttribute UserAttri = new FLAttribute();
 
         public List<EquipInfo> BagEquipList = new List<EquipInfo>();
+        /// <summary>
+        /// The worn equipment: every position, null where nothing is worn.
+        /// </summary>
         public Dictionary<EquipPos, EquipInfo> EquipedList = new Dictionary<EquipPos, EquipInfo>();
+        /// <summary>
+        /// The refining of every equipment position.
+        /// </summary>
+        public Dictionary<EquipPos, RefineInfo> PosRefineData = new Dictionary<EquipPos, RefineInfo>();
         /// <summary>
         /// The smithy's offers and their melt costs, keyed by the offer's slot.
         /// </summary>
@@ -61,7 +72,8 @@ namespace IxdeZo.Data
         /// </summary>
         public Dictionary<int, GeniusInfo> GeniusSlotInfo = new Dictionary<int, GeniusInfo>();
         /// <summary>
-        /// Genius ID to the count of its fragments.
+        /// Genius ID to the count of its fragments; every genius of the table has an entry, as
+        /// the callers read it by ID.
         /// </summary>
         public Dictionary<int, int> GeniusFragList = new Dictionary<int, int>();
         public List<FashionInfo> BagFashionList = new List<FashionInfo>();
@@ -78,18 +90,26 @@ namespace IxdeZo.Data
         {
             HeroUUID = data["HeroUUID"].ToString();
             UserHeroName = data["Name"].ToString();
+            Singleton<GeniusManager>.Instance.AllGeniusList.ForEach(g => GeniusFragList[g.Id] = 0);
             HeroType = (HeroType)Enum.Parse(typeof(HeroType), data["HeroType"].ToString());
             CurLevel = (int)ReadOptional(data, "CurLevel");
             CurExp = ReadOptional(data, "CurExp");
             Gold = ReadOptional(data, "Gold");
             diamond = (int)ReadOptional(data, "Diamond");
-            MeltValue = (int)ReadOptional(data, "MeltValue");
+            meltValue = (int)ReadOptional(data, "MeltValue");
             CurrentHonour = (int)ReadOptional(data, "CurrentHonour");
             TotalHonour = (int)ReadOptional(data, "TotalHonour");
             FriendCoin = (int)ReadOptional(data, "FriendCoin");
             BagCapacity = (int)ReadOptional(data, "BagCapacity");
             CurMaxStage = (int)ReadOptional(data, "CurMaxStage");
             LeftAttribute = (int)ReadOptional(data, "LeftAttribute");
+            foreach (EquipPos pos in Enum.GetValues(typeof(EquipPos)))
+            {
+                EquipedList.Add(pos, null);
+                RefineInfo refine = new RefineInfo();
+                refine.EquipPosition = pos;
+                PosRefineData.Add(pos, refine);
+            }
         }
 
         /// <summary>
@@ -104,7 +124,7 @@ namespace IxdeZo.Data
             CurExp = hero.CurExp;
             Gold = hero.Gold;
             diamond = hero.diamond;
-            MeltValue = hero.MeltValue;
+            meltValue = hero.meltValue;
             CurrentHonour = hero.CurrentHonour;
             TotalHonour = hero.TotalHonour;
             FriendCoin = hero.FriendCoin;
@@ -118,6 +138,7 @@ namespace IxdeZo.Data
             UserAttri = hero.UserAttri.Multiply(1f);
             BagEquipList = new List<EquipInfo>(hero.BagEquipList);
             EquipedList = new Dictionary<EquipPos, EquipInfo>(hero.EquipedList);
+            PosRefineData = new Dictionary<EquipPos, RefineInfo>(hero.PosRefineData);
             MakeEquipList = new Dictionary<int, EquipInfo>(hero.MakeEquipList);
             MakeEquipMeltCost = new Dictionary<int, int>(hero.MakeEquipMeltCost);
             ItemInfoList = new Dictionary<ItemInfo, int>(hero.ItemInfoList);
@@ -150,6 +171,21 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// What melting gave and making spends. Setting it casts "Melt" on "Data" with the old and
+        /// new values.
+        /// </summary>
+        public int MeltValue
+        {
+            get { return meltValue; }
+            set
+            {
+                int oldValue = meltValue;
+                meltValue = value;
+                Singleton<MessageManager>.Instance.CastEvent("Data", oldValue, value, "Melt");
+            }
+        }
+
+        /// <summary>
         /// The prefix of the hero's own keys in the preferences.
         /// </summary>
         public string BaseKey
@@ -175,6 +211,95 @@ namespace IxdeZo.Data
             {
                 SaveEquipData();
             }
+        }
+
+        /// <summary>
+        /// Wears the bag piece in its position; the piece worn there before goes back to the bag
+        /// and the position's sockets are made anew. Saves and casts "ChangeEquip" on "Data".
+        /// </summary>
+        public void WearEquip(EquipInfo equip)
+        {
+            EquipInfo old = EquipedList[equip.EquipPosition];
+            BagEquipList.Remove(equip);
+            if (old != null)
+            {
+                BagEquipList.Add(old);
+            }
+            equip.IsNew = false;
+            EquipedList[equip.EquipPosition] = equip;
+            Singleton<JewelManager>.Instance.ResetSockets(equip.EquipPosition, equip.JewelNum);
+            SaveEquipData();
+            Singleton<MessageManager>.Instance.CastEvent("Data", "ChangeEquip");
+        }
+
+        /// <summary>
+        /// Takes off the piece worn in the position into the bag (its jewels go to the jewel bag).
+        /// </summary>
+        public void GetOffEquip(EquipPos pos)
+        {
+            BagEquipList.Add(EquipedList[pos]);
+            EquipedList[pos] = null;
+            Singleton<JewelManager>.Instance.ResetSockets(pos, 0);
+            SaveEquipData();
+            Singleton<MessageManager>.Instance.CastEvent("Data", "ChangeEquip");
+        }
+
+        /// <summary>
+        /// Refines the position one level for its gold, saves and casts "Refine" on "Data".
+        /// </summary>
+        public void RefineLevelUp(EquipPos pos)
+        {
+            RefineInfo refine = PosRefineData[pos];
+            Gold -= Singleton<EquipRefineManager>.Instance.RefineGoldCostDic[refine.CurLevel];
+            refine.CurLevel += 1;
+            SaveRefineData();
+        }
+
+        /// <summary>
+        /// Raises the position's refine rank for its gold and items, saves and casts "Refine".
+        /// </summary>
+        public void RefineRankUp(EquipPos pos)
+        {
+            RefineInfo refine = PosRefineData[pos];
+            RefineRankUpInfo cost = Singleton<EquipRefineManager>.Instance.RefineRankUpDic[refine.CurRank + 1];
+            Gold -= cost.GoldCost;
+            foreach (KeyValuePair<ItemInfo, int> item in cost.ExtraCostList)
+            {
+                ItemInfoList[item.Key] -= item.Value;
+            }
+            refine.CurRank += 1;
+            string itemData;
+            SaveItemData(out itemData);
+            SaveRefineData();
+        }
+
+        private void SaveRefineData()
+        {
+            SaveCommonData();
+            Dictionary<string, List<int>> refines = new Dictionary<string, List<int>>();
+            foreach (RefineInfo refine in PosRefineData.Values)
+            {
+                refines.Add(refine.EquipPosition.ToString(), new List<int> { refine.CurLevel, refine.CurRank });
+            }
+            LocalSaveDataManager.Instance.SaveHeroData("_Refine", refines);
+            Singleton<MessageManager>.Instance.CastEvent("Data", "Refine");
+        }
+
+        public bool IsBagFull
+        {
+            get { return BagEquipList.Count >= BagCapacity; }
+        }
+
+        /// <summary>
+        /// Pays the diamonds for the capacity, adds ten to it, saves and casts "EnlargeBagCap" on
+        /// "Data".
+        /// </summary>
+        public void EnlargeBagCap()
+        {
+            Diamond -= Singleton<CommonData>.Instance.EnlargeBagCost[BagCapacity];
+            BagCapacity += 10;
+            SaveCommonData();
+            Singleton<MessageManager>.Instance.CastEvent("Data", "EnlargeBagCap");
         }
 
         /// <summary>
@@ -286,7 +411,10 @@ namespace IxdeZo.Data
             wear = new List<EquipSaveData>();
             foreach (EquipInfo equip in EquipedList.Values)
             {
-                wear.Add(equip.GetSaveData());
+                if (equip != null)
+                {
+                    wear.Add(equip.GetSaveData());
+                }
             }
             forge = new List<EquipSaveData>();
             List<int> slots = new List<int>(MakeEquipList.Keys);
@@ -372,7 +500,7 @@ namespace IxdeZo.Data
                 CurLevel = common.CurLevel;
                 CurExp = common.CurExp;
                 Gold = common.Gold;
-                MeltValue = common.MeltValue;
+                meltValue = common.MeltValue;
                 CurrentHonour = common.CurrentHonour;
                 TotalHonour = common.TotalHonour;
                 FriendCoin = common.FriendCoin;
@@ -390,6 +518,15 @@ namespace IxdeZo.Data
                 UserAttri.Luck = attri.Luck;
             }
             LoadEquipData(saves);
+            if (saves.ContainsKey("_Refine"))
+            {
+                foreach (KeyValuePair<string, List<int>> refine in saves.LoadHeroData<Dictionary<string, List<int>>>("_Refine"))
+                {
+                    RefineInfo info = PosRefineData[(EquipPos)Enum.Parse(typeof(EquipPos), refine.Key)];
+                    info.CurLevel = refine.Value[0];
+                    info.CurRank = refine.Value[1];
+                }
+            }
             LoadItemData(saves);
             LoadSkillData(saves);
             LoadGeniusData(saves);
@@ -405,11 +542,14 @@ namespace IxdeZo.Data
             if (saves.ContainsKey("_BagEquip"))
             {
                 BagEquipList = saves.LoadHeroDataList<EquipSaveData>("_BagEquip").ConvertAll(t => new EquipInfo(t, this));
-                EquipedList.Clear();
+                foreach (EquipPos pos in new List<EquipPos>(EquipedList.Keys))
+                {
+                    EquipedList[pos] = null;
+                }
                 foreach (EquipSaveData data in saves.LoadHeroDataList<EquipSaveData>("_WearEquip"))
                 {
                     EquipInfo equip = new EquipInfo(data, this);
-                    EquipedList.Add(equip.EquipPosition, equip);
+                    EquipedList[equip.EquipPosition] = equip;
                 }
                 MakeEquipList.Clear();
                 MakeEquipMeltCost.Clear();
@@ -472,10 +612,9 @@ namespace IxdeZo.Data
                 {
                     GeniusSlotInfo.Add(data.SlotId, GeniusList.Find(t => t.Id == data.GeniusId));
                 }
-                GeniusFragList.Clear();
                 foreach (GeniusFragSaveData data in saves.LoadHeroDataList<GeniusFragSaveData>("_GeniusFrag"))
                 {
-                    GeniusFragList.Add(data.Id, data.Num);
+                    GeniusFragList[data.Id] = data.Num;
                 }
             }
         }

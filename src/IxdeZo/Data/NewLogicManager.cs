@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using LitJson;
 
 namespace IxdeZo.Data
@@ -19,8 +20,36 @@ namespace IxdeZo.Data
         public bool HasNewStoreReward;
         public bool HasNewPetDrawing;
         public bool hasNewSign;
-        public bool HasNewApply;
-        public bool HasFriendsReward;
+
+        /// <summary>
+        /// A friend request waits for an answer.
+        /// </summary>
+        public bool HasNewApply
+        {
+            get { return FriendsManager.Instance.FriendRequestList.Count > 0; }
+        }
+
+        /// <summary>
+        /// A friend's coin is there to take, and the hero may still take coins today.
+        /// </summary>
+        public bool HasFriendsReward
+        {
+            get
+            {
+                return DailyDataManager.Instance.LeftFriCoinReceiveTime > 0
+                    && FriendsManager.Instance.FriendsList.Exists(t => t.ReceiveState == ReceiveState.Available);
+            }
+        }
+
+        public bool IsNewGuildBossLoot;
+
+        /// <summary>
+        /// A guild task is completed and waits for its reward, while the day's tasks last.
+        /// </summary>
+        public bool IsGuildTaskAvailable
+        {
+            get { return Singleton<GuildTaskManager>.Instance.HasTaskToReceive; }
+        }
 
         /// <summary>
         /// A welcome task of a day already open is complete and not received, while the event runs.
@@ -36,6 +65,14 @@ namespace IxdeZo.Data
                 }
                 return manager.AllHappySevenActivityInfo.Exists(t => t.IsCompleted && !t.IsReceived && t.OpenDay <= (int)manager.OpenDay);
             }
+        }
+
+        /// <summary>
+        /// A mail of the mailbox is not received yet.
+        /// </summary>
+        public bool hasNewMail
+        {
+            get { return MailBoxManager.Instance.CurrentMailDataList.Exists(t => !t.IsReceived); }
         }
 
         /// <summary>
@@ -71,6 +108,14 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// The hero holds a jewel box to open.
+        /// </summary>
+        public bool HasAvailableJewelBag
+        {
+            get { return User.Me.CurHero.ItemInfoList.Any(t => t.Key.IsJewelBox && t.Value > 0); }
+        }
+
+        /// <summary>
         /// A card the player holds has today's reward unclaimed.
         /// </summary>
         public bool HasNewCard
@@ -96,10 +141,10 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Listens after the card and welcome-event managers, so their login data is applied
+        /// Listens after the card, welcome-event and friends' managers, so their login data is applied
         /// before the badges are told to refresh.
         /// </summary>
-        [SingletonData("InitEventListener", new string[] { "IxdeZo.Data.MonthCardManager.InitEventListener", "IxdeZo.Data.HappySevenDayManager.InitEventListener" })]
+        [SingletonData("InitEventListener", new string[] { "IxdeZo.Data.MonthCardManager.InitEventListener", "IxdeZo.Data.HappySevenDayManager.InitEventListener", "IxdeZo.Data.FriendsManager.InitEventListener" })]
         public override void InitEventListener()
         {
             MessageManager.Instance.AddListener(DataEventHandler, MessageType.Data);
@@ -125,6 +170,10 @@ namespace IxdeZo.Data
             if (key == "GetChestReward")
             {
                 RaiseNewLogicEvent("NewBigMapChest");
+            }
+            if (key == "RecieveAMail" || key == "ZeroMail")
+            {
+                RaiseNewLogicEvent("NewMail");
             }
         }
 

@@ -6,5 +6,8 @@ namespace IxdeZo.Data
     public enum PurchaseTimesType
     {
         BlackStore,
+        Build,
+        GuildTask,
+        GuildStore,
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using FensaVel.UI;
+using UnityEngine;
 
 namespace IxdeZo.Data
 {
@@ -14,9 +15,9 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Adds the reward to what the current hero has, and saves it. Guild gold, courage
-        /// essence, soul coins, VIP value and fashion vouchers are kept by other modules and are
-        /// not granted here.
+        /// Adds the reward to what the current hero has, and saves it; guild gold goes to the
+        /// guild's purse. Courage essence, soul coins, VIP value and fashion vouchers are kept by
+        /// other modules and are not granted here.
         /// </summary>
         public static void GetReward(CommonRewardData reward, RewardSourceType source)
         {
@@ -35,6 +36,9 @@ namespace IxdeZo.Data
                     hero.CurrentHonour += reward.Value;
                     hero.TotalHonour += reward.Value;
                     hero.SaveCommonData();
+                    break;
+                case CommonRewardType.GuildGold:
+                    Singleton<GuildDataManager>.Instance.MyGuildGoldNumber += reward.Value;
                     break;
                 case CommonRewardType.Melten:
                     hero.MeltValue += reward.Value;
@@ -119,17 +123,34 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// Makes the object a button (tap feedback), unless it is one already.
+        /// </summary>
+        public static void AddButtonEvent(GameObject btn)
+        {
+            if (btn.GetComponent<UIButton>() == null)
+            {
+                btn.AddComponent<UIButton>();
+            }
+        }
+
+        /// <summary>
         /// Takes the price in gold or diamonds from the current hero and saves it; when the hero
         /// has less, shows lackMessage, takes nothing and answers false.
         /// </summary>
         public static bool IsCostAvailable(UsedItemType type, int price, string lackMessage, IxviVexDataLog.ConsumeChangeType consumeType)
         {
             HeroInfo hero = User.Me.CurHero;
-            float has = type == UsedItemType.Gold ? hero.Gold : type == UsedItemType.Diamond ? hero.Diamond : 0;
+            float has = type == UsedItemType.Gold ? hero.Gold : type == UsedItemType.Diamond ? hero.Diamond
+                : type == UsedItemType.GuildGold ? (int)Singleton<GuildDataManager>.Instance.MyGuildGoldNumber : 0;
             if (has < price)
             {
                 MessageHelper.ShowShortMessage(lackMessage);
                 return false;
+            }
+            if (type == UsedItemType.GuildGold)
+            {
+                Singleton<GuildDataManager>.Instance.MyGuildGoldNumber -= price;
+                return true;
             }
             if (type == UsedItemType.Gold)
             {
@@ -146,6 +167,20 @@ namespace IxdeZo.Data
         public static void ShowCommonRewardPopup(CommonRewardData reward)
         {
             ShowCommonRewardPopup(new List<CommonRewardData> { reward });
+        }
+
+        public static void ShowCommonRewardPopup(CommonRewardData[] rewards)
+        {
+            ShowCommonRewardPopup(new List<CommonRewardData>(rewards));
+        }
+
+        /// <summary>
+        /// Queues the "CommonRewardPopup" window with the rewards and the action to run when it
+        /// closes ("CallBack").
+        /// </summary>
+        public static void ShowCommonRewardPopup(List<CommonRewardData> rewardList, System.Action onClose)
+        {
+            MMUIManager.Instance.EnqueueNewPopup("CommonRewardPopup", MMUIHelper.Hash("RewardList", rewardList, "CallBack", onClose));
         }
 
         /// <summary>

@@ -14,5 +14,44 @@ namespace IxdeZo.Data
         /// The name of the server's time zone, shown after the server time.
         /// </summary>
         public string TimeZoneStr;
+
+        /// <summary>
+        /// The highest stage a hero must have cleared to join the guild battle.
+        /// </summary>
+        public int GuildBattleNeedMaxStage;
+
+        /// <summary>
+        /// The most friends that a hero may have.
+        /// </summary>
+        public int FriendLimit;
+
+        /// <summary>
+        /// The level from which a hero may chat.
+        /// </summary>
+        public int MinChatLevel;
+
+        /// <summary>
+        /// The friend coins that one friend's gift brings.
+        /// </summary>
+        public int SendFriendCoinNumOnce;
+
+        /// <summary>
+        /// Whether the settings offer logging out.
+        /// </summary>
+        public bool IsLogoutOpen;
+
+        /// <summary>
+        /// The red packs: the diamonds each size hands out, into how many shares, and the VIP
+        /// level that sending it needs.
+        /// </summary>
+        public int RedPack_S_TotalDiamond;
+        public int RedPack_S_TotalNum;
+        public int RedPack_S_NeedVIPLevel;
+        public int RedPack_M_TotalDiamond;
+        public int RedPack_M_TotalNum;
+        public int RedPack_M_NeedVIPLevel;
+        public int RedPack_L_TotalDiamond;
+        public int RedPack_L_TotalNum;
+        public int RedPack_L_NeedVIPLevel;
     }
 }

@@ -1,0 +1,107 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    public class EquipTests
+    {
+        [Fact]
+        public void TheSmithyMakesEquipmentWithMeltValueAndMeltsItBack()
+        {
+            // Aldren has 15 melt value; an offer costs 10, so a second one is refused.
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_weapon\nwait 0.5\n" +
+                "show makeEquip1/eName\nclick makeEquip1/btn_startMake\nshow ShortPopUpWindow\nshow MeltWindow/bottomButton/valueLabel\n" +
+                "click makeEquip2/btn_startMake\nshow ShortPopUpWindow\nclick btn_melt\nshow meltPage/equipList\n" +
+                "click btn_startMelt\nclick btn_yes\nshow meltPage\nshow MeltWindow/bottomButton/valueLabel\n" +
+                "click btn_make\nclick btn_refresh\nshow makePage/btn_refresh\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            Assert.Contains("eName  \"Iron sword\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_499\"", run.Screen);
+            Assert.Contains("valueLabel  \"5\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_CS_TEXT_OLD_42\"", run.Screen);
+            // The made piece (blue) is in the bag, marked new; melting it asks first and gives 8 back.
+            Assert.Contains("EquipItem(Clone)  sprite:10", run.Screen);
+            Assert.Contains("des_noEquip", run.Screen);
+            Assert.Contains("valueLabel  \"13\"", run.Screen);
+            // A reroll costs 20 diamonds; the next one is shown at 40.
+            Assert.Contains("valueLabel  \"40\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void TheBagWearsAPieceAndEnlargesUntilTheDiamondsRunOut()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_weapon\n" +
+                "click makeEquip1/btn_startMake\nclick btn_back\nclick btn_bag\nshow bagCapacity\nclick EquipItem_0_0\n" +
+                "show thisEquip/label_eTitle\nclick thisEquip/btn_loadOrUnload\nshow bagCapacity\nshow des_noEquip\n" +
+                "click enlargeButton\nclick btn_purchase\nshow ShortPopUpWindow\nshow bagCapacity\nclick btn_purchase\nshow ShortPopUpWindow\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            Assert.Contains("valueLabel  \"1/40\"", run.Screen);
+            Assert.Contains("Iron sword[-] Lv10", run.Screen);
+            // Worn, the piece leaves the bag; 100 of the 120 diamonds enlarge it, the next 200 are refused.
+            Assert.Contains("valueLabel  \"0/40\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_498\"", run.Screen);
+            Assert.Contains("valueLabel  \"0/50\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_CS_TEXT_OLD_62\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void JewelsAreMadeIntoTheNextLevelAndPutIntoTheWornPiece()
+        {
+            // The offline reward gives four level-1 rubies and gold.
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_offLineReward\nwait 0.5\n" +
+                "click btn_weapon\nclick makeEquip1/btn_startMake\nclick btn_back\nclick btn_bag\nclick EquipItem_0_0\nclick thisEquip/btn_loadOrUnload\n" +
+                "click btn_Jewel\nclick BagWindow/jewelPage/jewelList/JewelItem(Clone)\nshow JewelDetailPopup/jewelNum\nclick JewelDetailPopup/btn_jewel\nclick JewelGeneratePopup/jewelList/JewelItem(Clone)\nclick JewelGeneratePopup/jewelList/JewelItem(Clone)\n" +
+                "click JewelGeneratePopup/jewelList/JewelItem(Clone)\nclick btn_generate\nwait 0.6\nshow JewelGeneratePopup/jewelList\nclick JewelGeneratePopup/btn_close\nclick btn_Equip\n" +
+                "click BagWindow/btn_melt\nclick btn_make\nclick makeEquip1/eIcon\nclick EquipDetailPopup/btn_jewel\nclick jewel1/emptyJewel\n" +
+                "click ChangeJewelItem0/btn_change\nshow JewelEquipDetailPopup/jewelDes\nclick curJewel/btn_change\nshow JewelEquipDetailPopup/panel/jewel1\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            Assert.Contains("[server] recv getOfflineReward", run.Log);
+            Assert.Contains("label_num  \"4\"", run.Screen);
+            Assert.Contains("JewelItem(Clone)  sprite:1_2", run.Screen);
+            Assert.Contains("label_attri  \"Strength +12\"", run.Screen);
+            Assert.Contains("emptyJewel", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void TheWornPositionIsRefinedToItsRanksLimitAndRanksUpWithBoughtItems()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_weapon\n" +
+                "click makeEquip1/btn_startMake\nclick btn_back\nclick btn_bag\nclick EquipItem_0_0\nclick thisEquip/btn_loadOrUnload\n" +
+                "click BagWindow/btn_melt\nclick btn_make\nclick makeEquip1/eIcon\nclick EquipDetailPopup/btn_refine\n" +
+                "click RefinePopup/normalRefine/btn_refine\nclick RefinePopup/normalRefine/btn_refine\nshow RefinePopup\nclick btn_rankUp\nshow ShortPopUpWindow\n" +
+                "click RankUpItem(Clone)/btn_add\nclick btn_diamondTip\nclick btn_diamondTip\nclick ItemFromDetailPopup/bg/btn_close\nclick btn_rankUp\nshow RefinePopup/refineLevel\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            // Two refines of 1000 gold reach the first rank's limit (2); the rank-up needs two potions.
+            Assert.Contains("+2 Iron sword", run.Screen);
+            Assert.Contains("label_attri  \"PhyAttack 4 > 6\"", run.Screen);
+            Assert.Contains("num  \"0/2\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_CS_TEXT_OLD_66\"", run.Screen);
+            // Two stones bought for diamonds (ItemFromDetailPopup) raise the rank: the limit goes on.
+            Assert.Contains("label_nextLevel  \"3\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+    
+        [Fact]
+        public void ABagItemShowsItsDetailAndIsSold()
+        {
+            // The offline reward gives two stamina potions (500 gold each).
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_offLineReward\nwait 0.5\n" +
+                "click btn_bag\nclick btn_Item\nclick BagItem_0_0\nshow BagItemDetailPopup\nclick BagItemDetailPopup/btn_sell\n" +
+                "click SellItemPopup/btn_sell\nshow SellItemPopup\nclick SellItemPopup/btn_sell\nshow SellItemPopup\nshow itemPage\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            Assert.Contains("label_name  \"Stamina potion\"", run.Screen);
+            Assert.Contains("label_num  \"1\"", run.Screen);
+            // The last one sold closes the popup and leaves the item page empty.
+            Assert.Contains("no such object: SellItemPopup", run.Screen);
+            Assert.DoesNotContain("BagItem_0_0", run.Screen.Substring(run.Screen.LastIndexOf("itemPage")));
+            Assert.DoesNotContain("exception", run.Log);
+        }
+}
+}
