@@ -8,6 +8,16 @@ public class DataAnalysisManager
 {
     public static readonly DataAnalysisManager SharedInstance = new DataAnalysisManager();
 
+    public void OnLevelCompleted(int level)
+    {
+        Debug.Log("DataAnalysis OnLevelCompleted: " + level);
+    }
+
+    public void SetCurrentMaxLevel(int level)
+    {
+        Debug.Log("DataAnalysis SetCurrentMaxLevel: " + level);
+    }
+
     public void OnPVPCompleted()
     {
         Debug.Log("Analytics PVP completed");

@@ -1,6 +1,16 @@
+using IxdeZo.Role;
+
 /// <summary>
-/// A hit to be computed; the battle system's, only named here.
+/// A normal attack of one role on another, for the battle logic to compute.
 /// </summary>
 public class HitMessage
 {
+    public RoleCpt From;
+    public RoleCpt To;
+
+    public HitMessage(RoleCpt from, RoleCpt to)
+    {
+        From = from;
+        To = to;
+    }
 }

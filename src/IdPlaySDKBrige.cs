@@ -11,6 +11,11 @@ public static class IdPlaySDKBrige
         Debug.Log("IdPlay SetServer: " + serverId + ", " + serverUrl);
     }
 
+    public static void OnPassStage(int stage)
+    {
+        Debug.Log("IdPlay OnPassStage: " + stage);
+    }
+
     public static void OnPurchase(string amount)
     {
         Debug.Log("IdPlay OnPurchase: " + amount);

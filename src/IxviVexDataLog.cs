@@ -16,6 +16,25 @@ public static class IxviVexDataLog
         HappySevenReward,
         MonthCardReward,
         UltraCardReward,
+        StageReward,
+    }
+
+    /// <summary>
+    /// Where a fight took place.
+    /// </summary>
+    public enum SceneType
+    {
+        Normal,
+    }
+
+    public static void LogStage(SceneType scene, string rewards, int stageId, float seconds)
+    {
+        Debug.Log("IxviVex LogStage: " + scene + ", " + rewards + ", " + stageId + ", " + seconds);
+    }
+
+    public static void LogR2Scene(int stageId)
+    {
+        Debug.Log("IxviVex LogR2Scene: " + stageId);
     }
 
     /// <summary>

@@ -1,6 +1,8 @@
 /// <summary>
-/// Which side a role is on; the battle system's, only named here.
+/// Which side a role is on: the hero's or its enemies'.
 /// </summary>
 public enum RoleTypeEnum
 {
+    Hero,
+    Enemy,
 }

@@ -94,6 +94,7 @@ namespace IxdeZo
             RunSingletonData(isNewHero || !hasSaves ? "NewHeroData" : "LoadData");
             Singleton<AccountManager>.Instance.RaiseServerData(data);
             IsGameStart = true;
+            Singleton<IxdeZo.Stage.StageShell>.Instance.StartStageFight();
             Singleton<MMUIManager>.Instance.OpenWindow("CastleWindow");
         }
 

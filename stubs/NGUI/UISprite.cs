@@ -5,4 +5,7 @@ public class UISprite : UIWidget
     private string mSpriteName = string.Empty;
 
     public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
+
+    /// <summary>How much of a filled sprite shows, from 0 to 1.</summary>
+    public float fillAmount = 1f;
 }

@@ -15,6 +15,7 @@ public abstract class UITweener : MonoBehaviour
 
     public void PlayForward() { Play(true); }
     public void PlayReverse() { Play(false); }
+    public void ResetToBeginning() { mFactor = mForward ? 0f : 1f; Sample(mFactor); }
 
     private void Play(bool forward)
     {

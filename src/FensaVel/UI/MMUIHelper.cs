@@ -38,6 +38,14 @@ namespace FensaVel.UI
         }
 
         /// <summary>
+        /// The texts of the parts, one after another.
+        /// </summary>
+        public static string BuildString(params object[] parts)
+        {
+            return string.Concat(parts);
+        }
+
+        /// <summary>
         /// A hashtable from key, value, key, value ...
         /// </summary>
         public static Hashtable Hash(params object[] args)

@@ -13,6 +13,21 @@ namespace IxdeZo.Data
 
         private int _blackStoreTimesNum;
 
+        private int _leftStageRushTime;
+
+        /// <summary>
+        /// The stage sweeps left today; the daily refresh sets them from the DailyCommonData table.
+        /// </summary>
+        public int LeftStageRushTime
+        {
+            get { return _leftStageRushTime; }
+            set
+            {
+                _leftStageRushTime = value;
+                Save();
+            }
+        }
+
         public int LeftPvpRushTime
         {
             get { return _leftPvpRushTime; }
@@ -61,17 +76,19 @@ namespace IxdeZo.Data
             {
                 _leftPvpRushTime = data.LeftPvpRushTime;
                 _blackStoreTimesNum = data.BlackStoreTimes_Num;
+                _leftStageRushTime = data.LeftStageRushTime;
             }
         }
 
         /// <summary>
-        /// Applies the daily refresh: the PvP tries go back to the day's allowance (the PvpTime of
-        /// the DailyCommonData table) and the bought refreshes to 0.
+        /// Applies the daily refresh: the PvP tries and stage sweeps go back to the day's allowance
+        /// (PvpTime and LeftStageRushTime of the DailyCommonData table) and the bought refreshes to 0.
         /// </summary>
         public void ConfirmRefresh()
         {
             _leftPvpRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].PvpTime;
             _blackStoreTimesNum = 0;
+            _leftStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftStageRushTime;
             Save();
         }
 
@@ -80,6 +97,7 @@ namespace IxdeZo.Data
             DailyCommonSaveData data = new DailyCommonSaveData();
             data.LeftPvpRushTime = _leftPvpRushTime;
             data.BlackStoreTimes_Num = _blackStoreTimesNum;
+            data.LeftStageRushTime = _leftStageRushTime;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using IxdeZo.DataInterface;
 using LitJson;
 
 namespace IxdeZo.Data
@@ -126,6 +128,19 @@ namespace IxdeZo.Data
             GeniusFragList = new Dictionary<int, int>(hero.GeniusFragList);
             BagFashionList = new List<FashionInfo>(hero.BagFashionList);
             BodyFashionList = new Dictionary<FashionPos, FashionInfo>(hero.BodyFashionList);
+        }
+
+        /// <summary>
+        /// The slotted geniuses that have an effect for the battle and the rewards.
+        /// </summary>
+        public List<IGeniusData> MyGeniusList
+        {
+            get { return GeniusSlotInfo.Values.OfType<IGeniusData>().ToList(); }
+        }
+
+        public void AddExp(float exp)
+        {
+            CurExp += exp;
         }
 
         public HeroInfo GetCopy()

@@ -8,6 +8,11 @@ namespace IxdeZo.Data
     {
         public int ID;
         public string Name;
+
+        public string LocalName
+        {
+            get { return Name; }
+        }
         public int DiamondPrice;
         public int GoldPrice;
 

@@ -68,6 +68,12 @@ namespace IxdeZo.Data{
             Refresh();
         }
 
+        [SingletonData("LoadData", new string[] { "IxdeZo.User.LoadCurHero" })]
+        public void Load()
+        {
+            Refresh();
+        }
+
         public void DataEventHandler(string key, Hashtable hash)
         {
             int num;

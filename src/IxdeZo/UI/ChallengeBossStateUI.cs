@@ -56,7 +56,7 @@ namespace IxdeZo.UI
             {
                 // The button is clickable only with auto-challenge off and the stage in Prepare;
                 // any other case with 10 or more kills shows the greyed Challenging state.
-                if (!Singleton<StageManager>.Instance.isAutoChallenge && Singleton<StageStateManager>.Instance.CurStageState == StageState.Prepare)
+                if (!Singleton<StageManager>.Instance.isAutoChallenge && Singleton<StageStateManager>.Instance.CurStageState == EStageState.Prepare)
                 {
                     SetState(ChallengeBossState.ReadyToChallenge);
                 }

@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using IxdeZo.Skill;
+using IxdeZo.Stage;
+using UnityEngine;
+
+namespace IxdeZo.Role
+{
+    /// <summary>
+    /// The roles on the battle field: the hero (Me) and the enemies it fights, each a GameObject
+    /// with its RoleCpt under the "BattleField" object. A role's death goes to StageShell.
+    /// </summary>
+    public class RoleManager : IxdeZo.Utils.Singleton<RoleManager>
+    {
+        public RoleCpt Me;
+        public List<RoleCpt> Enemies = new List<RoleCpt>();
+        private GameObject field;
+
+        public RoleCpt MyHero()
+        {
+            return Me;
+        }
+
+        /// <summary>
+        /// Clears the field and puts the hero against the given enemies; the first one fights.
+        /// </summary>
+        public void SetRoles(RoleData hero, List<RoleData> enemies)
+        {
+            if (field != null)
+            {
+                Object.Destroy(field);
+            }
+            field = new GameObject("BattleField");
+            Me = NewRole(hero);
+            Enemies.Clear();
+            enemies.ForEach(e => Enemies.Add(NewRole(e)));
+            Me.Enemy = Enemies.Find(e => e.Alive);
+            Enemies.ForEach(e => e.Enemy = Me);
+        }
+
+        private RoleCpt NewRole(RoleData data)
+        {
+            var role = new GameObject(data.RoleName).AddComponent<RoleCpt>();
+            role.transform.SetParent(field.transform);
+            role.SetRole(data);
+            return role;
+        }
+
+        public void OnRoleDead(RoleCpt role)
+        {
+            if (role == Me)
+            {
+                Singleton<StageShell>.Instance.OnHeroDead();
+                return;
+            }
+            Me.Enemy = Enemies.Find(e => e.Alive);
+            if (Me.Enemy == null)
+            {
+                Singleton<StageShell>.Instance.OnEnemiesDead();
+            }
+        }
+    }
+}
