@@ -18,7 +18,6 @@ public abstract class UITweener : MonoBehaviour
 
     public void PlayForward() { Play(true); }
     public void PlayReverse() { Play(false); }
-    public void ResetToBeginning() { mFactor = mForward ? 0f : 1f; Sample(mFactor); }
 
     /// <summary>Goes back to the start of the direction that it plays in, and applies it there.</summary>
     public void ResetToBeginning()

@@ -6,6 +6,7 @@ namespace IxdeZo.Data
     public class SkillInfo
     {
         public int Id;
+        public string LocalName;
         /// <summary>
         /// Skills start at level 1.
         /// </summary>
@@ -14,6 +15,7 @@ namespace IxdeZo.Data
         public SkillInfo(SkillData data)
         {
             Id = data.ID;
+            LocalName = data.Name;
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System.Collections;
 using FensaVel.UI;
 using IxdeZo.Data;
 using IxdeZo.Role;
+using IxdeZo.Utils;
 using UnityEngine;
 
 namespace IxdeZo.UI
@@ -9,7 +10,8 @@ namespace IxdeZo.UI
     /// <summary>
     /// The battle's window: the current stage, the hero's and its enemy's HP, the kill count or the
     /// boss challenge button (ChallengeBossStateUI), the tip of a lost boss fight
-    /// (StageFailSoftTipUI) and the button back to the main hub.
+    /// (StageFailSoftTipUI) and the hero's slotted skills (BtnSkillUI) and the
+    /// button back to the main hub.
     /// </summary>
     public class FightWindowUI : MMUIBaseWindow
     {
@@ -19,6 +21,7 @@ namespace IxdeZo.UI
         private ChallengeBossStateUI challengeBossState;
         private GameObject stageFailSoftTip;
         private GameObject btn_castle;
+        private BtnSkillUI[] btn_skills;
 
         public override void LoadContent()
         {
@@ -29,6 +32,7 @@ namespace IxdeZo.UI
             challengeBossState = MMUIHelper.FindDeepChild<ChallengeBossStateUI>(gameObject, "ChallengeBossState");
             stageFailSoftTip = MMUIHelper.FindDeepChild(gameObject, "StageFailSoftTip").gameObject;
             btn_castle = MMUIHelper.FindDeepChild(gameObject, "btn_castle").gameObject;
+            btn_skills = new[] { MMUIHelper.FindDeepChild<BtnSkillUI>(gameObject, "btn_skill1"), MMUIHelper.FindDeepChild<BtnSkillUI>(gameObject, "btn_skill2"), MMUIHelper.FindDeepChild<BtnSkillUI>(gameObject, "btn_skill3") };
         }
 
         public override void OnInitialize()
@@ -70,6 +74,13 @@ namespace IxdeZo.UI
         {
             label_stageName.text = Singleton<StageManager>.Instance.CurrentStage.LocalName;
             challengeBossState.RefreshState();
+            for (int i = 0; i < btn_skills.Length; i++)
+            {
+                SkillInfo skill;
+                User.Me.CurHero.SkillSlotInfo.TryGetValue(i + 1, out skill);
+                btn_skills[i].gameObject.SetActive(true);
+                btn_skills[i].SetSkillInfo(skill);
+            }
         }
 
         private void Update()
