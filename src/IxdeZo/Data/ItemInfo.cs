@@ -8,13 +8,9 @@ namespace IxdeZo.Data
     {
         public int ID;
         public string Name;
-
-        public string LocalName
-        {
-            get { return Name; }
-        }
         public int DiamondPrice;
         public int GoldPrice;
+        public ItemType ThisItemType;
 
         public ItemInfo(ItemData data)
         {
@@ -22,6 +18,18 @@ namespace IxdeZo.Data
             Name = data.Name;
             DiamondPrice = data.DiamondPrice;
             GoldPrice = data.GoldPrice;
+            ThisItemType = string.IsNullOrEmpty(data.ItemType) ? ItemType.Common : (ItemType)System.Enum.Parse(typeof(ItemType), data.ItemType);
+        }
+
+        public bool IsJewelBox
+        {
+            get { return ThisItemType == ItemType.JewelBox; }
+        }
+
+        /// <summary>The name as the player reads it: Name is its key in the localization tables.</summary>
+        public string LocalName
+        {
+            get { return LocalizationHelper.FormatString(Name); }
         }
     }
 }
