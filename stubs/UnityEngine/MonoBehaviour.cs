@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.MonoBehaviour: coroutines, Invoke and the yield instruction WaitForSeconds.
+// Stand-in for UnityEngine.MonoBehaviour: coroutines, Invoke and the yield instructions WaitForSeconds and WaitForEndOfFrame.
 using System.Collections;
 
 namespace UnityEngine
@@ -22,6 +22,9 @@ namespace UnityEngine
         internal bool Done;
         internal int LastFrame;
     }
+
+    /// <summary>Resumes at the next frame, as every yield without a time does here.</summary>
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     public sealed class WaitForSeconds : YieldInstruction
     {

@@ -1,3 +1,4 @@
+using FensaVel.UI;
 using LitJson;
 
 namespace IxdeZo.Data
@@ -14,6 +15,10 @@ namespace IxdeZo.Data
         private int _blackStoreTimesNum;
 
         private int _leftStageRushTime;
+
+        private int _stageRushBuyTimeNum;
+
+        private int _fastFightTimeNum;
 
         /// <summary>
         /// The stage sweeps left today; the daily refresh sets them from the DailyCommonData table.
@@ -48,6 +53,105 @@ namespace IxdeZo.Data
             }
         }
 
+        /// <summary>
+        /// The stage sweeps bought today.
+        /// </summary>
+        public int StageRushBuyTime_Num
+        {
+            get { return _stageRushBuyTimeNum; }
+            set
+            {
+                _stageRushBuyTimeNum = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// The fast fights bought today.
+        /// </summary>
+        public int FastFightTime_Num
+        {
+            get { return _fastFightTimeNum; }
+            set
+            {
+                _fastFightTimeNum = value;
+                Save();
+            }
+        }
+
+        public int LeftFastFightTime
+        {
+            get { return GetMaxTimes(PurchaseTimesType.FastFight) - _fastFightTimeNum; }
+        }
+
+        /// <summary>
+        /// How many purchases of that type the hero's privilege (VIP) level allows a day: the
+        /// PrivilegeData row of that level; none without a row.
+        /// </summary>
+        public int GetMaxTimes(PurchaseTimesType type)
+        {
+            PrivilegeData row = MonoSingleton<LocalData>.Instance.PrivilegeDataList.Find(t => t.ID == Singleton<PrivilegeManager>.Instance.UserPrivilege);
+            if (row == null)
+            {
+                return 0;
+            }
+            return type == PurchaseTimesType.FastFight ? row.FastFightTime : row.StageRushBuyTime;
+        }
+
+        private int GetBoughtTimes(PurchaseTimesType type)
+        {
+            switch (type)
+            {
+                case PurchaseTimesType.Stage:
+                    return _stageRushBuyTimeNum;
+                case PurchaseTimesType.FastFight:
+                    return _fastFightTimeNum;
+                default:
+                    return _blackStoreTimesNum;
+            }
+        }
+
+        /// <summary>
+        /// Pays the next purchase of that type when the day's limit allows one and the hero has its
+        /// diamonds; false, and nothing paid, otherwise. The caller counts the purchase.
+        /// </summary>
+        public bool IsRefreshTimeAvailable(PurchaseTimesType type)
+        {
+            int bought = GetBoughtTimes(type);
+            if (bought >= GetMaxTimes(type))
+            {
+                return false;
+            }
+            int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, bought);
+            if (User.Me.CurHero.Diamond < price)
+            {
+                return false;
+            }
+            User.Me.CurHero.Diamond -= price;
+            User.Me.CurHero.SaveCommonData();
+            return true;
+        }
+
+        /// <summary>
+        /// Offers one more stage sweep for diamonds (NormalPurchasePopup); a purchase casts "Data"
+        /// purchaseTimeSuccess.
+        /// </summary>
+        public void PurchaseTimes(PurchaseTimesType type)
+        {
+            int bought = GetBoughtTimes(type);
+            System.Action purchase = () =>
+            {
+                if (IsRefreshTimeAvailable(type))
+                {
+                    _leftStageRushTime++;
+                    StageRushBuyTime_Num++;
+                    Singleton<MessageManager>.Instance.CastEvent("Data", "purchaseTimeSuccess");
+                    Singleton<MMUIManager>.Instance.CloseWindow("NormalPurchasePopup");
+                }
+            };
+            Singleton<MMUIManager>.Instance.OpenWindow("NormalPurchasePopup", MMUIHelper.Hash("Title", type.ToString(), "Content", MMUIHelper.BuildString(bought, "/", GetMaxTimes(type)), "ContentTips", string.Empty, "Price", Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, bought), "PurchaseCallBack", purchase));
+        }
+
         [SingletonData("InitEventListener")]
         public override void InitEventListener()
         {
@@ -77,6 +181,8 @@ namespace IxdeZo.Data
                 _leftPvpRushTime = data.LeftPvpRushTime;
                 _blackStoreTimesNum = data.BlackStoreTimes_Num;
                 _leftStageRushTime = data.LeftStageRushTime;
+                _stageRushBuyTimeNum = data.StageRushBuyTime_Num;
+                _fastFightTimeNum = data.FastFightTime_Num;
             }
         }
 
@@ -89,6 +195,8 @@ namespace IxdeZo.Data
             _leftPvpRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].PvpTime;
             _blackStoreTimesNum = 0;
             _leftStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftStageRushTime;
+            _stageRushBuyTimeNum = 0;
+            _fastFightTimeNum = 0;
             Save();
         }
 
@@ -98,6 +206,8 @@ namespace IxdeZo.Data
             data.LeftPvpRushTime = _leftPvpRushTime;
             data.BlackStoreTimes_Num = _blackStoreTimesNum;
             data.LeftStageRushTime = _leftStageRushTime;
+            data.StageRushBuyTime_Num = _stageRushBuyTimeNum;
+            data.FastFightTime_Num = _fastFightTimeNum;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }

@@ -143,6 +143,11 @@ namespace IxdeZo.Data
             CurExp += exp;
         }
 
+        public bool IsBagFull
+        {
+            get { return BagEquipList.Count >= BagCapacity; }
+        }
+
         public HeroInfo GetCopy()
         {
             return new HeroInfo(this);

@@ -6,5 +6,7 @@ namespace IxdeZo.Data
     public enum PurchaseTimesType
     {
         BlackStore,
+        Stage,
+        FastFight,
     }
 }

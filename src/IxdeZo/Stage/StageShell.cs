@@ -129,11 +129,21 @@ namespace IxdeZo.Stage
         {
             StageManager stages = StageManager.Instance;
             State = stages.isAutoChallenge ? EStageState.Normal : EStageState.Prepare;
-            RoleDataManager.Me = RoleDataManager.FromHero(User.Me.CurHero, RoleTypeEnum.Hero);
+            NewHeroRole();
             Singleton<RoleManager>.Instance.SetRoles(RoleDataManager.Me, new List<RoleData>
             {
                 RoleDataManager.FromMonster(Singleton<MonsterManager>.Instance.GetMonsterCopyByID(stages.CurrentStage.MonsterId), stages.CurrentStage.MonLevel)
             });
+        }
+
+        /// <summary>
+        /// The hero's role for the next enemy; the skills it had go on cooling down.
+        /// </summary>
+        private static void NewHeroRole()
+        {
+            RoleData hero = RoleDataManager.FromHero(User.Me.CurHero, RoleTypeEnum.Hero);
+            hero.Skills = hero.Skills.ConvertAll(s => RoleDataManager.Me.Skills.Find(old => old.SkillBaseData == s.SkillBaseData) ?? s);
+            RoleDataManager.Me = hero;
         }
 
         private void FightBoss(MonsterInfo boss, int level)
@@ -144,7 +154,7 @@ namespace IxdeZo.Stage
         private void Fight(RoleData enemy)
         {
             fightTimeLeft = Singleton<Config>.Instance.BossFightSeconds;
-            RoleDataManager.Me = RoleDataManager.FromHero(User.Me.CurHero, RoleTypeEnum.Hero);
+            NewHeroRole();
             Singleton<RoleManager>.Instance.SetRoles(RoleDataManager.Me, new List<RoleData> { enemy });
         }
 
@@ -223,6 +233,8 @@ namespace IxdeZo.Stage
                     }
                     else
                     {
+                        // The lost boss waits for the challenge button, as the fail's listeners see.
+                        State = EStageState.Prepare;
                         Singleton<MessageManager>.Instance.CastEvent("Stage", "StageFail");
                     }
                     break;

@@ -10,8 +10,8 @@ namespace IxdeZo.UI
     /// <summary>
     /// The battle's window: the current stage, the hero's and its enemy's HP, the kill count or the
     /// boss challenge button (ChallengeBossStateUI), the tip of a lost boss fight
-    /// (StageFailSoftTipUI) and the hero's slotted skills (BtnSkillUI) and the
-    /// button back to the main hub.
+    /// (StageFailSoftTipUI), the hero's slotted skills (BtnSkillUI), the fast fight
+    /// (FastFightPopup) and the button back to the main hub.
     /// </summary>
     public class FightWindowUI : MMUIBaseWindow
     {
@@ -21,6 +21,7 @@ namespace IxdeZo.UI
         private ChallengeBossStateUI challengeBossState;
         private GameObject stageFailSoftTip;
         private GameObject btn_castle;
+        private GameObject btn_fastFight;
         private BtnSkillUI[] btn_skills;
 
         public override void LoadContent()
@@ -32,6 +33,7 @@ namespace IxdeZo.UI
             challengeBossState = MMUIHelper.FindDeepChild<ChallengeBossStateUI>(gameObject, "ChallengeBossState");
             stageFailSoftTip = MMUIHelper.FindDeepChild(gameObject, "StageFailSoftTip").gameObject;
             btn_castle = MMUIHelper.FindDeepChild(gameObject, "btn_castle").gameObject;
+            btn_fastFight = MMUIHelper.FindDeepChild(gameObject, "btn_fastFight").gameObject;
             btn_skills = new[] { MMUIHelper.FindDeepChild<BtnSkillUI>(gameObject, "btn_skill1"), MMUIHelper.FindDeepChild<BtnSkillUI>(gameObject, "btn_skill2"), MMUIHelper.FindDeepChild<BtnSkillUI>(gameObject, "btn_skill3") };
         }
 
@@ -39,6 +41,7 @@ namespace IxdeZo.UI
         {
             base.OnInitialize();
             UIEventListener.Get(btn_castle).onClick = go => Singleton<MMUIManager>.Instance.OpenWindow("CastleWindow");
+            UIEventListener.Get(btn_fastFight).onClick = go => JumpHelper.JumpTo("FastFightPopup");
         }
 
         public override void InitEventListener()

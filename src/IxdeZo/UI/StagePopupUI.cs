@@ -8,7 +8,6 @@
 using System.Collections;
 using FensaVel.UI;
 using IxdeZo.Data;
-using IxdeZo.UI.Window;
 using UnityEngine;
 
 namespace IxdeZo.UI
