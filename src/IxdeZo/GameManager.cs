@@ -96,6 +96,7 @@ namespace IxdeZo
         public void EnterGame(JsonData data, bool isNewHero)
         {
             User.Me.CurHero = new HeroInfo(data["heroData"]);
+            Singleton<EquipManager>.Instance.SetTableToUseBasedOnCurHero(User.Me.CurHero.HeroType);
             var hasSaves = SavesLoadedUnchecked.All(key => Singleton<LocalSaveDataManager>.Instance.ContainsKey(key));
             MonoSingleton<ServerManager>.Instance.RefreshTime(data["serverTime"].ToString());
             RunSingletonData(isNewHero || !hasSaves ? "NewHeroData" : "LoadData");
