@@ -44,15 +44,18 @@ namespace Game.Tests
         public void ACachedSaveEventSendsOnlyItsNewestDataOnItsTimer()
         {
             var server = MonoSingleton<ServerManager>.Instance;
+            // The shared game's own saves (a stage clear, a reward) go out first.
+            _game.Session.RunFrames(1.5f);
+            int start = _game.Log.Length;
             server.Send("heroCommonData", new JsonData { ["n"] = 1 });
             server.Send("heroCommonData", new JsonData { ["n"] = 2 });
             _game.Session.RunFrames(0.3f);
-            Assert.DoesNotContain("recv heroCommonData", _game.Log);
+            Assert.DoesNotContain("recv heroCommonData", _game.Log.Substring(start));
 
             _game.Session.RunFrames(1.2f);
 
-            Assert.Contains("recv heroCommonData {\"n\":2}", _game.Log);
-            Assert.DoesNotContain("recv heroCommonData {\"n\":1}", _game.Log);
+            Assert.Contains("recv heroCommonData {\"n\":2}", _game.Log.Substring(start));
+            Assert.DoesNotContain("recv heroCommonData {\"n\":1}", _game.Log.Substring(start));
         }
 
         [Fact]

@@ -188,5 +188,24 @@ namespace Game.Tests
             Assert.Equal(2, DailyDataManager.Instance.FastFightTime_Num);
             Assert.Contains("no such object", _game.Command("show OfflineBonusPopup"));
         }
+
+        [Fact]
+        public void AWorldBossFightCountsTheHerosDamageAndEndsByUploadingIt()
+        {
+            WorldBossManager.Instance.CurSelectWorldBoss = new WorldBossInfo(new WorldBossData { LevelID = 1 });
+            bool cleared = false;
+            MessageManager.Instance.AddListener((key, hash) => { if (key == "WorldBossClear") cleared = true; }, "Stage");
+
+            StageShell.Instance.StartWorldBossFight();
+            Assert.True(MMUIManager.Instance.IsWindowOpen("FightWindow"));
+            for (int i = 0; i < 20 && !cleared; i++)
+            {
+                _game.Session.RunFrames(0.5f);
+            }
+            Assert.True(cleared);
+            Assert.Equal(0f, (float)WorldBossManager.Instance.LastFightDamageCount);
+            Assert.Matches("recv worldBossFightDamageData \\{\"myUUID\":\"hero-aldren\",\"damage\":\"[1-9][0-9.]*\",\"bossID\":\"1\"\\}", _game.Log);
+            Assert.False(StageShell.Instance.FightAnyBoss);
+        }
     }
 }

@@ -95,7 +95,15 @@ namespace IxdeZo.Data
             {
                 return 0;
             }
-            return type == PurchaseTimesType.FastFight ? row.FastFightTime : row.StageRushBuyTime;
+            switch (type)
+            {
+                case PurchaseTimesType.Stage:
+                    return row.StageRushBuyTime;
+                case PurchaseTimesType.FastFight:
+                    return row.FastFightTime;
+                default:
+                    return row.BlackStoreRefreshTime;
+            }
         }
 
         private int GetBoughtTimes(PurchaseTimesType type)
