@@ -4,9 +4,9 @@ using LitJson;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The hero's daily counters (PvP tries left, black-store refreshes bought). They go back to
-    /// the day's start values when the server says a new day has begun, and are saved locally on
-    /// every change.
+    /// The hero's daily counters (PvP tries and stage sweeps left, black-store, guild task, guild
+    /// store, stage sweep and fast fight purchases). They go back to the day's start values when the
+    /// server says a new day has begun, and are saved locally on every change.
     /// </summary>
     public class DailyDataManager : Singleton<DailyDataManager>
     {
@@ -19,6 +19,10 @@ namespace IxdeZo.Data
         private int _stageRushBuyTimeNum;
 
         private int _fastFightTimeNum;
+
+        private int _guildTaskRefreshTimes;
+
+        private int _guildStoreRefreshTime;
 
         /// <summary>
         /// The stage sweeps left today; the daily refresh sets them from the DailyCommonData table.
@@ -49,6 +53,26 @@ namespace IxdeZo.Data
             set
             {
                 _blackStoreTimesNum = value;
+                Save();
+            }
+        }
+
+        public int GuildTaskRefreshTimes
+        {
+            get { return _guildTaskRefreshTimes; }
+            set
+            {
+                _guildTaskRefreshTimes = value;
+                Save();
+            }
+        }
+
+        public int GuildStoreRefreshTime
+        {
+            get { return _guildStoreRefreshTime; }
+            set
+            {
+                _guildStoreRefreshTime = value;
                 Save();
             }
         }
@@ -86,10 +110,14 @@ namespace IxdeZo.Data
 
         /// <summary>
         /// How many purchases of that type the hero's privilege (VIP) level allows a day: the
-        /// PrivilegeData row of that level; none without a row.
+        /// PrivilegeData row of that level; none without a row. The guild's refreshes have no limit.
         /// </summary>
         public int GetMaxTimes(PurchaseTimesType type)
         {
+            if (type == PurchaseTimesType.GuildTask || type == PurchaseTimesType.GuildStore)
+            {
+                return int.MaxValue;
+            }
             PrivilegeData row = MonoSingleton<LocalData>.Instance.PrivilegeDataList.Find(t => t.ID == Singleton<PrivilegeManager>.Instance.UserPrivilege);
             if (row == null)
             {
@@ -114,6 +142,10 @@ namespace IxdeZo.Data
                     return _stageRushBuyTimeNum;
                 case PurchaseTimesType.FastFight:
                     return _fastFightTimeNum;
+                case PurchaseTimesType.GuildTask:
+                    return _guildTaskRefreshTimes;
+                case PurchaseTimesType.GuildStore:
+                    return _guildStoreRefreshTime;
                 default:
                     return _blackStoreTimesNum;
             }
@@ -121,7 +153,8 @@ namespace IxdeZo.Data
 
         /// <summary>
         /// Pays the next purchase of that type when the day's limit allows one and the hero has its
-        /// diamonds; false, and nothing paid, otherwise. The caller counts the purchase.
+        /// diamonds (too few: it says so); false, and nothing paid, otherwise. It counts the guild's
+        /// refreshes; the callers of the other types count theirs.
         /// </summary>
         public bool IsRefreshTimeAvailable(PurchaseTimesType type)
         {
@@ -131,12 +164,18 @@ namespace IxdeZo.Data
                 return false;
             }
             int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, bought);
-            if (User.Me.CurHero.Diamond < price)
+            if (!RewardHelper.IsCostAvailable(UsedItemType.Diamond, price, LocalizationHelper.FormatString("LOCAL_TEXT_CS_600"), IxviVexDataLog.ConsumeChangeType.Other))
             {
                 return false;
             }
-            User.Me.CurHero.Diamond -= price;
-            User.Me.CurHero.SaveCommonData();
+            if (type == PurchaseTimesType.GuildStore)
+            {
+                GuildStoreRefreshTime += 1;
+            }
+            else if (type == PurchaseTimesType.GuildTask)
+            {
+                GuildTaskRefreshTimes += 1;
+            }
             return true;
         }
 
@@ -191,6 +230,8 @@ namespace IxdeZo.Data
                 _leftStageRushTime = data.LeftStageRushTime;
                 _stageRushBuyTimeNum = data.StageRushBuyTime_Num;
                 _fastFightTimeNum = data.FastFightTime_Num;
+                _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
+                _guildStoreRefreshTime = data.GuildStoreRefreshTime;
             }
         }
 
@@ -205,6 +246,8 @@ namespace IxdeZo.Data
             _leftStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftStageRushTime;
             _stageRushBuyTimeNum = 0;
             _fastFightTimeNum = 0;
+            _guildTaskRefreshTimes = 0;
+            _guildStoreRefreshTime = 0;
             Save();
         }
 
@@ -216,6 +259,8 @@ namespace IxdeZo.Data
             data.LeftStageRushTime = _leftStageRushTime;
             data.StageRushBuyTime_Num = _stageRushBuyTimeNum;
             data.FastFightTime_Num = _fastFightTimeNum;
+            data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
+            data.GuildStoreRefreshTime = _guildStoreRefreshTime;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }

@@ -56,12 +56,15 @@ namespace IxdeZo.Data
         public List<SkillInfo> SkillList = new List<SkillInfo>();
         public Dictionary<int, SkillInfo> SkillSlotInfo = new Dictionary<int, SkillInfo>();
         public List<GeniusInfo> GeniusList = new List<GeniusInfo>();
+        /// <summary>The hero's pets (PetManager's CurrentPetList for the current hero).</summary>
+        public List<PetInfo> MyPetInfoList = new List<PetInfo>();
         /// <summary>
         /// The genius in each slot; null for an empty slot.
         /// </summary>
         public Dictionary<int, GeniusInfo> GeniusSlotInfo = new Dictionary<int, GeniusInfo>();
         /// <summary>
-        /// Genius ID to the count of its fragments.
+        /// Genius ID to the count of its fragments; every genius of the table has an entry, as
+        /// the callers read it by ID.
         /// </summary>
         public Dictionary<int, int> GeniusFragList = new Dictionary<int, int>();
         public List<FashionInfo> BagFashionList = new List<FashionInfo>();
@@ -78,6 +81,7 @@ namespace IxdeZo.Data
         {
             HeroUUID = data["HeroUUID"].ToString();
             UserHeroName = data["Name"].ToString();
+            Singleton<GeniusManager>.Instance.AllGeniusList.ForEach(g => GeniusFragList[g.Id] = 0);
             HeroType = (HeroType)Enum.Parse(typeof(HeroType), data["HeroType"].ToString());
             CurLevel = (int)ReadOptional(data, "CurLevel");
             CurExp = ReadOptional(data, "CurExp");
@@ -490,10 +494,9 @@ namespace IxdeZo.Data
                 {
                     GeniusSlotInfo.Add(data.SlotId, GeniusList.Find(t => t.Id == data.GeniusId));
                 }
-                GeniusFragList.Clear();
                 foreach (GeniusFragSaveData data in saves.LoadHeroDataList<GeniusFragSaveData>("_GeniusFrag"))
                 {
-                    GeniusFragList.Add(data.Id, data.Num);
+                    GeniusFragList[data.Id] = data.Num;
                 }
             }
         }

@@ -21,6 +21,15 @@ namespace IxdeZo.Data
         public bool hasNewSign;
         public bool HasNewApply;
         public bool HasFriendsReward;
+        public bool IsNewGuildBossLoot;
+
+        /// <summary>
+        /// A guild task is completed and waits for its reward, while the day's tasks last.
+        /// </summary>
+        public bool IsGuildTaskAvailable
+        {
+            get { return Singleton<GuildTaskManager>.Instance.HasTaskToReceive; }
+        }
 
         /// <summary>
         /// A welcome task of a day already open is complete and not received, while the event runs.
@@ -36,6 +45,14 @@ namespace IxdeZo.Data
                 }
                 return manager.AllHappySevenActivityInfo.Exists(t => t.IsCompleted && !t.IsReceived && t.OpenDay <= (int)manager.OpenDay);
             }
+        }
+
+        /// <summary>
+        /// The hero has a pet that is summoned and waits for a slot.
+        /// </summary>
+        public bool HasAvailablePet
+        {
+            get { return PetManager.Instance.CurrentPetList.Exists(t => t.CurrentPetState == PetState.Available); }
         }
 
         /// <summary>
@@ -109,6 +126,10 @@ namespace IxdeZo.Data
             if (key == "getMonthCard" || key == "getUltraCard" || key == "purchaseMonthCard" || key == "purchaseUltraCard")
             {
                 RaiseNewLogicEvent("NewCard");
+            }
+            if (key == "GeneratePet" || key == "BackPet" || key == "PetStarUp")
+            {
+                RaiseNewLogicEvent("NewPet");
             }
             if (key == "GetChestReward")
             {

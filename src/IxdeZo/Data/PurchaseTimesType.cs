@@ -8,5 +8,7 @@ namespace IxdeZo.Data
         BlackStore,
         Stage,
         FastFight,
+        GuildTask,
+        GuildStore,
     }
 }

@@ -14,9 +14,9 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Adds the reward to what the current hero has, and saves it. Guild gold, courage
-        /// essence, soul coins, VIP value and fashion vouchers are kept by other modules and are
-        /// not granted here.
+        /// Adds the reward to what the current hero has, and saves it; guild gold goes to the
+        /// guild's purse. Courage essence, soul coins, VIP value and fashion vouchers are kept by
+        /// other modules and are not granted here.
         /// </summary>
         public static void GetReward(CommonRewardData reward, RewardSourceType source)
         {
@@ -35,6 +35,9 @@ namespace IxdeZo.Data
                     hero.CurrentHonour += reward.Value;
                     hero.TotalHonour += reward.Value;
                     hero.SaveCommonData();
+                    break;
+                case CommonRewardType.GuildGold:
+                    Singleton<GuildDataManager>.Instance.MyGuildGoldNumber += reward.Value;
                     break;
                 case CommonRewardType.Melten:
                     hero.MeltValue += reward.Value;
@@ -125,11 +128,17 @@ namespace IxdeZo.Data
         public static bool IsCostAvailable(UsedItemType type, int price, string lackMessage, IxviVexDataLog.ConsumeChangeType consumeType)
         {
             HeroInfo hero = User.Me.CurHero;
-            float has = type == UsedItemType.Gold ? hero.Gold : type == UsedItemType.Diamond ? hero.Diamond : 0;
+            float has = type == UsedItemType.Gold ? hero.Gold : type == UsedItemType.Diamond ? hero.Diamond
+                : type == UsedItemType.GuildGold ? (int)Singleton<GuildDataManager>.Instance.MyGuildGoldNumber : 0;
             if (has < price)
             {
                 MessageHelper.ShowShortMessage(lackMessage);
                 return false;
+            }
+            if (type == UsedItemType.GuildGold)
+            {
+                Singleton<GuildDataManager>.Instance.MyGuildGoldNumber -= price;
+                return true;
             }
             if (type == UsedItemType.Gold)
             {
@@ -176,6 +185,17 @@ namespace IxdeZo.Data
         public static void ShowChooseReward(ItemInfo item)
         {
             MMUIManager.Instance.OpenWindow("ChooseRewardPopup", MMUIHelper.Hash("ItemInfo", item));
+        }
+
+        /// <summary>
+        /// Puts the object under the parent with that local scale and position, and returns it.
+        /// </summary>
+        public static UnityEngine.GameObject AddPrefab(UnityEngine.Transform parent, UnityEngine.GameObject go, UnityEngine.Vector3 scale, UnityEngine.Vector3 position)
+        {
+            go.transform.parent = parent;
+            go.transform.localScale = scale;
+            go.transform.localPosition = position;
+            return go;
         }
 
         /// <summary>
