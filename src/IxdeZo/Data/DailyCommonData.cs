@@ -12,5 +12,7 @@ namespace IxdeZo.Data
 		public int LeftDungeonStageRushTime;
 		public int PvpTime;
 		public int GuildTaskTimes;
+		public int FriCoinSendTime;
+		public int FriCoinReceiveTime;
 	}
 }

@@ -5,8 +5,9 @@ namespace IxdeZo.Data
 {
     /// <summary>
     /// The hero's daily counters (PvP tries and stage sweeps left, black-store, guild task, guild
-    /// store, stage sweep and fast fight purchases). They go back to the day's start values when the
-    /// server says a new day has begun, and are saved locally on every change.
+    /// store, stage sweep and fast fight purchases, friend coins that may still be sent and taken).
+    /// They go back to the day's start values when the server says a new day has begun, and are
+    /// saved locally on every change.
     /// </summary>
     public class DailyDataManager : Singleton<DailyDataManager>
     {
@@ -23,6 +24,29 @@ namespace IxdeZo.Data
         private int _guildTaskRefreshTimes;
 
         private int _guildStoreRefreshTime;
+        private int _leftFriCoinSendTime;
+
+        private int _leftFriCoinReceiveTime;
+
+        public int LeftFriCoinSendTime
+        {
+            get { return _leftFriCoinSendTime; }
+            set
+            {
+                _leftFriCoinSendTime = value;
+                Save();
+            }
+        }
+
+        public int LeftFriCoinReceiveTime
+        {
+            get { return _leftFriCoinReceiveTime; }
+            set
+            {
+                _leftFriCoinReceiveTime = value;
+                Save();
+            }
+        }
 
         /// <summary>
         /// The stage sweeps left today; the daily refresh sets them from the DailyCommonData table.
@@ -232,16 +256,21 @@ namespace IxdeZo.Data
                 _fastFightTimeNum = data.FastFightTime_Num;
                 _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
                 _guildStoreRefreshTime = data.GuildStoreRefreshTime;
+                _leftFriCoinSendTime = data.LeftFriCoinSendTime;
+                _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
             }
         }
 
         /// <summary>
         /// Applies the daily refresh: the PvP tries and stage sweeps go back to the day's allowance
-        /// (PvpTime and LeftStageRushTime of the DailyCommonData table) and the bought refreshes to 0.
+        /// (PvpTime and LeftStageRushTime of the DailyCommonData table), so do the friend coins (its
+        /// FriCoinSendTime and FriCoinReceiveTime), and the bought refreshes go to 0.
         /// </summary>
         public void ConfirmRefresh()
         {
             _leftPvpRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].PvpTime;
+            _leftFriCoinSendTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].FriCoinSendTime;
+            _leftFriCoinReceiveTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].FriCoinReceiveTime;
             _blackStoreTimesNum = 0;
             _leftStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftStageRushTime;
             _stageRushBuyTimeNum = 0;
@@ -261,6 +290,8 @@ namespace IxdeZo.Data
             data.FastFightTime_Num = _fastFightTimeNum;
             data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
             data.GuildStoreRefreshTime = _guildStoreRefreshTime;
+            data.LeftFriCoinSendTime = _leftFriCoinSendTime;
+            data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }
