@@ -102,6 +102,7 @@ namespace IxdeZo
             RunSingletonData(isNewHero || !hasSaves ? "NewHeroData" : "LoadData");
             Singleton<AccountManager>.Instance.RaiseServerData(data);
             IsGameStart = true;
+            Singleton<IxdeZo.Stage.StageShell>.Instance.StartStageFight();
             Singleton<MMUIManager>.Instance.OpenWindow("CastleWindow");
         }
 

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using IxdeZo.DataInterface;
 using LitJson;
 
 namespace IxdeZo.Data
@@ -151,6 +153,24 @@ namespace IxdeZo.Data
             BodyFashionList = new Dictionary<FashionPos, FashionInfo>(hero.BodyFashionList);
         }
 
+        /// <summary>
+        /// The slotted geniuses that have an effect for the battle and the rewards.
+        /// </summary>
+        public List<IGeniusData> MyGeniusList
+        {
+            get { return GeniusSlotInfo.Values.OfType<IGeniusData>().ToList(); }
+        }
+
+        public void AddExp(float exp)
+        {
+            CurExp += exp;
+        }
+
+        public bool IsBagFull
+        {
+            get { return BagEquipList.Count >= BagCapacity; }
+        }
+
         public HeroInfo GetCopy()
         {
             return new HeroInfo(this);
@@ -283,11 +303,6 @@ namespace IxdeZo.Data
             }
             LocalSaveDataManager.Instance.SaveHeroData("_Refine", refines);
             Singleton<MessageManager>.Instance.CastEvent("Data", "Refine");
-        }
-
-        public bool IsBagFull
-        {
-            get { return BagEquipList.Count >= BagCapacity; }
         }
 
         /// <summary>
