@@ -5,6 +5,11 @@ using IxdeZo.Data;
 /// </summary>
 public static class GeniusUIUtil
 {
+    public static string GetGeniusIconSprite(int geniusId)
+    {
+        return geniusId.ToString();
+    }
+
     public static string GetGeniusIconSprite(GeniusInfo genius)
     {
         return genius.Id.ToString();

@@ -75,6 +75,8 @@ namespace UnityEngine
                 .SelectMany(g => g.GetComponents<T>()).ToArray();
         }
 
+        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
+
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -127,6 +129,12 @@ namespace UnityEngine
     public class BoxCollider : Component
     {
         public Vector3 size;
+    }
+
+    /// <summary>What draws an object: only its order among the drawn (nothing is drawn).</summary>
+    public class Renderer : Component
+    {
+        public int sortingOrder;
     }
 
     public class Behaviour : Component

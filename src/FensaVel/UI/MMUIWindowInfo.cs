@@ -21,6 +21,8 @@ namespace FensaVel.UI
         public MMUIBaseWindow Window;
 
         public bool IsOpen;
+        /// <summary>Whether a tap outside (or the back key) may close the window now.</summary>
+        public bool EnableSpaceClose = true;
 
         public MMUIWindowInfo(UIWindowData data)
         {

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace IxdeZo.Data
 {
     /// <summary>
@@ -6,5 +8,11 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class ArtifactData
     {
+        public int Id;
+        public string Name;
+        /// <summary>The refine level that each of the four tiers asks of the equipment positions.</summary>
+        public List<int> NeedRefineLevel = new List<int>();
+        /// <summary>The attributes that each of the four tiers gives.</summary>
+        public List<RefineAttriData> TierAttri = new List<RefineAttriData>();
     }
 }

@@ -17,6 +17,11 @@ namespace IxdeZo.Data
         /// </summary>
         public Dictionary<int, ObscuredInt> SkillLevelUpDic = new Dictionary<int, ObscuredInt>();
 
+        /// <summary>
+        /// The diamonds that a change of the hero's name costs.
+        /// </summary>
+        public ObscuredInt ChangeNamePrice = 100;
+
         [SingletonData("Init")]
         public override void InitLocalData()
         {

@@ -13,5 +13,9 @@ namespace IxdeZo.Data
         public string MatchedType;
         public int PosId;
         public int RewardId;
+        public string FaDes;
+        /// <summary>The attribute (an SLAttri name) that wearing it raises, and by what ratio.</summary>
+        public string BonusAttri;
+        public float BonusValue;
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace IxdeZo.Data
 {
@@ -22,6 +23,9 @@ namespace IxdeZo.Data
         /// Set when a hero gains a fashion it did not have, so that it is shown as new.
         /// </summary>
         public bool IsNew;
+        public string FaDes;
+        /// <summary>The ratio by which wearing it raises each attribute.</summary>
+        public Dictionary<SLAttri, float> BonusDic = new Dictionary<SLAttri, float>();
 
         public FashionInfo(FashionData data)
         {
@@ -32,12 +36,32 @@ namespace IxdeZo.Data
             MatchedType = (MatchedHeroType)Enum.Parse(typeof(MatchedHeroType), data.MatchedType);
             PosId = data.PosId;
             RewardId = data.RewardId;
+            FaDes = data.FaDes;
+            if (!string.IsNullOrEmpty(data.BonusAttri))
+            {
+                BonusDic.Add((SLAttri)Enum.Parse(typeof(SLAttri), data.BonusAttri), data.BonusValue);
+            }
         }
 
         /// <summary>The name as the player reads it: Name is its key in the localization tables.</summary>
         public string LocalName
         {
             get { return LocalizationHelper.FormatString(FaName); }
+        }
+
+        public string LocalDes
+        {
+            get { return LocalizationHelper.FormatString(FaDes); }
+        }
+
+        /// <summary>The current hero wears it.</summary>
+        public bool IsEquiped
+        {
+            get
+            {
+                FashionInfo worn;
+                return User.Me.CurHero.BodyFashionList.TryGetValue(FaPosition, out worn) && worn.FasionId == FasionId;
+            }
         }
 
         public FashionInfo GetCopy()

@@ -34,7 +34,19 @@ namespace IxdeZo.Data
         /// </summary>
         public void RefreshMyselfRoleFashion()
         {
-            Dictionary<FashionPos, FashionInfo> body = User.Me.CurHero.BodyFashionList;
+            Singleton<MessageManager>.Instance.CastEvent("Data", null, GetFashionCptData(User.Me.CurHero, null), "RefreshRoleFashion");
+        }
+
+        /// <summary>
+        /// What the hero wears, with the fashion (when not null) put on at its position instead.
+        /// </summary>
+        public FashionCptData GetFashionCptData(HeroInfo hero, FashionInfo tryOn)
+        {
+            Dictionary<FashionPos, FashionInfo> body = new Dictionary<FashionPos, FashionInfo>(hero.BodyFashionList);
+            if (tryOn != null)
+            {
+                body[tryOn.FaPosition] = tryOn;
+            }
             FashionCptData data = new FashionCptData();
             data.helmetID = GetWornId(body, FashionPos.Helmet);
             data.maskID = GetWornId(body, FashionPos.Mask);
@@ -42,7 +54,7 @@ namespace IxdeZo.Data
             data.weaponID = GetWornId(body, FashionPos.Weapon);
             data.beltID = GetWornId(body, FashionPos.Belt);
             data.wingID = GetWornId(body, FashionPos.Wing);
-            Singleton<MessageManager>.Instance.CastEvent("Data", null, data, "RefreshRoleFashion");
+            return data;
         }
 
         private static int GetWornId(Dictionary<FashionPos, FashionInfo> body, FashionPos pos)

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace IxdeZo.Data
 {
     /// <summary>
@@ -16,5 +18,9 @@ namespace IxdeZo.Data
         public int UnlockNextLevelHonour;
         public int GiftNum;
         public int GuildGoldGet;
+        public string EffectDes;
+        public int MaxLevel;
+        /// <summary>Where its fragments come from: a localization key each.</summary>
+        public List<string> SourceList = new List<string>();
     }
 }

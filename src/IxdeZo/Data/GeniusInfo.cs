@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace IxdeZo.Data
 {
@@ -31,6 +32,9 @@ namespace IxdeZo.Data
         /// </summary>
         public int GuildGoldGet;
         public int CurLevel;
+        public string EffectDes;
+        public int MaxLevel;
+        public List<string> SourceList;
 
         public GeniusInfo(GeniusData data)
         {
@@ -44,12 +48,47 @@ namespace IxdeZo.Data
             unlockNextLevelHonour = data.UnlockNextLevelHonour;
             GiftNum = data.GiftNum;
             GuildGoldGet = data.GuildGoldGet;
+            EffectDes = data.EffectDes;
+            MaxLevel = data.MaxLevel;
+            SourceList = data.SourceList;
         }
 
         /// <summary>The name as the player reads it: Name is its key in the localization tables.</summary>
         public string LocalName
         {
             get { return LocalizationHelper.FormatString(Name); }
+        }
+
+        public string LocalEffectDes
+        {
+            get { return LocalizationHelper.FormatString(EffectDes); }
+        }
+
+        public int CurrentLevel
+        {
+            get { return CurLevel; }
+        }
+
+        /// <summary>The current hero has it.</summary>
+        public bool IsUnlocked
+        {
+            get { return User.Me.CurHero.ContainsGenius(this); }
+        }
+
+        public bool ReachMaxLevel
+        {
+            get { return CurLevel >= MaxLevel; }
+        }
+
+        /// <summary>The hero has the fragments that the next level needs.</summary>
+        public bool IsLevelUpAvailable
+        {
+            get
+            {
+                int frags;
+                User.Me.CurHero.GeniusFragList.TryGetValue(Id, out frags);
+                return !ReachMaxLevel && frags >= unlockNextLevelHonour;
+            }
         }
 
         public string GeniusName

@@ -71,6 +71,35 @@ namespace IxdeZo.Data
         /// The fashion worn at each position.
         /// </summary>
         public Dictionary<FashionPos, FashionInfo> BodyFashionList = new Dictionary<FashionPos, FashionInfo>();
+        /// <summary>
+        /// The refining of each equipment position (level 0 until refined).
+        /// </summary>
+        public Dictionary<EquipPos, RefineInfo> PosRefineData = Enum.GetValues(typeof(EquipPos)).Cast<EquipPos>()
+            .ToDictionary(p => p, p => new RefineInfo { EquipPosition = p });
+        private List<ArtifactInfo> artifactList;
+
+        /// <summary>
+        /// The artifacts of the artifact table, as this hero has activated them.
+        /// </summary>
+        public List<ArtifactInfo> ArtifactList
+        {
+            get
+            {
+                if (artifactList == null)
+                {
+                    artifactList = LocalData.Instance.ArtifactDataList.ConvertAll(t => new ArtifactInfo(t));
+                }
+                return artifactList;
+            }
+        }
+
+        /// <summary>
+        /// The hero's upgrade level, as UpgradeManager counts it.
+        /// </summary>
+        public int UpgradeLevel
+        {
+            get { return UpgradeManager.Instance.UpgradeLevel; }
+        }
 
         /// <summary>
         /// Reads the server's hero entry: "HeroUUID", "Name" and "HeroType", and, where present,
@@ -251,6 +280,29 @@ namespace IxdeZo.Data
             }
         }
 
+        /// <summary>
+        /// Wears the fashion at its position (it is no longer new) and dresses the hero's role.
+        /// </summary>
+        public void WearFashion(FashionInfo fashion)
+        {
+            fashion.IsNew = false;
+            BodyFashionList[fashion.FaPosition] = fashion;
+            SaveBodyFashion();
+        }
+
+        public void GetOffFashion(FashionPos pos)
+        {
+            BodyFashionList.Remove(pos);
+            SaveBodyFashion();
+        }
+
+        private void SaveBodyFashion()
+        {
+            LocalSaveDataManager.Instance.SaveHeroData("_BodyFashion", BodyFashionList.Values.ToList().ConvertAll(t => t.FasionId));
+            Singleton<FashionManager>.Instance.RefreshMyselfRoleFashion();
+            Singleton<MessageManager>.Instance.CastEvent("Data", "ChangeFashion");
+        }
+
         public HeroCommonSaveData SaveCommonData()
         {
             HeroCommonSaveData data = new HeroCommonSaveData();
@@ -412,6 +464,12 @@ namespace IxdeZo.Data
             if (fashionIds != null)
             {
                 BagFashionList = fashionIds.ConvertAll(id => Singleton<FashionManager>.Instance.GetFashionById(id).GetCopy());
+            }
+            BodyFashionList.Clear();
+            foreach (int id in saves.LoadHeroDataList<int>("_BodyFashion") ?? new List<int>())
+            {
+                FashionInfo worn = BagFashionList.Find(t => t.FasionId == id);
+                BodyFashionList[worn.FaPosition] = worn;
             }
         }
 

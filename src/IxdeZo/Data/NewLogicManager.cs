@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using LitJson;
 
 namespace IxdeZo.Data
@@ -44,6 +45,31 @@ namespace IxdeZo.Data
         public bool HasAvailablePet
         {
             get { return PetManager.Instance.CurrentPetList.Exists(t => t.CurrentPetState == PetState.Available); }
+        }
+
+        /// <summary>
+        /// The skills in the hero's slots that its honour and level let it raise now.
+        /// </summary>
+        public List<SkillInfo> SkillToLevelUp
+        {
+            get
+            {
+                HeroInfo hero = User.Me.CurHero;
+                List<SkillInfo> list = new List<SkillInfo>();
+                foreach (SkillInfo skill in hero.SkillSlotInfo.Values)
+                {
+                    if (skill != null && !skill.IsOverHeroLevel && hero.CurrentHonour >= Singleton<CommonData>.Instance.SkillLevelUpDic[skill.CurrentLevel])
+                    {
+                        list.Add(skill);
+                    }
+                }
+                return list;
+            }
+        }
+
+        public bool HaveNewSkill
+        {
+            get { return SkillToLevelUp.Count > 0; }
         }
 
         /// <summary>
@@ -142,7 +168,7 @@ namespace IxdeZo.Data
             RaiseNewLogicEvent("NewTaskGet");
         }
 
-        private void RaiseNewLogicEvent(string key)
+        public void RaiseNewLogicEvent(string key)
         {
             if (NewLogicEvent != null)
             {

@@ -143,6 +143,12 @@ namespace IxdeZo.Data
             return true;
         }
 
+        /// <summary>Shows the chest to be opened ("GeniusChestPopup").</summary>
+        public static void ShowStageChest(EDStageChestInfo chest)
+        {
+            MMUIManager.Instance.OpenWindow("GeniusChestPopup", MMUIHelper.Hash("StageChest", chest));
+        }
+
         public static void ShowCommonRewardPopup(CommonRewardData reward)
         {
             ShowCommonRewardPopup(new List<CommonRewardData> { reward });

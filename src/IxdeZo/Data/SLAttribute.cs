@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+
 namespace IxdeZo.Data
 {
     /// <summary>
@@ -21,6 +24,36 @@ namespace IxdeZo.Data
         /// The attributes of one refine table row at the given level: the row's values times the
         /// level.
         /// </summary>
+        public SLAttribute()
+        {
+        }
+
+        /// <summary>The value of one attribute (0 for one that has no field here).</summary>
+        public float GetAttri(SLAttri attri)
+        {
+            System.Reflection.FieldInfo field = GetType().GetField(attri.ToString());
+            return field == null ? 0f : (float)field.GetValue(this);
+        }
+
+        /// <summary>The attributes whose value is not 0, in SLAttri order.</summary>
+        public Dictionary<SLAttri, float> GetNonEmptyAttriList()
+        {
+            Dictionary<SLAttri, float> dic = new Dictionary<SLAttri, float>();
+            foreach (SLAttri attri in Enum.GetValues(typeof(SLAttri)))
+            {
+                if (GetAttri(attri) != 0f)
+                {
+                    dic.Add(attri, GetAttri(attri));
+                }
+            }
+            return dic;
+        }
+
+        public Dictionary<SLAttri, float> AttriDic
+        {
+            get { return GetNonEmptyAttriList(); }
+        }
+
         public SLAttribute(RefineAttriData data, int level)
         {
             HP = data.HP * level;

@@ -14,6 +14,7 @@ namespace IxdeZo.Data
         public float CD;
         public float Value;
         public float FixDamage;
+        public string Des;
 
         public string SkillName { get { return Name; } }
         public SkillType SkillType { get { return SkillType.Active; } }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace IxdeZo.Data
 {
     /// <summary>
@@ -7,6 +9,7 @@ namespace IxdeZo.Data
     {
         public int Id;
         public string LocalName;
+        public string LocalDes;
         /// <summary>
         /// Skills start at level 1.
         /// </summary>
@@ -16,6 +19,34 @@ namespace IxdeZo.Data
         {
             Id = data.ID;
             LocalName = data.Name;
+            LocalDes = data.Des;
+        }
+
+        /// <summary>It sits in one of the current hero's skill slots.</summary>
+        public bool IsSelect
+        {
+            get { return User.Me.CurHero.SkillSlotInfo.ContainsValue(this); }
+        }
+
+        /// <summary>Its level has reached the hero's, which it may not pass.</summary>
+        public bool IsOverHeroLevel
+        {
+            get { return CurrentLevel >= User.Me.CurHero.CurLevel; }
+        }
+
+        /// <summary>
+        /// Spends the honour that the current level costs, raises the level and saves the skills.
+        /// </summary>
+        public void LevelUp()
+        {
+            HeroInfo hero = User.Me.CurHero;
+            hero.CurrentHonour -= Singleton<CommonData>.Instance.SkillLevelUpDic[CurrentLevel];
+            CurrentLevel++;
+            hero.SaveCommonData();
+            List<SkillSaveData> skills;
+            List<SkillSlotSaveData> slots;
+            hero.SaveSkillData(out skills, out slots);
+            Singleton<NewLogicManager>.Instance.RaiseNewLogicEvent("NewSkillLogicDataChange");
         }
 
         /// <summary>

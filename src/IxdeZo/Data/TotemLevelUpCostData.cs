@@ -6,5 +6,7 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class TotemLevelUpCostData
     {
+        public int Level;
+        public int Cost;
     }
 }

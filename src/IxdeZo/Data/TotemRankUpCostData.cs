@@ -6,5 +6,7 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class TotemRankUpCostData
     {
+        public int Rank;
+        public int Cost;
     }
 }

@@ -8,7 +8,7 @@
  */
 using IxdeZo.Data;
 using IxdeZo.Fashion;
-using Fjj;
+using Wellavia;
 using FensaVel.UI;
 using System;
 using System.Collections;

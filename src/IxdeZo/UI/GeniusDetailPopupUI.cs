@@ -6,7 +6,6 @@
  */
 using UnityEngine;
 using FensaVel.UI;
-using UnityEngine.UI;
 using IxdeZo.Data;
 
 namespace IxdeZo.UI

@@ -22,5 +22,13 @@ namespace IxdeZo.UI
         {
             return Singleton<UpgradeManager>.Instance.GetHeroNickName(type, upgradeLevel);
         }
+
+        /// <summary>
+        /// The classes that may wear a fashion (the MatchedHeroType name, as for the classes).
+        /// </summary>
+        public static string GetMatchTypeDes(MatchedHeroType type)
+        {
+            return type.ToString();
+        }
     }
 }
