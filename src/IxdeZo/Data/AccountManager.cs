@@ -42,7 +42,7 @@ namespace IxdeZo.Data
         /// <summary>
         /// The login reply lists the account's heroes: with none the player creates one, else
         /// chooses one. The createHero and selectHero replies enter their hero into the game; a
-        /// refresh reply hands the hero's data on again.
+        /// refresh reply hands the hero's data on again; a changeName reply renames the hero.
         /// </summary>
         private void OnServerMessage(string eventName, JsonData data)
         {
@@ -62,6 +62,13 @@ namespace IxdeZo.Data
                     break;
                 case "refresh":
                     RaiseServerData(data);
+                    break;
+                case "changeName":
+                    // The server takes the price in diamonds and answers with the new name.
+                    User.Me.CurHero.UserHeroName = data["Name"].ToString();
+                    User.Me.CurHero.Diamond -= Singleton<CommonData>.Instance.ChangeNamePrice;
+                    User.Me.CurHero.SaveCommonData();
+                    Singleton<MessageManager>.Instance.CastEvent("Data", "ChangeName");
                     break;
             }
         }

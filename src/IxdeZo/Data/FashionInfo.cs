@@ -60,7 +60,7 @@ namespace IxdeZo.Data
             get
             {
                 FashionInfo worn;
-                return User.Me.CurHero.BodyFashionList.TryGetValue(FaPosition, out worn) && worn.FasionId == FasionId;
+                return User.Me.CurHero.BodyFashionList.TryGetValue(FaPosition, out worn) && worn != null && worn.FasionId == FasionId;
             }
         }
 

@@ -59,7 +59,7 @@ namespace IxdeZo.Data
 
         private static int GetWornId(Dictionary<FashionPos, FashionInfo> body, FashionPos pos)
         {
-            return body.ContainsKey(pos) ? body[pos].FasionId : 0;
+            return body.ContainsKey(pos) && body[pos] != null ? body[pos].FasionId : 0;
         }
     }
 }

@@ -68,9 +68,10 @@ namespace IxdeZo.Data
         public Dictionary<int, int> GeniusFragList = new Dictionary<int, int>();
         public List<FashionInfo> BagFashionList = new List<FashionInfo>();
         /// <summary>
-        /// The fashion worn at each position.
+        /// The fashion worn at each position (null where none is).
         /// </summary>
-        public Dictionary<FashionPos, FashionInfo> BodyFashionList = new Dictionary<FashionPos, FashionInfo>();
+        public Dictionary<FashionPos, FashionInfo> BodyFashionList = Enum.GetValues(typeof(FashionPos)).Cast<FashionPos>()
+            .ToDictionary(p => p, p => (FashionInfo)null);
         /// <summary>
         /// The refining of each equipment position (level 0 until refined).
         /// </summary>
@@ -292,13 +293,13 @@ namespace IxdeZo.Data
 
         public void GetOffFashion(FashionPos pos)
         {
-            BodyFashionList.Remove(pos);
+            BodyFashionList[pos] = null;
             SaveBodyFashion();
         }
 
         private void SaveBodyFashion()
         {
-            LocalSaveDataManager.Instance.SaveHeroData("_BodyFashion", BodyFashionList.Values.ToList().ConvertAll(t => t.FasionId));
+            LocalSaveDataManager.Instance.SaveHeroData("_BodyFashion", BodyFashionList.Values.Where(t => t != null).ToList().ConvertAll(t => t.FasionId));
             Singleton<FashionManager>.Instance.RefreshMyselfRoleFashion();
             Singleton<MessageManager>.Instance.CastEvent("Data", "ChangeFashion");
         }
@@ -421,6 +422,7 @@ namespace IxdeZo.Data
             LocalSaveDataManager.Instance.SaveHeroData("_Genius", GeniusList.ConvertAll(t => t.GetSaveData()));
             LocalSaveDataManager.Instance.SaveHeroData("_GeniusSlot", slots);
             LocalSaveDataManager.Instance.SaveHeroData("_GeniusFrag", frags);
+            Singleton<MessageManager>.Instance.CastEvent("Data", "GeniusChange");
         }
 
         /// <summary>
@@ -465,7 +467,6 @@ namespace IxdeZo.Data
             {
                 BagFashionList = fashionIds.ConvertAll(id => Singleton<FashionManager>.Instance.GetFashionById(id).GetCopy());
             }
-            BodyFashionList.Clear();
             foreach (int id in saves.LoadHeroDataList<int>("_BodyFashion") ?? new List<int>())
             {
                 FashionInfo worn = BagFashionList.Find(t => t.FasionId == id);

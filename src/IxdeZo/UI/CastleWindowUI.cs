@@ -298,6 +298,8 @@ namespace IxdeZo.UI
             UIEventListener.Get(btn_bigMap).onClick = OpenBigMap;
             // The pet window's start: no line of the game opens it by name.
             UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_pet").gameObject).onClick = delegate { MMUIManager.Instance.OpenWindow("PetWindow"); };
+            // The hero's detail's start: the windows that open it (MeltWindow, StrengthenPopup) are not reachable yet.
+            UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_heroDetail").gameObject).onClick = delegate { MMUIManager.Instance.OpenWindow("HeroDetailWindow"); };
         }
 
 
