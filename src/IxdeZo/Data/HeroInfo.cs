@@ -53,7 +53,10 @@ namespace IxdeZo.Data
         /// The count of each kind of item, keyed by ItemManager's object for the kind.
         /// </summary>
         public Dictionary<ItemInfo, int> ItemInfoList = new Dictionary<ItemInfo, int>();
-        public List<SkillInfo> SkillList = new List<SkillInfo>();
+        /// <summary>
+        /// Every skill of the skill table, from level 1 until the saves say otherwise.
+        /// </summary>
+        public List<SkillInfo> SkillList = LocalData.Instance.SkillDataList.ConvertAll(t => new SkillInfo(t));
         public Dictionary<int, SkillInfo> SkillSlotInfo = new Dictionary<int, SkillInfo>();
         public List<GeniusInfo> GeniusList = new List<GeniusInfo>();
         /// <summary>The hero's pets (PetManager's CurrentPetList for the current hero).</summary>

@@ -10,11 +10,13 @@ namespace IxdeZo.UI
     {
         /// <summary>
         /// The preview model of a hero class. Model art is not shipped, so this is a blank object
-        /// named after the class.
+        /// named after the class, that wears fashions (FashionCpt).
         /// </summary>
         public static GameObject CreateHeroShowModel(HeroType heroType)
         {
-            return new GameObject(heroType.ToString());
+            GameObject model = new GameObject(heroType.ToString());
+            model.AddComponent<IxdeZo.Fashion.FashionCpt>();
+            return model;
         }
     }
 }

@@ -1,0 +1,157 @@
+using System.Linq;
+using FensaVel.UI;
+using IxdeZo;
+using IxdeZo.Data;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("game")]
+    public class HeroDetailTests
+    {
+        private readonly GameFixture _game;
+
+        public HeroDetailTests(GameFixture game)
+        {
+            _game = game;
+        }
+
+        private void OpenHeroDetail()
+        {
+            MMUIManager.Instance.OpenWindow("CastleWindow");
+            _game.Command("click btn_heroDetail");
+            _game.Session.RunFrames(0.1f);
+        }
+
+        [Fact]
+        public void AGeniusIsUnlockedFromItsFragmentsRaisedAndPutIntoASlot()
+        {
+            MMUIManager.Instance.OpenWindow("CastleWindow");
+            _game.Command("click btn_genius");
+            Assert.Contains("detail  \"0/10\"", _game.Command("show genius_1"));
+            _game.Command("click genius_1/btn_detail");
+            _game.Command("click btn_generate");
+            // Too few fragments: nothing is raised, and the popup says how many it has.
+            Assert.Contains("\"0/10\"", _game.Command("show ShortPopUpWindow"));
+            _game.Command("click GeniusGeneratePopup/btn_close");
+
+            User.Me.CurHero.AddGeniusFrag(1, 20);
+            _game.Session.RunFrames(0.1f);
+            _game.Command("click genius_1/btn_detail");
+            GeniusInfo swift = User.Me.CurHero.GeniusList.Single(g => g.Id == 1);
+            Assert.Equal(1, swift.CurLevel);
+            _game.Command("click genius_1/btn_detail");
+            _game.Command("click btn_generate");
+            Assert.Equal(2, swift.CurLevel);
+            Assert.Equal(10, User.Me.CurHero.GeniusFragList[1]);
+            _game.Command("click GeniusGeneratePopup/btn_close");
+
+            _game.Command("click slot1");
+            _game.Command("click choose_1");
+            Assert.Same(swift, User.Me.CurHero.GeniusSlotInfo[1]);
+            Assert.Contains("label_name  \"Swift\"", _game.Command("show slot1"));
+            _game.Command("click slot1");
+            string detail = _game.Command("show GeniusDetailPopup");
+            Assert.Contains("label_source  \"Source_Store\"", detail);
+            Assert.Contains("detail  \"10/10\"", detail);
+            _game.Command("click GeniusDetailPopup/btn_close");
+        }
+
+        [Fact]
+        public void ASkillIsChosenForASlotAndRaisedWithHonour()
+        {
+            OpenHeroDetail();
+            // No skill changes while the stage fight is at its boss.
+            StageStateManager.Instance.CurStageState = EStageState.ChallengeBoss;
+            _game.Command("click skill1/unlocked/empty/btn_selectSkill");
+            Assert.Contains("LOCAL_TEXT_CS_655", _game.Command("show ShortPopUpWindow"));
+            StageStateManager.Instance.CurStageState = EStageState.Normal;
+            _game.Command("click skill1/unlocked/empty/btn_selectSkill");
+            _game.Command("click SkillItem1/btn_choose");
+            Assert.DoesNotContain("Whirlwind", _game.Command("show ChooseSkillPopup"));
+            _game.Command("click ChooseSkillPopup/btn_close");
+            Assert.Contains("label_sTitle  \"Whirlwind  Lv1\"", _game.Command("show HeroDetailWindow/skill1"));
+
+            User.Me.CurHero.CurrentHonour = 5;
+            _game.Command("click skill1/unlocked/equiped/btn_upgrade");
+            Assert.Contains("LOCAL_CS_TEXT_OLD_52", _game.Command("show ShortPopUpWindow"));
+            User.Me.CurHero.CurrentHonour = 15;
+            _game.Command("click skill1/unlocked/equiped/btn_upgrade");
+            Assert.Contains("label_sTitle  \"Whirlwind  Lv2\"", _game.Command("show HeroDetailWindow/skill1"));
+            Assert.Equal(5, User.Me.CurHero.CurrentHonour);
+        }
+
+        [Fact]
+        public void AnArtifactTierIsActivatedOnceEnoughPositionsAreRefined()
+        {
+            OpenHeroDetail();
+            _game.Command("click btn_artifact");
+            _game.Command("click btn_activate");
+            Assert.Contains("lock", _game.Command("show attriBonus1"));
+            foreach (RefineInfo refine in User.Me.CurHero.PosRefineData.Values.Take(2))
+            {
+                refine.CurLevel = 1;
+            }
+            _game.Command("click btn_activate");
+            Assert.Contains("activeState  sprite:shenqi_3_1", _game.Command("show attriBonus1"));
+            Assert.DoesNotContain("activeState", _game.Command("show attriBonus2"));
+            _game.Command("click btn_back");
+        }
+
+        [Fact]
+        public void ATotemLevelsUpWithItsMaterialOnly()
+        {
+            OpenHeroDetail();
+            _game.Command("click totem_16");
+            _game.Command("click TotemPopup/btn_upgrade");
+            Assert.Contains("LOCAL_TEXT_CS_492", _game.Command("show ShortPopUpWindow"));
+            ItemInfo rune = ItemManager.Instance.AllItemDic[50];
+            User.Me.CurHero.AddNewItem(rune, 3, RewardSourceType.Other);
+            _game.Command("click TotemPopup/btn_upgrade");
+            Assert.Equal(2, TotemManager.Instance.TotemList[0].CurLevel);
+            Assert.Equal(1, User.Me.CurHero.ItemInfoList[rune]);
+            Assert.Contains("label_bonus  \"40\"", _game.Command("show TotemPopup/curBonus"));
+            _game.Command("click TotemPopup/btn_close");
+        }
+
+        [Fact]
+        public void AFashionIsWornAndShownOnTheHero()
+        {
+            User.Me.CurHero.GainFashion(FashionManager.Instance.GetFashionById(1).GetCopy());
+            OpenHeroDetail();
+            _game.Command("click fashion_1/btn_loadOrUnload");
+            _game.Session.RunFrames(0.1f);
+            Assert.Equal(1, User.Me.CurHero.BodyFashionList[FashionPos.Helmet].FasionId);
+            Assert.Contains("label  \"LOCAL_CS_TEXT_OLD_36\"", _game.Command("show fashion_1/btn_loadOrUnload"));
+            _game.Command("click fashion_1/fIcon");
+            Assert.Contains("fashionName  \"Iron helm\"", _game.Command("show FashionShowPopup"));
+            IxdeZo.Fashion.FashionCpt model = MMUIHelper.FindDeepChild<IxdeZo.Fashion.FashionCpt>(
+                MMUIManager.Instance.AllUIWindowInfo["FashionShowPopup"].Window.gameObject, "Knight");
+            Assert.Equal(1, model.CurFashion.helmetID);
+            _game.Command("click FashionShowPopup/btn_close");
+        }
+
+        [Fact]
+        public void TheHeroIsRenamedOnceTheNameChecksPass()
+        {
+            OpenHeroDetail();
+            _game.Command("click btn_changeName");
+            _game.Command("click btn_go");
+            Assert.Contains("LOCAL_TEXT_CS_439", _game.Command("show ShortPopUpWindow"));
+            _game.Command("type name_input Aldrenthegreatest");
+            _game.Command("click btn_go");
+            Assert.Contains("LOCAL_TEXT_CS_442", _game.Command("show ShortPopUpWindow"));
+            int diamond = User.Me.CurHero.Diamond;
+            _game.Command("type name_input Tor");
+            _game.Command("click btn_go");
+            _game.Session.RunFrames(0.5f);
+            Assert.Equal("Tor", User.Me.CurHero.UserHeroName);
+            Assert.Equal(diamond - 100, User.Me.CurHero.Diamond);
+            Assert.Contains("label_name  \"Tor\"", _game.Command("show HeroDetailWindow/label_name"));
+            _game.Command("click ChangeNamePopup/btn_close");
+            // The other tests share the hero.
+            User.Me.CurHero.UserHeroName = "Aldren";
+            User.Me.CurHero.Diamond = diamond;
+        }
+    }
+}
