@@ -153,5 +153,22 @@ namespace Game.Tests
             User.Me.CurHero.UserHeroName = "Aldren";
             User.Me.CurHero.Diamond = diamond;
         }
+    
+        [Fact]
+        public void AnUpgradeWaitsForItsTasksAndTheServerThenShowsWhatTheNextBrings()
+        {
+            OpenHeroDetail();
+            _game.Command("click HeroDetailWindow/btn_upgrade");
+            Assert.Contains("LOCAL_CS_TEXT_OLD_96", _game.Command("show ShortPopUpWindow"));
+            UpgradeManager.Instance.CurrentUpgradeTaskList.ForEach(t => t.FinishTask());
+            _game.Command("click HeroDetailWindow/btn_upgrade");
+            _game.Session.RunFrames(0.5f);
+            string popup = _game.Command("show UpgradePopup");
+            Assert.Contains("label_nickName  \"Knight_Nick_1\"", popup);
+            Assert.Contains("Knight_Label_2", popup);
+            Assert.Contains("label_skillName  \"Whirlwind\"", popup);
+            _game.Command("click UpgradePopup/btn_close");
+            UpgradeManager.Instance.currentLevel = 0;
+        }
     }
 }
