@@ -51,6 +51,7 @@ public static class IxviVexDataLog
     public enum ConsumeChangeType
     {
         Other,
+        GuildStorePurchase,
     }
 
     public static void LogLoginOff(int type, int value)

@@ -26,40 +26,47 @@ namespace Game.Tests
         [Fact]
         public void AGeniusIsUnlockedFromItsFragmentsRaisedAndPutIntoASlot()
         {
+            // The other tests share the hero: it starts without genius 2 and its fragments.
+            HeroInfo hero = User.Me.CurHero;
+            hero.GeniusList.RemoveAll(g => g.Id == 2);
+            hero.GeniusFragList[2] = 0;
+            hero.GeniusSlotInfo.Remove(1);
             MMUIManager.Instance.OpenWindow("CastleWindow");
             _game.Command("click btn_genius");
-            Assert.Contains("detail  \"0/10\"", _game.Command("show genius_1"));
-            _game.Command("click genius_1/btn_detail");
+            Assert.Contains("detail  \"0/20\"", _game.Command("show genius_2"));
+            _game.Command("click genius_2/btn_detail");
             _game.Command("click btn_generate");
             // Too few fragments: nothing is raised, and the popup says how many it has.
-            Assert.Contains("\"0/10\"", _game.Command("show ShortPopUpWindow"));
+            Assert.Contains("\"0/20\"", _game.Command("show ShortPopUpWindow"));
             _game.Command("click GeniusGeneratePopup/btn_close");
 
-            User.Me.CurHero.AddGeniusFrag(1, 20);
+            hero.AddGeniusFrag(2, 40);
             _game.Session.RunFrames(0.1f);
-            _game.Command("click genius_1/btn_detail");
-            GeniusInfo swift = User.Me.CurHero.GeniusList.Single(g => g.Id == 1);
-            Assert.Equal(1, swift.CurLevel);
-            _game.Command("click genius_1/btn_detail");
+            _game.Command("click genius_2/btn_detail");
+            GeniusInfo frost = hero.GeniusList.Single(g => g.Id == 2);
+            Assert.Equal(1, frost.CurLevel);
+            _game.Command("click genius_2/btn_detail");
             _game.Command("click btn_generate");
-            Assert.Equal(2, swift.CurLevel);
-            Assert.Equal(10, User.Me.CurHero.GeniusFragList[1]);
+            Assert.Equal(2, frost.CurLevel);
+            Assert.Equal(20, hero.GeniusFragList[2]);
             _game.Command("click GeniusGeneratePopup/btn_close");
 
             _game.Command("click slot1");
-            _game.Command("click choose_1");
-            Assert.Same(swift, User.Me.CurHero.GeniusSlotInfo[1]);
-            Assert.Contains("label_name  \"Swift\"", _game.Command("show slot1"));
+            _game.Command("click choose_2");
+            Assert.Same(frost, hero.GeniusSlotInfo[1]);
+            Assert.Contains("label_name  \"Frost\"", _game.Command("show slot1"));
             _game.Command("click slot1");
             string detail = _game.Command("show GeniusDetailPopup");
-            Assert.Contains("label_source  \"Source_Store\"", detail);
-            Assert.Contains("detail  \"10/10\"", detail);
+            Assert.Contains("label_source  \"Source_Guild\"", detail);
+            Assert.Contains("detail  \"20/20\"", detail);
             _game.Command("click GeniusDetailPopup/btn_close");
         }
 
         [Fact]
         public void ASkillIsChosenForASlotAndRaisedWithHonour()
         {
+            // The other tests share the hero: its first slot starts empty and ends so.
+            User.Me.CurHero.SkillSlotInfo.Remove(1);
             OpenHeroDetail();
             // No skill changes while the stage fight is at its boss.
             StageStateManager.Instance.CurStageState = EStageState.ChallengeBoss;
@@ -79,6 +86,7 @@ namespace Game.Tests
             _game.Command("click skill1/unlocked/equiped/btn_upgrade");
             Assert.Contains("label_sTitle  \"Whirlwind  Lv2\"", _game.Command("show HeroDetailWindow/skill1"));
             Assert.Equal(5, User.Me.CurHero.CurrentHonour);
+            User.Me.CurHero.SkillSlotInfo.Remove(1);
         }
 
         [Fact]

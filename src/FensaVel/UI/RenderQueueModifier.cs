@@ -3,7 +3,8 @@ using UnityEngine;
 namespace FensaVel.UI
 {
     /// <summary>
-    /// Draws the renderers of its object just in front of or behind a widget (m_target).
+    /// Sits on an effect and draws it in the render order of the target widget, in front of it or
+    /// behind it (m_type); nothing is drawn here.
     /// </summary>
     public class RenderQueueModifier : MonoBehaviour
     {

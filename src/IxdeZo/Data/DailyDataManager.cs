@@ -1,11 +1,12 @@
+using FensaVel.UI;
 using LitJson;
 
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The hero's daily counters (PvP tries left, black-store refreshes bought). They go back to
-    /// the day's start values when the server says a new day has begun, and are saved locally on
-    /// every change.
+    /// The hero's daily counters (PvP tries and stage sweeps left, black-store, guild task, guild
+    /// store, stage sweep and fast fight purchases). They go back to the day's start values when the
+    /// server says a new day has begun, and are saved locally on every change.
     /// </summary>
     public class DailyDataManager : Singleton<DailyDataManager>
     {
@@ -14,6 +15,14 @@ namespace IxdeZo.Data
         private int _blackStoreTimesNum;
 
         private int _leftStageRushTime;
+
+        private int _stageRushBuyTimeNum;
+
+        private int _fastFightTimeNum;
+
+        private int _guildTaskRefreshTimes;
+
+        private int _guildStoreRefreshTime;
 
         /// <summary>
         /// The stage sweeps left today; the daily refresh sets them from the DailyCommonData table.
@@ -48,6 +57,148 @@ namespace IxdeZo.Data
             }
         }
 
+        public int GuildTaskRefreshTimes
+        {
+            get { return _guildTaskRefreshTimes; }
+            set
+            {
+                _guildTaskRefreshTimes = value;
+                Save();
+            }
+        }
+
+        public int GuildStoreRefreshTime
+        {
+            get { return _guildStoreRefreshTime; }
+            set
+            {
+                _guildStoreRefreshTime = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// The stage sweeps bought today.
+        /// </summary>
+        public int StageRushBuyTime_Num
+        {
+            get { return _stageRushBuyTimeNum; }
+            set
+            {
+                _stageRushBuyTimeNum = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// The fast fights bought today.
+        /// </summary>
+        public int FastFightTime_Num
+        {
+            get { return _fastFightTimeNum; }
+            set
+            {
+                _fastFightTimeNum = value;
+                Save();
+            }
+        }
+
+        public int LeftFastFightTime
+        {
+            get { return GetMaxTimes(PurchaseTimesType.FastFight) - _fastFightTimeNum; }
+        }
+
+        /// <summary>
+        /// How many purchases of that type the hero's privilege (VIP) level allows a day: the
+        /// PrivilegeData row of that level; none without a row. The guild's refreshes have no limit.
+        /// </summary>
+        public int GetMaxTimes(PurchaseTimesType type)
+        {
+            if (type == PurchaseTimesType.GuildTask || type == PurchaseTimesType.GuildStore)
+            {
+                return int.MaxValue;
+            }
+            PrivilegeData row = MonoSingleton<LocalData>.Instance.PrivilegeDataList.Find(t => t.ID == Singleton<PrivilegeManager>.Instance.UserPrivilege);
+            if (row == null)
+            {
+                return 0;
+            }
+            switch (type)
+            {
+                case PurchaseTimesType.Stage:
+                    return row.StageRushBuyTime;
+                case PurchaseTimesType.FastFight:
+                    return row.FastFightTime;
+                default:
+                    return row.BlackStoreRefreshTime;
+            }
+        }
+
+        private int GetBoughtTimes(PurchaseTimesType type)
+        {
+            switch (type)
+            {
+                case PurchaseTimesType.Stage:
+                    return _stageRushBuyTimeNum;
+                case PurchaseTimesType.FastFight:
+                    return _fastFightTimeNum;
+                case PurchaseTimesType.GuildTask:
+                    return _guildTaskRefreshTimes;
+                case PurchaseTimesType.GuildStore:
+                    return _guildStoreRefreshTime;
+                default:
+                    return _blackStoreTimesNum;
+            }
+        }
+
+        /// <summary>
+        /// Pays the next purchase of that type when the day's limit allows one and the hero has its
+        /// diamonds (too few: it says so); false, and nothing paid, otherwise. It counts the guild's
+        /// refreshes; the callers of the other types count theirs.
+        /// </summary>
+        public bool IsRefreshTimeAvailable(PurchaseTimesType type)
+        {
+            int bought = GetBoughtTimes(type);
+            if (bought >= GetMaxTimes(type))
+            {
+                return false;
+            }
+            int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, bought);
+            if (!RewardHelper.IsCostAvailable(UsedItemType.Diamond, price, LocalizationHelper.FormatString("LOCAL_TEXT_CS_600"), IxviVexDataLog.ConsumeChangeType.Other))
+            {
+                return false;
+            }
+            if (type == PurchaseTimesType.GuildStore)
+            {
+                GuildStoreRefreshTime += 1;
+            }
+            else if (type == PurchaseTimesType.GuildTask)
+            {
+                GuildTaskRefreshTimes += 1;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Offers one more stage sweep for diamonds (NormalPurchasePopup); a purchase casts "Data"
+        /// purchaseTimeSuccess.
+        /// </summary>
+        public void PurchaseTimes(PurchaseTimesType type)
+        {
+            int bought = GetBoughtTimes(type);
+            System.Action purchase = () =>
+            {
+                if (IsRefreshTimeAvailable(type))
+                {
+                    _leftStageRushTime++;
+                    StageRushBuyTime_Num++;
+                    Singleton<MessageManager>.Instance.CastEvent("Data", "purchaseTimeSuccess");
+                    Singleton<MMUIManager>.Instance.CloseWindow("NormalPurchasePopup");
+                }
+            };
+            Singleton<MMUIManager>.Instance.OpenWindow("NormalPurchasePopup", MMUIHelper.Hash("Title", type.ToString(), "Content", MMUIHelper.BuildString(bought, "/", GetMaxTimes(type)), "ContentTips", string.Empty, "Price", Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, bought), "PurchaseCallBack", purchase));
+        }
+
         [SingletonData("InitEventListener")]
         public override void InitEventListener()
         {
@@ -77,6 +228,10 @@ namespace IxdeZo.Data
                 _leftPvpRushTime = data.LeftPvpRushTime;
                 _blackStoreTimesNum = data.BlackStoreTimes_Num;
                 _leftStageRushTime = data.LeftStageRushTime;
+                _stageRushBuyTimeNum = data.StageRushBuyTime_Num;
+                _fastFightTimeNum = data.FastFightTime_Num;
+                _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
+                _guildStoreRefreshTime = data.GuildStoreRefreshTime;
             }
         }
 
@@ -89,6 +244,10 @@ namespace IxdeZo.Data
             _leftPvpRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].PvpTime;
             _blackStoreTimesNum = 0;
             _leftStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftStageRushTime;
+            _stageRushBuyTimeNum = 0;
+            _fastFightTimeNum = 0;
+            _guildTaskRefreshTimes = 0;
+            _guildStoreRefreshTime = 0;
             Save();
         }
 
@@ -98,6 +257,10 @@ namespace IxdeZo.Data
             data.LeftPvpRushTime = _leftPvpRushTime;
             data.BlackStoreTimes_Num = _blackStoreTimesNum;
             data.LeftStageRushTime = _leftStageRushTime;
+            data.StageRushBuyTime_Num = _stageRushBuyTimeNum;
+            data.FastFightTime_Num = _fastFightTimeNum;
+            data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
+            data.GuildStoreRefreshTime = _guildStoreRefreshTime;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }

@@ -22,5 +22,6 @@ namespace IxdeZo.Data
         public int MaxLevel;
         /// <summary>Where its fragments come from: a localization key each.</summary>
         public List<string> SourceList = new List<string>();
+        public int RequestNum;
     }
 }

@@ -31,10 +31,19 @@ namespace IxdeZo.Data
         /// The guild gold that giving one fragment earns.
         /// </summary>
         public int GuildGoldGet;
+        /// <summary>
+        /// How many fragments of it a guild request asks for.
+        /// </summary>
+        public int RequestNum;
         public int CurLevel;
         public string EffectDes;
         public int MaxLevel;
         public List<string> SourceList;
+
+        public int CurrentLevel
+        {
+            get { return CurLevel; }
+        }
 
         public GeniusInfo(GeniusData data)
         {
@@ -48,6 +57,7 @@ namespace IxdeZo.Data
             unlockNextLevelHonour = data.UnlockNextLevelHonour;
             GiftNum = data.GiftNum;
             GuildGoldGet = data.GuildGoldGet;
+            RequestNum = data.RequestNum;
             EffectDes = data.EffectDes;
             MaxLevel = data.MaxLevel;
             SourceList = data.SourceList;
@@ -62,11 +72,6 @@ namespace IxdeZo.Data
         public string LocalEffectDes
         {
             get { return LocalizationHelper.FormatString(EffectDes); }
-        }
-
-        public int CurrentLevel
-        {
-            get { return CurLevel; }
         }
 
         /// <summary>The current hero has it.</summary>

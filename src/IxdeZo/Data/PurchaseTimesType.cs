@@ -6,5 +6,9 @@ namespace IxdeZo.Data
     public enum PurchaseTimesType
     {
         BlackStore,
+        Stage,
+        FastFight,
+        GuildTask,
+        GuildStore,
     }
 }

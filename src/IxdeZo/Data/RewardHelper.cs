@@ -14,9 +14,9 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Adds the reward to what the current hero has, and saves it. Guild gold, courage
-        /// essence, soul coins, VIP value and fashion vouchers are kept by other modules and are
-        /// not granted here.
+        /// Adds the reward to what the current hero has, and saves it; guild gold goes to the
+        /// guild's purse. Courage essence, soul coins, VIP value and fashion vouchers are kept by
+        /// other modules and are not granted here.
         /// </summary>
         public static void GetReward(CommonRewardData reward, RewardSourceType source)
         {
@@ -35,6 +35,9 @@ namespace IxdeZo.Data
                     hero.CurrentHonour += reward.Value;
                     hero.TotalHonour += reward.Value;
                     hero.SaveCommonData();
+                    break;
+                case CommonRewardType.GuildGold:
+                    Singleton<GuildDataManager>.Instance.MyGuildGoldNumber += reward.Value;
                     break;
                 case CommonRewardType.Melten:
                     hero.MeltValue += reward.Value;
@@ -125,11 +128,17 @@ namespace IxdeZo.Data
         public static bool IsCostAvailable(UsedItemType type, int price, string lackMessage, IxviVexDataLog.ConsumeChangeType consumeType)
         {
             HeroInfo hero = User.Me.CurHero;
-            float has = type == UsedItemType.Gold ? hero.Gold : type == UsedItemType.Diamond ? hero.Diamond : 0;
+            float has = type == UsedItemType.Gold ? hero.Gold : type == UsedItemType.Diamond ? hero.Diamond
+                : type == UsedItemType.GuildGold ? (int)Singleton<GuildDataManager>.Instance.MyGuildGoldNumber : 0;
             if (has < price)
             {
                 MessageHelper.ShowShortMessage(lackMessage);
                 return false;
+            }
+            if (type == UsedItemType.GuildGold)
+            {
+                Singleton<GuildDataManager>.Instance.MyGuildGoldNumber -= price;
+                return true;
             }
             if (type == UsedItemType.Gold)
             {

@@ -30,5 +30,13 @@ namespace IxdeZo.UI
         {
             return type.ToString();
         }
+
+        /// <summary>
+        /// The sprite of a head frame by its id.
+        /// </summary>
+        public static string GetHeadFrameSpriteName(int frameId)
+        {
+            return "headFrame_" + frameId;
+        }
     }
 }
