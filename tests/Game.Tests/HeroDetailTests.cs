@@ -86,6 +86,7 @@ namespace Game.Tests
             _game.Command("click skill1/unlocked/equiped/btn_upgrade");
             Assert.Contains("label_sTitle  \"Whirlwind  Lv2\"", _game.Command("show HeroDetailWindow/skill1"));
             Assert.Equal(5, User.Me.CurHero.CurrentHonour);
+            Assert.Contains("label_honour  \"5\"", _game.Command("show HeroDetailWindow/label_honour"));
             User.Me.CurHero.SkillSlotInfo.Remove(1);
         }
 

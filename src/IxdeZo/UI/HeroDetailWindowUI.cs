@@ -16,7 +16,7 @@ namespace IxdeZo.UI
 {
     public class HeroDetailWindowUI : MMUIBaseWindow
     {
-        private static readonly List<string> RefreshKeys = new List<string> { "EquipSkill", "ChangeName", "ChangeFashion", "ItemChange", "Upgrade_hero" };
+        private static readonly List<string> RefreshKeys = new List<string> { "EquipSkill", "ChangeName", "ChangeFashion", "ItemChange", "Upgrade_hero", "NewSkillLogicDataChange" };
 
         [SerializeField]
         private GameObject TotemItemPrefab;
@@ -45,6 +45,19 @@ namespace IxdeZo.UI
             Bind("btn_upgrade", delegate { UpgradeManager.Instance.GoUpgrade(); });
             Bind("btn_honourTips", delegate { MMUIManager.Instance.OpenWindow("HonourTipsPopup"); });
             Singleton<MessageManager>.Instance.AddListener(EventHandler, "Data");
+            // A skill's level-up spends honour.
+            Singleton<NewLogicManager>.Instance.NewLogicEvent += EventHandler;
+        }
+
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+            Singleton<NewLogicManager>.Instance.NewLogicEvent -= EventHandler;
+        }
+
+        private void EventHandler(string key)
+        {
+            EventHandler(key, null);
         }
 
         private void Bind(string name, UIEventListener.VoidDelegate onClick)
