@@ -173,7 +173,7 @@ namespace Game.Tests
             _game.Command("click HeroDetailWindow/btn_upgrade");
             _game.Session.RunFrames(0.5f);
             string popup = _game.Command("show UpgradePopup");
-            Assert.Contains("label_nickName  \"Knight_Nick_1\"", popup);
+            Assert.Contains("label_nickName  \"Shield Bearer\"", popup);
             Assert.Contains("Knight_Label_2", popup);
             Assert.Contains("label_skillName  \"Whirlwind\"", popup);
             _game.Command("click UpgradePopup/btn_close");

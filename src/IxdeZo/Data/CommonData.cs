@@ -22,9 +22,15 @@ namespace IxdeZo.Data
         /// </summary>
         public ObscuredInt ChangeNamePrice = 100;
 
+        /// <summary>
+        /// The friend coins that one friend's gift brings (UniData's setting).
+        /// </summary>
+        public int SendFriendCoinNumOnce;
+
         [SingletonData("Init")]
         public override void InitLocalData()
         {
+            SendFriendCoinNumOnce = MonoSingleton<UniData>.Instance.SendFriendCoinNumOnce;
             AttriPointDic.Clear();
             foreach (AttriPointData data in MonoSingleton<LocalData>.Instance.AttriPointDataList)
             {

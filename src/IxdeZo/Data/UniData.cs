@@ -19,5 +19,18 @@ namespace IxdeZo.Data
         /// The highest stage a hero must have cleared to join the guild battle.
         /// </summary>
         public int GuildBattleNeedMaxStage;
+        /// The most friends that a hero may have.
+        /// </summary>
+        public int FriendLimit;
+
+        /// <summary>
+        /// The level from which a hero may chat.
+        /// </summary>
+        public int MinChatLevel;
+
+        /// <summary>
+        /// The friend coins that one friend's gift brings.
+        /// </summary>
+        public int SendFriendCoinNumOnce;
     }
 }
