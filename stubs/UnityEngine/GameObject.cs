@@ -131,6 +131,12 @@ namespace UnityEngine
         public Vector3 size;
     }
 
+    /// <summary>What draws an object: only its order among the drawn (nothing is drawn).</summary>
+    public class Renderer : Component
+    {
+        public int sortingOrder;
+    }
+
     public class Behaviour : Component
     {
         private bool _enabled = true;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace IxdeZo.Data
 {
@@ -35,6 +36,9 @@ namespace IxdeZo.Data
         /// </summary>
         public int RequestNum;
         public int CurLevel;
+        public string EffectDes;
+        public int MaxLevel;
+        public List<string> SourceList;
 
         public int CurrentLevel
         {
@@ -54,12 +58,42 @@ namespace IxdeZo.Data
             GiftNum = data.GiftNum;
             GuildGoldGet = data.GuildGoldGet;
             RequestNum = data.RequestNum;
+            EffectDes = data.EffectDes;
+            MaxLevel = data.MaxLevel;
+            SourceList = data.SourceList;
         }
 
         /// <summary>The name as the player reads it: Name is its key in the localization tables.</summary>
         public string LocalName
         {
             get { return LocalizationHelper.FormatString(Name); }
+        }
+
+        public string LocalEffectDes
+        {
+            get { return LocalizationHelper.FormatString(EffectDes); }
+        }
+
+        /// <summary>The current hero has it.</summary>
+        public bool IsUnlocked
+        {
+            get { return User.Me.CurHero.ContainsGenius(this); }
+        }
+
+        public bool ReachMaxLevel
+        {
+            get { return CurLevel >= MaxLevel; }
+        }
+
+        /// <summary>The hero has the fragments that the next level needs.</summary>
+        public bool IsLevelUpAvailable
+        {
+            get
+            {
+                int frags;
+                User.Me.CurHero.GeniusFragList.TryGetValue(Id, out frags);
+                return !ReachMaxLevel && frags >= unlockNextLevelHonour;
+            }
         }
 
         public string GeniusName

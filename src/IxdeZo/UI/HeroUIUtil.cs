@@ -24,6 +24,14 @@ namespace IxdeZo.UI
         }
 
         /// <summary>
+        /// The classes that may wear a fashion (the MatchedHeroType name, as for the classes).
+        /// </summary>
+        public static string GetMatchTypeDes(MatchedHeroType type)
+        {
+            return type.ToString();
+        }
+
+        /// <summary>
         /// The head sprite of the hero's class (as the chat's player card shows it).
         /// </summary>
         public static string GetHeroHeadIconName(HeroType type)
