@@ -95,5 +95,35 @@ namespace Game.Tests
             Assert.Contains("no such object: RedPackSendPopup", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
+
+        [Fact]
+        public void ARedPackInTheChatOpensAndGivesItsShareOnceThenTellsItIsOverOrTooCrowded()
+        {
+            const string Card = "click RedPackColumn0/ContentK/RedPackMsg(Clone)\nwait 1.7\nshow RedPackOpenPopup/bg\nclick RedPackOpenPopup/bg/closebtn\n";
+            var run = PlayerRun.Start(EnterHub + "click btn_redPack\ntype InputField lucky\nclick sendBtn\nwait 1\nclick btn_friend\nclick btn_chat\n" +
+                "click ChatColumn0/ContentK/RedPackMsg(Clone)\nwait 0.5\nshow RedPackOpenPopup\nwait 1.2\nshow RedPackOpenPopup/bg\n" +
+                "click RedPackOpenPopup/bg/closebtn\nclick btn_redPackList\nshow RedPackCheckPopup\n" + Card + Card +
+                "click RedPackCheckPopup/closebtn\nclick FriendsWindow/btn_close\nclick btn_store\nshow label_diamond\nquit\n");
+
+            // The sent pack comes back as a chat line with its card; the card opens the pack, whose
+            // popup plays its animation before it shows the pack and its takers.
+            Assert.Contains("RedPackOpenPopup\n  redpocketSpine\n", run.Screen);
+            var opens = run.Screen.Split("\nbg\n");
+            Assert.Equal(4, opens.Length);
+            Assert.Contains("getTag  sprite:getTag", opens[1]);
+            Assert.Contains("name  \"Cora\"\n      diamondNumLabel  \"40\"", opens[1]);
+            // The room's red packs list the same line; opened again, it is over, then too crowded,
+            // and the share is asked for once only.
+            Assert.Contains("RedPackColumn0\n      SenderName  \"Aldren\"", run.Screen);
+            Assert.Contains("RedPackMsg(Clone)\n          infolabel  \"LOCAL_TEXT_CS_90\"", run.Screen);
+            Assert.Contains("overLabel", opens[2]);
+            Assert.DoesNotContain("getTag", opens[2]);
+            Assert.Contains("timeZeroLabel", opens[3]);
+            Assert.Contains("[server] recv getRedPackDiamond {\"HeroUUID\":\"hero-aldren\",\"RedPackID\":\"pack-1\",\"DiamondCount\":30}", run.Log);
+            Assert.Equal(1, run.Log.Split("recv getRedPackDiamond").Length - 1);
+            // 120 less the 100 sent, plus the 30 taken.
+            Assert.Contains("label_diamond  \"50\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
     }
 }

@@ -34,8 +34,8 @@ namespace IxdeZo.Data
         public float EmotionBottomThreshold = float.MinValue;
 
         /// <summary>
-        /// The room shown, the lines of a red pack's takers and the red pack that the hero opened
-        /// (the red-pack popups read them).
+        /// The room shown, its red-pack lines and the red pack that the hero opened (the red-pack
+        /// popups read them).
         /// </summary>
         public ChatRoomData CurrentRoomData = new ChatRoomData();
         public List<ChatLineData> RedPackResultList = new List<ChatLineData>();
@@ -191,6 +191,16 @@ namespace IxdeZo.Data
                 HandleChatMessage(data);
                 return;
             }
+            if (eventName == "openRedPack")
+            {
+                HandleOpenRedPack(data);
+                return;
+            }
+            if (eventName == "getRedPackDiamond")
+            {
+                User.Me.CurHero.Diamond += int.Parse(data["DiamondCount"].ToString());
+                return;
+            }
             if (eventName != "sendRedPack" && eventName != "sendGuildRedPack")
             {
                 return;
@@ -222,8 +232,41 @@ namespace IxdeZo.Data
             ChatLineData line = new ChatLineData(data["SenderName"].ToString(), int.Parse(data["Privilege"].ToString()),
                 data["Content"].ToString(), senderUUID, TimeHelper.TimeStampToDateTime(data["Time"].ToString()), isInGuildRoom, type,
                 (bool)data["IsVoice"], data["FileId"].ToString(), int.Parse(data["Length"].ToString()));
+            if (data.ContainsKey("RedPackID"))
+            {
+                line.chatLineType = ChatLineTypeEnum.redpack;
+                line.RedPackID = data["RedPackID"].ToString();
+                line.RedPackTotal = int.Parse(data["RedPackTotal"].ToString());
+                line.RedPackType = (RedPackTypeEnum)System.Enum.Parse(typeof(RedPackTypeEnum), data["RedPackType"].ToString());
+                RedPackResultList.Add(line);
+            }
             ChatLineList.Add(line);
             Singleton<MessageManager>.Instance.CastEvent("Data", "NewChatLine");
+        }
+
+        /// <summary>
+        /// The state of the red pack that the hero opened: it becomes the waiting pack, which
+        /// RedPackOpenPopup shows (and claims the hero's share from).
+        /// </summary>
+        private void HandleOpenRedPack(JsonData data)
+        {
+            LuckyPackState pack = new LuckyPackState();
+            pack.RedPackID = data["RedPackID"].ToString();
+            pack.SenderName = data["SenderName"].ToString();
+            pack.SenderHeroType = (HeroType)System.Enum.Parse(typeof(HeroType), data["HeroType"].ToString());
+            pack.Content = data["Content"].ToString();
+            pack.RedPackType = (RedPackTypeEnum)System.Enum.Parse(typeof(RedPackTypeEnum), data["RedPackType"].ToString());
+            pack.MyDiamondCount = int.Parse(data["MyDiamondCount"].ToString());
+            pack.curAttenderCount = int.Parse(data["AttenderCount"].ToString());
+            pack.AttenderTotal = int.Parse(data["AttenderTotal"].ToString());
+            pack.curDiamondOut = int.Parse(data["DiamondOut"].ToString());
+            pack.RedPackTotal = int.Parse(data["RedPackTotal"].ToString());
+            foreach (JsonData log in data["LogList"])
+            {
+                pack.LogList.Add(new LuckyPackLog { Name = log["Name"].ToString(), DiamondNum = int.Parse(log["DiamondNum"].ToString()) });
+            }
+            waitingPack = pack;
+            FensaVel.UI.MMUIManager.Instance.OpenWindow("RedPackOpenPopup");
         }
     }
 }

@@ -8,7 +8,8 @@ namespace IxdeZo.UI
 {
     /// <summary>
     /// The friends window (the hub's btn_friend): the friend list, add-friend, request and
-    /// social-network pages and the chat page, one shown at a time by its tab button. The friend and
+    /// social-network pages and the chat page (whose btn_redPackList shows the room's red packs), one
+    /// shown at a time by its tab button. The friend and
     /// chat events on "Data" redraw the page shown.
     /// </summary>
     public class FriendsWindowUI : MMUIBaseWindow
@@ -46,6 +47,7 @@ namespace IxdeZo.UI
                 MMUIManager.Instance.CloseWindow("FriendsWindow");
                 MMUIManager.Instance.OpenWindow("CastleWindow");
             };
+            UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_redPackList").gameObject).onClick = go => MMUIManager.Instance.OpenWindow("RedPackCheckPopup");
             foreach (EmotionBaseInfo emotion in MonoSingleton<LocalData>.Instance.EmotionInfoList)
             {
                 GameObject cell = (GameObject)Instantiate(emotionCell, emotionGrid);
