@@ -182,8 +182,9 @@ public class ChatColumn : MonoBehaviour {
       // Newlines become spaces, and this writes back into the shared chatData.
       chatData.Content = chatData.Content.Replace("\n" , " ");
       
-      // Rows are reused, so children built for a previous line are cleared first.
+      // Rows are reused, so children built for a previous line (its red-pack card too) are cleared first.
       MMUIHelper.DestroyAllChildren(contentLabel.transform);
+      foreach (IxdeZo.UI.RedPackMsgUI card in contentK.GetComponentsInChildren<IxdeZo.UI.RedPackMsgUI>()) Destroy(card.gameObject);
       
       int strLength = chatData.Content.Length; 
       int contentLength = chatContentMaxWidth;

@@ -103,7 +103,7 @@ namespace Game.Tests
             var run = PlayerRun.Start(EnterHub + "click btn_redPack\ntype InputField lucky\nclick sendBtn\nwait 1\nclick btn_friend\nclick btn_chat\n" +
                 "click ChatColumn0/ContentK/RedPackMsg(Clone)\nwait 0.5\nshow RedPackOpenPopup\nwait 1.2\nshow RedPackOpenPopup/bg\n" +
                 "click RedPackOpenPopup/bg/closebtn\nclick btn_redPackList\nshow RedPackCheckPopup\n" + Card + Card +
-                "click RedPackCheckPopup/closebtn\nclick FriendsWindow/btn_close\nclick btn_store\nshow label_diamond\nquit\n");
+                "click RedPackCheckPopup/closebtn\nclick btn_redPackList\nshow RedPackCheckPopup\nclick RedPackCheckPopup/closebtn\nclick FriendsWindow/btn_close\nclick btn_store\nshow label_diamond\nquit\n");
 
             // The sent pack comes back as a chat line with its card; the card opens the pack, whose
             // popup plays its animation before it shows the pack and its takers.
@@ -119,6 +119,9 @@ namespace Game.Tests
             Assert.Contains("overLabel", opens[2]);
             Assert.DoesNotContain("getTag", opens[2]);
             Assert.Contains("timeZeroLabel", opens[3]);
+            // Opened again, the list's reused row holds the one card of its line.
+            var reopened = run.Screen.Substring(run.Screen.LastIndexOf("RedPackCheckPopup"));
+            Assert.Equal(2, reopened.Split("RedPackMsg(Clone)").Length);
             Assert.Contains("[server] recv getRedPackDiamond {\"HeroUUID\":\"hero-aldren\",\"RedPackID\":\"pack-1\",\"DiamondCount\":30}", run.Log);
             Assert.Equal(1, run.Log.Split("recv getRedPackDiamond").Length - 1);
             // 120 less the 100 sent, plus the 30 taken.

@@ -115,9 +115,10 @@ namespace IxdeZo.UI
 			// This rewrites Content on the shared ChatLineData, not a copy.
 			chatData.Content = chatData.Content.Replace ("\n", " ");
 
-			// Children of the content label are destroyed first so nothing built for an earlier
-			// line stays under it.
+			// Children of the content label, and the red-pack card, are destroyed first so nothing
+			// built for an earlier line stays.
 			MMUIHelper.DestroyAllChildren (contentLabel.transform);
+			foreach (RedPackMsgUI card in contentK.GetComponentsInChildren<RedPackMsgUI> ()) Destroy (card.gameObject);
 			senderName.GetComponent<UILabel> ().text = chatData.SenderName;
 
 			switch (chatData.SenderHeroType) {
