@@ -66,11 +66,12 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// The sender's lines leave the chat, and its later lines are not taken.
+        /// The sender's lines (its red packs too) leave the chat, and its later lines are not taken.
         /// </summary>
         public void AddToBlackList(string uuid, string name, HeroType heroType)
         {
             ChatLineList.RemoveAll(line => line.SenderUUID == uuid);
+            RedPackResultList.RemoveAll(line => line.SenderUUID == uuid);
             Singleton<MessageManager>.Instance.CastEvent("Data", "NewChatLine");
             if (BlackList.Exists(t => t.UUID == uuid))
             {
