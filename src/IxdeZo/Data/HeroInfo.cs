@@ -145,6 +145,11 @@ namespace IxdeZo.Data
             CurExp += exp;
         }
 
+        public bool IsBagFull
+        {
+            get { return BagEquipList.Count >= BagCapacity; }
+        }
+
         public HeroInfo GetCopy()
         {
             return new HeroInfo(this);
