@@ -11,7 +11,6 @@ using IxdeZo.Data;
 using System.Collections.Generic;
 using FensaVel.UI;
 using IxdeZo;
-using UniLua;
 
 [XLua.LuaCallCSharp(XLua.GenFlag.No)]
 public class ActivityPvpDamageRankPageUI : BaseSecondPage 

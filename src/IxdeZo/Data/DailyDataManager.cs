@@ -168,7 +168,14 @@ namespace IxdeZo.Data
             {
                 if (IsRefreshTimeAvailable(type))
                 {
-                    _leftStageRushTime++;
+                    if (type == PurchaseTimesType.Pvp)
+                    {
+                        _leftPvpRushTime++;
+                    }
+                    else
+                    {
+                        _leftStageRushTime++;
+                    }
                     StageRushBuyTime_Num++;
                     Singleton<MessageManager>.Instance.CastEvent("Data", "purchaseTimeSuccess");
                     Singleton<MMUIManager>.Instance.CloseWindow("NormalPurchasePopup");

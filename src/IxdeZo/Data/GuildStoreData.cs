@@ -6,5 +6,18 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class GuildStoreData
     {
+        public int ID;
+
+        /// <summary>A CommonRewardType name.</summary>
+        public string RewardType;
+
+        public int RewardID;
+
+        public int Value;
+
+        /// <summary>The price in guild gold.</summary>
+        public int Price;
+
+        public int MaxPurchaseTimes;
     }
 }

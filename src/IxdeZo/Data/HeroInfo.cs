@@ -37,6 +37,7 @@ namespace IxdeZo.Data
         public float TotalPower;
         public int CurrentPvpRank;
         public int TopPvpRank;
+        public int BonusScore;
         /// <summary>
         /// The points given to each base attribute.
         /// </summary>

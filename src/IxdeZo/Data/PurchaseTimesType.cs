@@ -8,5 +8,6 @@ namespace IxdeZo.Data
         BlackStore,
         Stage,
         FastFight,
+        Pvp,
     }
 }

@@ -19,6 +19,7 @@ namespace IxdeZo.Data
         public int CardType;
         public int Privilege;
         public int RebornLevel;
+        public int FrameId;
 
         public PvpRecordInfo(string uuid, int power, string name, HeroType heroType, int curLevel, DateTime pvpMeetTime, bool isWin, int rankDelta, int cardType, int privilege, int rebornLevel)
         {

@@ -22,6 +22,9 @@ namespace IxdeZo.Data
         public int BonusScore;
         public int RebornLevel;
         public int FrameID;
+        public int PowerRank;
+        public int StageRank;
+        public int BonusRank;
         public string GuildName = string.Empty;
         public System.Collections.Generic.Dictionary<int, GeniusInfo> GeniusSlotInfo = new System.Collections.Generic.Dictionary<int, GeniusInfo>();
 

@@ -1,0 +1,31 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    public class PvpTests
+    {
+        [Fact]
+        public void FromTheHubADuelIsWonAndTheRecordsAndRanksShow()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_pvp\nwait 0.5\n"
+                + "show PvpWindow\nclick enemy_0/btn_challenge\nwait 6\nshow PvpResultPopup\nclick btn_quit\n"
+                + "click btn_castle\nwait 0.5\nclick btn_pvp\nwait 0.5\nshow btn_challengeTimes\n"
+                + "click btn_record\nwait 0.5\nshow PvpRecordPopup\nclick PvpRecordPopup/btn_close\n"
+                + "click PvpWindow/btn_rank\nwait 0.5\nshow enemy_panel\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            // The opponents of enterPvp, each with its challenge button.
+            Assert.Contains("HeroName  \"Tor Lv10\"", run.Screen);
+            Assert.Contains("HeroName  \"Vela Lv10\"", run.Screen);
+            // The duel runs through the fight; its end goes out with the result and the win shows.
+            Assert.Contains("recv endPvp {\"myUUID\":\"hero-aldren\",\"opponentUUID\":\"hero-tor\",\"isWin\":true", run.Log);
+            Assert.Contains("title  sprite:5.5_biaoti_2", run.Screen);
+            Assert.Contains("label_currentRank  \"140\"", run.Screen);
+            // Back at the arena from the hub: one of the day's five tries is spent.
+            Assert.Contains("label_time  \"4\"", run.Screen);
+            Assert.Contains("label_rankChange  \"+5\"", run.Screen);
+            Assert.Contains("sprite_honour  sprite:5.5_2_1", run.Screen);
+            Assert.DoesNotContain("Exception", run.Log);
+        }
+    }
+}
