@@ -17,6 +17,7 @@ public static class IxviVexDataLog
         MonthCardReward,
         UltraCardReward,
         StageReward,
+        GuildBossKill,
     }
 
     /// <summary>

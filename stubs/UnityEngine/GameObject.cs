@@ -69,6 +69,8 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
 
         /// <summary>The components of the active objects from this one down (an asset's objects count by their own active state).</summary>
+        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
+
         public T[] GetComponentsInChildren<T>()
         {
             return SelfAndDescendants().Where(g => g.activeInHierarchy || (isAsset && g._activeSelf))
@@ -123,10 +125,11 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
     }
 
-    /// <summary>A box collider: only its size (no physics runs).</summary>
+    /// <summary>A box collider: only its size and whether it takes taps (no physics runs).</summary>
     public class BoxCollider : Component
     {
         public Vector3 size;
+        public bool enabled = true;
     }
 
     public class Behaviour : Component

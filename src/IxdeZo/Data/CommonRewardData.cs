@@ -92,6 +92,13 @@ namespace IxdeZo.Data
             RewardId = item.ID;
         }
 
+        public CommonRewardData(CommonRewardType type, JewelBaseInfo jewel, int value)
+            : this(type, value)
+        {
+            this.jewel = jewel;
+            RewardId = jewel.Id;
+        }
+
         public CommonRewardData(CommonRewardType type, GeniusInfo genius, int value)
             : this(type, value)
         {

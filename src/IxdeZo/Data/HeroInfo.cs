@@ -38,6 +38,7 @@ namespace IxdeZo.Data
         public int CurrentPvpRank;
         public int TopPvpRank;
         public int BonusScore;
+        public int FrameID;
         /// <summary>
         /// The points given to each base attribute.
         /// </summary>

@@ -9,13 +9,28 @@ namespace IxdeZo.Data
     {
         public double WorldBossDamage;
         public int damageRank;
+        public string UserHeroName;
+        public HeroType HeroType;
+        public int CurLevel;
+        public int FightPower;
+        public int CardType;
+        public int Privilege;
+        public int RebornLevel;
+        public int FrameID;
+        public string guildName;
 
         /// <summary>
-        /// Reads the player's entry of the ranking; the damage is under "WorldBossDamage".
+        /// Reads the player's entry of the ranking: "WorldBossDamage", "Name", "HeroType", "CurLevel",
+        /// "Power" and "GuildName".
         /// </summary>
         public WorldAttenderInfo(JsonData data)
         {
             WorldBossDamage = double.Parse(data["WorldBossDamage"].ToString());
+            UserHeroName = data["Name"].ToString();
+            HeroType = (HeroType)System.Enum.Parse(typeof(HeroType), data["HeroType"].ToString());
+            CurLevel = int.Parse(data["CurLevel"].ToString());
+            FightPower = int.Parse(data["Power"].ToString());
+            guildName = data["GuildName"].ToString();
         }
     }
 }

@@ -7,5 +7,11 @@ namespace IxdeZo.Data
     public class WorldBossData
     {
         public int LevelID; // matches the server's bossID
+        public string PrizeType1;
+        public int PrizeID1;
+        public int PrizeValue1;
+        public string PrizeType2;
+        public int PrizeID2;
+        public int PrizeValue2;
     }
 }

@@ -6,5 +6,12 @@ namespace IxdeZo.Data
     [System.Serializable]
     public class WorldBossRankRewardData
     {
+        public string Rank;
+        public string RewardType1;
+        public int RewardID1;
+        public int RewardNum1;
+        public string RewardType2;
+        public int RewardID2;
+        public int RewardNum2;
     }
 }
