@@ -29,3 +29,28 @@ namespace Game.Tests
         }
     }
 }
+
+namespace Game.Tests
+{
+    [Collection("game")]
+    public class PvpTriesTests
+    {
+        private readonly GameFixture _game;
+
+        public PvpTriesTests(GameFixture game)
+        {
+            _game = game;
+        }
+
+        [Fact]
+        public void WithNoTriesLeftADuelIsRefusedAndNothingIsSent()
+        {
+            IxdeZo.Data.DailyDataManager.Instance.LeftPvpRushTime = 0;
+            IxdeZo.Data.PvpManager.Instance.StartPvp(new IxdeZo.Data.PvpSimpleInfo { HeroUUID = "hero-tor" });
+            _game.Session.RunFrames(0.3f);
+
+            Assert.Contains("LOCAL_TEXT_CS_319", _game.Command("show ShortPopUpWindow"));
+            Assert.DoesNotContain("recv chooseOpponent", _game.Log);
+        }
+    }
+}

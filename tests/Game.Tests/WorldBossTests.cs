@@ -1,0 +1,33 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    public class WorldBossTests
+    {
+        [Fact]
+        public void FromTheHubTheBossIsFoughtItsRewardsTakenAndNoOtherChallengeStartsMeanwhile()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_worldBoss\nwait 0.5\n"
+                + "show WorldBossWindow\nclick btn_damage\nwait 0.5\nshow PRankScroll\nclick closeBtn\n"
+                + "click btn_loot\nwait 0.5\nclick killColumn_1/RecieveButton\nshow WorldBossLootPopup\nclick WorldBossLootPopup/closeBtn\n"
+                + "click btn_challenge\nwait 0.2\nclick FightWindow/btn_castle\nwait 0.2\nclick btn_pvp\nwait 6\nshow WorldBossAttendRewardPopup\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            Assert.Contains("label_bossHp  \"80000/100000\"", run.Screen);
+            Assert.Contains("label_chance  \"3\"", run.Screen);
+            // The damage ranking, the first place with its medal.
+            Assert.Contains("label_guildName  \"Iron Wolves\"", run.Screen);
+            Assert.Contains("sprite_honour  sprite:5.5_2_1", run.Screen);
+            // The first level's kill reward is taken once (the second is not reached) and saved.
+            Assert.Contains("\"killRewardRecord\":\"[{\\\"PriceId\\\":1,\\\"IsGet\\\":true},{\\\"PriceId\\\":2,\\\"IsGet\\\":false}]\"", run.Log);
+            Assert.Contains("prize1Label  \"x100\"", run.Screen);
+            // The fight's damage goes to the server and the attend reward shows.
+            Assert.Contains("recv worldBossFightStart {\"myUUID\":\"hero-aldren\",\"bossID\":\"2\"}", run.Log);
+            Assert.Contains("recv worldBossFightDamageData {\"myUUID\":\"hero-aldren\",\"damage\":", run.Log);
+            Assert.Contains("label_num  \"x5\"", run.Screen);
+            // PvP is refused while the world boss fight runs.
+            Assert.DoesNotContain("recv enterPvp", run.Log);
+            Assert.DoesNotContain("Exception", run.Log);
+        }
+    }
+}
