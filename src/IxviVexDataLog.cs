@@ -18,6 +18,7 @@ public static class IxviVexDataLog
         UltraCardReward,
         MailReceive,
         StageReward,
+        GuildBossKill,
     }
 
     /// <summary>

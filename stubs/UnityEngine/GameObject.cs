@@ -69,13 +69,13 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
 
         /// <summary>The components of the active objects from this one down (an asset's objects count by their own active state).</summary>
+        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
+
         public T[] GetComponentsInChildren<T>()
         {
             return SelfAndDescendants().Where(g => g.activeInHierarchy || (isAsset && g._activeSelf))
                 .SelectMany(g => g.GetComponents<T>()).ToArray();
         }
-
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }

@@ -231,7 +231,7 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Offers one more stage sweep for diamonds (NormalPurchasePopup); a purchase casts "Data"
+        /// Offers one more stage sweep (or PvP try) for diamonds (NormalPurchasePopup); a purchase casts "Data"
         /// purchaseTimeSuccess.
         /// </summary>
         public void PurchaseTimes(PurchaseTimesType type)
@@ -241,7 +241,14 @@ namespace IxdeZo.Data
             {
                 if (IsRefreshTimeAvailable(type))
                 {
-                    _leftStageRushTime++;
+                    if (type == PurchaseTimesType.Pvp)
+                    {
+                        _leftPvpRushTime++;
+                    }
+                    else
+                    {
+                        _leftStageRushTime++;
+                    }
                     StageRushBuyTime_Num++;
                     Singleton<MessageManager>.Instance.CastEvent("Data", "purchaseTimeSuccess");
                     Singleton<MMUIManager>.Instance.CloseWindow("NormalPurchasePopup");

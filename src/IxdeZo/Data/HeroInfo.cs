@@ -41,6 +41,7 @@ namespace IxdeZo.Data
         public int PowerRank;
         public int BonusRank;
         public int BonusScore;
+        public int FrameID;
         /// <summary>
         /// The points given to each base attribute.
         /// </summary>

@@ -11,5 +11,6 @@ namespace IxdeZo.Data
         FastFight,
         GuildTask,
         GuildStore,
+        Pvp,
     }
 }
