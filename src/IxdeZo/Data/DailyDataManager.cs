@@ -1,3 +1,4 @@
+using FensaVel.UI;
 using LitJson;
 
 namespace IxdeZo.Data
@@ -16,6 +17,25 @@ namespace IxdeZo.Data
         private int _guildTaskRefreshTimes;
 
         private int _guildStoreRefreshTime;
+
+        private int _leftStageRushTime;
+
+        private int _stageRushBuyTimeNum;
+
+        private int _fastFightTimeNum;
+
+        /// <summary>
+        /// The stage sweeps left today; the daily refresh sets them from the DailyCommonData table.
+        /// </summary>
+        public int LeftStageRushTime
+        {
+            get { return _leftStageRushTime; }
+            set
+            {
+                _leftStageRushTime = value;
+                Save();
+            }
+        }
 
         public int LeftPvpRushTime
         {
@@ -58,12 +78,106 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Pays today's next guild store or guild task refresh in diamonds and counts it; with too
-        /// few diamonds it says so and refuses.
+        /// The stage sweeps bought today.
+        /// </summary>
+        public int StageRushBuyTime_Num
+        {
+            get { return _stageRushBuyTimeNum; }
+            set
+            {
+                _stageRushBuyTimeNum = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// The fast fights bought today.
+        /// </summary>
+        public int FastFightTime_Num
+        {
+            get { return _fastFightTimeNum; }
+            set
+            {
+                _fastFightTimeNum = value;
+                Save();
+            }
+        }
+
+        public int LeftFastFightTime
+        {
+            get { return GetMaxTimes(PurchaseTimesType.FastFight) - _fastFightTimeNum; }
+        }
+
+        /// <summary>
+        /// How many purchases of that type the hero's privilege (VIP) level allows a day: the
+        /// PrivilegeData row of that level; none without a row.
+        /// </summary>
+        public int GetMaxTimes(PurchaseTimesType type)
+        {
+            PrivilegeData row = MonoSingleton<LocalData>.Instance.PrivilegeDataList.Find(t => t.ID == Singleton<PrivilegeManager>.Instance.UserPrivilege);
+            if (row == null)
+            {
+                return 0;
+            }
+            switch (type)
+            {
+                case PurchaseTimesType.Stage:
+                    return row.StageRushBuyTime;
+                case PurchaseTimesType.FastFight:
+                    return row.FastFightTime;
+                default:
+                    return row.BlackStoreRefreshTime;
+            }
+        }
+
+        private int GetBoughtTimes(PurchaseTimesType type)
+        {
+            switch (type)
+            {
+                case PurchaseTimesType.Stage:
+                    return _stageRushBuyTimeNum;
+                case PurchaseTimesType.FastFight:
+                    return _fastFightTimeNum;
+                case PurchaseTimesType.GuildStore:
+                    return _guildStoreRefreshTime;
+                case PurchaseTimesType.GuildTask:
+                    return _guildTaskRefreshTimes;
+                default:
+                    return _blackStoreTimesNum;
+            }
+        }
+
+        /// <summary>
+        /// Pays the next purchase of that type when the day's limit allows one and the hero has its
+        /// diamonds; false, and nothing paid, otherwise. The caller counts the purchase.
         /// </summary>
         public bool IsRefreshTimeAvailable(PurchaseTimesType type)
         {
-            int times = type == PurchaseTimesType.GuildStore ? _guildStoreRefreshTime : _guildTaskRefreshTimes;
+            int bought = GetBoughtTimes(type);
+            if (type == PurchaseTimesType.GuildStore || type == PurchaseTimesType.GuildTask)
+            {
+                return IsGuildRefreshPaid(type, bought);
+            }
+            if (bought >= GetMaxTimes(type))
+            {
+                return false;
+            }
+            int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, bought);
+            if (User.Me.CurHero.Diamond < price)
+            {
+                return false;
+            }
+            User.Me.CurHero.Diamond -= price;
+            User.Me.CurHero.SaveCommonData();
+            return true;
+        }
+
+        /// <summary>
+        /// Pays today's next guild store or guild task refresh in diamonds and counts it; with too
+        /// few diamonds it says so and refuses.
+        /// </summary>
+        private bool IsGuildRefreshPaid(PurchaseTimesType type, int times)
+        {
             int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, times);
             if (!RewardHelper.IsCostAvailable(UsedItemType.Diamond, price, LocalizationHelper.FormatString("LOCAL_TEXT_CS_600"), IxviVexDataLog.ConsumeChangeType.Other))
             {
@@ -78,6 +192,26 @@ namespace IxdeZo.Data
                 GuildTaskRefreshTimes += 1;
             }
             return true;
+        }
+
+        /// <summary>
+        /// Offers one more stage sweep for diamonds (NormalPurchasePopup); a purchase casts "Data"
+        /// purchaseTimeSuccess.
+        /// </summary>
+        public void PurchaseTimes(PurchaseTimesType type)
+        {
+            int bought = GetBoughtTimes(type);
+            System.Action purchase = () =>
+            {
+                if (IsRefreshTimeAvailable(type))
+                {
+                    _leftStageRushTime++;
+                    StageRushBuyTime_Num++;
+                    Singleton<MessageManager>.Instance.CastEvent("Data", "purchaseTimeSuccess");
+                    Singleton<MMUIManager>.Instance.CloseWindow("NormalPurchasePopup");
+                }
+            };
+            Singleton<MMUIManager>.Instance.OpenWindow("NormalPurchasePopup", MMUIHelper.Hash("Title", type.ToString(), "Content", MMUIHelper.BuildString(bought, "/", GetMaxTimes(type)), "ContentTips", string.Empty, "Price", Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, bought), "PurchaseCallBack", purchase));
         }
 
         [SingletonData("InitEventListener")]
@@ -110,12 +244,15 @@ namespace IxdeZo.Data
                 _blackStoreTimesNum = data.BlackStoreTimes_Num;
                 _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
                 _guildStoreRefreshTime = data.GuildStoreRefreshTime;
+                _leftStageRushTime = data.LeftStageRushTime;
+                _stageRushBuyTimeNum = data.StageRushBuyTime_Num;
+                _fastFightTimeNum = data.FastFightTime_Num;
             }
         }
 
         /// <summary>
-        /// Applies the daily refresh: the PvP tries go back to the day's allowance (the PvpTime of
-        /// the DailyCommonData table) and the bought refreshes to 0.
+        /// Applies the daily refresh: the PvP tries and stage sweeps go back to the day's allowance
+        /// (PvpTime and LeftStageRushTime of the DailyCommonData table) and the bought refreshes to 0.
         /// </summary>
         public void ConfirmRefresh()
         {
@@ -123,6 +260,9 @@ namespace IxdeZo.Data
             _blackStoreTimesNum = 0;
             _guildTaskRefreshTimes = 0;
             _guildStoreRefreshTime = 0;
+            _leftStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftStageRushTime;
+            _stageRushBuyTimeNum = 0;
+            _fastFightTimeNum = 0;
             Save();
         }
 
@@ -133,6 +273,9 @@ namespace IxdeZo.Data
             data.BlackStoreTimes_Num = _blackStoreTimesNum;
             data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
             data.GuildStoreRefreshTime = _guildStoreRefreshTime;
+            data.LeftStageRushTime = _leftStageRushTime;
+            data.StageRushBuyTime_Num = _stageRushBuyTimeNum;
+            data.FastFightTime_Num = _fastFightTimeNum;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }
