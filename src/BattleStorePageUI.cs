@@ -21,7 +21,7 @@ public class BattleStorePageUI : MonoBehaviour {
 	private List<BattleStoreItemUI> theList = new List<BattleStoreItemUI>();
 
 	public void Register(string type) {
-		Singleton<IxdeZo.Data.MessageManager>.Instance.AddListener(EventHandler, type);
+		Singleton<MessageManager>.Instance.AddListener(EventHandler, type);
 	}
 	
 	public void Obsolete() {

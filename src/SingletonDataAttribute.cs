@@ -15,7 +15,7 @@ public class SingletonDataAttribute : Attribute
     {
     }
 
-    public SingletonDataAttribute(string phase, string[] dependOn)
+    public SingletonDataAttribute(string phase, params string[] dependOn)
     {
         Phase = phase;
         DependOn = dependOn;

@@ -19,6 +19,7 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public Vector3(float x, float y) : this(x, y, 0f) { }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }

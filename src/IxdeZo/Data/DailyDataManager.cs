@@ -18,6 +18,8 @@ namespace IxdeZo.Data
 
         private int _guildStoreRefreshTime;
 
+        private int _battleStoreRefreshTime;
+
         private int _leftStageRushTime;
 
         private int _stageRushBuyTimeNum;
@@ -63,6 +65,19 @@ namespace IxdeZo.Data
             set
             {
                 _guildTaskRefreshTimes = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// The guild battle store refreshes bought today (priced as WorldStore).
+        /// </summary>
+        public int BattleStoreRefreshTime
+        {
+            get { return _battleStoreRefreshTime; }
+            set
+            {
+                _battleStoreRefreshTime = value;
                 Save();
             }
         }
@@ -140,6 +155,8 @@ namespace IxdeZo.Data
                     return _fastFightTimeNum;
                 case PurchaseTimesType.GuildStore:
                     return _guildStoreRefreshTime;
+                case PurchaseTimesType.WorldStore:
+                    return _battleStoreRefreshTime;
                 case PurchaseTimesType.GuildTask:
                     return _guildTaskRefreshTimes;
                 default:
@@ -154,7 +171,7 @@ namespace IxdeZo.Data
         public bool IsRefreshTimeAvailable(PurchaseTimesType type)
         {
             int bought = GetBoughtTimes(type);
-            if (type == PurchaseTimesType.GuildStore || type == PurchaseTimesType.GuildTask)
+            if (type == PurchaseTimesType.GuildStore || type == PurchaseTimesType.GuildTask || type == PurchaseTimesType.WorldStore)
             {
                 return IsGuildRefreshPaid(type, bought);
             }
@@ -173,7 +190,7 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Pays today's next guild store or guild task refresh in diamonds and counts it; with too
+        /// Pays today's next guild store, guild task or battle store refresh in diamonds and counts it; with too
         /// few diamonds it says so and refuses.
         /// </summary>
         private bool IsGuildRefreshPaid(PurchaseTimesType type, int times)
@@ -186,6 +203,10 @@ namespace IxdeZo.Data
             if (type == PurchaseTimesType.GuildStore)
             {
                 GuildStoreRefreshTime += 1;
+            }
+            else if (type == PurchaseTimesType.WorldStore)
+            {
+                BattleStoreRefreshTime += 1;
             }
             else
             {
@@ -244,6 +265,7 @@ namespace IxdeZo.Data
                 _blackStoreTimesNum = data.BlackStoreTimes_Num;
                 _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
                 _guildStoreRefreshTime = data.GuildStoreRefreshTime;
+                _battleStoreRefreshTime = data.BattleStoreRefreshTime;
                 _leftStageRushTime = data.LeftStageRushTime;
                 _stageRushBuyTimeNum = data.StageRushBuyTime_Num;
                 _fastFightTimeNum = data.FastFightTime_Num;
@@ -260,6 +282,7 @@ namespace IxdeZo.Data
             _blackStoreTimesNum = 0;
             _guildTaskRefreshTimes = 0;
             _guildStoreRefreshTime = 0;
+            _battleStoreRefreshTime = 0;
             _leftStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftStageRushTime;
             _stageRushBuyTimeNum = 0;
             _fastFightTimeNum = 0;
@@ -273,6 +296,7 @@ namespace IxdeZo.Data
             data.BlackStoreTimes_Num = _blackStoreTimesNum;
             data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
             data.GuildStoreRefreshTime = _guildStoreRefreshTime;
+            data.BattleStoreRefreshTime = _battleStoreRefreshTime;
             data.LeftStageRushTime = _leftStageRushTime;
             data.StageRushBuyTime_Num = _stageRushBuyTimeNum;
             data.FastFightTime_Num = _fastFightTimeNum;

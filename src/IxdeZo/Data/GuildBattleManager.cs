@@ -7,6 +7,11 @@ namespace IxdeZo.Data
     /// </summary>
     public class GuildBattleManager : Singleton<GuildBattleManager>
     {
+        /// <summary>
+        /// The hero's soul coins, the guild battle store's money.
+        /// </summary>
+        public int MySoulCoinNumber;
+
         public void GetGuildBattleBasicData()
         {
             JsonData data = new JsonData();

@@ -7,6 +7,7 @@ namespace IxdeZo.Data
     public class GuildBossData
     {
         public int LevelID;
+        public int BOSSID; // the boss's MonsterData ID
         public string PrizeType1; // a CommonRewardType name
         public int PrizeID1;
         public int PrizeValue1;

@@ -6,10 +6,12 @@ namespace IxdeZo.Data
     public class GuildBossInfo
     {
         public int LevelID;
+        public int BOSSID;
 
         public GuildBossInfo(GuildBossData data)
         {
             LevelID = data.LevelID;
+            BOSSID = data.BOSSID;
         }
     }
 }

@@ -7,6 +7,7 @@ namespace IxdeZo.Data
     {
         public int ID;
         public string ShowName;
+        public string Name;
         public float MaxHP;
         public float Attack;
         public float Armour;
@@ -16,6 +17,7 @@ namespace IxdeZo.Data
         {
             ID = data.ID;
             ShowName = data.Name;
+            Name = data.Name;
             MaxHP = data.MaxHP;
             Attack = data.Attack;
             Armour = data.Armour;

@@ -8,6 +8,7 @@ namespace IxdeZo.Data
         BlackStore,
         GuildTask,
         GuildStore,
+        WorldStore,
         Stage,
         FastFight,
     }

@@ -50,6 +50,13 @@ namespace IxdeZo.Data
             MonoSingleton<ServerManager>.Instance.Send("guildStoreData", data);
         }
 
+        public void SaveBattleStoreData(List<GuildStoreSaveData> storeList)
+        {
+            JsonData data = Json.GetJsonDataWithUUID();
+            data["BattleStoreData"] = JsonHelper.Serialize(storeList);
+            MonoSingleton<ServerManager>.Instance.Send("battleStoreData", data);
+        }
+
         public void SaveUpgradeData(UpgradeSaveData upgradeData)
         {
             JsonData data = Json.GetJsonDataWithUUID();

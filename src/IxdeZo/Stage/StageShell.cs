@@ -95,14 +95,14 @@ namespace IxdeZo.Stage
         }
 
         /// <summary>
-        /// The guild boss is the monster whose ID is the chosen boss's LevelID; the fight lasts
+        /// The guild boss is the monster whose ID is the chosen boss's BOSSID; the fight lasts
         /// Config.BossFightSeconds.
         /// </summary>
         public void StartGuildBossFight()
         {
             m_FightingGuildBoss = true;
             State = EStageState.ChallengeGuildBoss;
-            FightBoss(Singleton<MonsterManager>.Instance.GetMonsterCopyByID(Singleton<GuildDataManager>.Instance.CurSelectGuildBoss.LevelID), StageManager.Instance.CurrentStage.MonLevel);
+            FightBoss(Singleton<MonsterManager>.Instance.GetMonsterCopyByID(Singleton<GuildDataManager>.Instance.CurSelectGuildBoss.BOSSID), StageManager.Instance.CurrentStage.MonLevel);
             MMUIManager.Instance.OpenWindow("FightWindow");
         }
 

@@ -10,9 +10,7 @@ using IxdeZo.Data;
 using FensaVel;
 using FensaVel.UI;
 using DG.Tweening;
-using FensaVel.EventSystem;
 using CodeStage.AntiCheat.ObscuredTypes;
-using SimpleJSON;
 using IxdeZo.Utils;
 
 namespace IxdeZo.UI
