@@ -26,5 +26,25 @@ namespace Game.Tests
             // The world's second entry leaves no tries: the challenge is refused with its message.
             Assert.Contains("label_message  \"LOCAL_TEXT_CS_583\"", run.Screen);
         }
+            [Fact]
+        public void TheGuildBattleIsCheeredUntilTheDiamondsRunShortAndItsStoreSellsForSoulCoins()
+        {
+            var run = PlayerRun.Start(InAGuild + "click barButtonBattle\nwait 1\nshow GuildBattleWindow\nclick GuildBattleWindow/btn_encourage\n" +
+                "click HPEnc_btn\nclick btn_yes\nwait 1\nclick HPEnc_btn\nclick btn_yes\nwait 1\nshow GuildBattleEncouragePopup\nclick HPEnc_btn\nshow ShortPopUpWindow\n" +
+                "click closebtn\nclick GuildBattleWindow/btn_store\nclick BattleStoreItem(Clone)/btn_purchase#1\nwait 1\nshow BattlePage\n" +
+                "click BattleStoreItem(Clone)/btn_purchase#2\nshow ShortPopUpWindow\nclick BattlePage/btn_back\nshow GuildBattleWindow\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            Assert.Contains("label_soulCoin  \"50\"", run.Screen);
+            // Two HP cheers cost 30 and 60 of the hero's 120 diamonds and are logged; the third is refused.
+            Assert.Contains("[server] recv guildBattleEncourage {\"myUUID\":\"hero-aldren\",\"isHP\":\"True\",\"cost\":\"60\"}", run.Log);
+            Assert.Contains("BattleEncLogItem1\n      Label  \"LOCAL_CS_TEXT_JG_30\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_CS_TEXT_JG_36\"", run.Screen);
+            // The store sells the first item (sold out after its one purchase); the second costs more soul coins than the hero has.
+            Assert.Contains("[server] recv battleStorePurchase {\"myUUID\":\"hero-aldren\",\"type\":\"Item\",\"price\":\"20\",\"value\":\"3\",\"ID\":\"1\"}", run.Log);
+            Assert.Contains("soldOut", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_342\"", run.Screen);
+            Assert.EndsWith("GuildBattleWindow\n  btn_back\n  btn_encourage\n  btn_store\n  label_soulCoin  \"50\"\n", run.Screen);
+        }
     }
 }
