@@ -7,5 +7,6 @@ namespace UnityEngine
     {
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }
+        public static Vector3 mousePosition { get { return new Vector3(0, 0, 0); } }
     }
 }

@@ -4,9 +4,10 @@ using LitJson;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The hero's daily counters (PvP tries left, black-store, guild task and guild store
-    /// refreshes bought). They go back to the day's start values when the server says a new day
-    /// has begun, and are saved locally on every change.
+    /// The hero's daily counters (PvP tries and stage sweeps left, black-store, guild task, guild
+    /// store, stage sweep and fast fight purchases, friend coins that may still be sent and taken).
+    /// They go back to the day's start values when the server says a new day has begun, and are
+    /// saved locally on every change.
     /// </summary>
     public class DailyDataManager : Singleton<DailyDataManager>
     {
@@ -25,6 +26,30 @@ namespace IxdeZo.Data
         private int _stageRushBuyTimeNum;
 
         private int _fastFightTimeNum;
+
+        private int _leftFriCoinSendTime;
+
+        private int _leftFriCoinReceiveTime;
+
+        public int LeftFriCoinSendTime
+        {
+            get { return _leftFriCoinSendTime; }
+            set
+            {
+                _leftFriCoinSendTime = value;
+                Save();
+            }
+        }
+
+        public int LeftFriCoinReceiveTime
+        {
+            get { return _leftFriCoinReceiveTime; }
+            set
+            {
+                _leftFriCoinReceiveTime = value;
+                Save();
+            }
+        }
 
         /// <summary>
         /// The stage sweeps left today; the daily refresh sets them from the DailyCommonData table.
@@ -125,10 +150,14 @@ namespace IxdeZo.Data
 
         /// <summary>
         /// How many purchases of that type the hero's privilege (VIP) level allows a day: the
-        /// PrivilegeData row of that level; none without a row.
+        /// PrivilegeData row of that level; none without a row. The guild's refreshes have no limit.
         /// </summary>
         public int GetMaxTimes(PurchaseTimesType type)
         {
+            if (type == PurchaseTimesType.GuildTask || type == PurchaseTimesType.GuildStore || type == PurchaseTimesType.WorldStore)
+            {
+                return int.MaxValue;
+            }
             PrivilegeData row = MonoSingleton<LocalData>.Instance.PrivilegeDataList.Find(t => t.ID == Singleton<PrivilegeManager>.Instance.UserPrivilege);
             if (row == null)
             {
@@ -166,36 +195,17 @@ namespace IxdeZo.Data
 
         /// <summary>
         /// Pays the next purchase of that type when the day's limit allows one and the hero has its
-        /// diamonds; false, and nothing paid, otherwise. The caller counts the purchase.
+        /// diamonds (too few: it says so); false, and nothing paid, otherwise. It counts the guild's and
+        /// the battle store's refreshes; the callers of the other types count theirs.
         /// </summary>
         public bool IsRefreshTimeAvailable(PurchaseTimesType type)
         {
             int bought = GetBoughtTimes(type);
-            if (type == PurchaseTimesType.GuildStore || type == PurchaseTimesType.GuildTask || type == PurchaseTimesType.WorldStore)
-            {
-                return IsGuildRefreshPaid(type, bought);
-            }
             if (bought >= GetMaxTimes(type))
             {
                 return false;
             }
             int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, bought);
-            if (User.Me.CurHero.Diamond < price)
-            {
-                return false;
-            }
-            User.Me.CurHero.Diamond -= price;
-            User.Me.CurHero.SaveCommonData();
-            return true;
-        }
-
-        /// <summary>
-        /// Pays today's next guild store, guild task or battle store refresh in diamonds and counts it; with too
-        /// few diamonds it says so and refuses.
-        /// </summary>
-        private bool IsGuildRefreshPaid(PurchaseTimesType type, int times)
-        {
-            int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, times);
             if (!RewardHelper.IsCostAvailable(UsedItemType.Diamond, price, LocalizationHelper.FormatString("LOCAL_TEXT_CS_600"), IxviVexDataLog.ConsumeChangeType.Other))
             {
                 return false;
@@ -204,13 +214,13 @@ namespace IxdeZo.Data
             {
                 GuildStoreRefreshTime += 1;
             }
+            else if (type == PurchaseTimesType.GuildTask)
+            {
+                GuildTaskRefreshTimes += 1;
+            }
             else if (type == PurchaseTimesType.WorldStore)
             {
                 BattleStoreRefreshTime += 1;
-            }
-            else
-            {
-                GuildTaskRefreshTimes += 1;
             }
             return true;
         }
@@ -269,16 +279,21 @@ namespace IxdeZo.Data
                 _leftStageRushTime = data.LeftStageRushTime;
                 _stageRushBuyTimeNum = data.StageRushBuyTime_Num;
                 _fastFightTimeNum = data.FastFightTime_Num;
+                _leftFriCoinSendTime = data.LeftFriCoinSendTime;
+                _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
             }
         }
 
         /// <summary>
         /// Applies the daily refresh: the PvP tries and stage sweeps go back to the day's allowance
-        /// (PvpTime and LeftStageRushTime of the DailyCommonData table) and the bought refreshes to 0.
+        /// (PvpTime and LeftStageRushTime of the DailyCommonData table), so do the friend coins (its
+        /// FriCoinSendTime and FriCoinReceiveTime), and the bought refreshes go to 0.
         /// </summary>
         public void ConfirmRefresh()
         {
             _leftPvpRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].PvpTime;
+            _leftFriCoinSendTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].FriCoinSendTime;
+            _leftFriCoinReceiveTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].FriCoinReceiveTime;
             _blackStoreTimesNum = 0;
             _guildTaskRefreshTimes = 0;
             _guildStoreRefreshTime = 0;
@@ -300,6 +315,8 @@ namespace IxdeZo.Data
             data.LeftStageRushTime = _leftStageRushTime;
             data.StageRushBuyTime_Num = _stageRushBuyTimeNum;
             data.FastFightTime_Num = _fastFightTimeNum;
+            data.LeftFriCoinSendTime = _leftFriCoinSendTime;
+            data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }

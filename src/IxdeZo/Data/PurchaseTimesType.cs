@@ -6,10 +6,10 @@ namespace IxdeZo.Data
     public enum PurchaseTimesType
     {
         BlackStore,
+        Stage,
+        FastFight,
         GuildTask,
         GuildStore,
         WorldStore,
-        Stage,
-        FastFight,
     }
 }
