@@ -8,9 +8,10 @@ namespace Game.Tests
             "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n";
 
         [Fact]
-        public void TheGuildBossIsCheeredAndFoughtAndItsAttendRewardPaidUntilNoTriesAreLeft()
+        public void TheGuildBossIsCheeredRankedAndFoughtAndItsAttendRewardPaidUntilNoTriesAreLeft()
         {
             var run = PlayerRun.Start(InAGuild + "click barButtonB\nwait 1\nshow GuildBossWindow\nclick btn_encourage\nwait 1\nshow btn_encourage\n" +
+                "click GuildBossWindow/btn_rank\nwait 1\nshow RankScroll\nclick tag2state\nwait 1\nshow PRankScroll\nclick closeBtn\n" +
                 "click btn_challenge\nclick btn_yes\nwait 5\nshow GuildBossAttendRewardPopup\nclick btn_quit\n" +
                 "click FightWindow/btn_castle\nclick btn_consorita\nwait 1\nclick barButtonB\nwait 1\nclick btn_challenge\nshow ShortPopUpWindow\nquit\n");
 
@@ -19,6 +20,11 @@ namespace Game.Tests
             Assert.Contains("name  \"Ogre\"", run.Screen);
             Assert.Contains("[server] recv encourageGuildBossFight {\"myUUID\":\"hero-aldren\"}", run.Log);
             Assert.Contains("btn_encourage\n  diamondLabel  \"40\"", run.Screen);
+            // The damage popup ranks the guilds, then the members by their damage to the boss.
+            Assert.Contains("label_name  \"Stand-in Guild\"", run.Screen);
+            Assert.Contains("[server] recv getGuildMemberList", run.Log);
+            Assert.Contains("GuildBossDamagePRankItem0\n    HeroName  \"Aldren Lv12\"", run.Screen);
+            Assert.Contains("GuildBossDamagePRankItem2\n    HeroName  \"Mira Lv3\"", run.Screen);
             // The fight ends with the hero's damage uploaded and the attend reward's 200 gold shown.
             Assert.Contains("[server] recv guildBossFightStart {\"myUUID\":\"hero-aldren\",\"bossID\":\"1\"}", run.Log);
             Assert.Matches("recv guildBossFightDamageData \\{\"myUUID\":\"hero-aldren\",\"damage\":\"[1-9][0-9]*\",\"bossID\":\"1\"\\}", run.Log);

@@ -19,6 +19,14 @@ namespace IxdeZo.Data
         public GuildAuthor MemberAuthor;
         public DateTime OffLineTime;
         public double GuildBossDamage;
+        public int RebornLevel;
+        public int CardType;
+        public int FrameID;
+
+        /// <summary>
+        /// The member's place in the guild boss damage ranking (from 1), set by the damage popup.
+        /// </summary>
+        public int damageRank;
 
         /// <summary>
         /// Reads the member's entry; its fight power is under "Power", as in the other hero entries,
