@@ -26,6 +26,8 @@ namespace IxdeZo.Data
         private int _guildTaskRefreshTimes;
 
         private int _guildStoreRefreshTime;
+
+        private int _battleStoreRefreshTime;
         private int _leftFriCoinSendTime;
 
         private int _leftFriCoinReceiveTime;
@@ -129,6 +131,19 @@ namespace IxdeZo.Data
             }
         }
 
+        /// <summary>
+        /// The guild battle store refreshes bought today (priced as WorldStore).
+        /// </summary>
+        public int BattleStoreRefreshTime
+        {
+            get { return _battleStoreRefreshTime; }
+            set
+            {
+                _battleStoreRefreshTime = value;
+                Save();
+            }
+        }
+
         public int LeftFastFightTime
         {
             get { return GetMaxTimes(PurchaseTimesType.FastFight) - _fastFightTimeNum; }
@@ -161,7 +176,7 @@ namespace IxdeZo.Data
         /// </summary>
         public int GetMaxTimes(PurchaseTimesType type)
         {
-            if (type == PurchaseTimesType.GuildTask || type == PurchaseTimesType.GuildStore)
+            if (type == PurchaseTimesType.GuildTask || type == PurchaseTimesType.GuildStore || type == PurchaseTimesType.WorldStore)
             {
                 return int.MaxValue;
             }
@@ -197,6 +212,8 @@ namespace IxdeZo.Data
                     return _guildTaskRefreshTimes;
                 case PurchaseTimesType.GuildStore:
                     return _guildStoreRefreshTime;
+                case PurchaseTimesType.WorldStore:
+                    return _battleStoreRefreshTime;
                 default:
                     return _blackStoreTimesNum;
             }
@@ -226,6 +243,10 @@ namespace IxdeZo.Data
             else if (type == PurchaseTimesType.GuildTask)
             {
                 GuildTaskRefreshTimes += 1;
+            }
+            else if (type == PurchaseTimesType.WorldStore)
+            {
+                BattleStoreRefreshTime += 1;
             }
             return true;
         }
@@ -291,6 +312,7 @@ namespace IxdeZo.Data
                 _buildTimeNum = data.BuildTime_Num;
                 _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
                 _guildStoreRefreshTime = data.GuildStoreRefreshTime;
+                _battleStoreRefreshTime = data.BattleStoreRefreshTime;
                 _leftFriCoinSendTime = data.LeftFriCoinSendTime;
                 _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
             }
@@ -313,6 +335,7 @@ namespace IxdeZo.Data
             _buildTimeNum = 0;
             _guildTaskRefreshTimes = 0;
             _guildStoreRefreshTime = 0;
+            _battleStoreRefreshTime = 0;
             Save();
         }
 
@@ -327,6 +350,7 @@ namespace IxdeZo.Data
             data.BuildTime_Num = _buildTimeNum;
             data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
             data.GuildStoreRefreshTime = _guildStoreRefreshTime;
+            data.BattleStoreRefreshTime = _battleStoreRefreshTime;
             data.LeftFriCoinSendTime = _leftFriCoinSendTime;
             data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);

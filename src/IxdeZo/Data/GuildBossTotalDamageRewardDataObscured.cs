@@ -3,13 +3,12 @@ using CodeStage.AntiCheat.ObscuredTypes;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// A guild boss total damage reward row, with the damage and the prize amounts held obscured:
-    /// the damage to reach and up to three prizes (type name, id, amount; amount 0 is no prize).
+    /// A GuildBossTotalDamageRewardData row, with the damage and prize amounts held obscured.
     /// </summary>
     public class GuildBossTotalDamageRewardDataObscured
     {
         public int ID;
-        public ObscuredInt DamageValue;
+        public ObscuredDouble DamageValue;
         public string PrizeType1;
         public int PrizeID1;
         public ObscuredInt PrizeValue1;
@@ -19,5 +18,20 @@ namespace IxdeZo.Data
         public string PrizeType3;
         public int PrizeID3;
         public ObscuredInt PrizeValue3;
+
+        public GuildBossTotalDamageRewardDataObscured(GuildBossTotalDamageRewardData data)
+        {
+            ID = data.ID;
+            DamageValue = data.DamageValue;
+            PrizeType1 = data.PrizeType1;
+            PrizeID1 = data.PrizeID1;
+            PrizeValue1 = data.PrizeValue1;
+            PrizeType2 = data.PrizeType2;
+            PrizeID2 = data.PrizeID2;
+            PrizeValue2 = data.PrizeValue2;
+            PrizeType3 = data.PrizeType3;
+            PrizeID3 = data.PrizeID3;
+            PrizeValue3 = data.PrizeValue3;
+        }
     }
 }

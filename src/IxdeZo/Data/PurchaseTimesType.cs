@@ -12,5 +12,6 @@ namespace IxdeZo.Data
         GuildTask,
         GuildStore,
         Pvp,
+        WorldStore,
     }
 }
