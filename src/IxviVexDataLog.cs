@@ -17,6 +17,26 @@ public static class IxviVexDataLog
         MonthCardReward,
         UltraCardReward,
         MailReceive,
+        StageReward,
+        GuildBossKill,
+    }
+
+    /// <summary>
+    /// Where a fight took place.
+    /// </summary>
+    public enum SceneType
+    {
+        Normal,
+    }
+
+    public static void LogStage(SceneType scene, string rewards, int stageId, float seconds)
+    {
+        Debug.Log("IxviVex LogStage: " + scene + ", " + rewards + ", " + stageId + ", " + seconds);
+    }
+
+    public static void LogR2Scene(int stageId)
+    {
+        Debug.Log("IxviVex LogR2Scene: " + stageId);
     }
 
     /// <summary>

@@ -80,13 +80,13 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
 
         /// <summary>The components of the active objects from this one down (an asset's objects count by their own active state).</summary>
+        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
+
         public T[] GetComponentsInChildren<T>()
         {
             return SelfAndDescendants().Where(g => g.activeInHierarchy || (isAsset && g._activeSelf))
                 .SelectMany(g => g.GetComponents<T>()).ToArray();
         }
-
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
@@ -140,6 +140,12 @@ namespace UnityEngine
     public class BoxCollider : Behaviour
     {
         public Vector3 size;
+    }
+
+    /// <summary>What draws an object: only its order among the drawn (nothing is drawn).</summary>
+    public class Renderer : Component
+    {
+        public int sortingOrder;
     }
 
     public class Behaviour : Component

@@ -23,6 +23,11 @@ namespace IxdeZo.Data
         public Dictionary<int, int> EnlargeBagCost = new Dictionary<int, int>();
 
         /// <summary>
+        /// The diamonds that a change of the hero's name costs.
+        /// </summary>
+        public ObscuredInt ChangeNamePrice = 100;
+
+        /// <summary>
         /// The friend coins that one friend's gift brings (UniData's setting).
         /// </summary>
         public int SendFriendCoinNumOnce;

@@ -1,11 +1,13 @@
+using FensaVel.UI;
 using LitJson;
 
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The hero's daily counters (PvP tries left, black-store, guild task and guild store
-    /// refreshes bought, friend coins that may still be sent and taken). They go back to the day's
-    /// start values when the server says a new day has begun, and are saved locally on every change.
+    /// The hero's daily counters (PvP tries and stage sweeps left, black-store, guild task, guild
+    /// store, stage sweep and fast fight purchases, smithy rerolls, friend coins that may still be sent and taken).
+    /// They go back to the day's start values when the server says a new day has begun, and are
+    /// saved locally on every change.
     /// </summary>
     public class DailyDataManager : Singleton<DailyDataManager>
     {
@@ -13,11 +15,19 @@ namespace IxdeZo.Data
 
         private int _blackStoreTimesNum;
 
+        private int _leftStageRushTime;
+
+        private int _stageRushBuyTimeNum;
+
+        private int _fastFightTimeNum;
+
         private int _buildTimeNum;
 
         private int _guildTaskRefreshTimes;
 
         private int _guildStoreRefreshTime;
+
+        private int _battleStoreRefreshTime;
         private int _leftFriCoinSendTime;
 
         private int _leftFriCoinReceiveTime;
@@ -38,6 +48,19 @@ namespace IxdeZo.Data
             set
             {
                 _leftFriCoinReceiveTime = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// The stage sweeps left today; the daily refresh sets them from the DailyCommonData table.
+        /// </summary>
+        public int LeftStageRushTime
+        {
+            get { return _leftStageRushTime; }
+            set
+            {
+                _leftStageRushTime = value;
                 Save();
             }
         }
@@ -83,6 +106,50 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// The stage sweeps bought today.
+        /// </summary>
+        public int StageRushBuyTime_Num
+        {
+            get { return _stageRushBuyTimeNum; }
+            set
+            {
+                _stageRushBuyTimeNum = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// The fast fights bought today.
+        /// </summary>
+        public int FastFightTime_Num
+        {
+            get { return _fastFightTimeNum; }
+            set
+            {
+                _fastFightTimeNum = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// The guild battle store refreshes bought today (priced as WorldStore).
+        /// </summary>
+        public int BattleStoreRefreshTime
+        {
+            get { return _battleStoreRefreshTime; }
+            set
+            {
+                _battleStoreRefreshTime = value;
+                Save();
+            }
+        }
+
+        public int LeftFastFightTime
+        {
+            get { return GetMaxTimes(PurchaseTimesType.FastFight) - _fastFightTimeNum; }
+        }
+
+        /// <summary>
         /// The smithy's offers rerolled today.
         /// </summary>
         public int BuildTime_Num
@@ -100,26 +167,71 @@ namespace IxdeZo.Data
         /// </summary>
         public int LeftBuildTime
         {
-            get
+            get { return GetMaxTimes(PurchaseTimesType.Build) - _buildTimeNum; }
+        }
+
+        /// <summary>
+        /// How many purchases of that type the hero's privilege (VIP) level allows a day: the
+        /// PrivilegeData row of that level; none without a row. The guild's refreshes have no limit.
+        /// </summary>
+        public int GetMaxTimes(PurchaseTimesType type)
+        {
+            if (type == PurchaseTimesType.GuildTask || type == PurchaseTimesType.GuildStore || type == PurchaseTimesType.WorldStore)
             {
-                int privilege = Singleton<PrivilegeManager>.Instance.UserPrivilege;
-                return MonoSingleton<LocalData>.Instance.PrivilegeDataList.Find(t => t.ID == privilege).BuildTime - _buildTimeNum;
+                return int.MaxValue;
+            }
+            PrivilegeData row = MonoSingleton<LocalData>.Instance.PrivilegeDataList.Find(t => t.ID == Singleton<PrivilegeManager>.Instance.UserPrivilege);
+            if (row == null)
+            {
+                return 0;
+            }
+            switch (type)
+            {
+                case PurchaseTimesType.Stage:
+                    return row.StageRushBuyTime;
+                case PurchaseTimesType.FastFight:
+                    return row.FastFightTime;
+                case PurchaseTimesType.Build:
+                    return row.BuildTime;
+                default:
+                    return row.BlackStoreRefreshTime;
+            }
+        }
+
+        private int GetBoughtTimes(PurchaseTimesType type)
+        {
+            switch (type)
+            {
+                case PurchaseTimesType.Stage:
+                    return _stageRushBuyTimeNum;
+                case PurchaseTimesType.FastFight:
+                    return _fastFightTimeNum;
+                case PurchaseTimesType.Build:
+                    return _buildTimeNum;
+                case PurchaseTimesType.GuildTask:
+                    return _guildTaskRefreshTimes;
+                case PurchaseTimesType.GuildStore:
+                    return _guildStoreRefreshTime;
+                case PurchaseTimesType.WorldStore:
+                    return _battleStoreRefreshTime;
+                default:
+                    return _blackStoreTimesNum;
             }
         }
 
         /// <summary>
-        /// Pays today's next guild store or guild task refresh, or smithy reroll (Build, while one
-        /// is left; the smithy counts it), in diamonds and counts it; with too few diamonds it says
-        /// so and refuses.
+        /// Pays the next purchase of that type when the day's limit allows one and the hero has its
+        /// diamonds (too few: it says so); false, and nothing paid, otherwise. It counts the guild's
+        /// refreshes; the callers of the other types count theirs.
         /// </summary>
         public bool IsRefreshTimeAvailable(PurchaseTimesType type)
         {
-            if (type == PurchaseTimesType.Build && LeftBuildTime <= 0)
+            int bought = GetBoughtTimes(type);
+            if (bought >= GetMaxTimes(type))
             {
                 return false;
             }
-            int times = type == PurchaseTimesType.GuildStore ? _guildStoreRefreshTime : type == PurchaseTimesType.Build ? _buildTimeNum : _guildTaskRefreshTimes;
-            int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, times);
+            int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, bought);
             if (!RewardHelper.IsCostAvailable(UsedItemType.Diamond, price, LocalizationHelper.FormatString("LOCAL_TEXT_CS_600"), IxviVexDataLog.ConsumeChangeType.Other))
             {
                 return false;
@@ -132,7 +244,38 @@ namespace IxdeZo.Data
             {
                 GuildTaskRefreshTimes += 1;
             }
+            else if (type == PurchaseTimesType.WorldStore)
+            {
+                BattleStoreRefreshTime += 1;
+            }
             return true;
+        }
+
+        /// <summary>
+        /// Offers one more stage sweep (or PvP try) for diamonds (NormalPurchasePopup); a purchase casts "Data"
+        /// purchaseTimeSuccess.
+        /// </summary>
+        public void PurchaseTimes(PurchaseTimesType type)
+        {
+            int bought = GetBoughtTimes(type);
+            System.Action purchase = () =>
+            {
+                if (IsRefreshTimeAvailable(type))
+                {
+                    if (type == PurchaseTimesType.Pvp)
+                    {
+                        _leftPvpRushTime++;
+                    }
+                    else
+                    {
+                        _leftStageRushTime++;
+                    }
+                    StageRushBuyTime_Num++;
+                    Singleton<MessageManager>.Instance.CastEvent("Data", "purchaseTimeSuccess");
+                    Singleton<MMUIManager>.Instance.CloseWindow("NormalPurchasePopup");
+                }
+            };
+            Singleton<MMUIManager>.Instance.OpenWindow("NormalPurchasePopup", MMUIHelper.Hash("Title", type.ToString(), "Content", MMUIHelper.BuildString(bought, "/", GetMaxTimes(type)), "ContentTips", string.Empty, "Price", Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, bought), "PurchaseCallBack", purchase));
         }
 
         [SingletonData("InitEventListener")]
@@ -163,18 +306,22 @@ namespace IxdeZo.Data
             {
                 _leftPvpRushTime = data.LeftPvpRushTime;
                 _blackStoreTimesNum = data.BlackStoreTimes_Num;
+                _leftStageRushTime = data.LeftStageRushTime;
+                _stageRushBuyTimeNum = data.StageRushBuyTime_Num;
+                _fastFightTimeNum = data.FastFightTime_Num;
                 _buildTimeNum = data.BuildTime_Num;
                 _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
                 _guildStoreRefreshTime = data.GuildStoreRefreshTime;
+                _battleStoreRefreshTime = data.BattleStoreRefreshTime;
                 _leftFriCoinSendTime = data.LeftFriCoinSendTime;
                 _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
             }
         }
 
         /// <summary>
-        /// Applies the daily refresh: the PvP tries go back to the day's allowance (the PvpTime of
-        /// the DailyCommonData table), so do the friend coins (its FriCoinSendTime and
-        /// FriCoinReceiveTime), and the bought refreshes go to 0.
+        /// Applies the daily refresh: the PvP tries and stage sweeps go back to the day's allowance
+        /// (PvpTime and LeftStageRushTime of the DailyCommonData table), so do the friend coins (its
+        /// FriCoinSendTime and FriCoinReceiveTime), and the bought refreshes go to 0.
         /// </summary>
         public void ConfirmRefresh()
         {
@@ -182,9 +329,13 @@ namespace IxdeZo.Data
             _leftFriCoinSendTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].FriCoinSendTime;
             _leftFriCoinReceiveTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].FriCoinReceiveTime;
             _blackStoreTimesNum = 0;
+            _leftStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftStageRushTime;
+            _stageRushBuyTimeNum = 0;
+            _fastFightTimeNum = 0;
             _buildTimeNum = 0;
             _guildTaskRefreshTimes = 0;
             _guildStoreRefreshTime = 0;
+            _battleStoreRefreshTime = 0;
             Save();
         }
 
@@ -193,9 +344,13 @@ namespace IxdeZo.Data
             DailyCommonSaveData data = new DailyCommonSaveData();
             data.LeftPvpRushTime = _leftPvpRushTime;
             data.BlackStoreTimes_Num = _blackStoreTimesNum;
+            data.LeftStageRushTime = _leftStageRushTime;
+            data.StageRushBuyTime_Num = _stageRushBuyTimeNum;
+            data.FastFightTime_Num = _fastFightTimeNum;
             data.BuildTime_Num = _buildTimeNum;
             data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
             data.GuildStoreRefreshTime = _guildStoreRefreshTime;
+            data.BattleStoreRefreshTime = _battleStoreRefreshTime;
             data.LeftFriCoinSendTime = _leftFriCoinSendTime;
             data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);

@@ -7,7 +7,11 @@ namespace IxdeZo.Data
     {
         BlackStore,
         Build,
+        Stage,
+        FastFight,
         GuildTask,
         GuildStore,
+        Pvp,
+        WorldStore,
     }
 }

@@ -1,0 +1,56 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    public class GuildBossTests
+    {
+        private const string InAGuild = "wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_consorita\nwait 1\n" +
+            "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n";
+
+        [Fact]
+        public void TheGuildBossIsCheeredRankedAndFoughtAndItsAttendRewardPaidUntilNoTriesAreLeft()
+        {
+            var run = PlayerRun.Start(InAGuild + "click barButtonB\nwait 1\nshow GuildBossWindow\nclick btn_encourage\nwait 1\nshow btn_encourage\n" +
+                "click GuildBossWindow/btn_rank\nwait 1\nshow RankScroll\nclick tag2state\nwait 1\nshow PRankScroll\nclick closeBtn\n" +
+                "click btn_challenge\nclick btn_yes\nwait 5\nshow GuildBossAttendRewardPopup\nclick btn_quit\n" +
+                "click FightWindow/btn_castle\nclick btn_consorita\nwait 1\nclick barButtonB\nwait 1\nclick btn_challenge\nshow ShortPopUpWindow\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            // The bar names the boss's monster; the first cheer costs 20 diamonds, the next 40.
+            Assert.Contains("name  \"Ogre\"", run.Screen);
+            Assert.Contains("[server] recv encourageGuildBossFight {\"myUUID\":\"hero-aldren\"}", run.Log);
+            Assert.Contains("btn_encourage\n  diamondLabel  \"40\"", run.Screen);
+            // The damage popup ranks the guilds, then the members by their damage to the boss.
+            Assert.Contains("label_name  \"Stand-in Guild\"", run.Screen);
+            Assert.Contains("[server] recv getGuildMemberList", run.Log);
+            Assert.Contains("GuildBossDamagePRankItem0\n    HeroName  \"Aldren Lv12\"", run.Screen);
+            Assert.Contains("GuildBossDamagePRankItem2\n    HeroName  \"Mira Lv3\"", run.Screen);
+            // The fight ends with the hero's damage uploaded and the attend reward's 200 gold shown.
+            Assert.Contains("[server] recv guildBossFightStart {\"myUUID\":\"hero-aldren\",\"bossID\":\"1\"}", run.Log);
+            Assert.Matches("recv guildBossFightDamageData \\{\"myUUID\":\"hero-aldren\",\"damage\":\"[1-9][0-9]*\",\"bossID\":\"1\"\\}", run.Log);
+            Assert.Contains("label_num  \"x200\"", run.Screen);
+            // The world's second entry leaves no tries: the challenge is refused with its message.
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_583\"", run.Screen);
+        }
+            [Fact]
+        public void TheGuildBattleIsCheeredUntilTheDiamondsRunShortAndItsStoreSellsForSoulCoins()
+        {
+            var run = PlayerRun.Start(InAGuild + "click barButtonBattle\nwait 1\nshow GuildBattleWindow\nclick GuildBattleWindow/btn_encourage\n" +
+                "click HPEnc_btn\nclick btn_yes\nwait 1\nclick HPEnc_btn\nclick btn_yes\nwait 1\nshow GuildBattleEncouragePopup\nclick HPEnc_btn\nshow ShortPopUpWindow\n" +
+                "click closebtn\nclick GuildBattleWindow/btn_store\nclick BattleStoreItem(Clone)/btn_purchase#1\nwait 1\nshow BattlePage\n" +
+                "click BattleStoreItem(Clone)/btn_purchase#2\nshow ShortPopUpWindow\nclick BattlePage/btn_back\nshow GuildBattleWindow\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            Assert.Contains("label_soulCoin  \"50\"", run.Screen);
+            // Two HP cheers cost 30 and 60 of the hero's 120 diamonds and are logged; the third is refused.
+            Assert.Contains("[server] recv guildBattleEncourage {\"myUUID\":\"hero-aldren\",\"isHP\":\"True\",\"cost\":\"60\"}", run.Log);
+            Assert.Contains("BattleEncLogItem1\n      Label  \"LOCAL_CS_TEXT_JG_30\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_CS_TEXT_JG_36\"", run.Screen);
+            // The store sells the first item (sold out after its one purchase); the second costs more soul coins than the hero has.
+            Assert.Contains("[server] recv battleStorePurchase {\"myUUID\":\"hero-aldren\",\"type\":\"Item\",\"price\":\"20\",\"value\":\"3\",\"ID\":\"1\"}", run.Log);
+            Assert.Contains("soldOut", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_342\"", run.Screen);
+            Assert.EndsWith("GuildBattleWindow\n  btn_back\n  btn_encourage\n  btn_store\n  label_soulCoin  \"50\"\n", run.Screen);
+        }
+    }
+}
