@@ -100,7 +100,8 @@ namespace FensaVel.Guider
         public override void InitNewHeroData()
         {
             UnlockedModuleList.Clear();
-            FinishedGuiderList.Clear();
+            // A hero that starts anew on this device may still have finished guides saved here.
+            FinishedGuiderList = Singleton<LocalSaveDataManager>.Instance.LoadHeroDataList<int>("_Guider") ?? new List<int>();
             RefreshUnlockedModules();
         }
 

@@ -502,6 +502,30 @@ namespace IxdeZo.Data
             LocalSaveDataManager.Instance.SaveHeroData("_ForgeCost", costs);
         }
 
+        /// <summary>
+        /// Adds the skill to the hero's skills, unless the hero has it already.
+        /// </summary>
+        public void GainSkill(SkillInfo skill)
+        {
+            if (!SkillList.Exists(t => t.Id == skill.Id))
+            {
+                SkillList.Add(skill);
+            }
+        }
+
+        /// <summary>
+        /// Puts the hero's own copy of the skill in the slot, saves the skills and casts "EquipSkill"
+        /// on "Data".
+        /// </summary>
+        public void EquipSkill(int slot, SkillInfo skill)
+        {
+            SkillSlotInfo[slot] = SkillList.Find(t => t.Id == skill.Id) ?? skill;
+            List<SkillSaveData> skills;
+            List<SkillSlotSaveData> slots;
+            SaveSkillData(out skills, out slots);
+            Singleton<MessageManager>.Instance.CastEvent("Data", "EquipSkill");
+        }
+
         public void SaveSkillData(out List<SkillSaveData> skills, out List<SkillSlotSaveData> slots)
         {
             skills = SkillList.ConvertAll(t => new SkillSaveData { Id = t.Id, CurrentLevel = t.CurrentLevel });

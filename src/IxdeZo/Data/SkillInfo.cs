@@ -23,6 +23,11 @@ namespace IxdeZo.Data
         }
 
         /// <summary>It sits in one of the current hero's skill slots.</summary>
+        public SkillInfo GetCopy()
+        {
+            return (SkillInfo)MemberwiseClone();
+        }
+
         public bool IsSelect
         {
             get { return User.Me.CurHero.SkillSlotInfo.ContainsValue(this); }
