@@ -37,4 +37,12 @@ public static class MessageHelper
     {
         MMUIManager.Instance.OpenWindow("NormalMessagePopup", MMUIHelper.Hash("content", content, "action_yes", yesAction));
     }
+
+    /// <summary>
+    /// Says that today's purchases of that kind are used up.
+    /// </summary>
+    public static void ShowTimesUsedUpMessage(IxdeZo.Data.PurchaseTimesType type)
+    {
+        ShowShortMessage(IxdeZo.LocalizationHelper.FormatString("TimesUsedUp_" + type));
+    }
 }

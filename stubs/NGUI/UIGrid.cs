@@ -5,6 +5,12 @@ public class UIGrid : MonoBehaviour
 {
     public float cellWidth = 200f;
 
+    /// <summary>Lays the children out again at the next frame.</summary>
+    public void Reposition()
+    {
+        enabled = true;
+    }
+
     private void Update()
     {
         int index = 0;

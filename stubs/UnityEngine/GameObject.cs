@@ -75,6 +75,7 @@ namespace UnityEngine
                 .SelectMany(g => g.GetComponents<T>()).ToArray();
         }
 
+        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -121,6 +122,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
+        public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
     }
 
     /// <summary>A box collider: only its size (no physics runs).</summary>

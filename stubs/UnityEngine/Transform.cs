@@ -49,6 +49,8 @@ namespace UnityEngine
             return cur;
         }
         public Transform FindChild(string n) { return Find(n); }
+        public int childCount { get { return children.Count; } }
+        public Transform GetChild(int index) { return children[index]; }
 
         public Vector3 position
         {

@@ -45,14 +45,20 @@ namespace FensaVel.Helper
             }
         }
 
-        public static TimeCounter NewCounter(CounterTypeEnum type)
+        /// <summary>The count now (for a down counter, the seconds left).</summary>
+        public float CurValue
+        {
+            get { return value; }
+        }
+
+        public static TimeCounter NewCounter(CounterTypeEnum type, string name = null)
         {
             TimeCounter counter = new TimeCounter();
             counter.counterType = type;
             return counter;
         }
 
-        public void SetValue(float startValue)
+        public void SetValue(float startValue, bool isStart = false)
         {
             value = startValue;
         }
@@ -71,7 +77,7 @@ namespace FensaVel.Helper
             eventList.Add(new CounterEvent { Time = time, Action = action, StopCounter = stopCounter });
         }
 
-        public void Start()
+        public void Start(bool isRestart = false)
         {
             if (driver == null)
             {

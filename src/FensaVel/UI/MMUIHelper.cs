@@ -97,5 +97,11 @@ namespace FensaVel.UI
                 Object.Destroy(child.gameObject);
             }
         }
+
+        /// <summary>Seconds as minutes and seconds, "mm:ss".</summary>
+        public static string GetRecoverString(int seconds)
+        {
+            return string.Format("{0:D2}:{1:D2}", seconds / 60, seconds % 60);
+        }
     }
 }

@@ -16,6 +16,18 @@ namespace IxdeZo.Data
         public string HeroUUID;
         public string UserHeroName;
         public HeroType HeroType;
+
+        /// <summary>The class's number (Knight 1 ... Mage 4).</summary>
+        public int ID
+        {
+            get { return (int)HeroType; }
+        }
+
+        /// <summary>The hero's totems.</summary>
+        public List<TotemInfo> MyTotemInfo
+        {
+            get { return Singleton<TotemManager>.Instance.TotemList; }
+        }
         public int CurLevel;
         public float CurExp;
         public float Gold;

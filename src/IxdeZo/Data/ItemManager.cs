@@ -18,6 +18,11 @@ namespace IxdeZo.Data
             }
         }
 
+        public ItemInfo GetItemInfoByID(int id)
+        {
+            return AllItemDic[id];
+        }
+
         /// <summary>
         /// How many items of that ID the current hero has.
         /// </summary>

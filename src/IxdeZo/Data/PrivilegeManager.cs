@@ -14,6 +14,12 @@ namespace IxdeZo.Data
         /// </summary>
         public int UserPrivilege;
 
+        /// <summary>The PrivilegeData row of the hero's privilege level.</summary>
+        public PrivilegeData Privilege
+        {
+            get { return MonoSingleton<LocalData>.Instance.PrivilegeDataList.Find(t => t.ID == UserPrivilege); }
+        }
+
         /// <summary>
         /// Applies the server's reply to a "vipValue" request, which carries the new VIP value.
         /// </summary>

@@ -157,6 +157,11 @@ namespace IxdeZo.Data
             ShowCommonRewardPopup(new List<CommonRewardData> { reward });
         }
 
+        public static void ShowCommonRewardPopup(CommonRewardData[] rewards)
+        {
+            ShowCommonRewardPopup(new List<CommonRewardData>(rewards));
+        }
+
         /// <summary>
         /// Queues the "CommonRewardPopup" window with the rewards ("RewardList"), after delay
         /// seconds; when showTime is above 0 the window is closed that many seconds after it is

@@ -9,6 +9,7 @@ namespace IxdeZo.Data
     public class TotemInfo
     {
         public int CurLevel;
+        public AdvGridType GridType;
         public List<PetInfo> InsidePetList = new List<PetInfo>();
 
         /// <summary>

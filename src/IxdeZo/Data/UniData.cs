@@ -19,6 +19,8 @@ namespace IxdeZo.Data
         /// The highest stage a hero must have cleared to join the guild battle.
         /// </summary>
         public int GuildBattleNeedMaxStage;
+
+        /// <summary>
         /// The most friends that a hero may have.
         /// </summary>
         public int FriendLimit;
@@ -32,5 +34,16 @@ namespace IxdeZo.Data
         /// The friend coins that one friend's gift brings.
         /// </summary>
         public int SendFriendCoinNumOnce;
+
+        /// <summary>
+        /// The adventure: the most throws held, the seconds that one throw takes to come back, the
+        /// diamonds of a special throw, of a won event bought (or a missed one played) and of a
+        /// diamond grid.
+        /// </summary>
+        public int MaxThrowTime;
+        public int ThrowRecoverSeconds;
+        public int SpecialThrowPrice;
+        public int AdvAutuWinPrice;
+        public int AdvDiamondNum;
     }
 }

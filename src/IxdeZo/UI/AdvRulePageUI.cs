@@ -1,3 +1,4 @@
+using FensaVel.UI;
 using UnityEngine;
 using XLua;
 

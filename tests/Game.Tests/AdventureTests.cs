@@ -1,0 +1,143 @@
+using IxdeZo;
+using IxdeZo.Data;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("game")]
+    public class AdventureTests : System.IDisposable
+    {
+        private readonly GameFixture _game;
+        private readonly int _diamond;
+
+        public AdventureTests(GameFixture game)
+        {
+            _game = game;
+            _diamond = User.Me.CurHero.Diamond;
+            FensaVel.UI.MMUIManager.Instance.OpenWindow("CastleWindow");
+            AdventureManager.Instance.InitNewHeroData();
+            User.Me.CurHero.Diamond = 1000;
+            _game.Command("click btn_adventure");
+        }
+
+        public void Dispose()
+        {
+            // The shared hero's diamonds are read by other tests.
+            User.Me.CurHero.Diamond = _diamond;
+        }
+
+        [Fact]
+        public void TheSpecialDiceWalksToAFightAQuestionAndAMerchantAndEachPaysItsReward()
+        {
+            _game.Command("click btn_speDice");
+            _game.Command("click Special/dice2");
+            _game.Command("wait 3");
+            // Grid 3 is a fight: the throw is spent, the dice paid, the event waits in its popup.
+            Assert.Equal(3, AdventureManager.Instance.CurGridId);
+            Assert.Equal(9, AdventureManager.Instance.LeftThrowTime);
+            Assert.Equal(970, User.Me.CurHero.Diamond);
+            Assert.Contains("btn_fight", _game.Command("show AdvFightPopup"));
+            float gold = User.Me.CurHero.Gold;
+            _game.Command("click btn_autoWin");
+            _game.Command("wait 2.5");
+            // The bought win pays the win table (gold or diamonds) and ends the event.
+            Assert.True(User.Me.CurHero.Gold > gold || User.Me.CurHero.Diamond > 950);
+            Assert.Empty(AdventureManager.Instance.CachedEventList);
+            Assert.DoesNotContain("btn_fight", _game.Command("show AdvFightPopup"));
+
+            _game.Command("click btn_speDice");
+            _game.Command("click Special/dice1");
+            _game.Command("wait 2.5");
+            Assert.Contains("label_question  \"Which way does the sun rise?\"", _game.Command("show QuestionPopup"));
+            gold = User.Me.CurHero.Gold;
+            // A wrong answer pays the lose table (100 gold; the hub's stage fight may pay more).
+            _game.Command("click ans_b");
+            Assert.Contains("ans_wrong", _game.Command("show QuestionPopup"));
+            _game.Command("wait 2");
+            Assert.True(User.Me.CurHero.Gold >= gold + 100);
+            Assert.DoesNotContain("label_question", _game.Command("show QuestionPopup"));
+
+            _game.Command("click btn_speDice");
+            _game.Command("click Special/dice1");
+            _game.Command("wait 2.5");
+            _game.Command("click btn_rob");
+            Assert.Equal(5, AdventureManager.Instance.CurGridId);
+            Assert.Empty(AdventureManager.Instance.CachedEventList);
+        }
+
+        [Fact]
+        public void SingleAndTenThrowsWalkTheirDiceAndTheTenRewardPopupListsTheEvents()
+        {
+            _game.Command("click btn_diceOnce");
+            _game.Command("wait 2");
+            int dice = AdventureManager.Instance.CachedSingleResult.DiceNum;
+            Assert.Equal(1 + dice, AdventureManager.Instance.CurGridId);
+            _game.Command("click walkingMask/jump");
+            FensaVel.UI.MMUIManager.Instance.CloseWindow("AdvFightPopup");
+            FensaVel.UI.MMUIManager.Instance.CloseWindow("QuestionPopup");
+            FensaVel.UI.MMUIManager.Instance.CloseWindow("AdvBusinessPopup");
+            int events = AdventureManager.Instance.CachedEventList.Count;
+
+            // With an event waiting, a throw asks first; the event left behind then costs diamonds.
+            if (events > 0)
+            {
+                _game.Command("click btn_diceTence");
+                _game.Command("click btn_yes");
+            }
+            else
+            {
+                _game.Command("click btn_diceTence");
+            }
+            _game.Command("wait 3");
+            Assert.Equal(10 - 1 - AdventureManager.Instance.CachedTenResultList.Count, AdventureManager.Instance.LeftThrowTime);
+            int walked = 0;
+            foreach (ThrowResult result in AdventureManager.Instance.CachedTenResultList)
+            {
+                walked += result.DiceNum;
+            }
+            Assert.Equal(1 + dice + walked, AdventureManager.Instance.CurGridId);
+            _game.Command("click walkingMask/jump");
+            string popup = _game.Command("show AdvTenRewardPopup");
+            Assert.Contains("btn_close", popup);
+            Assert.Equal(AdventureManager.Instance.CachedEventList.Count > 0, popup.Contains("event1"));
+            // The day's tenth throw brings a dragon ball.
+            Assert.Equal(1, AdventureManager.Instance.DragonBallNum);
+        }
+
+        [Fact]
+        public void WithNoThrowsLeftTheDiceAreBoughtBackAndAShortPurseIsRefused()
+        {
+            AdventureManager.Instance.LeftThrowTime = 0;
+            User.Me.CurHero.Diamond = 10;
+            _game.Command("click btn_diceOnce");
+            _game.Command("click NormalPurchasePopup/btn_purchase");
+            Assert.Contains("LOCAL_TEXT_CS_437", _game.Command("show ShortPopUpWindow"));
+            Assert.Equal(0, AdventureManager.Instance.LeftThrowTime);
+
+            User.Me.CurHero.Diamond = 100;
+            _game.Command("click NormalPurchasePopup/btn_purchase");
+            Assert.Equal(10, AdventureManager.Instance.LeftThrowTime);
+            Assert.Equal(50, User.Me.CurHero.Diamond);
+            Assert.Contains("label_times  \"10/10\"", _game.Command("show AdventureWindow/label_times"));
+        }
+
+        [Fact]
+        public void SevenDragonBallsMakeAWishAndTheRulePageOpensAndCloses()
+        {
+            _game.Command("click rightBall");
+            Assert.Contains("LOCAL_TEXT_CS_482", _game.Command("show ShortPopUpWindow"));
+            AdventureManager.Instance.DragonBallNum = 7;
+            float gold = User.Me.CurHero.Gold;
+            _game.Command("click rightBall");
+            _game.Command("click wish_gold");
+            _game.Command("wait 0.5");
+            Assert.True(User.Me.CurHero.Gold >= gold + 500);
+            Assert.Equal(0, AdventureManager.Instance.DragonBallNum);
+
+            _game.Command("click btn_rule");
+            Assert.Contains("btn_confirm", _game.Command("show AdventureWindow/rulePage"));
+            _game.Command("click rulePage/btn_confirm");
+            Assert.DoesNotContain("btn_confirm", _game.Command("show AdventureWindow/rulePage"));
+        }
+    }
+}
