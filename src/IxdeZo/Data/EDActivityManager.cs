@@ -174,11 +174,43 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// Sends "changeCode" with the code to exchange for its rewards.
+        /// </summary>
+        public void SendChangeCode(string code)
+        {
+            JsonData jd = new JsonData();
+            jd["HeroUUID"] = User.Me.CurHero.HeroUUID;
+            jd["Code"] = code;
+            MonoSingleton<ServerManager>.Instance.Send("changeCode", jd, "changeCode");
+        }
+
+        /// <summary>
+        /// A successful "changeCode" reply carries "rewardList" (saved rewards), which go to the
+        /// hero and are shown; a failed one carries "error".
+        /// </summary>
+        private void HandleChangeCode(JsonData data)
+        {
+            if (!bool.Parse(data["isSuccess"].ToString()))
+            {
+                MessageHelper.ShowShortMessage(data["error"].ToString());
+                return;
+            }
+            List<CommonRewardData> rewardList = JsonHelper.JsonToClasses<CommonRewardSaveData>(data["rewardList"].ToJson()).ConvertAll(t => new CommonRewardData(t));
+            RewardHelper.GetReward(rewardList, RewardSourceType.Other);
+            RewardHelper.ShowCommonRewardPopup(rewardList);
+        }
+
+        /// <summary>
         /// A granted reward's reply names the step ("Model", "DetailId"); the hero gets that step's
         /// rewards. A refused one carries "error".
         /// </summary>
         private void OnServerMessage(string eventName, JsonData data)
         {
+            if (eventName == "changeCode")
+            {
+                HandleChangeCode(data);
+                return;
+            }
             if (eventName == "getPrivilegeGift")
             {
                 HandlePrivilegeGift(data);

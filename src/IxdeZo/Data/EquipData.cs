@@ -11,6 +11,10 @@ namespace IxdeZo.Data
         public int QualityLevel;
         public string EquipPosition;
         public string MatchedHeroType;
+        /// <summary>
+        /// The number of jewel sockets.
+        /// </summary>
+        public int JewelNum;
         public float HP;
         public float PhyAttack;
         public float MagAttack;

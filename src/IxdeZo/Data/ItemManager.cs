@@ -19,6 +19,18 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// A new hero counts every kind of item, none of each.
+        /// </summary>
+        [SingletonData("NewHeroData")]
+        public override void InitNewHeroData()
+        {
+            foreach (ItemInfo item in AllItemDic.Values)
+            {
+                User.Me.CurHero.ItemInfoList[item] = 0;
+            }
+        }
+
+        /// <summary>
         /// How many items of that ID the current hero has.
         /// </summary>
         public int GetItemNumById(int id)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using LitJson;
 
 namespace IxdeZo.Data
@@ -67,6 +68,14 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// A mail of the mailbox is not received yet.
+        /// </summary>
+        public bool hasNewMail
+        {
+            get { return MailBoxManager.Instance.CurrentMailDataList.Exists(t => !t.IsReceived); }
+        }
+
+        /// <summary>
         /// The hero has a pet that is summoned and waits for a slot.
         /// </summary>
         public bool HasAvailablePet
@@ -96,6 +105,14 @@ namespace IxdeZo.Data
                 return EDActivityManager.Instance.CheckActivityModel(ActivityModel.每周福利)
                     && WeeklyActivityManager.Instance.AllWeeklyTaskInfo.Exists(t => t.IsCompleted && !t.IsReceived);
             }
+        }
+
+        /// <summary>
+        /// The hero holds a jewel box to open.
+        /// </summary>
+        public bool HasAvailableJewelBag
+        {
+            get { return User.Me.CurHero.ItemInfoList.Any(t => t.Key.IsJewelBox && t.Value > 0); }
         }
 
         /// <summary>
@@ -153,6 +170,10 @@ namespace IxdeZo.Data
             if (key == "GetChestReward")
             {
                 RaiseNewLogicEvent("NewBigMapChest");
+            }
+            if (key == "RecieveAMail" || key == "ZeroMail")
+            {
+                RaiseNewLogicEvent("NewMail");
             }
         }
 

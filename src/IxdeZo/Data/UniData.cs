@@ -19,6 +19,8 @@ namespace IxdeZo.Data
         /// The highest stage a hero must have cleared to join the guild battle.
         /// </summary>
         public int GuildBattleNeedMaxStage;
+
+        /// <summary>
         /// The most friends that a hero may have.
         /// </summary>
         public int FriendLimit;
@@ -32,5 +34,24 @@ namespace IxdeZo.Data
         /// The friend coins that one friend's gift brings.
         /// </summary>
         public int SendFriendCoinNumOnce;
+
+        /// <summary>
+        /// Whether the settings offer logging out.
+        /// </summary>
+        public bool IsLogoutOpen;
+
+        /// <summary>
+        /// The red packs: the diamonds each size hands out, into how many shares, and the VIP
+        /// level that sending it needs.
+        /// </summary>
+        public int RedPack_S_TotalDiamond;
+        public int RedPack_S_TotalNum;
+        public int RedPack_S_NeedVIPLevel;
+        public int RedPack_M_TotalDiamond;
+        public int RedPack_M_TotalNum;
+        public int RedPack_M_NeedVIPLevel;
+        public int RedPack_L_TotalDiamond;
+        public int RedPack_L_TotalNum;
+        public int RedPack_L_NeedVIPLevel;
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using IxdeZo.Data;
 using IxdeZo.DataInterface;
 using IxdeZo.Role;
@@ -27,7 +28,8 @@ namespace IxdeZo.Skill
                 Armour = 2f * hero.CurLevel,
                 Crit = hero.UserAttri.Luck,
             };
-            foreach (EquipInfo equip in hero.EquipedList.Values)
+            // An empty position holds null.
+            foreach (EquipInfo equip in hero.EquipedList.Values.Where(e => e != null))
             {
                 SLAttribute attribute = equip.FinalAttribute;
                 data.MaxHP += attribute.HP;

@@ -296,8 +296,14 @@ namespace IxdeZo.UI
 
             // The big map has its own handler, so it is not matched by name in ContentBtnClick.
             UIEventListener.Get(btn_bigMap).onClick = OpenBigMap;
+
+            // No window of the game opens the settings or the red pack's sending; the hub does.
+            UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_settings").gameObject).onClick = btn => MMUIManager.Instance.OpenWindow("SettingPopup");
+            UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_redPack").gameObject).onClick = btn => MMUIManager.Instance.OpenWindow("RedPackSendPopup");
             // The pet window's start: no line of the game opens it by name.
             UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_pet").gameObject).onClick = delegate { MMUIManager.Instance.OpenWindow("PetWindow"); };
+            // The bag's start (no hub button of the game opens it).
+            UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_bag").gameObject).onClick = go => MMUIManager.Instance.OpenWindow("BagWindow");
         }
 
 
