@@ -16,6 +16,7 @@ public static class IxviVexDataLog
         HappySevenReward,
         MonthCardReward,
         UltraCardReward,
+        MailReceive,
         StageReward,
     }
 
@@ -45,6 +46,12 @@ public static class IxviVexDataLog
         GuildSend,
     }
 
+    public enum MoneyType
+    {
+        Melten,
+        Diamond,
+    }
+
     /// <summary>
     /// What gold or diamonds were spent on.
     /// </summary>
@@ -52,6 +59,13 @@ public static class IxviVexDataLog
     {
         Other,
         GuildStorePurchase,
+        MakeEquip,
+        BuyItem,
+    }
+
+    public static void LogConsumeMoney(MoneyType type, int count, int left, ConsumeChangeType change, string detail)
+    {
+        Debug.Log("IxviVex LogConsumeMoney: " + type + ", " + count + ", " + left + ", " + change + ", " + detail);
     }
 
     public static void LogLoginOff(int type, int value)

@@ -76,6 +76,7 @@ namespace UnityEngine
         }
 
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
+
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -125,8 +126,8 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
     }
 
-    /// <summary>A box collider: only its size (no physics runs).</summary>
-    public class BoxCollider : Component
+    /// <summary>A box collider: only its size and whether it is enabled (no physics runs).</summary>
+    public class BoxCollider : Behaviour
     {
         public Vector3 size;
     }
@@ -145,6 +146,11 @@ namespace UnityEngine
                 if (gameObject != null && gameObject.activeInHierarchy && Engine.IsAwake(this))
                     Engine.Call(this, value ? "OnEnable" : "OnDisable", null);
             }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return _enabled && gameObject != null && gameObject.activeInHierarchy; }
         }
     }
 }

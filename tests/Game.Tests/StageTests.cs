@@ -64,7 +64,7 @@ namespace Game.Tests
             int diamond = hero.Diamond;
             _game.Command("click btn_chest/clickArea");
             var chest = _game.Command("show StageChestDetailPopup");
-            Assert.True(chest.Contains("label_name  \"Metal x5\""), chest);
+            Assert.True(chest.Contains("label_name  \"Refine stone x5\""), chest);
             _game.Command("click StageChestDetailPopup/btn_get");
             Assert.Equal(diamond + 50, hero.Diamond);
             Assert.Contains(1, hero.StageChestGetList);
@@ -205,7 +205,7 @@ namespace Game.Tests
             Assert.True(cleared);
             Assert.Equal(0f, (float)WorldBossManager.Instance.LastFightDamageCount);
             Assert.Matches("recv worldBossFightDamageData \\{\"myUUID\":\"hero-aldren\",\"damage\":\"[1-9][0-9.]*\",\"bossID\":\"1\"\\}", _game.Log);
-            Assert.False(StageShell.Instance.FightAnyBoss);
+            Assert.NotEqual(EStageState.ChallengeWorldBoss, StageStateManager.Instance.CurStageState);
         }
     }
 }

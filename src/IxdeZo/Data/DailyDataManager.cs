@@ -4,9 +4,10 @@ using LitJson;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The hero's daily counters (PvP tries left, black-store, guild task and guild store
-    /// refreshes bought, friend coins that may still be sent and taken). They go back to the day's
-    /// start values when the server says a new day has begun, and are saved locally on every change.
+    /// The hero's daily counters (PvP tries and stage sweeps left, black-store, guild task, guild
+    /// store, smithy, stage sweep and fast fight purchases, friend coins that may still be sent and taken).
+    /// They go back to the day's start values when the server says a new day has begun, and are
+    /// saved locally on every change.
     /// </summary>
     public class DailyDataManager : Singleton<DailyDataManager>
     {
@@ -14,9 +15,17 @@ namespace IxdeZo.Data
 
         private int _blackStoreTimesNum;
 
+        private int _leftStageRushTime;
+
+        private int _stageRushBuyTimeNum;
+
+        private int _fastFightTimeNum;
+
         private int _guildTaskRefreshTimes;
 
         private int _guildStoreRefreshTime;
+
+        private int _buildTimeNum;
         private int _leftFriCoinSendTime;
 
         private int _leftFriCoinReceiveTime;
@@ -40,12 +49,6 @@ namespace IxdeZo.Data
                 Save();
             }
         }
-
-        private int _leftStageRushTime;
-
-        private int _stageRushBuyTimeNum;
-
-        private int _fastFightTimeNum;
 
         /// <summary>
         /// The stage sweeps left today; the daily refresh sets them from the DailyCommonData table.
@@ -101,6 +104,27 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// The smithy's offers rerolled today.
+        /// </summary>
+        public int BuildTime_Num
+        {
+            get { return _buildTimeNum; }
+            set
+            {
+                _buildTimeNum = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// The rerolls left today: the hero's privilege row's BuildTime less those made.
+        /// </summary>
+        public int LeftBuildTime
+        {
+            get { return GetMaxTimes(PurchaseTimesType.Build) - _buildTimeNum; }
+        }
+
+        /// <summary>
         /// The stage sweeps bought today.
         /// </summary>
         public int StageRushBuyTime_Num
@@ -133,10 +157,14 @@ namespace IxdeZo.Data
 
         /// <summary>
         /// How many purchases of that type the hero's privilege (VIP) level allows a day: the
-        /// PrivilegeData row of that level; none without a row.
+        /// PrivilegeData row of that level; none without a row. The guild's refreshes have no limit.
         /// </summary>
         public int GetMaxTimes(PurchaseTimesType type)
         {
+            if (type == PurchaseTimesType.GuildTask || type == PurchaseTimesType.GuildStore)
+            {
+                return int.MaxValue;
+            }
             PrivilegeData row = MonoSingleton<LocalData>.Instance.PrivilegeDataList.Find(t => t.ID == Singleton<PrivilegeManager>.Instance.UserPrivilege);
             if (row == null)
             {
@@ -148,6 +176,8 @@ namespace IxdeZo.Data
                     return row.StageRushBuyTime;
                 case PurchaseTimesType.FastFight:
                     return row.FastFightTime;
+                case PurchaseTimesType.Build:
+                    return row.BuildTime;
                 default:
                     return row.BlackStoreRefreshTime;
             }
@@ -161,6 +191,12 @@ namespace IxdeZo.Data
                     return _stageRushBuyTimeNum;
                 case PurchaseTimesType.FastFight:
                     return _fastFightTimeNum;
+                case PurchaseTimesType.GuildTask:
+                    return _guildTaskRefreshTimes;
+                case PurchaseTimesType.GuildStore:
+                    return _guildStoreRefreshTime;
+                case PurchaseTimesType.Build:
+                    return _buildTimeNum;
                 default:
                     return _blackStoreTimesNum;
             }
@@ -168,41 +204,29 @@ namespace IxdeZo.Data
 
         /// <summary>
         /// Pays the next purchase of that type when the day's limit allows one and the hero has its
-        /// diamonds; false, and nothing paid, otherwise. The caller counts the purchase. A guild store or
-        /// guild task refresh is paid and counted here; with too few diamonds it says so and refuses.
+        /// diamonds (too few: it says so); false, and nothing paid, otherwise. It counts the guild's
+        /// refreshes; the callers of the other types count theirs.
         /// </summary>
         public bool IsRefreshTimeAvailable(PurchaseTimesType type)
         {
-            if (type == PurchaseTimesType.GuildStore || type == PurchaseTimesType.GuildTask)
-            {
-                int times = type == PurchaseTimesType.GuildStore ? _guildStoreRefreshTime : _guildTaskRefreshTimes;
-                int refreshPrice = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, times);
-                if (!RewardHelper.IsCostAvailable(UsedItemType.Diamond, refreshPrice, LocalizationHelper.FormatString("LOCAL_TEXT_CS_600"), IxviVexDataLog.ConsumeChangeType.Other))
-                {
-                    return false;
-                }
-                if (type == PurchaseTimesType.GuildStore)
-                {
-                    GuildStoreRefreshTime += 1;
-                }
-                else
-                {
-                    GuildTaskRefreshTimes += 1;
-                }
-                return true;
-            }
             int bought = GetBoughtTimes(type);
             if (bought >= GetMaxTimes(type))
             {
                 return false;
             }
             int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, bought);
-            if (User.Me.CurHero.Diamond < price)
+            if (!RewardHelper.IsCostAvailable(UsedItemType.Diamond, price, LocalizationHelper.FormatString("LOCAL_TEXT_CS_600"), IxviVexDataLog.ConsumeChangeType.Other))
             {
                 return false;
             }
-            User.Me.CurHero.Diamond -= price;
-            User.Me.CurHero.SaveCommonData();
+            if (type == PurchaseTimesType.GuildStore)
+            {
+                GuildStoreRefreshTime += 1;
+            }
+            else if (type == PurchaseTimesType.GuildTask)
+            {
+                GuildTaskRefreshTimes += 1;
+            }
             return true;
         }
 
@@ -254,13 +278,14 @@ namespace IxdeZo.Data
             {
                 _leftPvpRushTime = data.LeftPvpRushTime;
                 _blackStoreTimesNum = data.BlackStoreTimes_Num;
-                _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
-                _guildStoreRefreshTime = data.GuildStoreRefreshTime;
-                _leftFriCoinSendTime = data.LeftFriCoinSendTime;
-                _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
                 _leftStageRushTime = data.LeftStageRushTime;
                 _stageRushBuyTimeNum = data.StageRushBuyTime_Num;
                 _fastFightTimeNum = data.FastFightTime_Num;
+                _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
+                _guildStoreRefreshTime = data.GuildStoreRefreshTime;
+                _buildTimeNum = data.BuildTime_Num;
+                _leftFriCoinSendTime = data.LeftFriCoinSendTime;
+                _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
             }
         }
 
@@ -275,11 +300,12 @@ namespace IxdeZo.Data
             _leftFriCoinSendTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].FriCoinSendTime;
             _leftFriCoinReceiveTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].FriCoinReceiveTime;
             _blackStoreTimesNum = 0;
-            _guildTaskRefreshTimes = 0;
-            _guildStoreRefreshTime = 0;
             _leftStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftStageRushTime;
             _stageRushBuyTimeNum = 0;
             _fastFightTimeNum = 0;
+            _guildTaskRefreshTimes = 0;
+            _guildStoreRefreshTime = 0;
+            _buildTimeNum = 0;
             Save();
         }
 
@@ -288,13 +314,14 @@ namespace IxdeZo.Data
             DailyCommonSaveData data = new DailyCommonSaveData();
             data.LeftPvpRushTime = _leftPvpRushTime;
             data.BlackStoreTimes_Num = _blackStoreTimesNum;
-            data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
-            data.GuildStoreRefreshTime = _guildStoreRefreshTime;
-            data.LeftFriCoinSendTime = _leftFriCoinSendTime;
-            data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
             data.LeftStageRushTime = _leftStageRushTime;
             data.StageRushBuyTime_Num = _stageRushBuyTimeNum;
             data.FastFightTime_Num = _fastFightTimeNum;
+            data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
+            data.GuildStoreRefreshTime = _guildStoreRefreshTime;
+            data.BuildTime_Num = _buildTimeNum;
+            data.LeftFriCoinSendTime = _leftFriCoinSendTime;
+            data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }

@@ -496,6 +496,18 @@ namespace IxdeZo.Data
             this.InitMakeEquipData();
         }
 
+        /// <summary>
+        /// A new hero gets the smithy's three offers.
+        /// </summary>
+        [SingletonData("NewHeroData")]
+        public override void InitNewHeroData()
+        {
+            for (int posId = 1; posId <= 3; posId++)
+            {
+                this.CreateEquipToMake(posId);
+            }
+        }
+
         private void InitAllEquip()
         {
             DelegateBridge __gen_delegate = __Hotfix0_InitAllEquip;

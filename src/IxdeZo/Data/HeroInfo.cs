@@ -29,10 +29,11 @@ namespace IxdeZo.Data
             get { return Singleton<TotemManager>.Instance.TotemList; }
         }
         public int CurLevel;
+        public int RoleLevel { get { return CurLevel; } }
         public float CurExp;
         public float Gold;
         private int diamond;
-        public int MeltValue;
+        private int meltValue;
         public int CurrentHonour;
         public int TotalHonour;
         public int FriendCoin;
@@ -55,7 +56,14 @@ namespace IxdeZo.Data
         public FLAttribute UserAttri = new FLAttribute();
 
         public List<EquipInfo> BagEquipList = new List<EquipInfo>();
+        /// <summary>
+        /// The worn equipment: every position, null where nothing is worn.
+        /// </summary>
         public Dictionary<EquipPos, EquipInfo> EquipedList = new Dictionary<EquipPos, EquipInfo>();
+        /// <summary>
+        /// The refining of every equipment position.
+        /// </summary>
+        public Dictionary<EquipPos, RefineInfo> PosRefineData = new Dictionary<EquipPos, RefineInfo>();
         /// <summary>
         /// The smithy's offers and their melt costs, keyed by the offer's slot.
         /// </summary>
@@ -99,13 +107,20 @@ namespace IxdeZo.Data
             CurExp = ReadOptional(data, "CurExp");
             Gold = ReadOptional(data, "Gold");
             diamond = (int)ReadOptional(data, "Diamond");
-            MeltValue = (int)ReadOptional(data, "MeltValue");
+            meltValue = (int)ReadOptional(data, "MeltValue");
             CurrentHonour = (int)ReadOptional(data, "CurrentHonour");
             TotalHonour = (int)ReadOptional(data, "TotalHonour");
             FriendCoin = (int)ReadOptional(data, "FriendCoin");
             BagCapacity = (int)ReadOptional(data, "BagCapacity");
             CurMaxStage = (int)ReadOptional(data, "CurMaxStage");
             LeftAttribute = (int)ReadOptional(data, "LeftAttribute");
+            foreach (EquipPos pos in Enum.GetValues(typeof(EquipPos)))
+            {
+                EquipedList.Add(pos, null);
+                RefineInfo refine = new RefineInfo();
+                refine.EquipPosition = pos;
+                PosRefineData.Add(pos, refine);
+            }
         }
 
         /// <summary>
@@ -120,7 +135,7 @@ namespace IxdeZo.Data
             CurExp = hero.CurExp;
             Gold = hero.Gold;
             diamond = hero.diamond;
-            MeltValue = hero.MeltValue;
+            meltValue = hero.meltValue;
             CurrentHonour = hero.CurrentHonour;
             TotalHonour = hero.TotalHonour;
             FriendCoin = hero.FriendCoin;
@@ -134,6 +149,7 @@ namespace IxdeZo.Data
             UserAttri = hero.UserAttri.Multiply(1f);
             BagEquipList = new List<EquipInfo>(hero.BagEquipList);
             EquipedList = new Dictionary<EquipPos, EquipInfo>(hero.EquipedList);
+            PosRefineData = new Dictionary<EquipPos, RefineInfo>(hero.PosRefineData);
             MakeEquipList = new Dictionary<int, EquipInfo>(hero.MakeEquipList);
             MakeEquipMeltCost = new Dictionary<int, int>(hero.MakeEquipMeltCost);
             ItemInfoList = new Dictionary<ItemInfo, int>(hero.ItemInfoList);
@@ -159,11 +175,6 @@ namespace IxdeZo.Data
             CurExp += exp;
         }
 
-        public bool IsBagFull
-        {
-            get { return BagEquipList.Count >= BagCapacity; }
-        }
-
         public HeroInfo GetCopy()
         {
             return new HeroInfo(this);
@@ -180,6 +191,21 @@ namespace IxdeZo.Data
                 int oldValue = diamond;
                 diamond = value;
                 Singleton<MessageManager>.Instance.CastEvent("Data", oldValue, value, "Diamond");
+            }
+        }
+
+        /// <summary>
+        /// What melting gave and making spends. Setting it casts "Melt" on "Data" with the old and
+        /// new values.
+        /// </summary>
+        public int MeltValue
+        {
+            get { return meltValue; }
+            set
+            {
+                int oldValue = meltValue;
+                meltValue = value;
+                Singleton<MessageManager>.Instance.CastEvent("Data", oldValue, value, "Melt");
             }
         }
 
@@ -209,6 +235,95 @@ namespace IxdeZo.Data
             {
                 SaveEquipData();
             }
+        }
+
+        /// <summary>
+        /// Wears the bag piece in its position; the piece worn there before goes back to the bag
+        /// and the position's sockets are made anew. Saves and casts "ChangeEquip" on "Data".
+        /// </summary>
+        public void WearEquip(EquipInfo equip)
+        {
+            EquipInfo old = EquipedList[equip.EquipPosition];
+            BagEquipList.Remove(equip);
+            if (old != null)
+            {
+                BagEquipList.Add(old);
+            }
+            equip.IsNew = false;
+            EquipedList[equip.EquipPosition] = equip;
+            Singleton<JewelManager>.Instance.ResetSockets(equip.EquipPosition, equip.JewelNum);
+            SaveEquipData();
+            Singleton<MessageManager>.Instance.CastEvent("Data", "ChangeEquip");
+        }
+
+        /// <summary>
+        /// Takes off the piece worn in the position into the bag (its jewels go to the jewel bag).
+        /// </summary>
+        public void GetOffEquip(EquipPos pos)
+        {
+            BagEquipList.Add(EquipedList[pos]);
+            EquipedList[pos] = null;
+            Singleton<JewelManager>.Instance.ResetSockets(pos, 0);
+            SaveEquipData();
+            Singleton<MessageManager>.Instance.CastEvent("Data", "ChangeEquip");
+        }
+
+        /// <summary>
+        /// Refines the position one level for its gold, saves and casts "Refine" on "Data".
+        /// </summary>
+        public void RefineLevelUp(EquipPos pos)
+        {
+            RefineInfo refine = PosRefineData[pos];
+            Gold -= Singleton<EquipRefineManager>.Instance.RefineGoldCostDic[refine.CurLevel];
+            refine.CurLevel += 1;
+            SaveRefineData();
+        }
+
+        /// <summary>
+        /// Raises the position's refine rank for its gold and items, saves and casts "Refine".
+        /// </summary>
+        public void RefineRankUp(EquipPos pos)
+        {
+            RefineInfo refine = PosRefineData[pos];
+            RefineRankUpInfo cost = Singleton<EquipRefineManager>.Instance.RefineRankUpDic[refine.CurRank + 1];
+            Gold -= cost.GoldCost;
+            foreach (KeyValuePair<ItemInfo, int> item in cost.ExtraCostList)
+            {
+                ItemInfoList[item.Key] -= item.Value;
+            }
+            refine.CurRank += 1;
+            string itemData;
+            SaveItemData(out itemData);
+            SaveRefineData();
+        }
+
+        private void SaveRefineData()
+        {
+            SaveCommonData();
+            Dictionary<string, List<int>> refines = new Dictionary<string, List<int>>();
+            foreach (RefineInfo refine in PosRefineData.Values)
+            {
+                refines.Add(refine.EquipPosition.ToString(), new List<int> { refine.CurLevel, refine.CurRank });
+            }
+            LocalSaveDataManager.Instance.SaveHeroData("_Refine", refines);
+            Singleton<MessageManager>.Instance.CastEvent("Data", "Refine");
+        }
+
+        public bool IsBagFull
+        {
+            get { return BagEquipList.Count >= BagCapacity; }
+        }
+
+        /// <summary>
+        /// Pays the diamonds for the capacity, adds ten to it, saves and casts "EnlargeBagCap" on
+        /// "Data".
+        /// </summary>
+        public void EnlargeBagCap()
+        {
+            Diamond -= Singleton<CommonData>.Instance.EnlargeBagCost[BagCapacity];
+            BagCapacity += 10;
+            SaveCommonData();
+            Singleton<MessageManager>.Instance.CastEvent("Data", "EnlargeBagCap");
         }
 
         /// <summary>
@@ -320,7 +435,10 @@ namespace IxdeZo.Data
             wear = new List<EquipSaveData>();
             foreach (EquipInfo equip in EquipedList.Values)
             {
-                wear.Add(equip.GetSaveData());
+                if (equip != null)
+                {
+                    wear.Add(equip.GetSaveData());
+                }
             }
             forge = new List<EquipSaveData>();
             List<int> slots = new List<int>(MakeEquipList.Keys);
@@ -406,7 +524,7 @@ namespace IxdeZo.Data
                 CurLevel = common.CurLevel;
                 CurExp = common.CurExp;
                 Gold = common.Gold;
-                MeltValue = common.MeltValue;
+                meltValue = common.MeltValue;
                 CurrentHonour = common.CurrentHonour;
                 TotalHonour = common.TotalHonour;
                 FriendCoin = common.FriendCoin;
@@ -424,6 +542,15 @@ namespace IxdeZo.Data
                 UserAttri.Luck = attri.Luck;
             }
             LoadEquipData(saves);
+            if (saves.ContainsKey("_Refine"))
+            {
+                foreach (KeyValuePair<string, List<int>> refine in saves.LoadHeroData<Dictionary<string, List<int>>>("_Refine"))
+                {
+                    RefineInfo info = PosRefineData[(EquipPos)Enum.Parse(typeof(EquipPos), refine.Key)];
+                    info.CurLevel = refine.Value[0];
+                    info.CurRank = refine.Value[1];
+                }
+            }
             LoadItemData(saves);
             LoadSkillData(saves);
             LoadGeniusData(saves);
@@ -439,11 +566,14 @@ namespace IxdeZo.Data
             if (saves.ContainsKey("_BagEquip"))
             {
                 BagEquipList = saves.LoadHeroDataList<EquipSaveData>("_BagEquip").ConvertAll(t => new EquipInfo(t, this));
-                EquipedList.Clear();
+                foreach (EquipPos pos in new List<EquipPos>(EquipedList.Keys))
+                {
+                    EquipedList[pos] = null;
+                }
                 foreach (EquipSaveData data in saves.LoadHeroDataList<EquipSaveData>("_WearEquip"))
                 {
                     EquipInfo equip = new EquipInfo(data, this);
-                    EquipedList.Add(equip.EquipPosition, equip);
+                    EquipedList[equip.EquipPosition] = equip;
                 }
                 MakeEquipList.Clear();
                 MakeEquipMeltCost.Clear();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace IxdeZo.Data
 {
@@ -13,6 +14,9 @@ namespace IxdeZo.Data
         public int Level;
         public JewelType ThisJewelType;
         public JewelEffectType JewelEffectlType;
+        public float Value;
+        public int Price;
+        public string Des;
 
         public JewelBaseInfo(JewelData data)
         {
@@ -21,12 +25,41 @@ namespace IxdeZo.Data
             Level = data.Level;
             ThisJewelType = (JewelType)Enum.Parse(typeof(JewelType), data.JewelType);
             JewelEffectlType = (JewelEffectType)Enum.Parse(typeof(JewelEffectType), data.JewelEffectType);
+            Value = data.Value;
+            Price = data.Price;
+            Des = data.Des;
         }
 
         /// <summary>The name as the player reads it: Name is its key in the localization tables.</summary>
         public string LocalName
         {
             get { return LocalizationHelper.FormatString(Name); }
+        }
+
+        public string LocalDes
+        {
+            get { return LocalizationHelper.FormatString(Des); }
+        }
+
+        /// <summary>
+        /// Descending by jewel type, then effect type, then level.
+        /// </summary>
+        public class JewelComparer : IComparer<JewelBaseInfo>
+        {
+            public int Compare(JewelBaseInfo a, JewelBaseInfo b)
+            {
+                int compare = -a.ThisJewelType.CompareTo(b.ThisJewelType);
+                if (compare != 0)
+                {
+                    return compare;
+                }
+                compare = -a.JewelEffectlType.CompareTo(b.JewelEffectlType);
+                if (compare != 0)
+                {
+                    return compare;
+                }
+                return -a.Level.CompareTo(b.Level);
+            }
         }
     }
 }

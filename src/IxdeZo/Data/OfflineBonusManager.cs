@@ -12,6 +12,11 @@ namespace IxdeZo.Data
     {
         public const int FastFightMinutes = 120;
 
+        /// <summary>
+        /// The bonus earned while away, kept until the player is shown it; null while there is none.
+        /// </summary>
+        public OfflineBonusInfo CachedOfflineBonus;
+
         public OfflineBonusInfo GetBonus(float totalMin)
         {
             StageInfo stage = Singleton<StageManager>.Instance.CurrentStage;

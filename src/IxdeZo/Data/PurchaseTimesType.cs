@@ -6,10 +6,11 @@ namespace IxdeZo.Data
     public enum PurchaseTimesType
     {
         BlackStore,
-        GuildTask,
-        GuildStore,
         Stage,
         FastFight,
+        Build,
+        GuildTask,
+        GuildStore,
         Adventure,
     }
 }

@@ -36,6 +36,25 @@ namespace IxdeZo.Data
         public int SendFriendCoinNumOnce;
 
         /// <summary>
+        /// Whether the settings offer logging out.
+        /// </summary>
+        public bool IsLogoutOpen;
+
+        /// <summary>
+        /// The red packs: the diamonds each size hands out, into how many shares, and the VIP
+        /// level that sending it needs.
+        /// </summary>
+        public int RedPack_S_TotalDiamond;
+        public int RedPack_S_TotalNum;
+        public int RedPack_S_NeedVIPLevel;
+        public int RedPack_M_TotalDiamond;
+        public int RedPack_M_TotalNum;
+        public int RedPack_M_NeedVIPLevel;
+        public int RedPack_L_TotalDiamond;
+        public int RedPack_L_TotalNum;
+        public int RedPack_L_NeedVIPLevel;
+
+        /// <summary>
         /// The adventure: the most throws held, the seconds that one throw takes to come back, the
         /// diamonds of a special throw, of a won event bought (or a missed one played) and of a
         /// diamond grid.

@@ -44,5 +44,13 @@ namespace IxdeZo.UI
         {
             return "headFrame_" + frameId;
         }
+
+        /// <summary>
+        /// The head sprite of the hero's class.
+        /// </summary>
+        public static string GetHeroHeadIconName(HeroInfo hero)
+        {
+            return GetHeroHeadIconName(hero.HeroType);
+        }
     }
 }
