@@ -205,7 +205,7 @@ namespace Game.Tests
             Assert.True(cleared);
             Assert.Equal(0f, (float)WorldBossManager.Instance.LastFightDamageCount);
             Assert.Matches("recv worldBossFightDamageData \\{\"myUUID\":\"hero-aldren\",\"damage\":\"[1-9][0-9.]*\",\"bossID\":\"1\"\\}", _game.Log);
-            Assert.False(StageShell.Instance.FightAnyBoss);
+            Assert.NotEqual(EStageState.ChallengeWorldBoss, StageStateManager.Instance.CurStageState);
         }
     }
 }
