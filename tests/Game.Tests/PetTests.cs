@@ -47,5 +47,25 @@ namespace Game.Tests
             _game.Command("click btn_confirm");
             Assert.Contains("LOCAL_TEXT_CS_641", _game.Command("show ShortPopUpWindow"));
         }
+
+        [Fact]
+        public void TheDyeFromTheBagShowsAPetInGold()
+        {
+            FensaVel.UI.MMUIManager.Instance.OpenWindow("CastleWindow");
+            PetInfo pet = PetManager.Instance.AllPetList[2];
+            PetManager.Instance.GainPet(2);
+            User.Me.CurHero.AddNewItem(ItemManager.Instance.AllItemDic[34], 1, RewardSourceType.Other);
+            _game.Command("click btn_bag");
+            _game.Command("click btn_Item");
+            _game.Command("click BagItem_0_0");
+            // The owned pets one at a time: on to the one to dye.
+            for (int i = 0; i < User.Me.CurHero.MyPetInfoList.IndexOf(pet); i++)
+                _game.Command("click PetColorPopup/btn_next");
+            Assert.Contains("label_petName  \"Gale\"", _game.Command("show PetColorPopup"));
+            _game.Command("click PetColorPopup/btn_change");
+            Assert.Equal(PetColorType.Gold, pet.ColorType);
+            Assert.Equal(0, ItemManager.Instance.GetItemNumById(34));
+            Assert.Contains("no such object", _game.Command("show PetColorPopup"));
+        }
     }
 }

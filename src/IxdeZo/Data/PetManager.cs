@@ -119,6 +119,7 @@ namespace IxdeZo.Data
                     data.CurLevel = pet.CurrentLevel;
                     data.CurStar = pet.CurrentStar;
                     data.Rank = pet.PetRank;
+                    data.ColorType = (int)pet.ColorType;
                     list.Add(data);
                 }
             }
@@ -145,6 +146,7 @@ namespace IxdeZo.Data
                     pet.CurrentLevel = data.CurLevel;
                     pet.CurrentStar = data.CurStar;
                     pet.PetRank = data.Rank;
+                    pet.ColorType = (PetColorType)data.ColorType;
                 }
             }
             List<PetSaveData> slotList = LocalSaveDataManager.Instance.LoadHeroDataList<PetSaveData>("_PetSlotData");

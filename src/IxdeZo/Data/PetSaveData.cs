@@ -16,5 +16,6 @@ namespace IxdeZo.Data
         public int CurLevel;
         public int CurStar;
         public int Rank;
+        public int ColorType;
     }
 }
