@@ -67,5 +67,23 @@ namespace Game.Tests
             Assert.Equal(0, ItemManager.Instance.GetItemNumById(34));
             Assert.Contains("no such object", _game.Command("show PetColorPopup"));
         }
+
+        [Fact]
+        public void ThePetStoreSellsFragmentsForPetCoins()
+        {
+            FensaVel.UI.MMUIManager.Instance.OpenWindow("CastleWindow");
+            PetInfo pet = PetManager.Instance.AllPetList[2];
+            int frags = PetManager.Instance.PetFragDic[pet];
+            User.Me.CurHero.AddNewItem(ItemManager.Instance.AllItemDic[PetStoreManager.PetCoinId], 50, RewardSourceType.Other);
+            _game.Command("click btn_store");
+            _game.Command("click btn_petStore");
+            Assert.Contains("label_petCoin  \"50\"", _game.Command("show PetStorePage"));
+            _game.Command("click PetStorePage/content/PetStoreItem(Clone)/btn_purchase");
+            Assert.Equal(frags + 5, PetManager.Instance.PetFragDic[pet]);
+            Assert.Contains("label_petCoin  \"0\"", _game.Command("show PetStorePage"));
+            // Too few coins for another: refused.
+            _game.Command("click PetStorePage/content/PetStoreItem(Clone)/btn_purchase");
+            Assert.Equal(frags + 5, PetManager.Instance.PetFragDic[pet]);
+        }
     }
 }

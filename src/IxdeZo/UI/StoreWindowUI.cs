@@ -64,6 +64,8 @@ namespace IxdeZo.UI
                 MMUIManager.Instance.CloseWindow("StoreWindow");
                 MMUIManager.Instance.OpenWindow("CastleWindow");
             };
+            // The pet store page's start: no line of the game opens the page "PetStore".
+            UIEventListener.Get(MMUIHelper.FindDeepChild(storePage, "btn_petStore").gameObject).onClick = delegate { MMUIManager.Instance.OpenWindow("StoreWindow", MMUIHelper.Hash("Page", "PetStore")); };
         }
 
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
