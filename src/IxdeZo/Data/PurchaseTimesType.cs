@@ -7,6 +7,8 @@ namespace IxdeZo.Data
     {
         BlackStore,
         Build,
+        Stage,
+        FastFight,
         GuildTask,
         GuildStore,
     }
