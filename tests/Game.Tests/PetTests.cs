@@ -57,7 +57,12 @@ namespace Game.Tests
             User.Me.CurHero.AddNewItem(ItemManager.Instance.AllItemDic[34], 1, RewardSourceType.Other);
             _game.Command("click btn_bag");
             _game.Command("click btn_Item");
-            _game.Command("click BagItem_0_0");
+            // The dye's cell: the one that shows its sprite (other tests leave other items in the bag).
+            string cell = null;
+            for (int i = 0; i < 36 && cell == null; i++)
+                if (_game.Command("show BagItem_" + (i % 6) + "_" + (i / 6)).Contains("sprite:34\n"))
+                    cell = "BagItem_" + (i % 6) + "_" + (i / 6);
+            _game.Command("click " + cell);
             // The owned pets one at a time: on to the one to dye.
             for (int i = 0; i < User.Me.CurHero.MyPetInfoList.IndexOf(pet); i++)
                 _game.Command("click PetColorPopup/btn_next");
@@ -84,6 +89,22 @@ namespace Game.Tests
             // Too few coins for another: refused.
             _game.Command("click PetStorePage/content/PetStoreItem(Clone)/btn_purchase");
             Assert.Equal(frags + 5, PetManager.Instance.PetFragDic[pet]);
+        }
+
+        [Fact]
+        public void ATotemTakesAPetFromTheHerosTotems()
+        {
+            FensaVel.UI.MMUIManager.Instance.OpenWindow("CastleWindow");
+            PetInfo pet = PetManager.Instance.AllPetList[2];
+            PetManager.Instance.GainPet(2);
+            _game.Command("click btn_heroDetail");
+            _game.Command("click totem_16");
+            _game.Command("click totemPet1/empty/addPet");
+            string list = _game.Command("show AdvChangePetPopup");
+            int row = User.Me.CurHero.MyPetInfoList.IndexOf(pet);
+            Assert.Contains("Gale", list);
+            _game.Command("click AdvChangePetItem" + row + "/btn_loadOrUnload");
+            Assert.Contains(pet.PetID, TotemManager.Instance.InsidePetIdList);
         }
     }
 }
