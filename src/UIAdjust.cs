@@ -1,12 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Fits a view that it sits on to the screen's shape. The views here are laid out for the one
-/// screen that the Player has, so there is nothing to move.
+/// Fits a widget to the screen's shape: a value for a narrow screen (4:3) or for a wide one.
 /// </summary>
 public class UIAdjust : MonoBehaviour
 {
-    public void Adjust()
+    public void Adjust() { }
+
+    public static float GetAdjustValue(float narrowValue, float wideValue)
     {
+        return (float)Screen.width / Screen.height > 1.5f ? wideValue : narrowValue;
     }
 }

@@ -13,5 +13,6 @@ namespace IxdeZo.Data
         GuildStore,
         Pvp,
         WorldStore,
+        Adventure,
     }
 }

@@ -53,5 +53,16 @@ namespace IxdeZo.Data
         public int RedPack_L_TotalDiamond;
         public int RedPack_L_TotalNum;
         public int RedPack_L_NeedVIPLevel;
+
+        /// <summary>
+        /// The adventure: the most throws held, the seconds that one throw takes to come back, the
+        /// diamonds of a special throw, of a won event bought (or a missed one played) and of a
+        /// diamond grid.
+        /// </summary>
+        public int MaxThrowTime;
+        public int ThrowRecoverSeconds;
+        public int SpecialThrowPrice;
+        public int AdvAutuWinPrice;
+        public int AdvDiamondNum;
     }
 }
