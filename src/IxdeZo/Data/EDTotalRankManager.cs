@@ -12,6 +12,7 @@ namespace IxdeZo.Data
     {
         public List<PvpSimpleInfo> PowerRank = new List<PvpSimpleInfo>();
         public List<PvpSimpleInfo> BonusRank = new List<PvpSimpleInfo>();
+        public List<PvpSimpleInfo> StageRank = new List<PvpSimpleInfo>();
         public List<ActivityPowerInfo> ActivityPowerRank = new List<ActivityPowerInfo>();
         public List<RankRewardInfo> PowerRankRewardInfo = new List<RankRewardInfo>();
 
@@ -68,7 +69,7 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// The power and bonus replies carry "rankList" (heroes as PvpSimpleInfo reads them, with
+        /// The power, bonus and stage replies carry "rankList" (heroes as PvpSimpleInfo reads them, with
         /// their "Rank") and "myRank"; the power ranking activity's carries "rankList" of Rank and
         /// Name.
         /// </summary>
@@ -83,6 +84,11 @@ namespace IxdeZo.Data
             {
                 User.Me.CurHero.BonusRank = (int)data["myRank"];
                 ReadRank(data["rankList"], BonusRank, (info, rank) => info.BonusRank = rank);
+            }
+            else if (eventName == "getStageRank")
+            {
+                User.Me.CurHero.StageRank = (int)data["myRank"];
+                ReadRank(data["rankList"], StageRank, (info, rank) => info.StageRank = rank);
             }
             else if (eventName == "getActivityPowerRank")
             {

@@ -40,6 +40,7 @@ namespace IxdeZo.Data
         public int TopPvpRank;
         public int PowerRank;
         public int BonusRank;
+        public int StageRank;
         public int BonusScore;
         public int FrameID;
         /// <summary>
