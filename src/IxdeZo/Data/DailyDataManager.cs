@@ -1,3 +1,4 @@
+using FensaVel.UI;
 using LitJson;
 
 namespace IxdeZo.Data
@@ -36,6 +37,25 @@ namespace IxdeZo.Data
             set
             {
                 _leftFriCoinReceiveTime = value;
+                Save();
+            }
+        }
+
+        private int _leftStageRushTime;
+
+        private int _stageRushBuyTimeNum;
+
+        private int _fastFightTimeNum;
+
+        /// <summary>
+        /// The stage sweeps left today; the daily refresh sets them from the DailyCommonData table.
+        /// </summary>
+        public int LeftStageRushTime
+        {
+            get { return _leftStageRushTime; }
+            set
+            {
+                _leftStageRushTime = value;
                 Save();
             }
         }
@@ -81,13 +101,89 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Pays today's next guild store or guild task refresh in diamonds and counts it; with too
-        /// few diamonds it says so and refuses.
+        /// The stage sweeps bought today.
+        /// </summary>
+        public int StageRushBuyTime_Num
+        {
+            get { return _stageRushBuyTimeNum; }
+            set
+            {
+                _stageRushBuyTimeNum = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// The fast fights bought today.
+        /// </summary>
+        public int FastFightTime_Num
+        {
+            get { return _fastFightTimeNum; }
+            set
+            {
+                _fastFightTimeNum = value;
+                Save();
+            }
+        }
+
+        public int LeftFastFightTime
+        {
+            get { return GetMaxTimes(PurchaseTimesType.FastFight) - _fastFightTimeNum; }
+        }
+
+        /// <summary>
+        /// How many purchases of that type the hero's privilege (VIP) level allows a day: the
+        /// PrivilegeData row of that level; none without a row.
+        /// </summary>
+        public int GetMaxTimes(PurchaseTimesType type)
+        {
+            PrivilegeData row = MonoSingleton<LocalData>.Instance.PrivilegeDataList.Find(t => t.ID == Singleton<PrivilegeManager>.Instance.UserPrivilege);
+            if (row == null)
+            {
+                return 0;
+            }
+            switch (type)
+            {
+                case PurchaseTimesType.Stage:
+                    return row.StageRushBuyTime;
+                case PurchaseTimesType.FastFight:
+                    return row.FastFightTime;
+                default:
+                    return row.BlackStoreRefreshTime;
+            }
+        }
+
+        private int GetBoughtTimes(PurchaseTimesType type)
+        {
+            switch (type)
+            {
+                case PurchaseTimesType.Stage:
+                    return _stageRushBuyTimeNum;
+                case PurchaseTimesType.FastFight:
+                    return _fastFightTimeNum;
+                case PurchaseTimesType.GuildTask:
+                    return _guildTaskRefreshTimes;
+                case PurchaseTimesType.GuildStore:
+                    return _guildStoreRefreshTime;
+                default:
+                    return _blackStoreTimesNum;
+            }
+        }
+
+        /// <summary>
+        /// Pays the next purchase of that type in diamonds when the day's limit allows one (the guild
+        /// store and guild task refreshes have none) and the hero has them, with a message when not;
+        /// false, and nothing paid, otherwise. It counts the guild refreshes; the caller counts the others.
         /// </summary>
         public bool IsRefreshTimeAvailable(PurchaseTimesType type)
         {
-            int times = type == PurchaseTimesType.GuildStore ? _guildStoreRefreshTime : _guildTaskRefreshTimes;
-            int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, times);
+            int bought = GetBoughtTimes(type);
+            bool guild = type == PurchaseTimesType.GuildStore || type == PurchaseTimesType.GuildTask;
+            if (!guild && bought >= GetMaxTimes(type))
+            {
+                return false;
+            }
+            int price = Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, bought);
             if (!RewardHelper.IsCostAvailable(UsedItemType.Diamond, price, LocalizationHelper.FormatString("LOCAL_TEXT_CS_600"), IxviVexDataLog.ConsumeChangeType.Other))
             {
                 return false;
@@ -96,11 +192,31 @@ namespace IxdeZo.Data
             {
                 GuildStoreRefreshTime += 1;
             }
-            else
+            else if (type == PurchaseTimesType.GuildTask)
             {
                 GuildTaskRefreshTimes += 1;
             }
             return true;
+        }
+
+        /// <summary>
+        /// Offers one more stage sweep for diamonds (NormalPurchasePopup); a purchase casts "Data"
+        /// purchaseTimeSuccess.
+        /// </summary>
+        public void PurchaseTimes(PurchaseTimesType type)
+        {
+            int bought = GetBoughtTimes(type);
+            System.Action purchase = () =>
+            {
+                if (IsRefreshTimeAvailable(type))
+                {
+                    _leftStageRushTime++;
+                    StageRushBuyTime_Num++;
+                    Singleton<MessageManager>.Instance.CastEvent("Data", "purchaseTimeSuccess");
+                    Singleton<MMUIManager>.Instance.CloseWindow("NormalPurchasePopup");
+                }
+            };
+            Singleton<MMUIManager>.Instance.OpenWindow("NormalPurchasePopup", MMUIHelper.Hash("Title", type.ToString(), "Content", MMUIHelper.BuildString(bought, "/", GetMaxTimes(type)), "ContentTips", string.Empty, "Price", Singleton<CommonData>.Instance.GetTimesDiamondPrice(type, bought), "PurchaseCallBack", purchase));
         }
 
         [SingletonData("InitEventListener")]
@@ -135,13 +251,16 @@ namespace IxdeZo.Data
                 _guildStoreRefreshTime = data.GuildStoreRefreshTime;
                 _leftFriCoinSendTime = data.LeftFriCoinSendTime;
                 _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
+                _leftStageRushTime = data.LeftStageRushTime;
+                _stageRushBuyTimeNum = data.StageRushBuyTime_Num;
+                _fastFightTimeNum = data.FastFightTime_Num;
             }
         }
 
         /// <summary>
-        /// Applies the daily refresh: the PvP tries go back to the day's allowance (the PvpTime of
-        /// the DailyCommonData table), so do the friend coins (its FriCoinSendTime and
-        /// FriCoinReceiveTime), and the bought refreshes go to 0.
+        /// Applies the daily refresh: the PvP tries and stage sweeps go back to the day's allowance
+        /// (PvpTime and LeftStageRushTime of the DailyCommonData table), so do the friend coins (its
+        /// FriCoinSendTime and FriCoinReceiveTime), and the bought refreshes go to 0.
         /// </summary>
         public void ConfirmRefresh()
         {
@@ -151,6 +270,9 @@ namespace IxdeZo.Data
             _blackStoreTimesNum = 0;
             _guildTaskRefreshTimes = 0;
             _guildStoreRefreshTime = 0;
+            _leftStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftStageRushTime;
+            _stageRushBuyTimeNum = 0;
+            _fastFightTimeNum = 0;
             Save();
         }
 
@@ -163,6 +285,9 @@ namespace IxdeZo.Data
             data.GuildStoreRefreshTime = _guildStoreRefreshTime;
             data.LeftFriCoinSendTime = _leftFriCoinSendTime;
             data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
+            data.LeftStageRushTime = _leftStageRushTime;
+            data.StageRushBuyTime_Num = _stageRushBuyTimeNum;
+            data.FastFightTime_Num = _fastFightTimeNum;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }

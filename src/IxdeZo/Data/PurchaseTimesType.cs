@@ -8,5 +8,7 @@ namespace IxdeZo.Data
         BlackStore,
         GuildTask,
         GuildStore,
+        Stage,
+        FastFight,
     }
 }
