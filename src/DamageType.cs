@@ -3,4 +3,6 @@
 /// </summary>
 public enum DamageType
 {
+    PhysicalDamage,
+    MagicDamage
 }

@@ -47,6 +47,23 @@ namespace IxdeZo.Data
 
         private int _fastFightTimeNum;
 
+        private int _leftDungeonStageRushTime;
+
+        private int _dungeonStageRushBuyTimeNum;
+
+        /// <summary>
+        /// The dungeon sweeps left today; the daily refresh sets them from the DailyCommonData table.
+        /// </summary>
+        public int LeftDungeonStageRushTime
+        {
+            get { return _leftDungeonStageRushTime; }
+            set
+            {
+                _leftDungeonStageRushTime = value;
+                Save();
+            }
+        }
+
         /// <summary>
         /// The stage sweeps left today; the daily refresh sets them from the DailyCommonData table.
         /// </summary>
@@ -148,6 +165,8 @@ namespace IxdeZo.Data
                     return row.StageRushBuyTime;
                 case PurchaseTimesType.FastFight:
                     return row.FastFightTime;
+                case PurchaseTimesType.Dungeon:
+                    return row.DungeonStageRushBuyTime;
                 default:
                     return row.BlackStoreRefreshTime;
             }
@@ -161,6 +180,8 @@ namespace IxdeZo.Data
                     return _stageRushBuyTimeNum;
                 case PurchaseTimesType.FastFight:
                     return _fastFightTimeNum;
+                case PurchaseTimesType.Dungeon:
+                    return _dungeonStageRushBuyTimeNum;
                 case PurchaseTimesType.GuildTask:
                     return _guildTaskRefreshTimes;
                 case PurchaseTimesType.GuildStore:
@@ -200,8 +221,8 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Offers one more stage sweep for diamonds (NormalPurchasePopup); a purchase casts "Data"
-        /// purchaseTimeSuccess.
+        /// Offers one more stage (or dungeon) sweep for diamonds (NormalPurchasePopup); a purchase
+        /// casts "Data" purchaseTimeSuccess.
         /// </summary>
         public void PurchaseTimes(PurchaseTimesType type)
         {
@@ -210,8 +231,16 @@ namespace IxdeZo.Data
             {
                 if (IsRefreshTimeAvailable(type))
                 {
-                    _leftStageRushTime++;
-                    StageRushBuyTime_Num++;
+                    if (type == PurchaseTimesType.Dungeon)
+                    {
+                        _dungeonStageRushBuyTimeNum++;
+                        LeftDungeonStageRushTime++;
+                    }
+                    else
+                    {
+                        _leftStageRushTime++;
+                        StageRushBuyTime_Num++;
+                    }
                     Singleton<MessageManager>.Instance.CastEvent("Data", "purchaseTimeSuccess");
                     Singleton<MMUIManager>.Instance.CloseWindow("NormalPurchasePopup");
                 }
@@ -253,6 +282,8 @@ namespace IxdeZo.Data
                 _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
                 _leftStageRushTime = data.LeftStageRushTime;
                 _stageRushBuyTimeNum = data.StageRushBuyTime_Num;
+                _leftDungeonStageRushTime = data.LeftDungeonStageRushTime;
+                _dungeonStageRushBuyTimeNum = data.DungeonStageRushBuyTime_Num;
                 _fastFightTimeNum = data.FastFightTime_Num;
             }
         }
@@ -272,6 +303,8 @@ namespace IxdeZo.Data
             _guildStoreRefreshTime = 0;
             _leftStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftStageRushTime;
             _stageRushBuyTimeNum = 0;
+            _leftDungeonStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftDungeonStageRushTime;
+            _dungeonStageRushBuyTimeNum = 0;
             _fastFightTimeNum = 0;
             Save();
         }
@@ -287,6 +320,8 @@ namespace IxdeZo.Data
             data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
             data.LeftStageRushTime = _leftStageRushTime;
             data.StageRushBuyTime_Num = _stageRushBuyTimeNum;
+            data.LeftDungeonStageRushTime = _leftDungeonStageRushTime;
+            data.DungeonStageRushBuyTime_Num = _dungeonStageRushBuyTimeNum;
             data.FastFightTime_Num = _fastFightTimeNum;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }

@@ -13,5 +13,6 @@ namespace IxdeZo.Data
         ChallengePVP,
         ChallengeWorldBoss,
         ChallengeGuildBoss,
+        ChallengeSecret,
     }
 }

@@ -32,6 +32,10 @@ namespace IxdeZo.Data
         public int LeftAttribute;
         public List<int> StageChestGetList = new List<int>();
         /// <summary>
+        /// The level the hero is on in each dungeon, by the dungeon's ID (DungeonManager).
+        /// </summary>
+        public Dictionary<int, int> DungeonPassList = new Dictionary<int, int>();
+        /// <summary>
         /// The hero's fighting power, as the power calculation last set it.
         /// </summary>
         public float TotalPower;
@@ -116,6 +120,7 @@ namespace IxdeZo.Data
             CurMaxStage = hero.CurMaxStage;
             LeftAttribute = hero.LeftAttribute;
             StageChestGetList = new List<int>(hero.StageChestGetList);
+            DungeonPassList = new Dictionary<int, int>(hero.DungeonPassList);
             TotalPower = hero.TotalPower;
             CurrentPvpRank = hero.CurrentPvpRank;
             TopPvpRank = hero.TopPvpRank;

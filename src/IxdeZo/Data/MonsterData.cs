@@ -12,5 +12,9 @@ namespace IxdeZo.Data
         public float Attack;
         public float Armour;
         public float AttackInterval;
+        public string Title;
+        public bool IsBoss;
+        public string ShowModelName;
+        public DamageType DamageType;
     }
 }

@@ -11,6 +11,10 @@ namespace IxdeZo.Data
         public float Attack;
         public float Armour;
         public float AttackInterval;
+        public string Title;
+        public bool IsBoss;
+        public string ShowModelName;
+        public DamageType DamageType;
 
         public MonsterInfo(MonsterData data)
         {
@@ -20,6 +24,10 @@ namespace IxdeZo.Data
             Attack = data.Attack;
             Armour = data.Armour;
             AttackInterval = data.AttackInterval;
+            Title = data.Title;
+            IsBoss = data.IsBoss;
+            ShowModelName = data.ShowModelName;
+            DamageType = data.DamageType;
         }
 
         public MonsterInfo GetCopy()

@@ -10,5 +10,6 @@ namespace IxdeZo.Data
         GuildStore,
         Stage,
         FastFight,
+        Dungeon,
     }
 }

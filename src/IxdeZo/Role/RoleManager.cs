@@ -13,6 +13,10 @@ namespace IxdeZo.Role
     {
         public RoleCpt Me;
         public List<RoleCpt> Enemies = new List<RoleCpt>();
+        /// <summary>
+        /// Heroes fighting beside Me (a team mate's), at Me's enemy.
+        /// </summary>
+        public List<RoleCpt> Friends = new List<RoleCpt>();
         private GameObject field;
 
         public RoleCpt MyHero()
@@ -23,7 +27,7 @@ namespace IxdeZo.Role
         /// <summary>
         /// Clears the field and puts the hero against the given enemies; the first one fights.
         /// </summary>
-        public void SetRoles(RoleData hero, List<RoleData> enemies)
+        public void SetRoles(RoleData hero, List<RoleData> enemies, List<RoleData> friends = null)
         {
             if (field != null)
             {
@@ -35,6 +39,9 @@ namespace IxdeZo.Role
             enemies.ForEach(e => Enemies.Add(NewRole(e)));
             Me.Enemy = Enemies.Find(e => e.Alive);
             Enemies.ForEach(e => e.Enemy = Me);
+            Friends.Clear();
+            (friends ?? new List<RoleData>()).ForEach(f => Friends.Add(NewRole(f)));
+            Friends.ForEach(f => f.Enemy = Me.Enemy);
         }
 
         private RoleCpt NewRole(RoleData data)
@@ -53,6 +60,7 @@ namespace IxdeZo.Role
                 return;
             }
             Me.Enemy = Enemies.Find(e => e.Alive);
+            Friends.ForEach(f => f.Enemy = Me.Enemy);
             if (Me.Enemy == null)
             {
                 Singleton<StageShell>.Instance.OnEnemiesDead();

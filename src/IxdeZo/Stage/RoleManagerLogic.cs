@@ -1,5 +1,8 @@
+using System.Collections.Generic;
+using IxdeZo.Data;
 using IxdeZo.DataInterface;
 using IxdeZo.Role;
+using IxdeZo.Skill;
 using UnityEngine;
 
 namespace IxdeZo.Stage
@@ -11,6 +14,42 @@ namespace IxdeZo.Stage
     /// </summary>
     public class RoleManagerLogic
     {
+        /// <summary>
+        /// The team mate's hero (SecretStageManager.MyTeammate), as strong as a hero of its level
+        /// without points or equipment; none without a team mate.
+        /// </summary>
+        public List<RoleData> GiveMeFriendHero()
+        {
+            FriendInfo mate = Singleton<SecretStageManager>.Instance.MyTeammate;
+            List<RoleData> friends = new List<RoleData>();
+            if (mate != null)
+            {
+                friends.Add(new RoleData { RoleName = mate.Name, RoleType = RoleTypeEnum.Hero, RoleLevel = mate.CurLevel, AttackInterval = Singleton<Config>.Instance.HeroAttackInterval, MaxHP = 100f + 20f * mate.CurLevel, Attack = 10f + 3f * mate.CurLevel, Armour = 2f * mate.CurLevel });
+            }
+            return friends;
+        }
+
+        /// <summary>
+        /// Three of the chosen realm's monsters, a level stronger for each layer passed.
+        /// </summary>
+        public List<RoleData> GiveMeSomeSecretMonster()
+        {
+            TeamSecretInfo secret = Singleton<SecretStageManager>.Instance.CurrentSecretInfo;
+            MonsterInfo monster = Singleton<MonsterManager>.Instance.GetMonsterCopyByID(secret.MonsterId);
+            List<RoleData> monsters = new List<RoleData>();
+            for (int i = 0; i < 3; i++)
+            {
+                monsters.Add(RoleDataManager.FromMonster(monster, secret.MonLevel + secret.CurrentLayer));
+            }
+            return monsters;
+        }
+
+        public List<RoleData> GiveMeSecretBoss()
+        {
+            TeamSecretInfo secret = Singleton<SecretStageManager>.Instance.CurrentSecretInfo;
+            return new List<RoleData> { RoleDataManager.FromMonster(Singleton<MonsterManager>.Instance.GetMonsterCopyByID(secret.BossId), secret.MonLevel + secret.CurrentLayer) };
+        }
+
         public void ProcessHit(HitMessage hitMessage)
         {
             Deal(hitMessage.From, hitMessage.To, hitMessage.From.RoleBehaviorData.Attack);

@@ -119,6 +119,31 @@ namespace IxdeZo.Stage
             m_FightingDungeonBoss = true;
             State = EStageState.ChallengeDungeonBoss;
             FightBoss(DungeonBoss, DungeonBossLevel);
+            MMUIManager.Instance.OpenWindow("BossShowPopup", MMUIHelper.Hash("isDungeon", true));
+        }
+
+        /// <summary>
+        /// The chosen secret realm's layer: the hero and the team mate's hero against the layer's
+        /// monsters and then its boss.
+        /// </summary>
+        public void StartSecretFight()
+        {
+            State = EStageState.ChallengeSecret;
+            NewHeroRole();
+            List<RoleData> enemies = RoleManagerLogic.GiveMeSomeSecretMonster();
+            enemies.AddRange(RoleManagerLogic.GiveMeSecretBoss());
+            Singleton<RoleManager>.Instance.SetRoles(RoleDataManager.Me, enemies, RoleManagerLogic.GiveMeFriendHero());
+        }
+
+        /// <summary>
+        /// Quitting a realm fight loses it.
+        /// </summary>
+        public void QuitSecretFight()
+        {
+            if (State == EStageState.ChallengeSecret)
+            {
+                EndFight(false);
+            }
         }
 
         /// <summary>
@@ -250,6 +275,9 @@ namespace IxdeZo.Stage
                     break;
                 case EStageState.ChallengeGuildBoss:
                     Singleton<GuildDataManager>.Instance.EndGuildBossFight();
+                    break;
+                case EStageState.ChallengeSecret:
+                    Singleton<SecretStageManager>.Instance.EndSecretFight(isWin);
                     break;
             }
             StartStageFight();
