@@ -4,7 +4,7 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
-    public int width = 100;
     public int height = 100;
+    public int width = 100;
     public int depth;
 }

@@ -4,15 +4,26 @@ using LitJson;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The hero's daily counters (PvP tries left, black-store, guild task and guild store
-    /// refreshes bought, friend coins that may still be sent and taken). They go back to the day's
-    /// start values when the server says a new day has begun, and are saved locally on every change.
+    /// The hero's daily counters (PvP tries and stage sweeps left, black-store, guild task, guild
+    /// store, stage sweep and fast fight purchases, friend coins that may still be sent and taken).
+    /// They go back to the day's start values when the server says a new day has begun, and are
+    /// saved locally on every change.
     /// </summary>
     public class DailyDataManager : Singleton<DailyDataManager>
     {
         private int _leftPvpRushTime;
 
         private int _blackStoreTimesNum;
+
+        private int _leftStageRushTime;
+
+        private int _stageRushBuyTimeNum;
+
+        private int _fastFightTimeNum;
+
+        private int _leftDungeonStageRushTime;
+
+        private int _dungeonStageRushBuyTimeNum;
 
         private int _guildTaskRefreshTimes;
 
@@ -40,16 +51,6 @@ namespace IxdeZo.Data
                 Save();
             }
         }
-
-        private int _leftStageRushTime;
-
-        private int _stageRushBuyTimeNum;
-
-        private int _fastFightTimeNum;
-
-        private int _leftDungeonStageRushTime;
-
-        private int _dungeonStageRushBuyTimeNum;
 
         /// <summary>
         /// The dungeon sweeps left today; the daily refresh sets them from the DailyCommonData table.
@@ -150,10 +151,14 @@ namespace IxdeZo.Data
 
         /// <summary>
         /// How many purchases of that type the hero's privilege (VIP) level allows a day: the
-        /// PrivilegeData row of that level; none without a row.
+        /// PrivilegeData row of that level; none without a row. The guild's refreshes have no limit.
         /// </summary>
         public int GetMaxTimes(PurchaseTimesType type)
         {
+            if (type == PurchaseTimesType.GuildTask || type == PurchaseTimesType.GuildStore)
+            {
+                return int.MaxValue;
+            }
             PrivilegeData row = MonoSingleton<LocalData>.Instance.PrivilegeDataList.Find(t => t.ID == Singleton<PrivilegeManager>.Instance.UserPrivilege);
             if (row == null)
             {
@@ -192,15 +197,14 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Pays the next purchase of that type in diamonds when the day's limit allows one (the guild
-        /// store and guild task refreshes have none) and the hero has them, with a message when not;
-        /// false, and nothing paid, otherwise. It counts the guild refreshes; the caller counts the others.
+        /// Pays the next purchase of that type when the day's limit allows one and the hero has its
+        /// diamonds (too few: it says so); false, and nothing paid, otherwise. It counts the guild's
+        /// refreshes; the callers of the other types count theirs.
         /// </summary>
         public bool IsRefreshTimeAvailable(PurchaseTimesType type)
         {
             int bought = GetBoughtTimes(type);
-            bool guild = type == PurchaseTimesType.GuildStore || type == PurchaseTimesType.GuildTask;
-            if (!guild && bought >= GetMaxTimes(type))
+            if (bought >= GetMaxTimes(type))
             {
                 return false;
             }
@@ -276,15 +280,15 @@ namespace IxdeZo.Data
             {
                 _leftPvpRushTime = data.LeftPvpRushTime;
                 _blackStoreTimesNum = data.BlackStoreTimes_Num;
-                _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
-                _guildStoreRefreshTime = data.GuildStoreRefreshTime;
-                _leftFriCoinSendTime = data.LeftFriCoinSendTime;
-                _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
                 _leftStageRushTime = data.LeftStageRushTime;
                 _stageRushBuyTimeNum = data.StageRushBuyTime_Num;
                 _leftDungeonStageRushTime = data.LeftDungeonStageRushTime;
                 _dungeonStageRushBuyTimeNum = data.DungeonStageRushBuyTime_Num;
                 _fastFightTimeNum = data.FastFightTime_Num;
+                _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
+                _guildStoreRefreshTime = data.GuildStoreRefreshTime;
+                _leftFriCoinSendTime = data.LeftFriCoinSendTime;
+                _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
             }
         }
 
@@ -299,13 +303,13 @@ namespace IxdeZo.Data
             _leftFriCoinSendTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].FriCoinSendTime;
             _leftFriCoinReceiveTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].FriCoinReceiveTime;
             _blackStoreTimesNum = 0;
-            _guildTaskRefreshTimes = 0;
-            _guildStoreRefreshTime = 0;
             _leftStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftStageRushTime;
             _stageRushBuyTimeNum = 0;
             _leftDungeonStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftDungeonStageRushTime;
             _dungeonStageRushBuyTimeNum = 0;
             _fastFightTimeNum = 0;
+            _guildTaskRefreshTimes = 0;
+            _guildStoreRefreshTime = 0;
             Save();
         }
 
@@ -314,15 +318,15 @@ namespace IxdeZo.Data
             DailyCommonSaveData data = new DailyCommonSaveData();
             data.LeftPvpRushTime = _leftPvpRushTime;
             data.BlackStoreTimes_Num = _blackStoreTimesNum;
-            data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
-            data.GuildStoreRefreshTime = _guildStoreRefreshTime;
-            data.LeftFriCoinSendTime = _leftFriCoinSendTime;
-            data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
             data.LeftStageRushTime = _leftStageRushTime;
             data.StageRushBuyTime_Num = _stageRushBuyTimeNum;
             data.LeftDungeonStageRushTime = _leftDungeonStageRushTime;
             data.DungeonStageRushBuyTime_Num = _dungeonStageRushBuyTimeNum;
             data.FastFightTime_Num = _fastFightTimeNum;
+            data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
+            data.GuildStoreRefreshTime = _guildStoreRefreshTime;
+            data.LeftFriCoinSendTime = _leftFriCoinSendTime;
+            data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }

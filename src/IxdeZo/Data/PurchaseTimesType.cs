@@ -6,10 +6,10 @@ namespace IxdeZo.Data
     public enum PurchaseTimesType
     {
         BlackStore,
-        GuildTask,
-        GuildStore,
         Stage,
         FastFight,
+        GuildTask,
+        GuildStore,
         Dungeon,
     }
 }
