@@ -46,6 +46,7 @@ namespace Game.Tests
 
             RunUntil(() => !StageShell.Instance.m_FightingDungeonBoss);
             Assert.Equal(2, hero.DungeonPassList[1]);
+            Assert.Equal(2, LocalSaveDataManager.Instance.LoadHeroData<System.Collections.Generic.Dictionary<string, int>>("_DungeonPass")["1"]);
             Assert.Equal(potions + 1, ItemManager.Instance.GetItemNumById(1));
         }
 

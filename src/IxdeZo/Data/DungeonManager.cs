@@ -9,7 +9,7 @@ namespace IxdeZo.Data
     /// The dungeons of the dungeon table: each dungeon's levels by the dungeon's ID, the level chosen
     /// for a boss fight or a sweep (CurSelect), and what a won fight and a sweep give. The hero's
     /// progress is User.Me.CurHero.DungeonPassList: the level it is on in each dungeon, one past the
-    /// last once all are passed.
+    /// last once all are passed, saved locally.
     /// </summary>
     public class DungeonManager : Singleton<DungeonManager>
     {
@@ -62,10 +62,31 @@ namespace IxdeZo.Data
             }
         }
 
+        /// <summary>
+        /// The saved levels (by the dungeon's ID as text); a dungeon without one starts on its first.
+        /// </summary>
         [SingletonData("LoadData")]
         public void Load()
         {
             InitNewHeroData();
+            Dictionary<string, int> saved = LocalSaveDataManager.Instance.LoadHeroData<Dictionary<string, int>>("_DungeonPass");
+            if (saved != null)
+            {
+                foreach (KeyValuePair<string, int> pass in saved)
+                {
+                    User.Me.CurHero.DungeonPassList[int.Parse(pass.Key)] = pass.Value;
+                }
+            }
+        }
+
+        private void Save()
+        {
+            Dictionary<string, int> saved = new Dictionary<string, int>();
+            foreach (KeyValuePair<int, int> pass in User.Me.CurHero.DungeonPassList)
+            {
+                saved[pass.Key.ToString()] = pass.Value;
+            }
+            LocalSaveDataManager.Instance.SaveHeroData("_DungeonPass", saved);
         }
 
         /// <summary>
@@ -88,6 +109,7 @@ namespace IxdeZo.Data
                 if (User.Me.CurHero.DungeonPassList[curSelect.DungeonId] == curSelect.LevelId)
                 {
                     User.Me.CurHero.DungeonPassList[curSelect.DungeonId] = curSelect.LevelId + 1;
+                    Save();
                 }
                 GiveDrops();
             }
