@@ -10,8 +10,8 @@ namespace IxdeZo.Stage
     /// <summary>
     /// The shell of the battle stage: which fight the hero is in. From the game's start the hero
     /// fights the current stage's monsters one after another; the stage boss, a dungeon boss, a PvP
-    /// opponent, the world boss and the guild boss are fights of their own, and each end leads back
-    /// to the stage's monsters. Starting a PvP, world boss or guild boss fight opens the FightWindow.
+    /// opponent, the world boss, the guild boss and a secret realm's layer are fights of their own,
+    /// and each end leads back to the stage's monsters. Starting a PvP, world boss or guild boss fight opens the FightWindow.
     /// </summary>
     public class StageShell : IxdeZo.Utils.Singleton<StageShell>
     {
