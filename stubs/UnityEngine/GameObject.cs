@@ -75,6 +75,8 @@ namespace UnityEngine
                 .SelectMany(g => g.GetComponents<T>()).ToArray();
         }
 
+        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
+
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -123,8 +125,8 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
     }
 
-    /// <summary>A box collider: only its size (no physics runs).</summary>
-    public class BoxCollider : Component
+    /// <summary>A box collider: only its size and whether it is enabled (no physics runs).</summary>
+    public class BoxCollider : Behaviour
     {
         public Vector3 size;
     }
@@ -143,6 +145,11 @@ namespace UnityEngine
                 if (gameObject != null && gameObject.activeInHierarchy && Engine.IsAwake(this))
                     Engine.Call(this, value ? "OnEnable" : "OnDisable", null);
             }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return _enabled && gameObject != null && gameObject.activeInHierarchy; }
         }
     }
 }

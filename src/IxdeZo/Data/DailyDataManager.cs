@@ -5,7 +5,7 @@ namespace IxdeZo.Data
 {
     /// <summary>
     /// The hero's daily counters (PvP tries and stage sweeps left, black-store, guild task, guild
-    /// store, stage sweep and fast fight purchases, friend coins that may still be sent and taken).
+    /// store, smithy, stage sweep and fast fight purchases, friend coins that may still be sent and taken).
     /// They go back to the day's start values when the server says a new day has begun, and are
     /// saved locally on every change.
     /// </summary>
@@ -28,6 +28,8 @@ namespace IxdeZo.Data
         private int _guildTaskRefreshTimes;
 
         private int _guildStoreRefreshTime;
+
+        private int _buildTimeNum;
         private int _leftFriCoinSendTime;
 
         private int _leftFriCoinReceiveTime;
@@ -119,6 +121,27 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// The smithy's offers rerolled today.
+        /// </summary>
+        public int BuildTime_Num
+        {
+            get { return _buildTimeNum; }
+            set
+            {
+                _buildTimeNum = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// The rerolls left today: the hero's privilege row's BuildTime less those made.
+        /// </summary>
+        public int LeftBuildTime
+        {
+            get { return GetMaxTimes(PurchaseTimesType.Build) - _buildTimeNum; }
+        }
+
+        /// <summary>
         /// The stage sweeps bought today.
         /// </summary>
         public int StageRushBuyTime_Num
@@ -172,6 +195,8 @@ namespace IxdeZo.Data
                     return row.FastFightTime;
                 case PurchaseTimesType.Dungeon:
                     return row.DungeonStageRushBuyTime;
+                case PurchaseTimesType.Build:
+                    return row.BuildTime;
                 default:
                     return row.BlackStoreRefreshTime;
             }
@@ -191,6 +216,8 @@ namespace IxdeZo.Data
                     return _guildTaskRefreshTimes;
                 case PurchaseTimesType.GuildStore:
                     return _guildStoreRefreshTime;
+                case PurchaseTimesType.Build:
+                    return _buildTimeNum;
                 default:
                     return _blackStoreTimesNum;
             }
@@ -287,6 +314,7 @@ namespace IxdeZo.Data
                 _fastFightTimeNum = data.FastFightTime_Num;
                 _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
                 _guildStoreRefreshTime = data.GuildStoreRefreshTime;
+                _buildTimeNum = data.BuildTime_Num;
                 _leftFriCoinSendTime = data.LeftFriCoinSendTime;
                 _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
             }
@@ -310,6 +338,7 @@ namespace IxdeZo.Data
             _fastFightTimeNum = 0;
             _guildTaskRefreshTimes = 0;
             _guildStoreRefreshTime = 0;
+            _buildTimeNum = 0;
             Save();
         }
 
@@ -325,6 +354,7 @@ namespace IxdeZo.Data
             data.FastFightTime_Num = _fastFightTimeNum;
             data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
             data.GuildStoreRefreshTime = _guildStoreRefreshTime;
+            data.BuildTime_Num = _buildTimeNum;
             data.LeftFriCoinSendTime = _leftFriCoinSendTime;
             data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);

@@ -15,6 +15,7 @@ namespace IxdeZo.Data
         public EquipPos EquipPosition;
         public MatchedHeroType MatchedHeroType;
         public EquipColor EquipColor;
+        public int JewelNum;
         /// <summary>
         /// The battle attributes of the table row.
         /// </summary>
@@ -36,6 +37,7 @@ namespace IxdeZo.Data
             EquipPosition = (EquipPos)Enum.Parse(typeof(EquipPos), data.EquipPosition);
             MatchedHeroType = (MatchedHeroType)Enum.Parse(typeof(MatchedHeroType), data.MatchedHeroType);
             BaseAttribute = new SLAttribute(data);
+            JewelNum = data.JewelNum;
         }
 
         /// <summary>The name as the player reads it: Name is its key in the localization tables.</summary>
@@ -61,7 +63,9 @@ namespace IxdeZo.Data
             QualityLevel = other.QualityLevel;
             EquipPosition = other.EquipPosition;
             MatchedHeroType = other.MatchedHeroType;
+            Name = other.Name;
             EquipColor = other.EquipColor;
+            JewelNum = other.JewelNum;
             BaseAttribute = other.BaseAttribute;
             ColorAttribute = other.ColorAttribute;
             IsNew = other.IsNew;
@@ -94,6 +98,24 @@ namespace IxdeZo.Data
         public int MeltValue
         {
             get { return Singleton<EquipManager>.Instance.EquipColorMeltDic[EquipColor]; }
+        }
+
+        /// <summary>
+        /// The level shown for the quality level: the display table's row of its five-level step.
+        /// </summary>
+        public int DisplayLevel
+        {
+            get { return LocalData.Instance.EquipDisplayData[Singleton<EquipManager>.Instance.GetClosestLevel(QualityLevel) / 5].DisplayLevel; }
+        }
+
+        public int Point
+        {
+            get { return Singleton<EquipManager>.Instance.GetPoint(this); }
+        }
+
+        public bool IsEquiped
+        {
+            get { return User.Me.CurHero.EquipedList.ContainsValue(this); }
         }
 
         public EquipInfo GetCopy()

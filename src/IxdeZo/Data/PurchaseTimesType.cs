@@ -8,6 +8,7 @@ namespace IxdeZo.Data
         BlackStore,
         Stage,
         FastFight,
+        Build,
         GuildTask,
         GuildStore,
         Dungeon,
