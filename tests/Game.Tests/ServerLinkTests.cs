@@ -44,22 +44,18 @@ namespace Game.Tests
         public void ACachedSaveEventSendsOnlyItsNewestDataOnItsTimer()
         {
             var server = MonoSingleton<ServerManager>.Instance;
-            // A cached event that the shared game's running fight does not save (its hero data does).
-            // Its timer runs from the start: a first send shows when it has just gone off.
-            server.Send("saveGameCountData", new JsonData { ["n"] = 0 });
-            for (var i = 0; i < 30 && !_game.Log.Contains("recv saveGameCountData {\"n\":0}"); i++)
-            {
-                _game.Session.RunFrames(0.1f);
-            }
-            server.Send("saveGameCountData", new JsonData { ["n"] = 1 });
-            server.Send("saveGameCountData", new JsonData { ["n"] = 2 });
+            // The shared game's own saves (a stage clear, a reward) go out first.
+            _game.Session.RunFrames(1.5f);
+            int start = _game.Log.Length;
+            server.Send("heroCommonData", new JsonData { ["n"] = 1 });
+            server.Send("heroCommonData", new JsonData { ["n"] = 2 });
             _game.Session.RunFrames(0.3f);
-            Assert.DoesNotContain("recv saveGameCountData {\"n\":2}", _game.Log);
+            Assert.DoesNotContain("recv heroCommonData", _game.Log.Substring(start));
 
             _game.Session.RunFrames(1.2f);
 
-            Assert.Contains("recv saveGameCountData {\"n\":2}", _game.Log);
-            Assert.DoesNotContain("recv saveGameCountData {\"n\":1}", _game.Log);
+            Assert.Contains("recv heroCommonData {\"n\":2}", _game.Log.Substring(start));
+            Assert.DoesNotContain("recv heroCommonData {\"n\":1}", _game.Log.Substring(start));
         }
 
         [Fact]

@@ -20,6 +20,10 @@ namespace IxdeZo.Data
         /// </summary>
         public int Para2;
         public TaskType TaskTypeKey;
+        /// <summary>
+        /// The key of the screen that the task's go button opens (JumpHelper.JumpTo).
+        /// </summary>
+        public string TaskJumpKey;
         public DataGetType TheDataGetType;
         public List<CommonRewardData> RewardList = new List<CommonRewardData>();
         /// <summary>
@@ -70,9 +74,15 @@ namespace IxdeZo.Data
             get { return LocalizationHelper.FormatString(TaskNameTag); }
         }
 
+        /// <summary>
+        /// The description as the player reads it, with the target filled in.
+        /// </summary>
         public string LocalDescription
         {
-            get { return LocalizationHelper.FormatString(TaskDesTag); }
+            get
+            {
+                return LocalizationHelper.FormatString(TaskDesTag, TargetValue);
+            }
         }
 
         public virtual string TaskSource

@@ -5,7 +5,7 @@ namespace IxdeZo.Data
 {
     /// <summary>
     /// The hero's daily counters (PvP tries and stage sweeps left, black-store, guild task, guild
-    /// store, smithy, stage sweep and fast fight purchases, friend coins that may still be sent and taken).
+    /// store, stage sweep and fast fight purchases, smithy rerolls, friend coins that may still be sent and taken).
     /// They go back to the day's start values when the server says a new day has begun, and are
     /// saved locally on every change.
     /// </summary>
@@ -25,11 +25,11 @@ namespace IxdeZo.Data
 
         private int _dungeonStageRushBuyTimeNum;
 
+        private int _buildTimeNum;
+
         private int _guildTaskRefreshTimes;
 
         private int _guildStoreRefreshTime;
-
-        private int _buildTimeNum;
         private int _leftFriCoinSendTime;
 
         private int _leftFriCoinReceiveTime;
@@ -121,27 +121,6 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// The smithy's offers rerolled today.
-        /// </summary>
-        public int BuildTime_Num
-        {
-            get { return _buildTimeNum; }
-            set
-            {
-                _buildTimeNum = value;
-                Save();
-            }
-        }
-
-        /// <summary>
-        /// The rerolls left today: the hero's privilege row's BuildTime less those made.
-        /// </summary>
-        public int LeftBuildTime
-        {
-            get { return GetMaxTimes(PurchaseTimesType.Build) - _buildTimeNum; }
-        }
-
-        /// <summary>
         /// The stage sweeps bought today.
         /// </summary>
         public int StageRushBuyTime_Num
@@ -170,6 +149,27 @@ namespace IxdeZo.Data
         public int LeftFastFightTime
         {
             get { return GetMaxTimes(PurchaseTimesType.FastFight) - _fastFightTimeNum; }
+        }
+
+        /// <summary>
+        /// The smithy's offers rerolled today.
+        /// </summary>
+        public int BuildTime_Num
+        {
+            get { return _buildTimeNum; }
+            set
+            {
+                _buildTimeNum = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// The rerolls left today: the hero's privilege row's BuildTime less those made.
+        /// </summary>
+        public int LeftBuildTime
+        {
+            get { return GetMaxTimes(PurchaseTimesType.Build) - _buildTimeNum; }
         }
 
         /// <summary>
@@ -212,12 +212,12 @@ namespace IxdeZo.Data
                     return _fastFightTimeNum;
                 case PurchaseTimesType.Dungeon:
                     return _dungeonStageRushBuyTimeNum;
+                case PurchaseTimesType.Build:
+                    return _buildTimeNum;
                 case PurchaseTimesType.GuildTask:
                     return _guildTaskRefreshTimes;
                 case PurchaseTimesType.GuildStore:
                     return _guildStoreRefreshTime;
-                case PurchaseTimesType.Build:
-                    return _buildTimeNum;
                 default:
                     return _blackStoreTimesNum;
             }
@@ -312,9 +312,9 @@ namespace IxdeZo.Data
                 _leftDungeonStageRushTime = data.LeftDungeonStageRushTime;
                 _dungeonStageRushBuyTimeNum = data.DungeonStageRushBuyTime_Num;
                 _fastFightTimeNum = data.FastFightTime_Num;
+                _buildTimeNum = data.BuildTime_Num;
                 _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
                 _guildStoreRefreshTime = data.GuildStoreRefreshTime;
-                _buildTimeNum = data.BuildTime_Num;
                 _leftFriCoinSendTime = data.LeftFriCoinSendTime;
                 _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
             }
@@ -336,9 +336,9 @@ namespace IxdeZo.Data
             _leftDungeonStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftDungeonStageRushTime;
             _dungeonStageRushBuyTimeNum = 0;
             _fastFightTimeNum = 0;
+            _buildTimeNum = 0;
             _guildTaskRefreshTimes = 0;
             _guildStoreRefreshTime = 0;
-            _buildTimeNum = 0;
             Save();
         }
 
@@ -352,9 +352,9 @@ namespace IxdeZo.Data
             data.LeftDungeonStageRushTime = _leftDungeonStageRushTime;
             data.DungeonStageRushBuyTime_Num = _dungeonStageRushBuyTimeNum;
             data.FastFightTime_Num = _fastFightTimeNum;
+            data.BuildTime_Num = _buildTimeNum;
             data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
             data.GuildStoreRefreshTime = _guildStoreRefreshTime;
-            data.BuildTime_Num = _buildTimeNum;
             data.LeftFriCoinSendTime = _leftFriCoinSendTime;
             data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);

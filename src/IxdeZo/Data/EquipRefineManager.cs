@@ -3,10 +3,14 @@ using System.Collections.Generic;
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The refine tables: the gold that refining from each level costs, and what each rank costs.
+    /// The refine tables: the gold that refining from each level costs, and what each rank costs;
+    /// the refining of the current hero's equipment positions, as the artifacts read it.
     /// </summary>
     public class EquipRefineManager : Singleton<EquipRefineManager>
     {
+        /// <summary>The number of equipment positions that are refined.</summary>
+        public const int PosCount = 8;
+
         public Dictionary<int, int> RefineGoldCostDic = new Dictionary<int, int>();
         public Dictionary<int, RefineRankUpInfo> RefineRankUpDic = new Dictionary<int, RefineRankUpInfo>();
 
@@ -27,6 +31,20 @@ namespace IxdeZo.Data
                 }
                 RefineRankUpDic[data.Rank].ExtraCostList.Add(Singleton<ItemManager>.Instance.AllItemDic[data.ItemId], data.ItemNum);
             }
+        }
+
+        /// <summary>How many of the hero's positions are refined to the level or above.</summary>
+        public int GetReachedRefineNum(int needLevel)
+        {
+            int num = 0;
+            foreach (RefineInfo info in User.Me.CurHero.PosRefineData.Values)
+            {
+                if (info.CurLevel >= needLevel)
+                {
+                    num++;
+                }
+            }
+            return num;
         }
     }
 }

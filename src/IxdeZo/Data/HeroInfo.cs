@@ -42,6 +42,9 @@ namespace IxdeZo.Data
         public float TotalPower;
         public int CurrentPvpRank;
         public int TopPvpRank;
+        public int PowerRank;
+        public int BonusRank;
+        public int BonusScore;
         /// <summary>
         /// The points given to each base attribute.
         /// </summary>
@@ -65,7 +68,10 @@ namespace IxdeZo.Data
         /// The count of each kind of item, keyed by ItemManager's object for the kind.
         /// </summary>
         public Dictionary<ItemInfo, int> ItemInfoList = new Dictionary<ItemInfo, int>();
-        public List<SkillInfo> SkillList = new List<SkillInfo>();
+        /// <summary>
+        /// Every skill of the skill table, from level 1 until the saves say otherwise.
+        /// </summary>
+        public List<SkillInfo> SkillList = LocalData.Instance.SkillDataList.ConvertAll(t => new SkillInfo(t));
         public Dictionary<int, SkillInfo> SkillSlotInfo = new Dictionary<int, SkillInfo>();
         public List<GeniusInfo> GeniusList = new List<GeniusInfo>();
         /// <summary>The hero's pets (PetManager's CurrentPetList for the current hero).</summary>
@@ -81,9 +87,34 @@ namespace IxdeZo.Data
         public Dictionary<int, int> GeniusFragList = new Dictionary<int, int>();
         public List<FashionInfo> BagFashionList = new List<FashionInfo>();
         /// <summary>
-        /// The fashion worn at each position.
+        /// The fashion worn at each position (null where none is).
         /// </summary>
-        public Dictionary<FashionPos, FashionInfo> BodyFashionList = new Dictionary<FashionPos, FashionInfo>();
+        public Dictionary<FashionPos, FashionInfo> BodyFashionList = Enum.GetValues(typeof(FashionPos)).Cast<FashionPos>()
+            .ToDictionary(p => p, p => (FashionInfo)null);
+        private List<ArtifactInfo> artifactList;
+
+        /// <summary>
+        /// The artifacts of the artifact table, as this hero has activated them.
+        /// </summary>
+        public List<ArtifactInfo> ArtifactList
+        {
+            get
+            {
+                if (artifactList == null)
+                {
+                    artifactList = LocalData.Instance.ArtifactDataList.ConvertAll(t => new ArtifactInfo(t));
+                }
+                return artifactList;
+            }
+        }
+
+        /// <summary>
+        /// The hero's upgrade level, as UpgradeManager counts it.
+        /// </summary>
+        public int UpgradeLevel
+        {
+            get { return UpgradeManager.Instance.UpgradeLevel; }
+        }
 
         /// <summary>
         /// Reads the server's hero entry: "HeroUUID", "Name" and "HeroType", and, where present,
@@ -166,6 +197,11 @@ namespace IxdeZo.Data
         public void AddExp(float exp)
         {
             CurExp += exp;
+        }
+
+        public bool IsBagFull
+        {
+            get { return BagEquipList.Count >= BagCapacity; }
         }
 
         public HeroInfo GetCopy()
@@ -302,11 +338,6 @@ namespace IxdeZo.Data
             Singleton<MessageManager>.Instance.CastEvent("Data", "Refine");
         }
 
-        public bool IsBagFull
-        {
-            get { return BagEquipList.Count >= BagCapacity; }
-        }
-
         /// <summary>
         /// Pays the diamonds for the capacity, adds ten to it, saves and casts "EnlargeBagCap" on
         /// "Data".
@@ -376,6 +407,29 @@ namespace IxdeZo.Data
                 List<int> ids = BagFashionList.ConvertAll(t => t.FasionId);
                 LocalSaveDataManager.Instance.SaveHeroData("_BagFashion", ids);
             }
+        }
+
+        /// <summary>
+        /// Wears the fashion at its position (it is no longer new) and dresses the hero's role.
+        /// </summary>
+        public void WearFashion(FashionInfo fashion)
+        {
+            fashion.IsNew = false;
+            BodyFashionList[fashion.FaPosition] = fashion;
+            SaveBodyFashion();
+        }
+
+        public void GetOffFashion(FashionPos pos)
+        {
+            BodyFashionList[pos] = null;
+            SaveBodyFashion();
+        }
+
+        private void SaveBodyFashion()
+        {
+            LocalSaveDataManager.Instance.SaveHeroData("_BodyFashion", BodyFashionList.Values.Where(t => t != null).ToList().ConvertAll(t => t.FasionId));
+            Singleton<FashionManager>.Instance.RefreshMyselfRoleFashion();
+            Singleton<MessageManager>.Instance.CastEvent("Data", "ChangeFashion");
         }
 
         public HeroCommonSaveData SaveCommonData()
@@ -499,6 +553,7 @@ namespace IxdeZo.Data
             LocalSaveDataManager.Instance.SaveHeroData("_Genius", GeniusList.ConvertAll(t => t.GetSaveData()));
             LocalSaveDataManager.Instance.SaveHeroData("_GeniusSlot", slots);
             LocalSaveDataManager.Instance.SaveHeroData("_GeniusFrag", frags);
+            Singleton<MessageManager>.Instance.CastEvent("Data", "GeniusChange");
         }
 
         /// <summary>
@@ -551,6 +606,11 @@ namespace IxdeZo.Data
             if (fashionIds != null)
             {
                 BagFashionList = fashionIds.ConvertAll(id => Singleton<FashionManager>.Instance.GetFashionById(id).GetCopy());
+            }
+            foreach (int id in saves.LoadHeroDataList<int>("_BodyFashion") ?? new List<int>())
+            {
+                FashionInfo worn = BagFashionList.Find(t => t.FasionId == id);
+                BodyFashionList[worn.FaPosition] = worn;
             }
         }
 

@@ -18,6 +18,11 @@ namespace IxdeZo.Data
             }
         }
 
+        public ItemInfo GetItemInfoByID(int id)
+        {
+            return AllItemDic[id];
+        }
+
         /// <summary>
         /// A new hero counts every kind of item, none of each.
         /// </summary>

@@ -6,9 +6,9 @@ namespace IxdeZo.Data
     public enum PurchaseTimesType
     {
         BlackStore,
+        Build,
         Stage,
         FastFight,
-        Build,
         GuildTask,
         GuildStore,
         Dungeon,

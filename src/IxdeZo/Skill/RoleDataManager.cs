@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using IxdeZo.Data;
 using IxdeZo.DataInterface;
 using IxdeZo.Role;
@@ -28,9 +27,12 @@ namespace IxdeZo.Skill
                 Armour = 2f * hero.CurLevel,
                 Crit = hero.UserAttri.Luck,
             };
-            // An empty position holds null.
-            foreach (EquipInfo equip in hero.EquipedList.Values.Where(e => e != null))
+            foreach (EquipInfo equip in hero.EquipedList.Values)
             {
+                if (equip == null)
+                {
+                    continue;
+                }
                 SLAttribute attribute = equip.FinalAttribute;
                 data.MaxHP += attribute.HP;
                 data.Attack += attribute.PhyAttack + attribute.MagAttack;

@@ -1,0 +1,119 @@
+using System.Collections.Generic;
+using FensaVel.UI;
+using IxdeZo;
+using IxdeZo.Data;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("game")]
+    public class ActivityTests
+    {
+        private readonly GameFixture _game;
+
+        public ActivityTests(GameFixture game)
+        {
+            _game = game;
+        }
+
+        [Fact]
+        public void SigningInTakesTodaysPrizeOnceADay()
+        {
+            int honour = User.Me.CurHero.CurrentHonour;
+            MMUIManager.Instance.OpenWindow("CastleWindow");
+            _game.Command("click btn_signIn");
+            Assert.Contains("progressText  \"0/3\"", _game.Command("show SignUpWindow"));
+
+            _game.Command("click SignUpWindow/SignUpButton");
+            _game.Session.RunFrames(0.2f);
+
+            Assert.Contains("progressText  \"1/3\"", _game.Command("show SignUpWindow"));
+            Assert.Equal(honour + 20, User.Me.CurHero.CurrentHonour);
+            Assert.Contains("recv signUpData", _game.Log);
+
+            _game.Command("click SignUpWindow/SignUpButton");
+
+            Assert.Contains("label_message  \"You have already signed in today.\"", _game.Command("show ShortPopUpWindow"));
+            Assert.Equal(honour + 20, User.Me.CurHero.CurrentHonour);
+            Assert.Contains("progressText  \"1/3\"", _game.Command("show SignUpWindow"));
+            MMUIManager.Instance.CloseWindow("ShortPopUpWindow");
+            MMUIManager.Instance.CloseWindow("SignUpWindow");
+        }
+
+        [Fact]
+        public void AnActivityStepsRewardIsAskedOnlyWhileItIsDueAndTheActivityRuns()
+        {
+            var activity = new ActivityInfo { Model = ActivityModel.累计登陆, EndDate = ServerManager.Instance.CurrentServerTime.AddSeconds(-1) };
+            var taken = new ActivityDetailInfo { Model = activity.Model, DetailId = 1, Status = ActivityDetailStatus.FINISHED };
+            var due = new ActivityDetailInfo { Model = activity.Model, DetailId = 2, Status = ActivityDetailStatus.COMPLETE_BUT_NOT_RECEIVED };
+            activity.DetailDic[1] = taken;
+            activity.DetailDic[2] = due;
+            EDActivityManager.Instance.AllActivityDic[activity.Model] = activity;
+            EDActivityManager.Instance.OpenActivityModels.Add(activity.Model);
+
+            EDActivityManager.Instance.TryGetReward(taken);
+            EDActivityManager.Instance.TryGetReward(due);
+
+            Assert.Contains("label_message  \"This activity has ended.\"", _game.Command("show ShortPopUpWindow"));
+            Assert.False(EDActivityManager.Instance.CheckActivityModel(activity.Model));
+            Assert.DoesNotContain("recv getActivityReward", _game.Log);
+            MMUIManager.Instance.CloseWindow("ShortPopUpWindow");
+            EDActivityManager.Instance.AllActivityDic.Remove(activity.Model);
+        }
+
+        [Fact]
+        public void AnActivitysStepsListDueRewardsFirstThenOpenStepsThenTakenOnes()
+        {
+            var steps = new List<ActivityDetailInfo>
+            {
+                new ActivityDetailInfo { DetailId = 1, Status = ActivityDetailStatus.FINISHED },
+                new ActivityDetailInfo { DetailId = 2, Status = ActivityDetailStatus.NOT_COMPLETE },
+                new ActivityDetailInfo { DetailId = 4, Status = ActivityDetailStatus.COMPLETE_BUT_NOT_RECEIVED },
+                new ActivityDetailInfo { DetailId = 3, Status = ActivityDetailStatus.COMPLETE_BUT_NOT_RECEIVED },
+            };
+
+            steps.Sort(new ActivityDetailComparer<ActivityDetailInfo>());
+
+            Assert.Equal(new[] { 3, 4, 2, 1 }, steps.ConvertAll(t => t.DetailId));
+        }
+    }
+
+    /// <summary>The jobs that the default world sets up, each in a Player of its own.</summary>
+    public class ActivityPlayerTests
+    {
+        [Fact]
+        public void TheActivitiesShowTheOpenOnesAndGiveARewardThatIsDue()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_activity\nwait 0.3\n" +
+                "show EDActivityPopup/buttonGrid\nclick SingleActivityItem0/btn_get\nwait 0.5\nshow DailyCostPage\n" +
+                "click btn_ActivityPowerRankPage\nwait 0.5\nshow ActivityPowerRankPage/rankScrollView\n" +
+                "click btn_PlatePage\nclick PlatePage/btn_go\nwait 2.5\nclick PlatePage/btn_go\nshow ShortPopUpWindow\nquit\n");
+
+            var screens = run.Screen.Split("\nDailyCostPage\n");
+            Assert.Contains("btn_TotalLoginPage", screens[0]);
+            // The total cost activity has ended, so it has no button.
+            Assert.DoesNotContain("btn_TotalCostPage", screens[0]);
+            Assert.Contains("[server] recv getActivityReward {\"HeroUUID\":\"hero-aldren\",\"Model\":27,\"DetailId\":1}", run.Log);
+            Assert.Matches("label_name  \"Spend 50 diamonds today\"\\s+label_process  \"60/50\"\\s+btn_finish", screens[1]);
+            Assert.Contains("label_name  \"Borin\"", run.Screen);
+            // The lucky plate has one turn: it is sent to the server, and a second one is refused.
+            Assert.Contains("[server] recv turnPlate {\"HeroUUID\":\"hero-aldren\",\"Plate\":\"BossKill\"", run.Log);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_465\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void SevenDaysShowTheDaysTasksAndGiveACompletedOne()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_sevenDay\nwait 0.3\n" +
+                "click SingleSevenDayItem0/btn_get\nwait 0.3\nshow EDSevenDayPopup/contentBg/contentPanel\nclick btn_day2\nshow EDSevenDayPopup/contentBg/contentPanel\nquit\n");
+
+            var screens = run.Screen.Split("contentPanel\n");
+            Assert.Matches("label_name  \"Clear stage 30\"\\s+label_process  \"25/30\"\\s+btn_go", screens[1]);
+            Assert.Matches("label_name  \"Reach level 10\"\\s+label_process  \"12/10\"\\s+btn_finish", screens[1]);
+            Assert.Contains("label_name  \"Reach level 15\"", screens[2]);
+            Assert.Contains("[server] recv happySeven", run.Log);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+    }
+}
