@@ -21,6 +21,10 @@ namespace IxdeZo.Data
 
         private int _fastFightTimeNum;
 
+        private int _leftDungeonStageRushTime;
+
+        private int _dungeonStageRushBuyTimeNum;
+
         private int _buildTimeNum;
 
         private int _guildTaskRefreshTimes;
@@ -144,6 +148,19 @@ namespace IxdeZo.Data
             }
         }
 
+        /// <summary>
+        /// The dungeon sweeps left today; the daily refresh sets them from the DailyCommonData table.
+        /// </summary>
+        public int LeftDungeonStageRushTime
+        {
+            get { return _leftDungeonStageRushTime; }
+            set
+            {
+                _leftDungeonStageRushTime = value;
+                Save();
+            }
+        }
+
         public int LeftFastFightTime
         {
             get { return GetMaxTimes(PurchaseTimesType.FastFight) - _fastFightTimeNum; }
@@ -191,6 +208,8 @@ namespace IxdeZo.Data
                     return row.StageRushBuyTime;
                 case PurchaseTimesType.FastFight:
                     return row.FastFightTime;
+                case PurchaseTimesType.Dungeon:
+                    return row.DungeonStageRushBuyTime;
                 case PurchaseTimesType.Build:
                     return row.BuildTime;
                 default:
@@ -206,6 +225,8 @@ namespace IxdeZo.Data
                     return _stageRushBuyTimeNum;
                 case PurchaseTimesType.FastFight:
                     return _fastFightTimeNum;
+                case PurchaseTimesType.Dungeon:
+                    return _dungeonStageRushBuyTimeNum;
                 case PurchaseTimesType.Build:
                     return _buildTimeNum;
                 case PurchaseTimesType.GuildTask:
@@ -252,7 +273,7 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Offers one more stage sweep (or PvP try) for diamonds (NormalPurchasePopup); a purchase casts "Data"
+        /// Offers one more stage sweep (or PvP try, or dungeon sweep) for diamonds (NormalPurchasePopup); a purchase casts "Data"
         /// purchaseTimeSuccess.
         /// </summary>
         public void PurchaseTimes(PurchaseTimesType type)
@@ -265,12 +286,18 @@ namespace IxdeZo.Data
                     if (type == PurchaseTimesType.Pvp)
                     {
                         _leftPvpRushTime++;
+                        StageRushBuyTime_Num++;
+                    }
+                    else if (type == PurchaseTimesType.Dungeon)
+                    {
+                        _dungeonStageRushBuyTimeNum++;
+                        LeftDungeonStageRushTime++;
                     }
                     else
                     {
                         _leftStageRushTime++;
+                        StageRushBuyTime_Num++;
                     }
-                    StageRushBuyTime_Num++;
                     Singleton<MessageManager>.Instance.CastEvent("Data", "purchaseTimeSuccess");
                     Singleton<MMUIManager>.Instance.CloseWindow("NormalPurchasePopup");
                 }
@@ -309,6 +336,8 @@ namespace IxdeZo.Data
                 _leftStageRushTime = data.LeftStageRushTime;
                 _stageRushBuyTimeNum = data.StageRushBuyTime_Num;
                 _fastFightTimeNum = data.FastFightTime_Num;
+                _leftDungeonStageRushTime = data.LeftDungeonStageRushTime;
+                _dungeonStageRushBuyTimeNum = data.DungeonStageRushBuyTime_Num;
                 _buildTimeNum = data.BuildTime_Num;
                 _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
                 _guildStoreRefreshTime = data.GuildStoreRefreshTime;
@@ -332,6 +361,8 @@ namespace IxdeZo.Data
             _leftStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftStageRushTime;
             _stageRushBuyTimeNum = 0;
             _fastFightTimeNum = 0;
+            _leftDungeonStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftDungeonStageRushTime;
+            _dungeonStageRushBuyTimeNum = 0;
             _buildTimeNum = 0;
             _guildTaskRefreshTimes = 0;
             _guildStoreRefreshTime = 0;
@@ -347,6 +378,8 @@ namespace IxdeZo.Data
             data.LeftStageRushTime = _leftStageRushTime;
             data.StageRushBuyTime_Num = _stageRushBuyTimeNum;
             data.FastFightTime_Num = _fastFightTimeNum;
+            data.LeftDungeonStageRushTime = _leftDungeonStageRushTime;
+            data.DungeonStageRushBuyTime_Num = _dungeonStageRushBuyTimeNum;
             data.BuildTime_Num = _buildTimeNum;
             data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
             data.GuildStoreRefreshTime = _guildStoreRefreshTime;

@@ -14,5 +14,6 @@ namespace IxdeZo.Data
         Pvp,
         WorldStore,
         Adventure,
+        Dungeon,
     }
 }

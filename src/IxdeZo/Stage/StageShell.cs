@@ -10,8 +10,9 @@ namespace IxdeZo.Stage
     /// <summary>
     /// The shell of the battle stage: which fight the hero is in. From the game's start the hero
     /// fights the current stage's monsters one after another; the stage boss, a dungeon boss, a PvP
-    /// opponent, the world boss and the guild boss are fights of their own, and each end leads back
-    /// to the stage's monsters. Starting a PvP, world boss or guild boss fight opens the FightWindow.
+    /// opponent, the world boss, the guild boss and a secret realm's layer are fights of their own,
+    /// and each end leads back to the stage's monsters. Starting a PvP, world boss or guild boss
+    /// fight opens the FightWindow.
     /// </summary>
     public class StageShell : IxdeZo.Utils.Singleton<StageShell>
     {
@@ -119,6 +120,31 @@ namespace IxdeZo.Stage
             m_FightingDungeonBoss = true;
             State = EStageState.ChallengeDungeonBoss;
             FightBoss(DungeonBoss, DungeonBossLevel);
+            MMUIManager.Instance.OpenWindow("BossShowPopup", MMUIHelper.Hash("isDungeon", true));
+        }
+
+        /// <summary>
+        /// The chosen secret realm's layer: the hero and the team mate's hero against the layer's
+        /// monsters and then its boss.
+        /// </summary>
+        public void StartSecretFight()
+        {
+            State = EStageState.ChallengeSecret;
+            NewHeroRole();
+            List<RoleData> enemies = RoleManagerLogic.GiveMeSomeSecretMonster();
+            enemies.AddRange(RoleManagerLogic.GiveMeSecretBoss());
+            Singleton<RoleManager>.Instance.SetRoles(RoleDataManager.Me, enemies, RoleManagerLogic.GiveMeFriendHero());
+        }
+
+        /// <summary>
+        /// Quitting a realm fight loses it.
+        /// </summary>
+        public void QuitSecretFight()
+        {
+            if (State == EStageState.ChallengeSecret)
+            {
+                EndFight(false);
+            }
         }
 
         /// <summary>
@@ -250,6 +276,9 @@ namespace IxdeZo.Stage
                     break;
                 case EStageState.ChallengeGuildBoss:
                     Singleton<GuildDataManager>.Instance.EndGuildBossFight();
+                    break;
+                case EStageState.ChallengeSecret:
+                    Singleton<SecretStageManager>.Instance.EndSecretFight(isWin);
                     break;
             }
             StartStageFight();
