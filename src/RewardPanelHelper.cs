@@ -40,9 +40,12 @@ public class RewardPanelHelper : MonoBehaviour {
         // The scale and position are set after parenting, because reparenting keeps world values.
         // Components are added only when the prefab lacks them, which keeps any prefab settings.
         // Icon i sits at x = StartX + Distance·i: with StartX -100 and Distance 80, the third icon
-        // is at 60.
+        // is at 60. A reward type with no prefab (equipment) leaves its place empty.
         for (int i = 0; i < CurrentRewardList.Count; i++) {
             GameObject rewardObject = GenerateReward(CurrentRewardList[i]);
+            if (rewardObject == null) {
+                continue;
+            }
             rewardObject.transform.parent = transform;
             rewardObject.transform.localScale = Vector3.one;
             if (rewardObject.GetComponent<UIButton>() == null) {
