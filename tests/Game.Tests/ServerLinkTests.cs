@@ -45,7 +45,8 @@ namespace Game.Tests
         {
             var server = MonoSingleton<ServerManager>.Instance;
             // A cached event that the shared game's running fight does not save (its hero data does);
-            // other tests' rewards may have saved it before.
+            // other tests' rewards may have saved it before, so their timer is let run out first.
+            _game.Session.RunFrames(1.5f);
             int start = _game.Log.Length;
             server.Send("saveGameCountData", new JsonData { ["n"] = 1 });
             server.Send("saveGameCountData", new JsonData { ["n"] = 2 });
