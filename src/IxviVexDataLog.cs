@@ -62,6 +62,10 @@ public static class IxviVexDataLog
         GuildStorePurchase,
         MakeEquip,
         BuyItem,
+        RefreshPetDrawing,
+        PetDrawingOne,
+        PetDrawingTen,
+        PetActivityDrawing,
     }
 
     public static void LogConsumeMoney(MoneyType type, int count, int left, ConsumeChangeType change, string detail)

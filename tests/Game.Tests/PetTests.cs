@@ -107,4 +107,40 @@ namespace Game.Tests
             Assert.Contains(pet.PetID, TotemManager.Instance.InsidePetIdList);
         }
     }
+
+    /// <summary>The pet draw wheel and the pet activity, each in a Player of its own with the default world.</summary>
+    public class PetPlayerTests
+    {
+        [Fact]
+        public void TheDrawWheelGivesTheDaysFreeDrawThenChargesDiamondsAndItsResetPriceRises()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_pet\nclick btn_petDrawing\n" +
+                "show PetPage/btn_purchaseOnce\nclick btn_purchaseOnce\nwait 1.5\nshow PetDrawingPopup\nshow PetPage/btn_purchaseOnce\n" +
+                "click PetDrawingPopup/btn_again\nwait 1.5\nclick PetDrawingPopup/btn_close\nclick btn_refresh\nshow PetPage/btn_refresh\nquit\n");
+
+            var screens = run.Screen.Split("btn_purchaseOnce\n");
+            Assert.Contains("Label  \"LOCAL_TEXT_CS_114\"", screens[1]);
+            Assert.Contains("ActivityRewardItem(Clone)", screens[1]);
+            // The free draw is taken: the next one costs UniData's 30 diamonds, after the server's handshake.
+            Assert.Contains("Label  \"30\"", screens[2]);
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(run.Log, "recv shakeHand").Count);
+            Assert.Contains("label_refreshPrice  \"40\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void APetActivityDrawEarnsScoreThatOpensAChestAndTheRankShows()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_activity\nwait 0.3\n" +
+                "click btn_PetActivityPage\nwait 0.5\nshow PetActivityPage/rankScrollView\nclick PetActivityPage/btn_once\nwait 1\n" +
+                "show PetActivityPage/chests/chest1\nshow PetActivityPage/label_score\nclick chest1\nwait 0.5\nquit\n");
+
+            Assert.Contains("label_name  \"Kessa\"", run.Screen);
+            Assert.Contains("label_score  \"10\"", run.Screen);
+            Assert.Matches("chest1\\s+label_fight  \"10\"\\s+Chest  sprite:4.6_xiang_1\\s+activeSpine", run.Screen);
+            Assert.Contains("[server] recv petActivityDrawing {\"HeroUUID\":\"hero-aldren\",\"Times\":1,\"Score\":10}", run.Log);
+            Assert.Contains("[server] recv getActivityReward {\"HeroUUID\":\"hero-aldren\",\"Model\":26,\"DetailId\":1}", run.Log);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+    }
 }

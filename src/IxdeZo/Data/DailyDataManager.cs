@@ -36,6 +36,33 @@ namespace IxdeZo.Data
 
         private int _leftFriCoinReceiveTime;
 
+        private int _refreshPetTimeNum;
+
+        private int _petDrawingOnceTimes;
+
+        /// <summary>
+        /// The pet draw wheel's resets today, and its free single draws taken today.
+        /// </summary>
+        public int RefreshPetTime_num
+        {
+            get { return _refreshPetTimeNum; }
+            set
+            {
+                _refreshPetTimeNum = value;
+                Save();
+            }
+        }
+
+        public int PetDrawingOnceTimes
+        {
+            get { return _petDrawingOnceTimes; }
+            set
+            {
+                _petDrawingOnceTimes = value;
+                Save();
+            }
+        }
+
         public int LeftFriCoinSendTime
         {
             get { return _leftFriCoinSendTime; }
@@ -344,6 +371,8 @@ namespace IxdeZo.Data
                 _battleStoreRefreshTime = data.BattleStoreRefreshTime;
                 _leftFriCoinSendTime = data.LeftFriCoinSendTime;
                 _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
+                _refreshPetTimeNum = data.RefreshPetTime_num;
+                _petDrawingOnceTimes = data.PetDrawingOnceTimes;
             }
         }
 
@@ -367,6 +396,8 @@ namespace IxdeZo.Data
             _guildTaskRefreshTimes = 0;
             _guildStoreRefreshTime = 0;
             _battleStoreRefreshTime = 0;
+            _refreshPetTimeNum = 0;
+            _petDrawingOnceTimes = 0;
             Save();
         }
 
@@ -386,6 +417,8 @@ namespace IxdeZo.Data
             data.BattleStoreRefreshTime = _battleStoreRefreshTime;
             data.LeftFriCoinSendTime = _leftFriCoinSendTime;
             data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
+            data.RefreshPetTime_num = _refreshPetTimeNum;
+            data.PetDrawingOnceTimes = _petDrawingOnceTimes;
             LocalSaveDataManager.Instance.SaveHeroData("_DailyCommonData", data);
         }
     }

@@ -68,6 +68,7 @@ namespace IxdeZo.Data
             ConsumeRankManager.Instance.HandleServerActivityData(data);
             TurnPlateManager.Instance.HandleServerActivityData(data);
             PurchaseRankManager.Instance.HandleServerActivityData(data);
+            PetActivityManager.Instance.HandleServerActivityData(data);
             IsFundPurchase = data.ContainsKey("isFundPurchase") && (bool)data["isFundPurchase"];
             OpenActivityModels.Clear();
             AllActivityDic.Clear();

@@ -15,5 +15,6 @@ namespace IxdeZo.Data
         WorldStore,
         Adventure,
         Dungeon,
+        PetDrawing,
     }
 }

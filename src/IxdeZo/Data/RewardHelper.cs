@@ -134,6 +134,24 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// Makes the object a button that opens the reward's tips.
+        /// </summary>
+        public static void AddButtonEvent(GameObject btn, CommonRewardData reward)
+        {
+            AddButtonEvent(btn);
+            UIEventListener.Get(btn).onClick = go => ShowCommonRewardTips(reward);
+        }
+
+        /// <summary>
+        /// Queues the "PetDrawingPopup" window with a draw's rewards, the action to run when it
+        /// closes ("CallBack") and the one that draws again ("AgainCallBack").
+        /// </summary>
+        public static void ShowPetDrawingPopUp(List<CommonRewardData> rewardList, System.Action onClose, System.Action onAgain)
+        {
+            MMUIManager.Instance.EnqueueNewPopup("PetDrawingPopup", MMUIHelper.Hash("RewardList", rewardList, "CallBack", onClose, "AgainCallBack", onAgain));
+        }
+
+        /// <summary>
         /// Takes the price in gold or diamonds from the current hero and saves it; when the hero
         /// has less, shows lackMessage, takes nothing and answers false.
         /// </summary>

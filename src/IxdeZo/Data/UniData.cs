@@ -64,5 +64,11 @@ namespace IxdeZo.Data
         public int SpecialThrowPrice;
         public int AdvAutuWinPrice;
         public int AdvDiamondNum;
+
+        /// <summary>
+        /// The pet draw wheel's diamond prices of one draw and of ten.
+        /// </summary>
+        public int PetDrawingOncePrice;
+        public int PetDrawingTencePrice;
     }
 }
