@@ -21,20 +21,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AStageClearShowsItsRewardsInCommonRewardPopupWhichItsCloseButtonCloses()
+        public void AStageClearGivesItsChestWhichATapOpensInGeniusChestPopupAndWhichClosesItself()
         {
-            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 8\nshow CommonRewardPopup\n" +
-                "click CommonRewardPopup/btn_close\nshow CommonRewardPopup\nquit\n");
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 6.5\nclick clickArea\nwait 1\n" +
+                "show GeniusChestPopup\nwait 4\nshow GeniusChestPopup\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
-            // Aldren's first clear (stage 25) pays its chest: 50 gold, two of item 2 and 500 gold.
-            var shown = run.Screen.Split("no such object: CommonRewardPopup");
-            Assert.Equal(2, shown.Length);
-            Assert.StartsWith("CommonRewardPopup\n  rewardPanel\n", shown[0]);
-            Assert.Contains("sprite:dj_jb\n      label_name  \"x50\"", shown[0]);
-            Assert.Contains("sprite:2\n      label_name  \"x2\"", shown[0]);
-            Assert.Contains("label_name  \"x500\"", shown[0]);
-            Assert.DoesNotContain("No window CommonRewardPopup", run.Log);
+            // Aldren's first clear (stage 25, a boss stage) gives the gold chest; its "open" animation's
+            // event pays it: 50 gold, two of item 2 and 500 gold. Four seconds later it closes, and the
+            // next stage's chest, if there is one yet, waits unopened.
+            var shown = run.Screen.Split("GeniusChestPopup\n  bg\n");
+            Assert.StartsWith("    goldChestSpine\n", shown[1]);
+            Assert.Contains("sprite:dj_jb\n      label_name  \"LOCAL_CS_TEXT_OLD_47\"\n      label_num  \"x50\"", shown[1]);
+            Assert.Contains("sprite:2\n      frame  sprite:kuang_1\n      label_num  \"x2\"", shown[1]);
+            Assert.Contains("label_num  \"x500\"", shown[1]);
+            Assert.DoesNotContain("goldChestSpine", run.Screen.Substring(run.Screen.IndexOf("x500")));
+            Assert.DoesNotContain("Plate", run.Screen.Substring(run.Screen.IndexOf("x500")));
             Assert.DoesNotContain("exception", run.Log);
         }
     }

@@ -109,6 +109,11 @@ namespace FensaVel.UI
             }
             info.IsOpen = false;
             info.Window.OnWindowClose(hash ?? new Hashtable());
+            // A window that opened itself again while closing (the next of a queue) stays.
+            if (info.IsOpen)
+            {
+                return;
+            }
             info.Window.RemoveEventListener();
             info.Window.gameObject.SetActive(false);
             if (info.WindowType == UIWindowType.PopUp && _popupQueue.Count > 0 && !IsPopupOpen())

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using FensaVel.UI;
 
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// The chest that a first clear of a stage gives: its rewards go to the hero and are shown.
+    /// The chests that first clears of stages give: each waits in turn to be opened in GeniusChestPopup,
+    /// and its rewards go to the hero when it opens.
     /// </summary>
     public class EDStageChestManager : Singleton<EDStageChestManager>
     {
@@ -17,10 +19,16 @@ namespace IxdeZo.Data
             RewardHelper.GetReward(chest.RewardList, RewardSourceType.NormalStage);
         }
 
+        /// <summary>The stage just cleared gives its chest: it waits its turn, and shows at once when no chest is showing.</summary>
         public void GetStageChest(List<CommonRewardData> rewardList)
         {
-            RewardHelper.GetReward(rewardList, RewardSourceType.NormalStage);
-            RewardHelper.ShowCommonRewardPopup(rewardList);
+            StageInfo stage = Singleton<StageManager>.Instance.CurrentStage;
+            EDStageChestInfo chest = new EDStageChestInfo { Id = stage.ID, IsBoss = stage.IsBossStage, RewardList = rewardList };
+            CurrentStageChestInfo.Add(chest);
+            if (!MMUIManager.Instance.IsWindowOpen("GeniusChestPopup"))
+            {
+                RewardHelper.ShowStageChest(chest);
+            }
         }
     }
 }
