@@ -44,5 +44,30 @@ namespace Game.Tests
             Assert.False(lua.Global.Get<bool>("monthCardUser"));
             Assert.Throws<XLua.LuaException>(() => lua.DoString("require 'NoSuchScript'"));
         }
+
+        [Fact]
+        public void LuaBuysGoldForDiamondsThroughThePurchaseGoldManagersWrapAndShortDiamondsAreRefused()
+        {
+            var hero = IxdeZo.User.Me.CurHero;
+            var gold = hero.Gold;
+            var diamond = hero.Diamond;
+            hero.Diamond = 100;
+            var lua = MonoSingleton<LuaBehavManager>.Instance.SharedLuaEnv;
+            lua.DoString("local m = CS.IxdeZo.Data.PurchaseGoldManager()\n" +
+                "price, price5, once = m.BuyOncePrice, m.Buy5Price, m.RewardGoldOnce\nm:BuyOnce()\nm:BuyFive()");
+
+            long price = lua.Global.Get<long>("price");
+            double once = lua.Global.Get<double>("once");
+            // One purchase paid; the five, at 90 diamonds, found 80 left and were refused.
+            Assert.Equal(20L, price);
+            Assert.Equal(90L, lua.Global.Get<long>("price5"));
+            Assert.Equal(100 - price, (long)hero.Diamond);
+            Assert.Equal(gold + (int)once, hero.Gold);
+            Assert.True(once > 0);
+            Assert.Contains("LOCAL_TEXT_CS_600", _game.Log);
+            MMUIManager.Instance.CloseWindow("CommonRewardPopup");
+            hero.Gold = gold;
+            hero.Diamond = diamond;
+        }
     }
 }
