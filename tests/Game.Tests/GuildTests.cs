@@ -36,6 +36,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheRanksShowTheGuildsByPowerAndNoRowForAHeroWithoutAGuild()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_rank\nwait 0.3\n" +
+                "click EDTotalRankPopup/btn_guild\nwait 0.3\nshow rank_guild\nquit\n");
+
+            Assert.Contains("recv getGuildTotalPowerRank {\"HeroUUID\":\"hero-aldren\"}", run.Log);
+            Assert.Matches("rank_guild\\s+emptyRankItem\\s+enemy_panel\\s+GuildRankItem0\\s+sprite_honour  sprite:5.5_2_1\\s+guildIcon  sprite:5.8_tb_3\\s+" +
+                "label_name  \"Iron Wolves\"\\s+label_level  \"Lv4\"\\s+label_power  \"48000\"", run.Screen);
+            Assert.Contains("label_name  \"Night Owls\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
         public void AHeroSearchesJoinsDonatesLearnsATechAndFinishesATask()
         {
             var run = PlayerRun.Start(Hub + "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n" +

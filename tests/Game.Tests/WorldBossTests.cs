@@ -29,5 +29,17 @@ namespace Game.Tests
             Assert.DoesNotContain("recv enterPvp", run.Log);
             Assert.DoesNotContain("Exception", run.Log);
         }
+
+        [Fact]
+        public void TheActivitiesShowThePvpDamageRankingAndItsPrizes()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_activity\nwait 0.3\n"
+                + "click btn_ActivityPvpDamageRankPage\nwait 0.5\nshow ActivityPvpDamageRankPage\nquit\n");
+
+            Assert.Contains("recv getPvpDamageRank {\"HeroUUID\":\"hero-aldren\"}", run.Log);
+            Assert.Matches("label_describe  \"1-3\"\\s+label_num  \"x400\"", run.Screen);
+            Assert.Matches("PvpDamageRankItem0  sprite:4.6_ban_1_2\\s+label_rank  \"1\"\\s+label_name  \"Kessa\"\\s+spri_reward  sprite:5.5_2_1\\s+label_damage  \"98,000\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
     }
 }

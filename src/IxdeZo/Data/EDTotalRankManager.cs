@@ -15,6 +15,13 @@ namespace IxdeZo.Data
         public List<PvpSimpleInfo> StageRank = new List<PvpSimpleInfo>();
         public List<ActivityPowerInfo> ActivityPowerRank = new List<ActivityPowerInfo>();
         public List<RankRewardInfo> PowerRankRewardInfo = new List<RankRewardInfo>();
+        public List<PvpDamageAccountInfo> PvpDamageRank = new List<PvpDamageAccountInfo>();
+        public List<RankRewardInfo> PvpDamageRewardInfo = new List<RankRewardInfo>();
+        public List<GuildTotalPowerInfo> GuildTotalPowerRank = new List<GuildTotalPowerInfo>();
+        /// <summary>
+        /// The hero's own guild in the guild power ranking; its GuildId is 0 when the hero has none.
+        /// </summary>
+        public GuildTotalPowerInfo MyGuild;
 
         [SingletonData("InitEventListener")]
         public override void InitEventListener()
@@ -23,12 +30,14 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// The rewards of the power ranking's places, from the activities' data.
+        /// The rewards of the power and PvP damage rankings' places, from the activities' data.
         /// </summary>
         public void HandleServerActivityData(JsonData data)
         {
             PowerRankRewardInfo.Clear();
             JsonHelper.JsonToClasses<RankRewardData>(data["rankRewards"]["power"].ToJson()).ForEach(t => PowerRankRewardInfo.Add(new RankRewardInfo(t)));
+            PvpDamageRewardInfo.Clear();
+            JsonHelper.JsonToClasses<RankRewardData>(data["rankRewards"]["pvpDamage"].ToJson()).ForEach(t => PvpDamageRewardInfo.Add(new RankRewardInfo(t)));
         }
 
         public void GetPowerRank()
@@ -61,6 +70,11 @@ namespace IxdeZo.Data
             Ask("getActivityPowerRank");
         }
 
+        public void GetPvpDamageRank()
+        {
+            Ask("getPvpDamageRank");
+        }
+
         private static void Ask(string eventName)
         {
             JsonData jsonData = new JsonData();
@@ -71,7 +85,9 @@ namespace IxdeZo.Data
         /// <summary>
         /// The power, bonus and stage replies carry "rankList" (heroes as PvpSimpleInfo reads them, with
         /// their "Rank") and "myRank"; the power ranking activity's carries "rankList" of Rank and
-        /// Name.
+        /// Name; the PvP damage ranking's "rankList" of Rank, Name and PvpDamageAccount, and
+        /// "myRank"; the guild power ranking's "rankList" and "myGuild", guilds as
+        /// GuildTotalPowerInfo reads them.
         /// </summary>
         private void OnServerMessage(string eventName, JsonData data)
         {
@@ -96,6 +112,24 @@ namespace IxdeZo.Data
                 foreach (JsonData item in data["rankList"])
                 {
                     ActivityPowerRank.Add(new ActivityPowerInfo { Rank = (int)item["Rank"], Name = item["Name"].ToString() });
+                }
+            }
+            else if (eventName == "getPvpDamageRank")
+            {
+                User.Me.CurHero.PvpDamageRank = (int)data["myRank"];
+                PvpDamageRank.Clear();
+                foreach (JsonData item in data["rankList"])
+                {
+                    PvpDamageRank.Add(new PvpDamageAccountInfo { Rank = (int)item["Rank"], Name = item["Name"].ToString(), PvpDamageAccount = float.Parse(item["PvpDamageAccount"].ToString()) });
+                }
+            }
+            else if (eventName == "getGuildTotalPowerRank")
+            {
+                MyGuild = new GuildTotalPowerInfo(data["myGuild"]);
+                GuildTotalPowerRank.Clear();
+                foreach (JsonData item in data["rankList"])
+                {
+                    GuildTotalPowerRank.Add(new GuildTotalPowerInfo(item));
                 }
             }
             else

@@ -57,6 +57,7 @@ namespace IxdeZo.Data
         public int PowerRank;
         public int BonusRank;
         public int StageRank;
+        public int PvpDamageRank;
         public int BonusScore;
         public int FrameID;
         /// <summary>
