@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using LitJson;
 using XLua;
 using CodeStage.AntiCheat.ObscuredTypes;
+using IxdeZo.Lua;
 
 namespace IxdeZo.Data
 {
