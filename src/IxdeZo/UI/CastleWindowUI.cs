@@ -304,7 +304,7 @@ namespace IxdeZo.UI
             UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_pet").gameObject).onClick = delegate { MMUIManager.Instance.OpenWindow("PetWindow"); };
             // The bag's start (no hub button of the game opens it).
             UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_bag").gameObject).onClick = go => MMUIManager.Instance.OpenWindow("BagWindow");
-            // The hero's detail's start: the windows that open it (MeltWindow, StrengthenPopup) are not reachable yet.
+            // The hero's detail's start: the game opens it only from a declined melt, StrengthenPopup and task jumps.
             UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_heroDetail").gameObject).onClick = delegate { MMUIManager.Instance.OpenWindow("HeroDetailWindow"); };
         }
 
