@@ -80,6 +80,22 @@ namespace FensaVel.UI
         }
 
         /// <summary>
+        /// A big number in short: whole below a thousand, else in thousands (K), millions (M),
+        /// billions (B) or trillions (T) with up to two decimals: 1234567 gives "1.23M".
+        /// </summary>
+        public static string GetSNDisplay(float value)
+        {
+            string[] units = { "", "K", "M", "B", "T" };
+            int unit = 0;
+            while (System.Math.Abs(value) >= 1000f && unit < units.Length - 1)
+            {
+                value /= 1000f;
+                unit++;
+            }
+            return unit == 0 ? Mathf.Round(value).ToString() : System.Math.Floor(value * 100f) / 100 + units[unit];
+        }
+
+        /// <summary>
         /// The colour as NGUI's colour markup reads it: "RRGGBB" in hex.
         /// </summary>
         public static string RGB2Hex(Color color)

@@ -99,6 +99,25 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// The name of the farthest dungeon that the hero has passed a level of (the one of the
+        /// highest ID), or empty when it has passed none.
+        /// </summary>
+        public string GetFarthestDungeonName()
+        {
+            string name = string.Empty;
+            foreach (KeyValuePair<int, List<DungeonInfo>> dungeon in AllDungeonList)
+            {
+                int level;
+                DungeonInfo passed = User.Me.CurHero.DungeonPassList.TryGetValue(dungeon.Key, out level) ? dungeon.Value.Find(t => t.LevelId == level - 1) : null;
+                if (passed != null)
+                {
+                    name = passed.LocalName;
+                }
+            }
+            return name;
+        }
+
+        /// <summary>
         /// A won dungeon boss fight passes the chosen level, when it is the hero's current one, and
         /// gives its drops.
         /// </summary>

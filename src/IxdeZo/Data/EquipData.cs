@@ -26,5 +26,9 @@ namespace IxdeZo.Data
         public float Tenacity;
         public float Arp;
         public float Mgp;
+        /// <summary>
+        /// The description's key in the localization tables.
+        /// </summary>
+        public string Des = string.Empty;
     }
 }

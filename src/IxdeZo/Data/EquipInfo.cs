@@ -11,6 +11,7 @@ namespace IxdeZo.Data
     {
         public int ID;
         public string Name;
+        public string Des;
         public int QualityLevel;
         public EquipPos EquipPosition;
         public MatchedHeroType MatchedHeroType;
@@ -33,6 +34,7 @@ namespace IxdeZo.Data
         {
             ID = data.ID;
             Name = data.Name;
+            Des = data.Des;
             QualityLevel = data.QualityLevel;
             EquipPosition = (EquipPos)Enum.Parse(typeof(EquipPos), data.EquipPosition);
             MatchedHeroType = (MatchedHeroType)Enum.Parse(typeof(MatchedHeroType), data.MatchedHeroType);
@@ -44,6 +46,11 @@ namespace IxdeZo.Data
         public string LocalName
         {
             get { return LocalizationHelper.FormatString(Name); }
+        }
+
+        public string LocalDes
+        {
+            get { return LocalizationHelper.FormatString(Des); }
         }
 
         /// <summary>
@@ -64,6 +71,7 @@ namespace IxdeZo.Data
             EquipPosition = other.EquipPosition;
             MatchedHeroType = other.MatchedHeroType;
             Name = other.Name;
+            Des = other.Des;
             EquipColor = other.EquipColor;
             JewelNum = other.JewelNum;
             BaseAttribute = other.BaseAttribute;

@@ -74,6 +74,22 @@ namespace IxdeZo.Data
             get { return LocalizationHelper.FormatString(EffectDes); }
         }
 
+        /// <summary>The genius's one description: its effect's.</summary>
+        public string LocalDes
+        {
+            get { return LocalEffectDes; }
+        }
+
+        /// <summary>
+        /// Readies a genius shown as a reward: it takes the level that the current hero has of
+        /// it, or the first level when the hero has none yet.
+        /// </summary>
+        public void AddCurrentLevelForShow()
+        {
+            GeniusInfo owned = User.Me.CurHero.GeniusList.Find(t => t.Id == Id);
+            CurLevel = owned != null ? owned.CurLevel : 1;
+        }
+
         /// <summary>The current hero has it.</summary>
         public bool IsUnlocked
         {

@@ -15,5 +15,9 @@ namespace IxdeZo.Data
         /// Where the item is found: its dungeon's ID, or 0 for the store.
         /// </summary>
         public int FromDungeonId;
+        /// <summary>
+        /// The description's key in the localization tables.
+        /// </summary>
+        public string Des = string.Empty;
     }
 }

@@ -15,6 +15,7 @@ namespace IxdeZo.Data
         /// The dungeon that drops the item (FromType FromDungeon).
         /// </summary>
         public int FromDungeonId;
+        public string Des;
 
         /// <summary>
         /// Where the item is found.
@@ -32,6 +33,7 @@ namespace IxdeZo.Data
             DiamondPrice = data.DiamondPrice;
             GoldPrice = data.GoldPrice;
             FromDungeonId = data.FromDungeonId;
+            Des = data.Des;
             ThisItemType = string.IsNullOrEmpty(data.ItemType) ? ItemType.Common : (ItemType)System.Enum.Parse(typeof(ItemType), data.ItemType);
         }
 
@@ -57,6 +59,11 @@ namespace IxdeZo.Data
         public string LocalName
         {
             get { return LocalizationHelper.FormatString(Name); }
+        }
+
+        public string LocalDescription
+        {
+            get { return LocalizationHelper.FormatString(Des); }
         }
     }
 }

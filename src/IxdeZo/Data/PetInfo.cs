@@ -36,6 +36,12 @@ namespace IxdeZo.Data
             get { return LocalizationHelper.FormatString(PetName); }
         }
 
+        /// <summary>What the pet does: its skill's description, the one the pet table gives.</summary>
+        public string LocalDes
+        {
+            get { return PetSkillList[0].LocalDes; }
+        }
+
         private bool IsOwned
         {
             get { return PetManager.Instance.CurrentPetList.Contains(this); }

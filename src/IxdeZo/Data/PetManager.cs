@@ -76,6 +76,12 @@ namespace IxdeZo.Data
             SavePetData();
         }
 
+        /// <summary>The fragments of that pet that the hero has.</summary>
+        public int GetPetFragNum(int petId)
+        {
+            return PetFragDic[AllPetList[petId]];
+        }
+
         public void AddPetFrag(int petId, int num)
         {
             PetFragDic[AllPetList[petId]] += num;
