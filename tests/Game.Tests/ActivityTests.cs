@@ -62,6 +62,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARewardsTipsShowItsNameDescriptionAndIconAndATapClosesThem()
+        {
+            MMUIManager.Instance.OpenWindow("CastleWindow");
+            _game.Command("click CastleWindow/btn_map");
+            _game.Command("click MapItem1/stage1");
+            _game.Command("click StagePopup/metalIcon");
+
+            var tips = _game.Command("show EDCommonTipsPopup");
+            Assert.Matches("rewarditem\n +ActivityRewardItem\\(Clone\\)  sprite:2\n", tips);
+            Assert.Contains("label_name  \"Metal\"", tips);
+            Assert.Contains("label_describe  \"Ranks up the worn pieces.\"", tips);
+            _game.Command("click EDCommonTipsPopup/bg");
+            Assert.False(MMUIManager.Instance.IsWindowOpen("EDCommonTipsPopup"));
+            MMUIManager.Instance.CloseWindow("StagePopup");
+        }
+
+        [Fact]
         public void AnActivitysStepsListDueRewardsFirstThenOpenStepsThenTakenOnes()
         {
             var steps = new List<ActivityDetailInfo>

@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
+using FensaVel.UI;
+using IxdeZo;
 using IxdeZo.Data;
 using IxdeZo.UI;
 using Xunit;
@@ -144,6 +147,59 @@ namespace Game.Tests
             var pieces = longLine.gameObject.GetComponentsInChildren<UILabel>();
             Assert.Contains(pieces, piece => piece.text == "abcdefghijklm" && piece.transform.localPosition.y == -26);
             Assert.Contains(pieces, piece => piece.text == "nopqrst" && piece.transform.localPosition.y == -52);
+        }
+    }
+
+    [Collection("game")]
+    public class AccountDetailTests
+    {
+        private readonly GameFixture _game;
+
+        public AccountDetailTests(GameFixture game)
+        {
+            _game = game;
+        }
+
+        [Fact]
+        public void TheAccountDetailShowsTheHerosFriendsGeniusSlotsPetsAndFarthestDungeon()
+        {
+            HeroInfo hero = User.Me.CurHero;
+            var slots = new Dictionary<int, GeniusInfo>(hero.GeniusSlotInfo);
+            var pets = new Dictionary<int, PetInfo>(PetManager.Instance.CurrentPetSlot);
+            int dungeon = hero.DungeonPassList[1];
+            GeniusInfo genius = GeniusManager.Instance.GetGeniusInfoById(2).GetCopy();
+            genius.CurLevel = 3;
+            hero.GeniusSlotInfo[1] = genius;
+            hero.GeniusSlotInfo[2] = null;
+            PetManager.Instance.CurrentPetSlot[1] = PetManager.Instance.AllPetList.Values.First();
+            hero.DungeonPassList[1] = 2;
+            try
+            {
+                MMUIManager.Instance.OpenWindow("CastleWindow");
+                _game.Command("click btn_friend");
+                _game.Command("click FriendsWindow/btn_account");
+                var detail = _game.Command("show AccountDetailPopup");
+
+                Assert.Contains("label_friendInfo  \"" + FriendsManager.Instance.FriendsList.Count + "/100\"", detail);
+                Assert.Contains("label_nameTitle  \"" + hero.UserHeroName + "\"", detail);
+                // The first level of the first dungeon is passed.
+                Assert.Contains("label_dungeonInfo  \"Ogre den\"", detail);
+                Assert.Matches("geniusPanel\n +HeroInfoGenius\\(Clone\\).*\n +frame.*\n +label_level  \"3\"\n +EmptyGenius\\(Clone\\)", detail);
+                Assert.Matches("Pet1\n +icon  sprite:\\S+\n +label_level  \"1\"\n +Pet2\n", detail);
+                _game.Command("click AccountDetailPopup/closeButton");
+                Assert.False(MMUIManager.Instance.IsWindowOpen("AccountDetailPopup"));
+            }
+            finally
+            {
+                hero.GeniusSlotInfo = slots;
+                PetManager.Instance.CurrentPetSlot.Clear();
+                foreach (var slot in pets)
+                {
+                    PetManager.Instance.CurrentPetSlot[slot.Key] = slot.Value;
+                }
+                hero.DungeonPassList[1] = dungeon;
+                MMUIManager.Instance.CloseWindow("FriendsWindow");
+            }
         }
     }
 }

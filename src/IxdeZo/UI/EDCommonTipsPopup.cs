@@ -58,6 +58,8 @@ namespace IxdeZo.UI
 						base.OnInitialize ();
 
 						
+						// A tap on the tips closes them.
+						UIEventListener.Get (MMUIHelper.FindDeepChild (gameObject, "bg").gameObject).onClick = go => MMUIManager.Instance.CloseWindow ("EDCommonTipsPopup");
 				}
 
 				/// <summary>

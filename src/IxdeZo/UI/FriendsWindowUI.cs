@@ -9,7 +9,7 @@ namespace IxdeZo.UI
     /// <summary>
     /// The friends window (the hub's btn_friend): the friend list, add-friend, request and
     /// social-network pages and the chat page (whose btn_redPackList shows the room's red packs), one
-    /// shown at a time by its tab button. The friend and
+    /// shown at a time by its tab button; btn_account opens the player's account detail. The friend and
     /// chat events on "Data" redraw the page shown.
     /// </summary>
     public class FriendsWindowUI : MMUIBaseWindow
@@ -48,6 +48,8 @@ namespace IxdeZo.UI
                 MMUIManager.Instance.OpenWindow("CastleWindow");
             };
             UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_redPackList").gameObject).onClick = go => MMUIManager.Instance.OpenWindow("RedPackCheckPopup");
+            // The account detail's start: no line of the game opens it.
+            UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_account").gameObject).onClick = go => MMUIManager.Instance.OpenWindow("AccountDetailPopup");
             foreach (EmotionBaseInfo emotion in MonoSingleton<LocalData>.Instance.EmotionInfoList)
             {
                 GameObject cell = (GameObject)Instantiate(emotionCell, emotionGrid);
