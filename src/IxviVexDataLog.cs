@@ -19,6 +19,7 @@ public static class IxviVexDataLog
         MailReceive,
         StageReward,
         GuildBossKill,
+        GuildBossReward,
     }
 
     /// <summary>

@@ -32,6 +32,25 @@ namespace Game.Tests
             // The world's second entry leaves no tries: the challenge is refused with its message.
             Assert.Contains("label_message  \"LOCAL_TEXT_CS_583\"", run.Screen);
         }
+
+        [Fact]
+        public void TheGuildBossLootPaysAReachedDamageRewardOnceAndShowsTheKillRewardsAndRankPrizes()
+        {
+            var run = PlayerRun.Start(InAGuild + "click barButtonB\nwait 1\nclick btn_loot\nclick MailColumn0/RecieveButton\nwait 0.5\n" +
+                "show totalDMGScroll\nclick RecieveAllButton\nshow ShortPopUpWindow\nclick GuildBossLootPopup/tag2state\nshow killScroll\n" +
+                "click GuildBossLootPopup/tag3state\nshow rankScroll\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            // The week's refresh clears the records; the 1000-damage reward (the hero dealt 3000) is taken and saved, the 50000 one is not reached.
+            Assert.Contains("\"totalDamageRewardRecord\":\"[{\\\"PriceId\\\":1,\\\"IsGet\\\":true},{\\\"PriceId\\\":2,\\\"IsGet\\\":false}]\"", run.Log);
+            Assert.Contains("ItemLabel  \"LOCAL_TEXT_CS_206\"\n    AlreadyRec  sprite:AlreadyRec\n  MailColumn1", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_586\"", run.Screen);
+            // The boss still lives, so its kill reward cannot be taken yet.
+            Assert.Contains("ItemLabel  \"LOCAL_TEXT_CS_206\"\n    RecieveButton  sprite:4.1_button_1_1\n      ButtonLabel  \"LOCAL_TEXT_CS_146\"", run.Screen);
+            Assert.Contains("insLabel  \"2-10\"", run.Screen);
+            Assert.Contains("prize1Label  \"x5000\"", run.Screen);
+            Assert.DoesNotContain("Exception", run.Log);
+        }
             [Fact]
         public void TheGuildBattleIsCheeredUntilTheDiamondsRunShortAndItsStoreSellsForSoulCoins()
         {

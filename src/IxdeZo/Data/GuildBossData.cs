@@ -8,6 +8,8 @@ namespace IxdeZo.Data
     {
         public int LevelID;
         public int BOSSID; // the boss's MonsterData ID
+        public int BOSSLevel; // the level the boss fights at
+        public int UltraID;
         public string PrizeType1; // a CommonRewardType name
         public int PrizeID1;
         public int PrizeValue1;

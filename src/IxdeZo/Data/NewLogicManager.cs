@@ -42,7 +42,46 @@ namespace IxdeZo.Data
             }
         }
 
-        public bool IsNewGuildBossLoot;
+        /// <summary>
+        /// A guild boss damage or kill reward waits to be taken.
+        /// </summary>
+        public bool IsNewGuildBossLoot
+        {
+            get { return IsNewGuildBossTotalDamageReward || IsNewGuildBossKillReward; }
+        }
+
+        /// <summary>
+        /// The hero's total damage to the guild bosses reached a damage reward not yet taken.
+        /// </summary>
+        public bool IsNewGuildBossTotalDamageReward
+        {
+            get
+            {
+                GuildDataManager guild = GuildDataManager.Instance;
+                List<GuildBossTotalDamageRewardData> rows = LocalData.Instance.GuildBossTotalDamageRewardDataList;
+                for (int i = 0; i < rows.Count && i < guild.BossTotalDamagePrizeRecordList.Count; i++)
+                {
+                    if (rows[i].DamageValue <= guild.MyCurrentGuildStatus.BossInfo.TotalDamage && !guild.BossTotalDamagePrizeRecordList[i])
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// A defeated guild boss's kill reward is not yet taken.
+        /// </summary>
+        public bool IsNewGuildBossKillReward
+        {
+            get
+            {
+                GuildDataManager guild = GuildDataManager.Instance;
+                return guild.MyCurrentGuildStatus.BossInfo.GuildBossDataList.Exists(t => t.IsDefeated
+                    && guild.BossKillPrizeRecordList.Count >= t.BossID && !guild.BossKillPrizeRecordList[t.BossID - 1]);
+            }
+        }
 
         /// <summary>
         /// A guild task is completed and waits for its reward, while the day's tasks last.
@@ -200,6 +239,10 @@ namespace IxdeZo.Data
             if (key == "RecieveAMail" || key == "ZeroMail")
             {
                 RaiseNewLogicEvent("NewMail");
+            }
+            if (key == "RefreshGuildBossLootUI")
+            {
+                RaiseNewLogicEvent("NewGuild");
             }
         }
 

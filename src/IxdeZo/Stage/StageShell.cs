@@ -96,14 +96,15 @@ namespace IxdeZo.Stage
         }
 
         /// <summary>
-        /// The guild boss is the monster whose ID is the chosen boss's BOSSID; the fight lasts
+        /// The guild boss is the chosen boss's monster at its BOSSLevel; the fight lasts
         /// Config.BossFightSeconds.
         /// </summary>
         public void StartGuildBossFight()
         {
             m_FightingGuildBoss = true;
             State = EStageState.ChallengeGuildBoss;
-            FightBoss(Singleton<MonsterManager>.Instance.GetMonsterCopyByID(Singleton<GuildDataManager>.Instance.CurSelectGuildBoss.BOSSID), StageManager.Instance.CurrentStage.MonLevel);
+            GuildBossInfo boss = Singleton<GuildDataManager>.Instance.CurSelectGuildBoss;
+            FightBoss(boss.GetGuildBoss(), boss.BOSSLevel);
             MMUIManager.Instance.OpenWindow("FightWindow");
         }
 
