@@ -16,5 +16,9 @@ namespace ThinksquirrelSoftware.Utilities
         public void DoShake()
         {
         }
+
+        public void DoSmallShake()
+        {
+        }
     }
 }

@@ -71,6 +71,8 @@ namespace Player
             var server = GameServer.Server.Start(worldFile);
             Environment.SetEnvironmentVariable("GAME_SERVER", server.Address);
             var session = new Session(server, output);
+            // The scene's object that the game finds by name: the floating combat text.
+            new GameObject("UHUDText").AddComponent<UHUD.UHUDText>();
             new GameObject("GameManager").AddComponent<IxdeZo.GameManager>();
             session.RunFrames(0f);
             return session;

@@ -74,6 +74,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheStagePopupsBossOpensItsChallengePopupWithItsSkillsGeniusesAndModel()
+        {
+            _game.Command("click CastleWindow/btn_map");
+            _game.Command("click MapItem1/stage1");
+            string stage = _game.Command("show StagePopup/label_stageName");
+            _game.Command("click StagePopup/bossHead");
+            var popup = _game.Command("show ChallengeBossPopup");
+            Assert.Contains("[E5C476FF]Ogre\"", popup);
+            Assert.Contains(stage.Split('"')[1], popup);
+            Assert.Contains("label_sName3  \"Rage\"", popup);
+            Assert.Contains("label_sDetail1  \"Smash_Des\"", popup);
+            // Attributes' points: HP 100 x 0.5, attack 30 x 2, armour 10 x 1.
+            Assert.Contains("label_power  \"120\"", popup);
+            Assert.Contains("frame  sprite:kuang_1", popup);
+            Assert.Contains("EmptyGeniusItem(Clone)", popup);
+            // The boss's battle model shows still: its role, AI and effects are switched off.
+            var model = MMUIManager.Instance.AllUIWindowInfo["ChallengeBossPopup"].Window.gameObject.GetComponentInChildren<Monster>();
+            Assert.False(model.enabled || model.GetComponent<RoleFxCpt>().enabled);
+            _game.Command("click ChallengeBossPopup/btn_challenge");
+            Assert.Contains("no such object", _game.Command("show ChallengeBossPopup"));
+        }
+
+        [Fact]
         public void WithNoRushLeftTheRushSellsOneUpToTheDaysLimit()
         {
             HeroInfo hero = User.Me.CurHero;

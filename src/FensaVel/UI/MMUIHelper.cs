@@ -59,6 +59,22 @@ namespace FensaVel.UI
         }
 
         /// <summary>
+        /// A number in its short form: whole below a thousand, else with one decimal and K, M or B
+        /// (1234 shows "1.2K", 2500000 "2.5M").
+        /// </summary>
+        public static string GetSNDisplay(float value)
+        {
+            string[] units = { "", "K", "M", "B" };
+            int unit = 0;
+            while (System.Math.Abs(value) >= 1000f && unit < units.Length - 1)
+            {
+                value /= 1000f;
+                unit++;
+            }
+            return value.ToString(unit == 0 ? "0" : "0.#") + units[unit];
+        }
+
+        /// <summary>
         /// A hashtable from key, value, key, value ...
         /// </summary>
         public static Hashtable Hash(params object[] args)

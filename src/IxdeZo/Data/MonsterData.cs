@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace IxdeZo.Data
 {
     /// <summary>
@@ -16,5 +18,11 @@ namespace IxdeZo.Data
         public bool IsBoss;
         public string ShowModelName;
         public DamageType DamageType;
+        public string ModelName;
+        public int MSkill1_ID;
+        public int MSkill2_ID;
+        public int ExSkill_ID;
+        /// <summary>The monster's geniuses by ID; 0 is an empty slot.</summary>
+        public List<int> GeniusIdList = new List<int>();
     }
 }

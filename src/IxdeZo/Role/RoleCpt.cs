@@ -14,8 +14,48 @@ namespace IxdeZo.Role
         public RoleData RoleBehaviorData;
         public float CurHP;
         public RoleCpt Enemy;
-        public bool Stuned;
+        public bool IsStuned;
+        public IxdeZo.Data.RoleModelSize ModelSize;
+        /// <summary>Where hits' and head effects sit (the role's own transform where none is set).</summary>
+        public Transform HitedFxPoint;
+        public Transform HeadPoint;
         private float attackWait;
+
+        public Transform HitedFxPos
+        {
+            get { return HitedFxPoint != null ? HitedFxPoint : transform; }
+        }
+
+        public Transform HeadPos
+        {
+            get { return HeadPoint != null ? HeadPoint : transform; }
+        }
+
+        /// <summary>The middle of the role's body: half its height above its base.</summary>
+        public Vector3 CenterPos
+        {
+            get { return transform.position + new Vector3(0f, RoleBehaviorData.Height / 2f, 0f); }
+        }
+
+        public void Stuned()
+        {
+            IsStuned = true;
+        }
+
+        public void StunedEnd()
+        {
+            IsStuned = false;
+        }
+
+        /// <summary>Drops that many coins and exp orbs beside the role (its effects show them).</summary>
+        public void DropCoinAndRxp(int coinNum, int expNum)
+        {
+            RoleFxCpt fx = GetComponent<RoleFxCpt>();
+            for (int i = 0; fx != null && i < coinNum + expNum; i++)
+            {
+                fx.TriggerEffect(i < coinNum ? IxdeZo.Data.RoleBehaviourFxEnum.Coin : IxdeZo.Data.RoleBehaviourFxEnum.Exp);
+            }
+        }
 
         public bool Alive
         {
@@ -46,7 +86,7 @@ namespace IxdeZo.Role
                     }
                 }
             }
-            if (!Alive || Enemy == null || !Enemy.Alive || Stuned)
+            if (!Alive || Enemy == null || !Enemy.Alive || IsStuned)
             {
                 return;
             }
@@ -68,7 +108,7 @@ namespace IxdeZo.Role
                 return;
             }
             CastSkillEvent("StartCastingSkill", skill);
-            if (Stuned || Enemy == null || !Enemy.Alive)
+            if (IsStuned || Enemy == null || !Enemy.Alive)
             {
                 CastSkillEvent("SkillCastStuned", skill);
                 return;

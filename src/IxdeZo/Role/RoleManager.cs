@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using IxdeZo.Skill;
 using IxdeZo.Stage;
 using UnityEngine;
@@ -50,6 +51,21 @@ namespace IxdeZo.Role
             role.transform.SetParent(field.transform);
             role.SetRole(data);
             return role;
+        }
+
+        /// <summary>
+        /// The living enemies of that role within range of it (the nearest first when sorted);
+        /// false when there are none.
+        /// </summary>
+        public bool HasEnemyInRange(RoleCpt role, float range, out List<RoleCpt> rolesInNear, bool sortByDistance)
+        {
+            List<RoleCpt> enemies = role == Me || Friends.Contains(role) ? Enemies : Friends.Concat(new[] { Me }).ToList();
+            rolesInNear = enemies.FindAll(e => e != null && e.Alive && Vector3.Distance(e.transform.position, role.transform.position) <= range);
+            if (sortByDistance)
+            {
+                rolesInNear = rolesInNear.OrderBy(e => Vector3.Distance(e.transform.position, role.transform.position)).ToList();
+            }
+            return rolesInNear.Count > 0;
         }
 
         public void OnRoleDead(RoleCpt role)
