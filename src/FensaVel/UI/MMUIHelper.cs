@@ -59,22 +59,6 @@ namespace FensaVel.UI
         }
 
         /// <summary>
-        /// A number in its short form: whole below a thousand, else with one decimal and K, M or B
-        /// (1234 shows "1.2K", 2500000 "2.5M").
-        /// </summary>
-        public static string GetSNDisplay(float value)
-        {
-            string[] units = { "", "K", "M", "B" };
-            int unit = 0;
-            while (System.Math.Abs(value) >= 1000f && unit < units.Length - 1)
-            {
-                value /= 1000f;
-                unit++;
-            }
-            return value.ToString(unit == 0 ? "0" : "0.#") + units[unit];
-        }
-
-        /// <summary>
         /// A hashtable from key, value, key, value ...
         /// </summary>
         public static Hashtable Hash(params object[] args)
@@ -93,6 +77,22 @@ namespace FensaVel.UI
         public static string BuildString(params object[] parts)
         {
             return string.Concat(parts);
+        }
+
+        /// <summary>
+        /// A big number in short: whole below a thousand, else in thousands (K), millions (M),
+        /// billions (B) or trillions (T) with up to two decimals: 1234567 gives "1.23M".
+        /// </summary>
+        public static string GetSNDisplay(float value)
+        {
+            string[] units = { "", "K", "M", "B", "T" };
+            int unit = 0;
+            while (System.Math.Abs(value) >= 1000f && unit < units.Length - 1)
+            {
+                value /= 1000f;
+                unit++;
+            }
+            return unit == 0 ? Mathf.Round(value).ToString() : System.Math.Floor(value * 100f) / 100 + units[unit];
         }
 
         /// <summary>
