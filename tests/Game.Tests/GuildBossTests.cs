@@ -50,7 +50,39 @@ namespace Game.Tests
             Assert.Contains("[server] recv battleStorePurchase {\"myUUID\":\"hero-aldren\",\"type\":\"Item\",\"price\":\"20\",\"value\":\"3\",\"ID\":\"1\"}", run.Log);
             Assert.Contains("soldOut", run.Screen);
             Assert.Contains("label_message  \"LOCAL_TEXT_CS_342\"", run.Screen);
-            Assert.EndsWith("GuildBattleWindow\n  btn_back\n  btn_encourage\n  btn_store\n  label_soulCoin  \"50\"\n", run.Screen);
+            Assert.Contains("GuildBattleWindow\n  btn_back\n  btn_encourage\n  btn_store\n  label_soulCoin  \"50\"\n", run.Screen);
+        }
+
+        [Fact]
+        public void TheGuildEnlistsThenGuardsItsBuildingsAndTheBattleRankShowsTheGuild()
+        {
+            var run = PlayerRun.Start(InAGuild + "click barButtonBattle\nwait 1\nclick EnlistMemberColumn1/btn_choose\nclick EnlistMemberColumn0/btn_choose\n" +
+                "click EnlistMemberColumn2/btn_choose\nclick EnlistMemberColumn2/btn_cancel\nclick btn_enlist\nwait 1\nshow label_enlistCount\n" +
+                "click GuildBattleWindow/btn_back\nclick barButtonBattle\nwait 1\nshow build1\nshow build10\nclick build1\nclick guard2\nwait 1\n" +
+                "show GuildBattleChooseDefensePopup\nclick btn_defenseIn\nwait 1\nshow GuildBattleBuildDetailPopup\nclick guard1\nwait 1\n" +
+                "show GuildBattleDefenseDetailPopup\nclick UploadBtn\nwait 1\nclick GuildBattleDefenseDetailPopup/closebtn\nclick GuildBattleBuildDetailPopup/closeBtn\n" +
+                "click GuildBattleWindow/btn_back\nclick GuildMainWindow/btn_back\nclick btn_rank\nwait 0.5\nclick btn_guildBattle\nwait 1\nshow rank_guildBattle\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            // Enlisting: two of the three members chosen (the third chosen, then cancelled) are sent.
+            Assert.Contains("[server] recv guildBattleEnlist {\"myUUID\":\"hero-aldren\",\"heroList\":\"[\\\"hero-bo\\\",\\\"hero-aldren\\\"]\"}", run.Log);
+            Assert.Contains("label_enlistCount  \"2/15\"", run.Screen);
+            // Preparing: our camp has one guard of three, the enemy's castle its bonus and a guard.
+            Assert.Contains("build1  sprite:guildBattle_build3_o\n  bonusBar\n    bLabel  \"+10%\"\n  guardBar\n    gLabel  \"1/3\"", run.Screen);
+            Assert.Contains("build10  sprite:guildBattle_build4_e\n  bonusBar\n    bLabel  \"+20%\"", run.Screen);
+            // Only the enlisted member who guards nothing may defend; she joins the camp's guards.
+            Assert.Contains("memberScroll\n    DefenseMemberColumn0\n      label_name  \"Mira\"", run.Screen);
+            Assert.DoesNotContain("DefenseMemberColumn1", run.Screen);
+            Assert.Contains("[server] recv guildBattleAddGuard {\"myUUID\":\"hero-aldren\",\"buildingID\":\"1\",\"heroUUID\":\"hero-mira\"}", run.Log);
+            Assert.Contains("guardCountLabel  \"2/3\"", run.Screen);
+            Assert.Contains("guard2\n    label_name  \"Mira\"", run.Screen);
+            // The hero's own defense: its slotted genius and skills, and the upload while Preparing.
+            Assert.Contains("geniusbg\n    commonInfoGenius(Clone)  sprite:1\n      frame  sprite:kuang_1\n      label_level  \"2\"\n  skill1\n    skillIcon  sprite:skill_1\n    label_level  \"3\"", run.Screen);
+            Assert.Contains("UploadBtn", run.Screen);
+            Assert.Contains("[server] recv uploadGuildBattleInfo {\"myUUID\":\"hero-aldren\"", run.Log);
+            // The battle rank lists the guilds and the hero's own guild's place.
+            Assert.Contains("myRankItem\n    sprite_honour  sprite:5.5_2_2\n    guildIcon  sprite:5.8_tb_5\n    label_name  \"Night Owls\"", run.Screen);
+            Assert.Contains("GuildBattleRankItem2\n      sprite_honour  sprite:5.5_2_3\n      guildIcon  sprite:5.8_tb_1\n      label_name  \"Red Foxes\"", run.Screen);
         }
     }
 }

@@ -15,6 +15,9 @@ namespace IxdeZo.Data
         public List<PvpSimpleInfo> StageRank = new List<PvpSimpleInfo>();
         public List<ActivityPowerInfo> ActivityPowerRank = new List<ActivityPowerInfo>();
         public List<RankRewardInfo> PowerRankRewardInfo = new List<RankRewardInfo>();
+        public List<GuildBattleRankInfo> GuildBattleRank = new List<GuildBattleRankInfo>();
+        /// <summary>The hero's guild's place in the guild battle ranking; null when it has none.</summary>
+        public GuildBattleRankInfo MyGuildBattleInfo;
 
         [SingletonData("InitEventListener")]
         public override void InitEventListener()
@@ -71,7 +74,7 @@ namespace IxdeZo.Data
         /// <summary>
         /// The power, bonus and stage replies carry "rankList" (heroes as PvpSimpleInfo reads them, with
         /// their "Rank") and "myRank"; the power ranking activity's carries "rankList" of Rank and
-        /// Name.
+        /// Name; the guild battle's carries "rankList" of guilds and "myGuild" (null without a place).
         /// </summary>
         private void OnServerMessage(string eventName, JsonData data)
         {
@@ -97,6 +100,15 @@ namespace IxdeZo.Data
                 {
                     ActivityPowerRank.Add(new ActivityPowerInfo { Rank = (int)item["Rank"], Name = item["Name"].ToString() });
                 }
+            }
+            else if (eventName == "getGuildBattleRank")
+            {
+                GuildBattleRank.Clear();
+                foreach (JsonData item in data["rankList"])
+                {
+                    GuildBattleRank.Add(new GuildBattleRankInfo(item));
+                }
+                MyGuildBattleInfo = data["myGuild"] == null ? null : new GuildBattleRankInfo(data["myGuild"]);
             }
             else
             {

@@ -39,6 +39,10 @@ namespace IxdeZo.Data
         public string EffectDes;
         public int MaxLevel;
         public List<string> SourceList;
+        /// <summary>
+        /// It sits in one of its hero's genius slots (set for the heroes that the server sends).
+        /// </summary>
+        public bool IsEquiped;
 
         public int CurrentLevel
         {

@@ -71,7 +71,9 @@ namespace IxdeZo.Data
                 GeniusSlotInfo.Clear();
                 foreach (GeniusSlotSaveData save in JsonHelper.JsonToClasses<GeniusSlotSaveData>(data["GeniusSlotData"].ToString()))
                 {
-                    GeniusSlotInfo.Add(save.SlotId, GeniusList.Find(t => t.Id == save.GeniusId));
+                    GeniusInfo slotted = GeniusList.Find(t => t.Id == save.GeniusId);
+                    slotted.IsEquiped = true;
+                    GeniusSlotInfo.Add(save.SlotId, slotted);
                 }
             }
         }
