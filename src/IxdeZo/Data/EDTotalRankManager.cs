@@ -18,6 +18,13 @@ namespace IxdeZo.Data
         public List<GuildBattleRankInfo> GuildBattleRank = new List<GuildBattleRankInfo>();
         /// <summary>The hero's guild's place in the guild battle ranking; null when it has none.</summary>
         public GuildBattleRankInfo MyGuildBattleInfo;
+        public List<PvpDamageAccountInfo> PvpDamageRank = new List<PvpDamageAccountInfo>();
+        public List<RankRewardInfo> PvpDamageRewardInfo = new List<RankRewardInfo>();
+        public List<GuildTotalPowerInfo> GuildTotalPowerRank = new List<GuildTotalPowerInfo>();
+        /// <summary>
+        /// The hero's own guild in the guild power ranking; its GuildId is 0 when the hero has none.
+        /// </summary>
+        public GuildTotalPowerInfo MyGuild;
 
         [SingletonData("InitEventListener")]
         public override void InitEventListener()
@@ -26,12 +33,14 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// The rewards of the power ranking's places, from the activities' data.
+        /// The rewards of the power and PvP damage rankings' places, from the activities' data.
         /// </summary>
         public void HandleServerActivityData(JsonData data)
         {
             PowerRankRewardInfo.Clear();
             JsonHelper.JsonToClasses<RankRewardData>(data["rankRewards"]["power"].ToJson()).ForEach(t => PowerRankRewardInfo.Add(new RankRewardInfo(t)));
+            PvpDamageRewardInfo.Clear();
+            JsonHelper.JsonToClasses<RankRewardData>(data["rankRewards"]["pvpDamage"].ToJson()).ForEach(t => PvpDamageRewardInfo.Add(new RankRewardInfo(t)));
         }
 
         public void GetPowerRank()
@@ -64,6 +73,11 @@ namespace IxdeZo.Data
             Ask("getActivityPowerRank");
         }
 
+        public void GetPvpDamageRank()
+        {
+            Ask("getPvpDamageRank");
+        }
+
         private static void Ask(string eventName)
         {
             JsonData jsonData = new JsonData();
@@ -74,7 +88,10 @@ namespace IxdeZo.Data
         /// <summary>
         /// The power, bonus and stage replies carry "rankList" (heroes as PvpSimpleInfo reads them, with
         /// their "Rank") and "myRank"; the power ranking activity's carries "rankList" of Rank and
-        /// Name; the guild battle's carries "rankList" of guilds and "myGuild" (null without a place).
+        /// Name; the PvP damage ranking's "rankList" of Rank, Name and PvpDamageAccount, and
+        /// "myRank"; the guild power ranking's "rankList" and "myGuild", guilds as
+        /// GuildTotalPowerInfo reads them; the guild battle's "rankList" of guilds and "myGuild" (null
+        /// without a place).
         /// </summary>
         private void OnServerMessage(string eventName, JsonData data)
         {
@@ -109,6 +126,24 @@ namespace IxdeZo.Data
                     GuildBattleRank.Add(new GuildBattleRankInfo(item));
                 }
                 MyGuildBattleInfo = data["myGuild"] == null ? null : new GuildBattleRankInfo(data["myGuild"]);
+            }
+            else if (eventName == "getPvpDamageRank")
+            {
+                User.Me.CurHero.PvpDamageRank = (int)data["myRank"];
+                PvpDamageRank.Clear();
+                foreach (JsonData item in data["rankList"])
+                {
+                    PvpDamageRank.Add(new PvpDamageAccountInfo { Rank = (int)item["Rank"], Name = item["Name"].ToString(), PvpDamageAccount = float.Parse(item["PvpDamageAccount"].ToString()) });
+                }
+            }
+            else if (eventName == "getGuildTotalPowerRank")
+            {
+                MyGuild = new GuildTotalPowerInfo(data["myGuild"]);
+                GuildTotalPowerRank.Clear();
+                foreach (JsonData item in data["rankList"])
+                {
+                    GuildTotalPowerRank.Add(new GuildTotalPowerInfo(item));
+                }
             }
             else
             {
