@@ -15,6 +15,9 @@ namespace IxdeZo.Data
         public List<PvpSimpleInfo> StageRank = new List<PvpSimpleInfo>();
         public List<ActivityPowerInfo> ActivityPowerRank = new List<ActivityPowerInfo>();
         public List<RankRewardInfo> PowerRankRewardInfo = new List<RankRewardInfo>();
+        public List<GuildBattleRankInfo> GuildBattleRank = new List<GuildBattleRankInfo>();
+        /// <summary>The hero's guild's place in the guild battle ranking; null when it has none.</summary>
+        public GuildBattleRankInfo MyGuildBattleInfo;
         public List<PvpDamageAccountInfo> PvpDamageRank = new List<PvpDamageAccountInfo>();
         public List<RankRewardInfo> PvpDamageRewardInfo = new List<RankRewardInfo>();
         public List<GuildTotalPowerInfo> GuildTotalPowerRank = new List<GuildTotalPowerInfo>();
@@ -87,7 +90,8 @@ namespace IxdeZo.Data
         /// their "Rank") and "myRank"; the power ranking activity's carries "rankList" of Rank and
         /// Name; the PvP damage ranking's "rankList" of Rank, Name and PvpDamageAccount, and
         /// "myRank"; the guild power ranking's "rankList" and "myGuild", guilds as
-        /// GuildTotalPowerInfo reads them.
+        /// GuildTotalPowerInfo reads them; the guild battle's "rankList" of guilds and "myGuild" (null
+        /// without a place).
         /// </summary>
         private void OnServerMessage(string eventName, JsonData data)
         {
@@ -113,6 +117,15 @@ namespace IxdeZo.Data
                 {
                     ActivityPowerRank.Add(new ActivityPowerInfo { Rank = (int)item["Rank"], Name = item["Name"].ToString() });
                 }
+            }
+            else if (eventName == "getGuildBattleRank")
+            {
+                GuildBattleRank.Clear();
+                foreach (JsonData item in data["rankList"])
+                {
+                    GuildBattleRank.Add(new GuildBattleRankInfo(item));
+                }
+                MyGuildBattleInfo = data["myGuild"] == null ? null : new GuildBattleRankInfo(data["myGuild"]);
             }
             else if (eventName == "getPvpDamageRank")
             {
