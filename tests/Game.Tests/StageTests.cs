@@ -216,8 +216,9 @@ namespace Game.Tests
         public void AWorldBossFightCountsTheHerosDamageAndEndsByUploadingIt()
         {
             WorldBossManager.Instance.CurSelectWorldBoss = new WorldBossInfo(new WorldBossData { LevelID = 1 });
-            bool cleared = false;
-            MessageManager.Instance.AddListener((key, hash) => { if (key == "WorldBossClear") cleared = true; }, "Stage");
+            bool cleared = false, bossFightAfter = true;
+            // Read at the clear: the stage's own boss may start on later frames of a shared game.
+            MessageManager.Instance.AddListener((key, hash) => { if (key == "WorldBossClear") { cleared = true; bossFightAfter = StageShell.Instance.FightAnyBoss; } }, "Stage");
 
             StageShell.Instance.StartWorldBossFight();
             Assert.True(MMUIManager.Instance.IsWindowOpen("FightWindow"));
@@ -228,7 +229,7 @@ namespace Game.Tests
             Assert.True(cleared);
             Assert.Equal(0f, (float)WorldBossManager.Instance.LastFightDamageCount);
             Assert.Matches("recv worldBossFightDamageData \\{\"myUUID\":\"hero-aldren\",\"damage\":\"[1-9][0-9.]*\",\"bossID\":\"1\"\\}", _game.Log);
-            Assert.False(StageShell.Instance.FightAnyBoss);
+            Assert.False(bossFightAfter);
         }
     }
 }
