@@ -74,6 +74,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheStagePopupsBossOpensItsChallengePopupWithItsSkillsGeniusesAndModel()
+        {
+            _game.Command("click CastleWindow/btn_map");
+            _game.Command("click MapItem1/stage1");
+            string stage = _game.Command("show StagePopup/label_stageName");
+            _game.Command("click StagePopup/bossHead");
+            var popup = _game.Command("show ChallengeBossPopup");
+            Assert.Contains("[E5C476FF]Ogre\"", popup);
+            Assert.Contains(stage.Split('"')[1], popup);
+            Assert.Contains("label_sName3  \"Rage\"", popup);
+            Assert.Contains("label_sDetail1  \"Smash_Des\"", popup);
+            // Attributes' points: HP 100 x 0.5, attack 30 x 2, armour 10 x 1.
+            Assert.Contains("label_power  \"120\"", popup);
+            Assert.Contains("frame  sprite:kuang_1", popup);
+            Assert.Contains("EmptyGeniusItem(Clone)", popup);
+            // The boss's battle model shows still: its role, AI and effects are switched off.
+            var model = MMUIManager.Instance.AllUIWindowInfo["ChallengeBossPopup"].Window.gameObject.GetComponentInChildren<Monster>();
+            Assert.False(model.enabled || model.GetComponent<RoleFxCpt>().enabled);
+            _game.Command("click ChallengeBossPopup/btn_challenge");
+            Assert.Contains("no such object", _game.Command("show ChallengeBossPopup"));
+        }
+
+        [Fact]
         public void WithNoRushLeftTheRushSellsOneUpToTheDaysLimit()
         {
             HeroInfo hero = User.Me.CurHero;
@@ -193,8 +216,9 @@ namespace Game.Tests
         public void AWorldBossFightCountsTheHerosDamageAndEndsByUploadingIt()
         {
             WorldBossManager.Instance.CurSelectWorldBoss = new WorldBossInfo(new WorldBossData { LevelID = 1 });
-            bool cleared = false;
-            MessageManager.Instance.AddListener((key, hash) => { if (key == "WorldBossClear") cleared = true; }, "Stage");
+            bool cleared = false, bossFightAfter = true;
+            // Read at the clear: the stage's own boss may start on later frames of a shared game.
+            MessageManager.Instance.AddListener((key, hash) => { if (key == "WorldBossClear") { cleared = true; bossFightAfter = StageShell.Instance.FightAnyBoss; } }, "Stage");
 
             StageShell.Instance.StartWorldBossFight();
             Assert.True(MMUIManager.Instance.IsWindowOpen("FightWindow"));
@@ -205,7 +229,7 @@ namespace Game.Tests
             Assert.True(cleared);
             Assert.Equal(0f, (float)WorldBossManager.Instance.LastFightDamageCount);
             Assert.Matches("recv worldBossFightDamageData \\{\"myUUID\":\"hero-aldren\",\"damage\":\"[1-9][0-9.]*\",\"bossID\":\"1\"\\}", _game.Log);
-            Assert.False(StageShell.Instance.FightAnyBoss);
+            Assert.False(bossFightAfter);
         }
     }
 }

@@ -39,6 +39,10 @@ namespace IxdeZo.Data
         public string EffectDes;
         public int MaxLevel;
         public List<string> SourceList;
+        /// <summary>
+        /// It sits in one of its hero's genius slots (set for the heroes that the server sends).
+        /// </summary>
+        public bool IsEquiped;
 
         public int CurrentLevel
         {
@@ -72,6 +76,22 @@ namespace IxdeZo.Data
         public string LocalEffectDes
         {
             get { return LocalizationHelper.FormatString(EffectDes); }
+        }
+
+        /// <summary>The genius's one description: its effect's.</summary>
+        public string LocalDes
+        {
+            get { return LocalEffectDes; }
+        }
+
+        /// <summary>
+        /// Readies a genius shown as a reward: it takes the level that the current hero has of
+        /// it, or the first level when the hero has none yet.
+        /// </summary>
+        public void AddCurrentLevelForShow()
+        {
+            GeniusInfo owned = User.Me.CurHero.GeniusList.Find(t => t.Id == Id);
+            CurLevel = owned != null ? owned.CurLevel : 1;
         }
 
         /// <summary>The current hero has it.</summary>
