@@ -89,6 +89,12 @@ namespace Game.Tests
 
             TeamSecretInfo realm = SecretStageManager.Instance.AllSecretInfoList[0];
             int layer = realm.CurrentLayer;
+            // A stage chest of the shared game's fight still waiting would pay its gold during this fight.
+            foreach (EDStageChestInfo chest in EDStageChestManager.Instance.CurrentStageChestInfo.ToArray())
+            {
+                EDStageChestManager.Instance.UseStageChest(chest);
+            }
+            MMUIManager.Instance.CloseWindow("GeniusChestPopup");
             float gold = User.Me.CurHero.Gold;
             _game.Command("click SecretChooseItem(Clone)#1");
             Assert.Contains("btn_quit", _game.Command("show TeamFightWindow"));
