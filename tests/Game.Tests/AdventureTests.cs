@@ -122,6 +122,52 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTotemSquareOpensItsTotemOnceAndCheckTotemListsTheTotems()
+        {
+            _game.Command("click btn_speDice");
+            _game.Command("click Special/dice6");
+            _game.Command("wait 2");
+            _game.Command("click walkingMask/jump");
+            _game.Command("click btn_speDice");
+            _game.Command("click Special/dice1");
+            _game.Command("wait 2");
+            _game.Command("click walkingMask/jump");
+            // Grid 8 is the totem of life: its popup opens and the event is done.
+            Assert.Equal(8, AdventureManager.Instance.CurGridId);
+            Assert.Contains("label_name  \"Totem of life\"", _game.Command("show TotemPopup"));
+            Assert.Empty(AdventureManager.Instance.CachedEventList);
+            _game.Command("click TotemPopup/btn_close");
+
+            _game.Command("click btn_checkTotem");
+            Assert.Contains("label_name  \"Totem of life  Lv.", _game.Command("show AdvCheckTotemPopup/totem0"));
+            _game.Command("click AdvCheckTotemPopup/btn_close");
+            Assert.DoesNotContain("totem0", _game.Command("show AdvCheckTotemPopup"));
+        }
+
+        [Fact]
+        public void ThePetOfATotemSquareIsChanged()
+        {
+            TotemInfo totem = TotemManager.Instance.TotemList[0];
+            totem.ChangePet(1, null);
+            PetInfo pet = PetManager.Instance.AllPetList[2];
+            PetManager.Instance.GainPet(2);
+            AdventureManager.Instance.CurGridId = 7;
+            _game.Command("click btn_speDice");
+            _game.Command("click Special/dice1");
+            _game.Command("wait 2");
+            _game.Command("click walkingMask/jump");
+            _game.Command("click TotemPopup/totemPet1/empty/addPet");
+            _game.Command("click AdvChangePetItem" + User.Me.CurHero.MyPetInfoList.IndexOf(pet) + "/btn_loadOrUnload");
+            Assert.Same(pet, totem.InsidePetList[1]);
+            Assert.Contains("full", _game.Command("show TotemPopup/totemPet1"));
+            // The pet now heads the list; a second click takes it out of the slot again.
+            _game.Command("click AdvChangePetItem0/btn_loadOrUnload");
+            Assert.Null(totem.InsidePetList[1]);
+            _game.Command("click AdvChangePetPopup/btn_close");
+            _game.Command("click TotemPopup/btn_close");
+        }
+
+        [Fact]
         public void SevenDragonBallsMakeAWishAndTheRulePageOpensAndCloses()
         {
             _game.Command("click rightBall");

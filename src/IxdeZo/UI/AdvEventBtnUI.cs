@@ -125,6 +125,7 @@ namespace IxdeZo.UI
 					TotemInfo totemInfo = User.Me.CurHero.MyTotemInfo.Find(t => t.GridType == _cachedAdvEvent.GridType);
 						
 					Singleton<MMUIManager>.Instance.OpenWindow("TotemPopup", MMUIHelper.Hash(new object[] {"TotemInfo", totemInfo}));
+					Singleton<AdventureManager>.Instance.FinishEvent(_cachedAdvEvent);
 					break;
 				}
 			}

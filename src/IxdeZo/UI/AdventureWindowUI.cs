@@ -436,6 +436,7 @@ namespace IxdeZo.UI {
                     // passed to the popup.
                     TotemInfo info = User.Me.CurHero.MyTotemInfo.Find(t => t.GridType == cachedEvent.GridType);
                     MMUIManager.Instance.OpenWindow("TotemPopup", MMUIHelper.Hash(new object[] { "TotemInfo", info }));
+                    AdventureManager.Instance.FinishEvent(cachedEvent);
                     break;
                 }
             }
