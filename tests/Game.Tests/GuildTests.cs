@@ -90,6 +90,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheHallListsTheMembersAndLeavingTheGuildClosesIt()
+        {
+            var run = PlayerRun.Start(Hub + "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n" +
+                "click btn_hall\nwait 1\nclick btn_guildMember\nshow GuildHallWindow\nclick btn_exitGuild\nclick btn_yes\nwait 1\nshow GuildHallWindow\nquit\n");
+
+            Assert.Contains("recv getGuildMemberList {\"myUUID\":\"hero-aldren\"}", run.Log);
+            Assert.Matches("memberCountlabel  \"3/20\"[\\s\\S]*label_name  \"Aldren\"[\\s\\S]*label_name  \"Bo\"[\\s\\S]*label_name  \"Mira\"", run.Screen);
+            Assert.Contains("recv exitGuild {\"myUUID\":\"hero-aldren\"}", run.Log);
+            Assert.EndsWith("no such object: GuildHallWindow\n", run.Screen);
+        }
+
+        [Fact]
         public void TheGuildStorePageSellsForGuildGoldAndRefreshes()
         {
             var run = PlayerRun.Start(Hub + "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n" +
