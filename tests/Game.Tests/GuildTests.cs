@@ -102,6 +102,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ALeaderRaisesAMembersRoleChangesTheSettingsAndDissolvesTheGuild()
+        {
+            var run = PlayerRun.Start(Hub + "click btn_create\nclick btn_chooseBadge\nclick GuildBadgeIcon(Clone)#4\ntype inputName Lions\n" +
+                "click btn_createGuild\nclick btn_yes\nwait 1\nclick btn_createGuild\nclick btn_yes\nwait 1\n" +
+                "click btn_hall\nwait 1\nclick btn_guildMember\nclick GuildMemberLine1/btn_info\nwait 0.5\nshow GuildMemberInfoPopup\nclick btn_changeAuthor\nwait 1\n" +
+                "click btn_guildInfo\nclick btn_setting\ntype inputDes Hello\nclick option3\ntype needpowerinput 2000\nclick btn_save\nwait 1\n" +
+                "click btn_exitGuild\nclick btn_yes\nwait 1\nquit\n");
+
+            Assert.Contains("label_name  \"Bo\"", run.Screen.Substring(run.Screen.IndexOf("GuildMemberInfoPopup")));
+            Assert.Contains("recv authorImprove {\"myUUID\":\"hero-aldren\",\"memberUUID\":\"hero-bo\"}", run.Log);
+            Assert.Contains("recv changeGuildSetting {\"myUUID\":\"hero-aldren\",\"badgeID\":\"2\",\"entryMode\":\"NeedPower\",\"needPower\":\"2000\",\"guildDes\":\"Hello\"}", run.Log);
+            Assert.Contains("recv dissolveGuild {\"myUUID\":\"hero-aldren\",\"guildID\":\"7\"}", run.Log);
+        }
+
+        [Fact]
         public void TheGuildStorePageSellsForGuildGoldAndRefreshes()
         {
             var run = PlayerRun.Start(Hub + "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n" +
