@@ -16,7 +16,7 @@ namespace IxdeZo.UI
     {
         private RewardPanelHelper rewardPanel;
         private GameObject btn_close;
-        private Action closeCallBack;
+        protected Action closeCallBack;
 
         public override void LoadContent()
         {
@@ -48,7 +48,7 @@ namespace IxdeZo.UI
             }
         }
 
-        public void ClosePage(GameObject btn)
+        public virtual void ClosePage(GameObject btn)
         {
             MMUIManager.Instance.CloseWindow("CommonRewardPopup");
         }
