@@ -12,7 +12,7 @@ namespace Game.Tests
         {
             var run = PlayerRun.Start(InAGuild + "click barButtonB\nwait 1\nshow GuildBossWindow\nclick btn_encourage\nwait 1\nshow btn_encourage\n" +
                 "click GuildBossWindow/btn_rank\nwait 1\nshow RankScroll\nclick tag2state\nwait 1\nshow PRankScroll\nclick closeBtn\n" +
-                "click btn_challenge\nclick btn_yes\nwait 5\nshow GuildBossAttendRewardPopup\nclick btn_quit\n" +
+                "click GuildBossBar0/btn_challenge\nclick btn_yes\nwait 5\nshow GuildBossAttendRewardPopup\nclick btn_quit\n" +
                 "click FightWindow/btn_castle\nclick btn_consorita\nwait 1\nclick barButtonB\nwait 1\nclick btn_challenge\nshow ShortPopUpWindow\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
@@ -34,11 +34,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheGuildBossLootPaysAReachedDamageRewardOnceAndShowsTheKillRewardsAndRankPrizes()
+        public void TheGuildBossLootPaysAReachedDamageRewardOnceAndADefeatedBossKillRewardAndShowsTheRankPrizes()
         {
             var run = PlayerRun.Start(InAGuild + "click barButtonB\nwait 1\nclick btn_loot\nclick MailColumn0/RecieveButton\nwait 0.5\n" +
                 "show totalDMGScroll\nclick RecieveAllButton\nshow ShortPopUpWindow\nclick GuildBossLootPopup/tag2state\nshow killScroll\n" +
-                "click GuildBossLootPopup/tag3state\nshow rankScroll\nquit\n");
+                "click GuildBossLootPopup/tag3state\nshow rankScroll\nclick GuildBossLootPopup/CloseButton\nclick GuildBossWindow/btn_back\nclick barButtonB\nwait 1\n" +
+                "click btn_loot\nclick GuildBossLootPopup/tag2state\nclick GuildBossKillRewardColumn0/RecieveButton\nwait 0.5\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
             // The week's refresh clears the records; the 1000-damage reward (the hero dealt 3000) is taken and saved, the 50000 one is not reached.
@@ -49,6 +50,9 @@ namespace Game.Tests
             Assert.Contains("ItemLabel  \"LOCAL_TEXT_CS_206\"\n    RecieveButton  sprite:4.1_button_1_1\n      ButtonLabel  \"LOCAL_TEXT_CS_146\"", run.Screen);
             Assert.Contains("insLabel  \"2-10\"", run.Screen);
             Assert.Contains("prize1Label  \"x5000\"", run.Screen);
+            // The world's second entry has boss 1 defeated: its kill reward (50 guild gold, after the damage reward's 20) is paid and recorded.
+            Assert.Contains("[server] recv guildSaveData {\"myUUID\":\"hero-aldren\",\"guildGold\":70}", run.Log);
+            Assert.Contains("\"killRewardRecord\":\"[{\\\"PriceId\\\":1,\\\"IsGet\\\":true},{\\\"PriceId\\\":2,\\\"IsGet\\\":false}]\"", run.Log);
             Assert.DoesNotContain("Exception", run.Log);
         }
             [Fact]
@@ -73,14 +77,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheGuildEnlistsThenGuardsItsBuildingsAndTheBattleRankShowsTheGuild()
+        public void TheGuildEnlistsThenGuardsItsBuildingsThenFightsAndTheBattleRankShowsTheGuild()
         {
             var run = PlayerRun.Start(InAGuild + "click barButtonBattle\nwait 1\nclick EnlistMemberColumn1/btn_choose\nclick EnlistMemberColumn0/btn_choose\n" +
                 "click EnlistMemberColumn2/btn_choose\nclick EnlistMemberColumn2/btn_cancel\nclick btn_enlist\nwait 1\nshow label_enlistCount\n" +
                 "click GuildBattleWindow/btn_back\nclick barButtonBattle\nwait 1\nshow build1\nshow build10\nclick build1\nclick guard2\nwait 1\n" +
                 "show GuildBattleChooseDefensePopup\nclick btn_defenseIn\nwait 1\nshow GuildBattleBuildDetailPopup\nclick guard1\nwait 1\n" +
                 "show GuildBattleDefenseDetailPopup\nclick UploadBtn\nwait 1\nclick GuildBattleDefenseDetailPopup/closebtn\nclick GuildBattleBuildDetailPopup/closeBtn\n" +
-                "click GuildBattleWindow/btn_back\nclick GuildMainWindow/btn_back\nclick btn_rank\nwait 0.5\nclick btn_guildBattle\nwait 1\nshow rank_guildBattle\nquit\n");
+                "click GuildBattleWindow/btn_back\nclick barButtonBattle\nwait 1\nshow build2\nshow build7\nclick build6\nwait 1\nshow GuildBattleBuildDetailPopup\n" +
+                "click GuildBattleBuildDetailPopup/closeBtn\nclick GuildBattleWindow/btn_back\nclick GuildMainWindow/btn_back\nclick btn_rank\nwait 0.5\nclick btn_guildBattle\nwait 1\nshow rank_guildBattle\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
             // Enlisting: two of the three members chosen (the third chosen, then cancelled) are sent.
@@ -99,6 +104,11 @@ namespace Game.Tests
             Assert.Contains("geniusbg\n    commonInfoGenius(Clone)  sprite:1\n      frame  sprite:kuang_1\n      label_level  \"2\"\n  skill1\n    skillIcon  sprite:skill_1\n    label_level  \"3\"", run.Screen);
             Assert.Contains("UploadBtn", run.Screen);
             Assert.Contains("[server] recv uploadGuildBattleInfo {\"myUUID\":\"hero-aldren\"", run.Log);
+            // Fighting: our unguarded building shows destroyed, an enemy one its guards left; a fallen enemy building's detail opens.
+            Assert.Contains("build2  sprite:guildBattle_build1_o_destroyed", run.Screen);
+            Assert.Contains("build7  sprite:guildBattle_build1_e\n  bonusBar\n    bLabel  \"+10%\"\n  guardBar\n    gLabel  \"1/3\"", run.Screen);
+            Assert.Contains("title  \"LOCAL_TEXT_CS_184\"\n  closeBtn\n  buildIcon  sprite:guildBattle_build3_e_destroyed", run.Screen);
+            Assert.Contains("guardCountLabel  \"3/3\"", run.Screen);
             // The battle rank lists the guilds and the hero's own guild's place.
             Assert.Contains("myRankItem\n    sprite_honour  sprite:5.5_2_2\n    guildIcon  sprite:5.8_tb_5\n    label_name  \"Night Owls\"", run.Screen);
             Assert.Contains("GuildBattleRankItem2\n      sprite_honour  sprite:5.5_2_3\n      guildIcon  sprite:5.8_tb_1\n      label_name  \"Red Foxes\"", run.Screen);
