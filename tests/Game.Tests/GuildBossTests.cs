@@ -4,8 +4,7 @@ namespace Game.Tests
 {
     public class GuildBossTests
     {
-        private const string InAGuild = "wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_consorita\nwait 1\n" +
-            "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n";
+        private const string InAGuild = GuildTests.InAGuild;
 
         [Fact]
         public void TheGuildBossIsCheeredRankedAndFoughtAndItsAttendRewardPaidUntilNoTriesAreLeft()
@@ -55,7 +54,7 @@ namespace Game.Tests
             Assert.Contains("\"killRewardRecord\":\"[{\\\"PriceId\\\":1,\\\"IsGet\\\":true},{\\\"PriceId\\\":2,\\\"IsGet\\\":false}]\"", run.Log);
             Assert.DoesNotContain("Exception", run.Log);
         }
-            [Fact]
+        [Fact]
         public void TheGuildBattleIsCheeredUntilTheDiamondsRunShortAndItsStoreSellsForSoulCoins()
         {
             var run = PlayerRun.Start(InAGuild + "click barButtonBattle\nwait 1\nshow GuildBattleWindow\nclick GuildBattleWindow/btn_encourage\n" +

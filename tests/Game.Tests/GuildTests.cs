@@ -5,6 +5,8 @@ namespace Game.Tests
     public class GuildTests
     {
         private const string Hub = "wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_consorita\nwait 1\n";
+        // Joins the world's guild as a member, from the guild section's search.
+        internal const string InAGuild = Hub + "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n";
 
         [Fact]
         public void WithoutAGuildTheHeroCreatesOneAfterTheChecksAndSeesTheGifts()
@@ -51,7 +53,7 @@ namespace Game.Tests
         [Fact]
         public void AHeroSearchesJoinsDonatesLearnsATechAndFinishesATask()
         {
-            var run = PlayerRun.Start(Hub + "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n" +
+            var run = PlayerRun.Start(InAGuild +
                 "show GuildMainWindow/guildName\nclick barButtonT\nclick GuildTechItem(Clone)#1\nclick btn_learn\nshow ShortPopUpWindow\nclick btn_back\n" +
                 "click btn_donate\nwait 1\nclick btn_donate2\nwait 1\nshow DonateLog/itemParent\n" +
                 "show btn_curGuildGold\nclick btn_donate2\nwait 1\nshow ShortPopUpWindow\n" +
@@ -92,7 +94,7 @@ namespace Game.Tests
         [Fact]
         public void TheHallListsTheMembersAndLeavingTheGuildClosesIt()
         {
-            var run = PlayerRun.Start(Hub + "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n" +
+            var run = PlayerRun.Start(InAGuild +
                 "click btn_hall\nwait 1\nclick btn_guildMember\nshow GuildHallWindow\nclick btn_exitGuild\nclick btn_yes\nwait 1\nshow GuildHallWindow\nquit\n");
 
             Assert.Contains("recv getGuildMemberList {\"myUUID\":\"hero-aldren\"}", run.Log);
@@ -119,7 +121,7 @@ namespace Game.Tests
         [Fact]
         public void TheGuildStorePageSellsForGuildGoldAndRefreshes()
         {
-            var run = PlayerRun.Start(Hub + "type SearchGuild owl\nclick btn_search\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join\nwait 1\n" +
+            var run = PlayerRun.Start(InAGuild +
                 "click btn_donate\nwait 1\nclick btn_donate2\nwait 1\nclick btn_back\nclick btn_shop\n" +
                 "click GuildStoreItem(Clone)/btn_purchase#1\nshow StoreWindow\nclick GuildStoreItem(Clone)/btn_purchase#2\nshow ShortPopUpWindow\n" +
                 "click GuildPage/btn_refresh\nshow GuildPage\nclick GuildPage/btn_back\nshow GuildMainWindow/guildName\n" +
