@@ -118,8 +118,13 @@ namespace Player
                     if (parts.Length < 2) { _output.WriteLine("usage: type PATH TEXT"); break; }
                     var field = Find(parts[1]);
                     var uiInput = field == null ? null : field.GetComponent<UIInput>();
-                    if (field != null && uiInput == null) _output.WriteLine("not an input: " + parts[1]);
+                    var slider = field == null ? null : field.GetComponent<UISlider>();
+                    float sliderValue = 0f;
+                    if (field != null && uiInput == null && slider == null) _output.WriteLine("not an input or slider: " + parts[1]);
                     if (uiInput != null) { uiInput.value = parts.Length > 2 ? parts[2] : ""; uiInput.Submit(); }
+                    else if (slider != null && (parts.Length < 3 || !float.TryParse(parts[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out sliderValue)))
+                        _output.WriteLine("usage: type SLIDER NUMBER");
+                    else if (slider != null) slider.value = sliderValue;
                     break;
                 case "wait":
                     float seconds;

@@ -135,16 +135,47 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SevenDaysShowTheDaysTasksAndGiveACompletedOne()
+        public void TheDevelopFundsStepsPayOnlyOnceTheFundIsBoughtAndABoughtPrivilegeGiftIsDone()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_activity\nwait 0.3\n" +
+                "click btn_DevelopFundPage\nclick DevelopFundPage/contentPanel/SingleActivityItem0/btn_get\nwait 0.3\nshow ShortPopUpWindow\n" +
+                "click DevelopFundPage/btn_purchase\nwait 0.5\nclick DevelopFundPage/contentPanel/SingleActivityItem0/btn_get\nwait 0.5\nshow DevelopFundPage\n" +
+                "click btn_PrivilegeGiftPage\nclick PriGiftItem0/btn_get\nwait 0.5\nshow PrivilegeGiftPage/contentPanel\nquit\n");
+
+            // The step is refused until the fund is bought, then asked for and paid.
+            Assert.Contains("label_message  \"Buy the develop fund first.\"", run.Screen);
+            var fund = run.Log.IndexOf("[server] recv purchaseDevelopFund");
+            Assert.True(fund >= 0 && fund < run.Log.IndexOf("[server] recv getActivityReward {\"HeroUUID\":\"hero-aldren\",\"Model\":2,\"DetailId\":1}"));
+            var page = run.Screen.Split("\nDevelopFundPage\n")[1];
+            Assert.Matches("label_name  \"Reach level 10\"\\s+label_process  \"12/10\"\\s+btn_finish", page);
+            Assert.Contains("label_finishPurchase", page);
+            Assert.DoesNotContain("btn_purchase", page);
+            // The gift may be bought once: its row shows finish at once.
+            Assert.Contains("[server] recv getPrivilegeGift", run.Log);
+            Assert.Matches("label_leftTime  \"LOCAL_TEXT_CS_37\"\\s+btn_finish", run.Screen.Split("\ncontentPanel\n")[1]);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void SevenDaysShowTheDaysTasksAndGiveACompletedOneAndSellTheDaysDiamondPackOnceForItsPrice()
         {
             var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_sevenDay\nwait 0.3\n" +
-                "click SingleSevenDayItem0/btn_get\nwait 0.3\nshow EDSevenDayPopup/contentBg/contentPanel\nclick btn_day2\nshow EDSevenDayPopup/contentBg/contentPanel\nquit\n");
+                "click SingleSevenDayItem0/btn_get\nwait 0.3\nshow EDSevenDayPopup/contentBg/contentPanel\nclick btn_day2\nshow EDSevenDayPopup/contentBg/contentPanel\n" +
+                "click toggle2\nclick SingleSevenDayItem0/btn_buy\nwait 0.3\nshow EDSevenDayPopup/contentBg/contentPanel\n" +
+                "click btn_day3\nclick SingleSevenDayItem0/btn_buy\nshow ShortPopUpWindow\nclick EDSevenDayPopup/btn_close\nclick btn_store\nshow StorePage/label_diamond\nquit\n");
 
             var screens = run.Screen.Split("contentPanel\n");
             Assert.Matches("label_name  \"Clear stage 30\"\\s+label_process  \"25/30\"\\s+btn_go", screens[1]);
             Assert.Matches("label_name  \"Reach level 10\"\\s+label_process  \"12/10\"\\s+btn_finish", screens[1]);
             Assert.Contains("label_name  \"Reach level 15\"", screens[2]);
             Assert.Contains("[server] recv happySeven", run.Log);
+            // Day 2's pack is bought once (its buy gives way to finish) and saved; day 3's costs more than is left.
+            Assert.Matches("label_name  \"Day 2 diamond pack\"[^\n]*\n[^\n]*\n\\s+btn_finish", screens[3]);
+            Assert.DoesNotContain("btn_buy", screens[3]);
+            Assert.Contains("[server] recv purchaseSevenDaily {\"myUUID\":\"hero-aldren\",\"PurchaseSevenDaily\":\"[{\\\"ID\\\":1,\\\"IsReceived\\\":false},{\\\"ID\\\":2,\\\"IsReceived\\\":true}", run.Log);
+            Assert.Contains("label_message  \"LOCAL_CS_TEXT_OLD_62\"", run.Screen);
+            // 120 diamonds, 10 from day 1's task, 100 for the pack.
+            Assert.Contains("label_diamond  \"30\"", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
     }

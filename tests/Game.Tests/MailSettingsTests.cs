@@ -13,7 +13,7 @@ namespace Game.Tests
         public void TheSettingsPagesWorkAndTheChosenLanguageIsReadAtTheNextStart()
         {
             var dataDir = PlayerRun.NewDataDir();
-            var run = PlayerRun.Start(EnterHub + "click btn_settings\nshow btn_quit\nclick btn_setting\nclick btn_quality_2\nshow VolumePage\n" +
+            var run = PlayerRun.Start(EnterHub + "click btn_settings\nshow btn_quit\nclick btn_setting\ntype backVolumeSlider 0.4\ntype totalvolumeSlider 0.25\nclick btn_quality_2\nshow VolumePage\n" +
                 "click SettingPopup/btn_close\nclick btn_settings\nclick btn_announce\nshow AnnouncementPopup\nclick btn_confirm\n" +
                 "click btn_setlan\nclick btn_Russian\nclick btn_blackList\nshow BlackListPopup/EmptyInfo\nclick BlackListPopup/btn_close\n" +
                 "type input_changeCode GIFT-2026\nclick btn_get\nclick btn_localLog\nwait 1\nshow ShortPopUpWindow\n" +
@@ -22,6 +22,8 @@ namespace Game.Tests
             Assert.Contains("label_id  \"ID:hero-aldren\"", run.Screen);
             Assert.Contains("btn_quality_2\n    choose  sprite:choose", run.Screen);
             Assert.DoesNotContain("btn_quality_0\n    choose", run.Screen);
+            // The sliders save their volumes, which the page reads back as it redraws.
+            Assert.Contains("totalvolumeSlider  slider:0.25\n  backVolumeSlider  slider:0.4", run.Screen);
             Assert.Contains("label_annnouceTitle  \"Welcome to the stand-in district\"", run.Screen);
             Assert.Contains("EmptyInfo  \"EmptyInfo\"", run.Screen);
             Assert.Contains("[server] recv changeCode {\"HeroUUID\":\"hero-aldren\",\"Code\":\"GIFT-2026\"}", run.Log);

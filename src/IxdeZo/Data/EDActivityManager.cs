@@ -101,12 +101,18 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Asks for a reward that is due. An activity that has ended closes instead.
+        /// Asks for a reward that is due. An activity that has ended closes instead; a develop
+        /// fund step is refused while the fund is not bought.
         /// </summary>
         public void TryGetReward(ActivityDetailInfo detail)
         {
             if (detail.Status != ActivityDetailStatus.COMPLETE_BUT_NOT_RECEIVED)
             {
+                return;
+            }
+            if (detail.Model == ActivityModel.成长基金 && !IsFundPurchase)
+            {
+                MessageHelper.ShowShortMessage("Buy the develop fund first.");
                 return;
             }
             if (MonoSingleton<ServerManager>.Instance.CurrentServerTime >= GetActivity(detail.Model).EndDate)
@@ -156,7 +162,8 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// A granted gift is paid and counted; one taken as often as it may be is done.
+        /// A granted gift is paid and counted; one taken as often as it may be is done. The page
+        /// shown redraws ("RefreshActivityData" on "Activity").
         /// </summary>
         private void HandlePrivilegeGift(JsonData data)
         {
@@ -175,6 +182,7 @@ namespace IxdeZo.Data
             RewardHelper.GetReward(gift.RewardList, RewardSourceType.Privilege);
             RewardHelper.ShowCommonRewardPopup(gift.RewardList);
             Singleton<MessageManager>.Instance.CastEvent("Data", "GetActivityReward");
+            Singleton<MessageManager>.Instance.CastEvent("Activity", "RefreshActivityData");
         }
 
         /// <summary>

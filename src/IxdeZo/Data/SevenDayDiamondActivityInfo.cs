@@ -24,6 +24,21 @@ namespace IxdeZo.Data
             RewardList.Add(new CommonRewardData((CommonRewardType)Enum.Parse(typeof(CommonRewardType), data.RewardType), data.RewardID, data.RewardNum));
         }
 
+        /// <summary>
+        /// Buys the offer: its price in diamonds is taken (a short purse is refused with a message),
+        /// then its rewards are given and saved; the window redraws ("PurchaseSevenDaily").
+        /// </summary>
+        public override void FinishTask()
+        {
+            if (!RewardHelper.IsCostAvailable(UsedItemType.Diamond, Price, LocalizationHelper.FormatString("LOCAL_CS_TEXT_OLD_62"), IxviVexDataLog.ConsumeChangeType.Other))
+            {
+                return;
+            }
+            base.FinishTask();
+            Singleton<HappySevenDayManager>.Instance.SaveSevenDayData();
+            Singleton<MessageManager>.Instance.CastEvent("Data", "PurchaseSevenDaily");
+        }
+
         public SevenDayActivitySaveData GetSaveData()
         {
             return new SevenDayActivitySaveData

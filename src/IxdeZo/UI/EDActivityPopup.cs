@@ -10,8 +10,8 @@ namespace IxdeZo.UI
     /// The activities window (the hub's btn_activity). The view pairs each page with the activity
     /// that it shows (models[i] with pages[i]); each open activity gets a button ("btn_" and its
     /// page's name) that shows its page, and the first open one is shown on opening. A button's
-    /// new marker shows while one of the activity's rewards is due. A ranking that arrives
-    /// ("RefreshActivityData" on "Activity") redraws the page shown.
+    /// new marker shows while one of the activity's rewards is due. A ranking that arrives or a
+    /// privilege gift bought ("RefreshActivityData" on "Activity") redraws the page shown.
     /// </summary>
     public class EDActivityPopup : MMUIBaseWindow
     {
