@@ -901,7 +901,7 @@ namespace IxdeZo.Data
     /// </summary>
     public enum UsedItemType
     {
-        Gold = 0, Diamond = 1, Friend = 2, Fashion = 3, PetCoin = 4, GuildGold = 5, CourageEssence = 6
+        Gold = 0, Diamond = 1, Friend = 2, Fashion = 3, PetCoin = 4, GuildGold = 5, CourageEssence = 6, SoulCoin = 7
     }
     #endregion
 }

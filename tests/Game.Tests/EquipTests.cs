@@ -12,7 +12,8 @@ namespace Game.Tests
                 "show makeEquip1/eName\nclick makeEquip1/btn_startMake\nshow ShortPopUpWindow\nshow MeltWindow/bottomButton/valueLabel\n" +
                 "click makeEquip2/btn_startMake\nshow ShortPopUpWindow\nclick btn_melt\nshow meltPage/equipList\n" +
                 "click btn_startMelt\nclick btn_yes\nshow meltPage\nshow MeltWindow/bottomButton/valueLabel\n" +
-                "click btn_make\nclick btn_refresh\nshow makePage/btn_refresh\nquit\n");
+                "click btn_make\nclick btn_refresh\nshow makePage/btn_refresh\nclick btn_back\n" +
+                "click btn_activity\nwait 0.3\nclick btn_WeeklyActivityPage\nwait 0.3\nshow WeeklyActivityItem1\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
             Assert.Contains("eName  \"Iron sword\"", run.Screen);
@@ -25,6 +26,8 @@ namespace Game.Tests
             Assert.Contains("valueLabel  \"13\"", run.Screen);
             // A reroll costs 20 diamonds; the next one is shown at 40.
             Assert.Contains("valueLabel  \"40\"", run.Screen);
+            // The melted piece counts for the week's melt task.
+            Assert.Contains("label_name  \"Melt 10 pieces this week\"\n  label_process  \"1/10\"", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
 

@@ -60,6 +60,7 @@ namespace Game.Tests
             var run = PlayerRun.Start(InAGuild + "click barButtonBattle\nwait 1\nshow GuildBattleWindow\nclick GuildBattleWindow/btn_encourage\n" +
                 "click HPEnc_btn\nclick btn_yes\nwait 1\nclick HPEnc_btn\nclick btn_yes\nwait 1\nshow GuildBattleEncouragePopup\nclick HPEnc_btn\nshow ShortPopUpWindow\n" +
                 "click closebtn\nclick GuildBattleWindow/btn_store\nclick BattleStoreItem(Clone)/btn_purchase#1\nwait 1\nshow BattlePage\n" +
+                "click BattlePage/btn_refresh\nclick BattleStoreItem(Clone)/btn_purchase#1\nwait 1\nshow BattlePage/label_guildCoin\n" +
                 "click BattleStoreItem(Clone)/btn_purchase#2\nshow ShortPopUpWindow\nclick BattlePage/btn_back\nshow GuildBattleWindow\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
@@ -68,11 +69,14 @@ namespace Game.Tests
             Assert.Contains("[server] recv guildBattleEncourage {\"myUUID\":\"hero-aldren\",\"isHP\":\"True\",\"cost\":\"60\"}", run.Log);
             Assert.Contains("BattleEncLogItem1\n      Label  \"LOCAL_CS_TEXT_JG_30\"", run.Screen);
             Assert.Contains("label_message  \"LOCAL_CS_TEXT_JG_36\"", run.Screen);
-            // The store sells the first item (sold out after its one purchase); the second costs more soul coins than the hero has.
+            // The store sells the first item for 20 of the 50 soul coins (sold out after its one purchase), and again for 20 after
+            // the refresh; the second costs more soul coins than the hero has left.
             Assert.Contains("[server] recv battleStorePurchase {\"myUUID\":\"hero-aldren\",\"type\":\"Item\",\"price\":\"20\",\"value\":\"3\",\"ID\":\"1\"}", run.Log);
+            Assert.Contains("label_guildCoin  \"30\"", run.Screen);
             Assert.Contains("soldOut", run.Screen);
+            Assert.Contains("label_guildCoin  \"10\"", run.Screen);
             Assert.Contains("label_message  \"LOCAL_TEXT_CS_342\"", run.Screen);
-            Assert.Contains("GuildBattleWindow\n  btn_back\n  btn_encourage\n  btn_store\n  label_soulCoin  \"50\"\n", run.Screen);
+            Assert.Contains("GuildBattleWindow\n  btn_back\n  btn_encourage\n  btn_store\n  label_soulCoin  \"10\"\n", run.Screen);
         }
 
         [Fact]

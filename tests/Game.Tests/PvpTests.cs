@@ -11,7 +11,8 @@ namespace Game.Tests
                 + "show PvpWindow\nclick enemy_0/btn_challenge\nwait 6\nshow PvpResultPopup\nclick btn_quit\n"
                 + "click btn_castle\nwait 0.5\nclick btn_pvp\nwait 0.5\nshow btn_challengeTimes\n"
                 + "click btn_record\nwait 0.5\nshow PvpRecordPopup\nclick PvpRecordPopup/btn_close\n"
-                + "click PvpWindow/btn_rank\nwait 0.5\nshow enemy_panel\nquit\n");
+                + "click PvpWindow/btn_rank\nwait 0.5\nshow enemy_panel\nclick PvpWindow/btn_back\n"
+                + "click btn_activity\nwait 0.3\nclick btn_WeeklyActivityPage\nwait 0.3\nshow WeeklyActivityItem0\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
             // The opponents of enterPvp, each with its challenge button.
@@ -25,6 +26,8 @@ namespace Game.Tests
             Assert.Contains("label_time  \"4\"", run.Screen);
             Assert.Contains("label_rankChange  \"+5\"", run.Screen);
             Assert.Contains("sprite_honour  sprite:5.5_2_1", run.Screen);
+            // The duel counts for the week's duel task.
+            Assert.Contains("label_name  \"Fight 5 duels this week\"\n  label_process  \"1/5\"", run.Screen);
             Assert.DoesNotContain("Exception", run.Log);
         }
     }

@@ -15,18 +15,35 @@ namespace Game.Tests
             Assert.Equal(0, run.ExitCode);
             Assert.Contains("label_bossHp  \"80000/100000\"", run.Screen);
             Assert.Contains("label_chance  \"3\"", run.Screen);
+            // The courage essence saved on the server is read at the hero's entry.
+            Assert.Contains("label_courage  \"12\"", run.Screen);
             // The damage ranking, the first place with its medal.
             Assert.Contains("label_guildName  \"Iron Wolves\"", run.Screen);
             Assert.Contains("sprite_honour  sprite:5.5_2_1", run.Screen);
-            // The first level's kill reward is taken once (the second is not reached) and saved.
-            Assert.Contains("\"killRewardRecord\":\"[{\\\"PriceId\\\":1,\\\"IsGet\\\":true},{\\\"PriceId\\\":2,\\\"IsGet\\\":false}]\"", run.Log);
+            // The first level's kill reward (10 essence) is taken once (the second is not reached) and saved.
+            Assert.Contains("\"myCourageEssence\":22,\"killRewardRecord\":\"[{\\\"PriceId\\\":1,\\\"IsGet\\\":true},{\\\"PriceId\\\":2,\\\"IsGet\\\":false}]\"", run.Log);
             Assert.Contains("prize1Label  \"x100\"", run.Screen);
             // The fight's damage goes to the server and the attend reward shows.
             Assert.Contains("recv worldBossFightStart {\"myUUID\":\"hero-aldren\",\"bossID\":\"2\"}", run.Log);
             Assert.Contains("recv worldBossFightDamageData {\"myUUID\":\"hero-aldren\",\"damage\":", run.Log);
             Assert.Contains("label_num  \"x5\"", run.Screen);
+            Assert.Contains("\"myCourageEssence\":27,", run.Log);
             // PvP is refused while the world boss fight runs.
             Assert.DoesNotContain("recv enterPvp", run.Log);
+            Assert.DoesNotContain("Exception", run.Log);
+        }
+
+        [Fact]
+        public void TheWorldBossStoreSellsForCourageEssence()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_worldBoss\nwait 0.5\n"
+                + "click btn_store\nclick btn_purchase\nwait 0.3\nshow WorldBossPage\nquit\n");
+
+            Assert.Equal(0, run.ExitCode);
+            // 5 of the hero's 12 essence buy the goods, which are then sold out.
+            Assert.Contains("label_guildCoin  \"7\"", run.Screen);
+            Assert.Contains("btn_purchase\n      soldOut", run.Screen);
+            Assert.Contains("\"myCourageEssence\":7,", run.Log);
             Assert.DoesNotContain("Exception", run.Log);
         }
 

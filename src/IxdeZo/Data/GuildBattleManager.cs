@@ -16,10 +16,21 @@ namespace IxdeZo.Data
     /// </summary>
     public class GuildBattleManager : Singleton<GuildBattleManager>
     {
+        private int mySoulCoinNumber;
+
         /// <summary>
-        /// The hero's soul coins, the guild battle store's money.
+        /// The hero's soul coins, the guild battle store's money; a change casts "Data" SoulCoin.
         /// </summary>
-        public int MySoulCoinNumber;
+        public int MySoulCoinNumber
+        {
+            get { return mySoulCoinNumber; }
+            set
+            {
+                int oldValue = mySoulCoinNumber;
+                mySoulCoinNumber = value;
+                Singleton<MessageManager>.Instance.CastEvent("Data", "SoulCoin", MMUIHelper.Hash("oldValue", oldValue, "newValue", value));
+            }
+        }
 
         public int CurrentHPEncourageCount;
 

@@ -1,6 +1,6 @@
 /*
  * Builds one BattleStoreItemInfo per configured store entry, keyed by ID, and buys items through a
- * server round trip: PurchaseItem checks the item and the soul coin balance, parks it in
+ * server round trip: PurchaseItem checks the item, takes its price in soul coins, parks it in
  * WaitingItem and sends the request, and the server reply marks it sold and saves. Purchase counts
  * are zeroed on an account reset flag, on the daily server refresh or by RefreshStore, and every
  * change is saved both locally and to the server. Load and LoadFromServer only apply saved counts
@@ -59,12 +59,8 @@ namespace IxdeZo.Data
 				return;
 			}
 
-			// Items with a Price of 0 always pass this check.
-			if (Singleton<GuildBattleManager>.Instance.MySoulCoinNumber < item.Price)
-			{
-				MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_342"));
-			}
-			else
+			// Items with a Price of 0 always pass this check; the price is taken from the soul coins.
+			if (RewardHelper.IsCostAvailable(UsedItemType.SoulCoin, item.Price, LocalizationHelper.FormatString("LOCAL_TEXT_CS_342"), IxviVexDataLog.ConsumeChangeType.GuildStorePurchase))
 			{
 				WaitingItem = item;
 				BattleStorePurchase();

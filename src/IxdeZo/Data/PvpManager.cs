@@ -388,7 +388,9 @@ namespace IxdeZo.Data
             {
                 DataAnalysisManager.SharedInstance.OnPVPFailed();
             }
-            // "Data" notifies data listeners, and "Stage" with PvpClear goes to stage listeners.
+            // "Data" notifies data listeners (DuelNum counts the duel for the tasks), and "Stage"
+            // with PvpClear goes to stage listeners.
+            Singleton<MessageManager>.Instance.CastEvent("Data", "DuelNum", MMUIHelper.Hash("newValue", 1));
             Singleton<MessageManager>.Instance.CastEvent("Data", "endPvp");
             Singleton<MessageManager>.Instance.CastEvent("Stage", "PvpClear");
         }

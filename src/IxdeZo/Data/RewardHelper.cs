@@ -16,8 +16,8 @@ namespace IxdeZo.Data
 
         /// <summary>
         /// Adds the reward to what the current hero has, and saves it; guild gold goes to the
-        /// guild's purse. Courage essence, soul coins, VIP value and fashion vouchers are kept by
-        /// other modules and are not granted here.
+        /// guild's purse, courage essence to the world boss's. Soul coins, VIP value and fashion
+        /// vouchers are kept by other modules and are not granted here.
         /// </summary>
         public static void GetReward(CommonRewardData reward, RewardSourceType source)
         {
@@ -39,6 +39,9 @@ namespace IxdeZo.Data
                     break;
                 case CommonRewardType.GuildGold:
                     Singleton<GuildDataManager>.Instance.MyGuildGoldNumber += reward.Value;
+                    break;
+                case CommonRewardType.CourageEssence:
+                    Singleton<WorldBossManager>.Instance.MyCourageEssenceNumber += reward.Value;
                     break;
                 case CommonRewardType.Melten:
                     hero.MeltValue += reward.Value;
@@ -152,14 +155,16 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// Takes the price in gold or diamonds from the current hero and saves it; when the hero
-        /// has less, shows lackMessage, takes nothing and answers false.
+        /// Takes the price in gold or diamonds from the current hero and saves it (guild gold from
+        /// the guild's purse, soul coins from the guild battle's); when the hero has less, shows
+        /// lackMessage, takes nothing and answers false.
         /// </summary>
         public static bool IsCostAvailable(UsedItemType type, int price, string lackMessage, IxviVexDataLog.ConsumeChangeType consumeType)
         {
             HeroInfo hero = User.Me.CurHero;
             float has = type == UsedItemType.Gold ? hero.Gold : type == UsedItemType.Diamond ? hero.Diamond
-                : type == UsedItemType.GuildGold ? (int)Singleton<GuildDataManager>.Instance.MyGuildGoldNumber : 0;
+                : type == UsedItemType.GuildGold ? (int)Singleton<GuildDataManager>.Instance.MyGuildGoldNumber
+                : type == UsedItemType.SoulCoin ? Singleton<GuildBattleManager>.Instance.MySoulCoinNumber : 0;
             if (has < price)
             {
                 MessageHelper.ShowShortMessage(lackMessage);
@@ -168,6 +173,11 @@ namespace IxdeZo.Data
             if (type == UsedItemType.GuildGold)
             {
                 Singleton<GuildDataManager>.Instance.MyGuildGoldNumber -= price;
+                return true;
+            }
+            if (type == UsedItemType.SoulCoin)
+            {
+                Singleton<GuildBattleManager>.Instance.MySoulCoinNumber -= price;
                 return true;
             }
             if (type == UsedItemType.Gold)

@@ -240,6 +240,7 @@ namespace IxdeZo.Data
             MonoSingleton<ServerManager>.Instance.OnServerMessageEvent += OnServerMessage;
             MonoSingleton<ServerManager>.Instance.DailyCommonRefreshServer += RefreshWorldBossReward;
             Singleton<AccountManager>.Instance.ResetEvent += HandleLoginOrRefreshEvent;
+            Singleton<AccountManager>.Instance.ServerDataEvent += LoadWorldBossModuleCommonDataFromServer;
         }
 
         private void OnServerMessage(string eventName, JsonData data)
