@@ -37,6 +37,12 @@ namespace Game.Tests
             Assert.Equal(honour + 20, User.Me.CurHero.CurrentHonour);
             Assert.Contains("progressText  \"1/3\"", _game.Command("show SignUpWindow"));
             MMUIManager.Instance.CloseWindow("ShortPopUpWindow");
+
+            // The total sign-ins' chest shows what it holds; a tap closes the hint.
+            _game.Command("click SignUpWindow/ChestIcon");
+            Assert.Contains("RewardItem(Clone)  sprite:dj_zs", _game.Command("show ChestHintPopup"));
+            _game.Command("click ChestHintPopup/bg");
+            Assert.False(MMUIManager.Instance.IsWindowOpen("ChestHintPopup"));
             MMUIManager.Instance.CloseWindow("SignUpWindow");
         }
 

@@ -39,5 +39,20 @@ namespace Game.Tests
             Assert.DoesNotContain("Plate", run.Screen.Substring(run.Screen.IndexOf("x500")));
             Assert.DoesNotContain("exception", run.Log);
         }
+
+        [Fact]
+        public void ARewardQueuedBehindTheStageChestShowsWhenTheChestClosesThoughTheNextChestFollows()
+        {
+            // The pet draw's reward waits behind the first clear's chest; the next clears' chests
+            // follow it, and the draw's popup opens over the next one.
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 7\nclick btn_pet\nclick btn_petDrawing\n" +
+                "click btn_purchaseOnce\nwait 1\nshow PetDrawingPopup\nwait 12\nshow GeniusChestPopup/bg\nshow PetDrawingPopup/btn_again\nquit\n");
+
+            var shown = run.Screen.Split("\nbg\n");
+            Assert.StartsWith("no such object: PetDrawingPopup", shown[0]);
+            Assert.Contains("ChestSpine\n", shown[1]);
+            Assert.EndsWith("btn_again\n", shown[1]);
+            Assert.DoesNotContain("exception", run.Log);
+        }
     }
 }

@@ -46,6 +46,11 @@ namespace Game.Tests
             Assert.Contains("label_rebornPrice  \"0/1\"", _game.Command("show PetRebornPopup"));
             _game.Command("click btn_confirm");
             Assert.Contains("LOCAL_TEXT_CS_641", _game.Command("show ShortPopUpWindow"));
+
+            _game.Command("click PetCultivateWindow/btn_back");
+            _game.Command("click PetWindow/btn_back");
+            Assert.False(FensaVel.UI.MMUIManager.Instance.IsWindowOpen("PetWindow"));
+            Assert.True(FensaVel.UI.MMUIManager.Instance.IsWindowOpen("CastleWindow"));
         }
 
         [Fact]

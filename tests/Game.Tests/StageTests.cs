@@ -71,6 +71,8 @@ namespace Game.Tests
             var next = _game.Command("show StageChestDetailPopup");
             Assert.True(next.Contains("x100\""), next);
             _game.Command("click StageChestDetailPopup/btn_close");
+            _game.Command("click StagePopup/btn_close");
+            Assert.False(MMUIManager.Instance.IsWindowOpen("StagePopup"));
         }
 
         [Fact]
@@ -120,6 +122,33 @@ namespace Game.Tests
             Assert.Equal(80, hero.Diamond);
             Assert.Equal(0, DailyDataManager.Instance.LeftStageRushTime);
             _game.Command("click NormalPurchasePopup/btn_close");
+        }
+
+        [Fact]
+        public void TheTopStagesFirstClearGivesItsChestAndItsNextClearsPayAtOnce()
+        {
+            HeroInfo hero = User.Me.CurHero;
+            int stage = hero.CurMaxStage, maxStage = GameStatisticsData.Instance.MaxStage;
+            var chests = EDStageChestManager.Instance.CurrentStageChestInfo;
+            int top = StageManager.Instance.StageInfoList.Count;
+            // The hero has reached the top stage and not yet cleared it.
+            hero.CurMaxStage = top;
+            GameStatisticsData.Instance.MaxStage = top;
+            StageManager.Instance.Refresh();
+
+            StageManager.Instance.OnStageClear();
+            Assert.Equal(top, chests[chests.Count - 1].Id);
+            int waiting = chests.Count;
+            float gold = hero.Gold;
+            StageManager.Instance.OnStageClear();
+            Assert.Equal(waiting, chests.Count);
+            Assert.True(hero.Gold > gold);
+            Assert.Equal(top, hero.CurMaxStage);
+
+            // The shared game's fight goes on from where it was.
+            hero.CurMaxStage = stage;
+            GameStatisticsData.Instance.MaxStage = maxStage;
+            StageManager.Instance.Refresh();
         }
 
         [Fact]

@@ -109,14 +109,14 @@ namespace FensaVel.UI
             }
             info.IsOpen = false;
             info.Window.OnWindowClose(hash ?? new Hashtable());
-            // A window that opened itself again while closing (the next of a queue) stays.
-            if (info.IsOpen)
+            // A window that opened itself again while closing (the next of its own queue) stays, and
+            // the next queued popup still opens, over it.
+            if (!info.IsOpen)
             {
-                return;
+                info.Window.RemoveEventListener();
+                info.Window.gameObject.SetActive(false);
             }
-            info.Window.RemoveEventListener();
-            info.Window.gameObject.SetActive(false);
-            if (info.WindowType == UIWindowType.PopUp && _popupQueue.Count > 0 && !IsPopupOpen())
+            if (info.WindowType == UIWindowType.PopUp && _popupQueue.Count > 0 && !IsPopupOpen(info))
             {
                 var next = _popupQueue.Dequeue();
                 OpenWindow(next.Key, next.Value);
@@ -144,11 +144,11 @@ namespace FensaVel.UI
             }
         }
 
-        private bool IsPopupOpen()
+        private bool IsPopupOpen(MMUIWindowInfo except = null)
         {
             foreach (var info in AllUIWindowInfo.Values)
             {
-                if (info.IsOpen && info.WindowType == UIWindowType.PopUp)
+                if (info != except && info.IsOpen && info.WindowType == UIWindowType.PopUp)
                 {
                     return true;
                 }

@@ -175,6 +175,9 @@ namespace IxdeZo.Data{
             else
             {
                 GetStageChest(this.CurrentStage);
+                // The stage after it is reached: a clear below it (the top stage's again) is no first clear.
+                Singleton<GameStatisticsData>.Instance.MaxStage = User.Me.CurHero.CurMaxStage + 1;
+                Singleton<GameStatisticsData>.Instance.Save();
                 IdPlaySDKBrige.OnPassStage((int)User.Me.CurHero.CurMaxStage);
                 IxviVexDataLog.LogStage(IxviVexDataLog.SceneType.Normal, "[]", this.CurrentStage.ID, TimeDebugHelper.GetTime("BossFight", "Begin", "End"));
                 IxviVexDataLog.LogR2Scene(CurrentStage.ID);

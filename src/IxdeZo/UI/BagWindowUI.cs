@@ -155,6 +155,10 @@ namespace IxdeZo.UI
             {
                 Singleton<FensaVel.UI.MMUIManager>.Instance.OpenWindow("JewelGeneratePopup");
             };
+            UIEventListener.Get(FensaVel.UI.MMUIHelper.FindDeepChild(this.gameObject, "btn_back").gameObject).onClick = delegate (GameObject go)
+            {
+                Singleton<FensaVel.UI.MMUIManager>.Instance.OpenWindow("CastleWindow");
+            };
         }
 
         public override void OnWindowOpen(Hashtable hash, FensaVel.UI.MMUIWindowInfo windowInfoData)

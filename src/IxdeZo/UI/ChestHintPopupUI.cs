@@ -37,6 +37,8 @@ namespace IxdeZo.UI
 		{
 			base.OnInitialize();
 			Register ("Data");
+			// A tap on the hint closes it.
+			UIEventListener.Get(bg).onClick = (GameObject go) => MMUIManager.Instance.CloseWindow("ChestHintPopup");
 		}
 
 		public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)

@@ -1,7 +1,7 @@
 /*
  * Runs the pet collection window: three fixed slots for the current pets plus a scrolling grid
  * with one card per pet. OnInitialize builds the grid cards once, sized from the AllPetList count,
- * wires the cultivate and drawing buttons and subscribes to "Data" messages. OnWindowOpen fills
+ * wires the back, cultivate and drawing buttons and subscribes to "Data" messages. OnWindowOpen fills
  * the slots and locks those beyond the slot count, then calls RefreshPet. RefreshPet also runs on
  * GeneratePet, BackPet and UpPet messages. It sorts all pets with PetWindowComparer and gives them
  * to the cards by position.
@@ -56,6 +56,7 @@ namespace IxdeZo.UI
             base.OnInitialize();
             GenerateAllPet();
 
+            UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_back").gameObject).onClick = ClosePage;
             UIEventListener.Get(btn_petCultivate).onClick = delegate
             {
                 // Cultivation is blocked with a short message when there are no current pets.

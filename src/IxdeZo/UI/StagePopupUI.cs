@@ -3,7 +3,8 @@
  * fills in the stage name, the boss portrait with name and level, and the genius fragment the boss
  * drops. OnInitialize wires click handlers to widgets that LoadContent finds, so LoadContent must
  * run first. Tapping the boss opens the boss challenge popup, and tapping a reward shows its tip.
- * The rush button either starts a quick clear or asks to buy more attempts.
+ * The rush button either starts a quick clear or asks to buy more attempts; the close button closes
+ * the popup.
  */
 using System.Collections;
 using FensaVel.UI;
@@ -31,6 +32,7 @@ namespace IxdeZo.UI
 		{
 			base.OnInitialize();
 			UIEventListener.Get(btn_rush).onClick = Rush;
+			UIEventListener.Get(MMUIHelper.FindDeepChild(gameObject, "btn_close").gameObject).onClick = (GameObject go) => Singleton<MMUIManager>.Instance.CloseWindow("StagePopup");
 			// Shows the tip for one fixed item reward, whatever stage is shown.
 			UIEventListener.Get(metalIcon).onClick = (GameObject go) => {
 				RewardHelper.ShowCommonRewardTips(RewardHelper.GetCommonReward(CommonRewardType.Item, 2, 1));
