@@ -64,11 +64,14 @@ namespace Game.Tests
             Assert.Equal(potions + 1, ItemManager.Instance.GetItemNumById(1));
             Assert.Contains("valueLabel  \"0\"", _game.Command("show DungeonDetailWindow/leftTime"));
 
-            // No tries left: the sweep offers a purchase instead.
+            // No tries left: the sweep offers a purchase instead, which sells one for diamonds.
+            hero.Diamond = 100;
             _game.Command("click detail/btn_challenge");
             Assert.Equal(potions + 1, ItemManager.Instance.GetItemNumById(1));
-            Assert.Contains("NormalPurchasePopup", _game.Command("show NormalPurchasePopup"));
-            _game.Command("click NormalPurchasePopup/btn_close");
+            Assert.Contains("label_price  \"30\"", _game.Command("show NormalPurchasePopup"));
+            _game.Command("click NormalPurchasePopup/btn_purchase");
+            Assert.Equal(70, hero.Diamond);
+            Assert.Contains("valueLabel  \"1\"", _game.Command("show DungeonDetailWindow/leftTime"));
 
             hero.DungeonPassList[1] = 1;
             MMUIManager.Instance.OpenWindow("DungeonDetailWindow", MMUIHelper.Hash("DungeonId", 1));

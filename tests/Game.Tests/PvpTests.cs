@@ -10,6 +10,7 @@ namespace Game.Tests
             var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_pvp\nwait 0.5\n"
                 + "show PvpWindow\nclick enemy_0/btn_challenge\nwait 6\nshow PvpResultPopup\nclick btn_quit\n"
                 + "click btn_castle\nwait 0.5\nclick btn_pvp\nwait 0.5\nshow btn_challengeTimes\n"
+                + "click btn_addTimes\nshow NormalPurchasePopup\nclick NormalPurchasePopup/btn_purchase\nwait 0.3\nshow btn_challengeTimes\n"
                 + "click btn_record\nwait 0.5\nshow PvpRecordPopup\nclick PvpRecordPopup/btn_close\n"
                 + "click PvpWindow/btn_rank\nwait 0.5\nshow enemy_panel\nquit\n");
 
@@ -23,6 +24,10 @@ namespace Game.Tests
             Assert.Contains("label_currentRank  \"140\"", run.Screen);
             // Back at the arena from the hub: one of the day's five tries is spent.
             Assert.Contains("label_time  \"4\"", run.Screen);
+            // A try bought for diamonds (NormalPurchasePopup) is added to them.
+            int bought = run.Screen.IndexOf("label_price  \"20\"");
+            Assert.True(bought > 0);
+            Assert.Contains("label_time  \"5\"", run.Screen.Substring(bought));
             Assert.Contains("label_rankChange  \"+5\"", run.Screen);
             Assert.Contains("sprite_honour  sprite:5.5_2_1", run.Screen);
             Assert.DoesNotContain("Exception", run.Log);

@@ -25,6 +25,8 @@ namespace IxdeZo.Data
 
         private int _dungeonStageRushBuyTimeNum;
 
+        private int _pvpBuyTimesNum;
+
         private int _buildTimeNum;
 
         private int _guildTaskRefreshTimes;
@@ -237,6 +239,8 @@ namespace IxdeZo.Data
                     return row.FastFightTime;
                 case PurchaseTimesType.Dungeon:
                     return row.DungeonStageRushBuyTime;
+                case PurchaseTimesType.Pvp:
+                    return row.PvpBuyTime;
                 case PurchaseTimesType.Build:
                     return row.BuildTime;
                 default:
@@ -254,6 +258,8 @@ namespace IxdeZo.Data
                     return _fastFightTimeNum;
                 case PurchaseTimesType.Dungeon:
                     return _dungeonStageRushBuyTimeNum;
+                case PurchaseTimesType.Pvp:
+                    return _pvpBuyTimesNum;
                 case PurchaseTimesType.Build:
                     return _buildTimeNum;
                 case PurchaseTimesType.GuildTask:
@@ -312,8 +318,8 @@ namespace IxdeZo.Data
                 {
                     if (type == PurchaseTimesType.Pvp)
                     {
-                        _leftPvpRushTime++;
-                        StageRushBuyTime_Num++;
+                        _pvpBuyTimesNum++;
+                        LeftPvpRushTime++;
                     }
                     else if (type == PurchaseTimesType.Dungeon)
                     {
@@ -365,6 +371,7 @@ namespace IxdeZo.Data
                 _fastFightTimeNum = data.FastFightTime_Num;
                 _leftDungeonStageRushTime = data.LeftDungeonStageRushTime;
                 _dungeonStageRushBuyTimeNum = data.DungeonStageRushBuyTime_Num;
+                _pvpBuyTimesNum = data.PvpBuyTimes_Num;
                 _buildTimeNum = data.BuildTime_Num;
                 _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
                 _guildStoreRefreshTime = data.GuildStoreRefreshTime;
@@ -392,6 +399,7 @@ namespace IxdeZo.Data
             _fastFightTimeNum = 0;
             _leftDungeonStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftDungeonStageRushTime;
             _dungeonStageRushBuyTimeNum = 0;
+            _pvpBuyTimesNum = 0;
             _buildTimeNum = 0;
             _guildTaskRefreshTimes = 0;
             _guildStoreRefreshTime = 0;
@@ -411,6 +419,7 @@ namespace IxdeZo.Data
             data.FastFightTime_Num = _fastFightTimeNum;
             data.LeftDungeonStageRushTime = _leftDungeonStageRushTime;
             data.DungeonStageRushBuyTime_Num = _dungeonStageRushBuyTimeNum;
+            data.PvpBuyTimes_Num = _pvpBuyTimesNum;
             data.BuildTime_Num = _buildTimeNum;
             data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
             data.GuildStoreRefreshTime = _guildStoreRefreshTime;
