@@ -10,6 +10,7 @@ namespace Game.Tests
         public void TheGuildBossIsCheeredRankedAndFoughtAndItsAttendRewardPaidUntilNoTriesAreLeft()
         {
             var run = PlayerRun.Start(InAGuild + "click barButtonB\nwait 1\nshow GuildBossWindow\nclick btn_encourage\nwait 1\nshow btn_encourage\n" +
+                "click btn_encourage\nwait 1\nclick btn_encourage\nwait 1\nclick btn_encourage\nwait 1\nshow btn_encourage\nshow ShortPopUpWindow\n" +
                 "click GuildBossWindow/btn_rank\nwait 1\nshow RankScroll\nclick tag2state\nwait 1\nshow PRankScroll\nclick closeBtn\n" +
                 "click GuildBossBar0/btn_challenge\nclick btn_yes\nwait 5\nshow GuildBossAttendRewardPopup\nclick btn_quit\n" +
                 "click FightWindow/btn_castle\nclick btn_consorita\nwait 1\nclick barButtonB\nwait 1\nclick btn_challenge\nshow ShortPopUpWindow\nquit\n");
@@ -19,6 +20,10 @@ namespace Game.Tests
             Assert.Contains("name  \"Ogre\"", run.Screen);
             Assert.Contains("[server] recv encourageGuildBossFight {\"myUUID\":\"hero-aldren\"}", run.Log);
             Assert.Contains("btn_encourage\n  diamondLabel  \"40\"", run.Screen);
+            // The third cheer spends the last of the 120 diamonds; the fourth (80) is refused with its message.
+            Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(run.Log, "recv encourageGuildBossFight").Count);
+            Assert.Contains("btn_encourage\n  diamondLabel  \"80\"", run.Screen);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_437\"", run.Screen);
             // The damage popup ranks the guilds, then the members by their damage to the boss.
             Assert.Contains("label_name  \"Stand-in Guild\"", run.Screen);
             Assert.Contains("[server] recv getGuildMemberList", run.Log);
