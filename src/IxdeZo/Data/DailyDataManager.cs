@@ -34,6 +34,8 @@ namespace IxdeZo.Data
         private int _guildStoreRefreshTime;
 
         private int _battleStoreRefreshTime;
+
+        private int _worldStoreRefreshTime;
         private int _leftFriCoinSendTime;
 
         private int _leftFriCoinReceiveTime;
@@ -173,6 +175,19 @@ namespace IxdeZo.Data
             set
             {
                 _battleStoreRefreshTime = value;
+                Save();
+            }
+        }
+
+        /// <summary>
+        /// The world boss store's restocks today (priced as WorldStore).
+        /// </summary>
+        public int WorldStoreRefreshTime
+        {
+            get { return _worldStoreRefreshTime; }
+            set
+            {
+                _worldStoreRefreshTime = value;
                 Save();
             }
         }
@@ -376,6 +391,7 @@ namespace IxdeZo.Data
                 _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
                 _guildStoreRefreshTime = data.GuildStoreRefreshTime;
                 _battleStoreRefreshTime = data.BattleStoreRefreshTime;
+                _worldStoreRefreshTime = data.WorldStoreRefreshTime;
                 _leftFriCoinSendTime = data.LeftFriCoinSendTime;
                 _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
                 _refreshPetTimeNum = data.RefreshPetTime_num;
@@ -404,6 +420,7 @@ namespace IxdeZo.Data
             _guildTaskRefreshTimes = 0;
             _guildStoreRefreshTime = 0;
             _battleStoreRefreshTime = 0;
+            _worldStoreRefreshTime = 0;
             _refreshPetTimeNum = 0;
             _petDrawingOnceTimes = 0;
             Save();
@@ -424,6 +441,7 @@ namespace IxdeZo.Data
             data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
             data.GuildStoreRefreshTime = _guildStoreRefreshTime;
             data.BattleStoreRefreshTime = _battleStoreRefreshTime;
+            data.WorldStoreRefreshTime = _worldStoreRefreshTime;
             data.LeftFriCoinSendTime = _leftFriCoinSendTime;
             data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
             data.RefreshPetTime_num = _refreshPetTimeNum;

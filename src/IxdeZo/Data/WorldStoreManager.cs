@@ -12,10 +12,10 @@ namespace IxdeZo.Data
     {
         public Dictionary<int, StoreItemInfo> AllWorldStoreInfo = new Dictionary<int, StoreItemInfo>();
 
-        /// <summary>The restock is free.</summary>
+        /// <summary>The restock's diamonds: the WorldStore refresh price of today's restocks.</summary>
         public int WorldRefreshPrice
         {
-            get { return 0; }
+            get { return CommonData.Instance.GetTimesDiamondPrice(PurchaseTimesType.WorldStore, DailyDataManager.Instance.WorldStoreRefreshTime); }
         }
 
         [SingletonData("Init", new[] { "IxdeZo.Data.ItemManager.InitLocalData", "IxdeZo.Data.GeniusManager.InitLocalData", "IxdeZo.Data.PetManager.InitLocalData" })]
@@ -61,8 +61,16 @@ namespace IxdeZo.Data
             MessageManager.Instance.CastEvent("Data", "SoldWorldStoreItem");
         }
 
+        /// <summary>
+        /// Restocks the goods for WorldRefreshPrice diamonds; a message when they are short.
+        /// </summary>
         public void RefreshStore()
         {
+            if (!RewardHelper.IsCostAvailable(UsedItemType.Diamond, WorldRefreshPrice, LocalizationHelper.FormatString("LOCAL_TEXT_CS_600"), IxviVexDataLog.ConsumeChangeType.Other))
+            {
+                return;
+            }
+            DailyDataManager.Instance.WorldStoreRefreshTime += 1;
             foreach (StoreItemInfo item in AllWorldStoreInfo.Values)
             {
                 item.IsSoldOut = false;

@@ -9,9 +9,9 @@ namespace IxdeZo.UI
     /// <summary>
     /// The world boss window (WorldBossManager.OpenBaseWindow): the current boss's remaining HP, the
     /// hero's tries, damage, rank, encouragements and courage essence from getWorldBossModuleData.
-    /// btn_challenge starts the fight (none while another challenge runs), btn_damage and btn_loot
-    /// ask for the ranks (WorldBossDamagePopup, WorldBossLootPopup), btn_encourage buys an
-    /// encouragement, btn_store opens the store's world boss page and btn_back the hub.
+    /// btn_challenge starts the fight (none while another challenge runs; with no tries left it is
+    /// refused), btn_damage and btn_loot ask for the ranks (WorldBossDamagePopup, WorldBossLootPopup),
+    /// btn_encourage buys an encouragement (ten at most, for its diamonds), btn_store opens the store's world boss page and btn_back the hub.
     /// </summary>
     public class WorldBossWindowUI : MMUIBaseWindow
     {
@@ -39,14 +39,32 @@ namespace IxdeZo.UI
             WorldBossManager boss = WorldBossManager.Instance;
             OnClick("btn_challenge", delegate
             {
-                if (StageShell.Instance.GetChallengeAvailable())
+                if (boss.ChallengeChanceRemain == 0)
+                {
+                    MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_583"));
+                }
+                else if (StageShell.Instance.GetChallengeAvailable())
                 {
                     boss.StartWorldBossFight(boss.CurSelectWorldBoss.LevelID);
                 }
             });
             OnClick("btn_damage", delegate { boss.AskForWorldBossRankData(); });
             OnClick("btn_loot", delegate { boss.AskForWorldBossGuildRankData(); });
-            OnClick("btn_encourage", delegate { boss.EncourageWorldBossFight(); });
+            OnClick("btn_encourage", delegate
+            {
+                if (boss.EncourageCount == 10)
+                {
+                    MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_587"));
+                }
+                else if (User.Me.CurHero.Diamond < LocalData.Instance.GuildBossEncourageCostDataList[boss.EncourageCount].CurCost)
+                {
+                    MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_437"));
+                }
+                else
+                {
+                    boss.EncourageWorldBossFight();
+                }
+            });
             OnClick("btn_store", delegate { MMUIManager.Instance.OpenWindow("StoreWindow", MMUIHelper.Hash("Page", "WorldBoss", "Source", "WorldBossWindow")); });
             OnClick("btn_back", delegate
             {
