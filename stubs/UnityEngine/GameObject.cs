@@ -81,6 +81,11 @@ namespace UnityEngine
 
         /// <summary>The components of the active objects from this one down (an asset's objects count by their own active state).</summary>
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
+        /// <summary>With includeInactive, the inactive objects from this one down count too.</summary>
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            return includeInactive ? SelfAndDescendants().SelectMany(g => g.GetComponents<T>()).FirstOrDefault() : GetComponentInChildren<T>();
+        }
 
         public T[] GetComponentsInChildren<T>()
         {

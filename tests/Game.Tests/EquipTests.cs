@@ -34,7 +34,9 @@ namespace Game.Tests
             var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_weapon\n" +
                 "click makeEquip1/btn_startMake\nclick btn_back\nclick btn_bag\nshow bagCapacity\nclick EquipItem_0_0\n" +
                 "show thisEquip/label_eTitle\nclick thisEquip/btn_loadOrUnload\nshow bagCapacity\nshow des_noEquip\n" +
-                "click enlargeButton\nclick btn_purchase\nshow ShortPopUpWindow\nshow bagCapacity\nclick btn_purchase\nshow ShortPopUpWindow\nquit\n");
+                "click enlargeButton\nclick btn_purchase\nshow ShortPopUpWindow\nshow bagCapacity\nclick btn_purchase\nshow ShortPopUpWindow\n" +
+                "click BagWindow/btn_melt\nclick btn_make\nclick makeEquip1/eIcon\nclick curEquip/btn_loadOrUnload\nshow EquipDetailPopup\n" +
+                "click EquipDetailPopup/btn_close\nclick topButton/btn_melt\nshow meltPage/equipList\nclick btn_startMelt\nshow ShortPopUpWindow\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
             Assert.Contains("valueLabel  \"1/40\"", run.Screen);
@@ -44,6 +46,11 @@ namespace Game.Tests
             Assert.Contains("label_message  \"LOCAL_TEXT_CS_498\"", run.Screen);
             Assert.Contains("valueLabel  \"0/50\"", run.Screen);
             Assert.Contains("label_message  \"LOCAL_CS_TEXT_OLD_62\"", run.Screen);
+            // Taken off (the smithy's offer beside the worn piece), it leaves the detail's worn side and,
+            // back in the bag, is melted at once (no longer new) for its 8.
+            Assert.DoesNotContain("curEquip", run.Screen);
+            Assert.Contains("equipList\n  EquipItem(Clone)  sprite:101", run.Screen);
+            Assert.Contains("LOCAL_CS_TEXT_OLD_45 x8", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
 

@@ -75,7 +75,7 @@ namespace IxdeZo.UI
             this.equipFrame.depth = baseDepth + 5;
             this.level.depth = baseDepth + 5;
             this.isNew.GetComponent<UISprite>().depth = baseDepth + 10;
-            this.isNew.GetComponentInChildren<UILabel>().depth = baseDepth + 11;
+            this.isNew.GetComponentInChildren<UILabel>(true).depth = baseDepth + 11;
         }
 		
         private void RefreshUI()
