@@ -80,9 +80,12 @@ namespace Game.Tests
             PetInfo pet = PetManager.Instance.AllPetList[2];
             int frags = PetManager.Instance.PetFragDic[pet];
             User.Me.CurHero.AddNewItem(ItemManager.Instance.AllItemDic[PetStoreManager.PetCoinId], 50, RewardSourceType.Other);
+            int start = _game.Log.Length;
             _game.Command("click btn_store");
             _game.Command("click btn_petStore");
             Assert.Contains("label_petCoin  \"50\"", _game.Command("show PetStorePage"));
+            // Each row's reward views (the genius one among them) find their parts.
+            Assert.DoesNotContain("exception", _game.Log.Substring(start));
             _game.Command("click PetStorePage/content/PetStoreItem(Clone)/btn_purchase");
             Assert.Equal(frags + 5, PetManager.Instance.PetFragDic[pet]);
             Assert.Contains("label_petCoin  \"0\"", _game.Command("show PetStorePage"));
