@@ -124,13 +124,17 @@ namespace Game.Tests
         {
             var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_rank\nwait 0.3\n" +
                 "show rank_power/enemy_panel\nclick EDTotalRankPopup/btn_bonus\nwait 0.3\nshow rank_bonus/enemy_panel\n" +
-                "click EDTotalRankPopup/btn_stage\nwait 0.3\nshow rank_stage\nquit\n");
+                "click EDTotalRankPopup/btn_stage\nwait 0.3\nshow rank_stage\nclick rank_stage/enemy_panel/PlayerInfoItem1\nwait 0.5\n" +
+                "show CommonHeroInfoPopup\nquit\n");
 
             var screens = run.Screen.Split("enemy_panel\n");
             Assert.Matches("PlayerInfoItem0\\s+HeroName  \"Borin Lv20\"", screens[1]);
             Assert.Matches("PlayerInfoItem0\\s+HeroName  \"Kessa Lv11\"", screens[2]);
             Assert.Matches("PlayerInfoItem1\\s+HeroName  \"Kessa Lv11\"", screens[3]);
             Assert.Contains("[server] recv getStageRank", run.Log);
+            // A row's player: its simple info is asked for and shown.
+            Assert.Contains("[server] recv getSimpleInfo {\"HeroUUID\":\"hero-kessa\",\"IsRankData\":0}", run.Log);
+            Assert.Contains("label_name  \"hero-kessa Lv14\"", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
 

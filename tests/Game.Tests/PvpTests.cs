@@ -12,7 +12,7 @@ namespace Game.Tests
                 + "click btn_castle\nwait 0.5\nclick btn_pvp\nwait 0.5\nshow btn_challengeTimes\n"
                 + "click btn_addTimes\nshow NormalPurchasePopup\nclick NormalPurchasePopup/btn_purchase\nwait 0.3\nshow btn_challengeTimes\n"
                 + "click btn_record\nwait 0.5\nshow PvpRecordPopup\nclick PvpRecordPopup/btn_close\n"
-                + "click PvpWindow/btn_rank\nwait 0.5\nshow enemy_panel\nquit\n");
+                + "click PvpWindow/btn_rank\nwait 0.5\nshow enemy_panel\nclick enemy_panel/PvpRankItem0\nwait 0.5\nshow CommonHeroInfoPopup\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
             // The opponents of enterPvp, each with its challenge button.
@@ -30,6 +30,9 @@ namespace Game.Tests
             Assert.Contains("label_time  \"5\"", run.Screen.Substring(bought));
             Assert.Contains("label_rankChange  \"+5\"", run.Screen);
             Assert.Contains("sprite_honour  sprite:5.5_2_1", run.Screen);
+            // A rank row's player: its simple info is asked for and shown.
+            Assert.Contains("recv getSimpleInfo {\"HeroUUID\":\"hero-tor\",\"IsRankData\":0}", run.Log);
+            Assert.Contains("label_name  \"hero-tor Lv14\"", run.Screen);
             Assert.DoesNotContain("Exception", run.Log);
         }
     }
