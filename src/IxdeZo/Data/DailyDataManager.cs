@@ -25,6 +25,8 @@ namespace IxdeZo.Data
 
         private int _dungeonStageRushBuyTimeNum;
 
+        private int _pvpBuyTimesNum;
+
         private int _buildTimeNum;
 
         private int _guildTaskRefreshTimes;
@@ -32,6 +34,8 @@ namespace IxdeZo.Data
         private int _guildStoreRefreshTime;
 
         private int _battleStoreRefreshTime;
+
+        private int _worldStoreRefreshTime;
         private int _leftFriCoinSendTime;
 
         private int _leftFriCoinReceiveTime;
@@ -176,6 +180,19 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
+        /// The world boss store's restocks today (priced as WorldStore).
+        /// </summary>
+        public int WorldStoreRefreshTime
+        {
+            get { return _worldStoreRefreshTime; }
+            set
+            {
+                _worldStoreRefreshTime = value;
+                Save();
+            }
+        }
+
+        /// <summary>
         /// The dungeon sweeps left today; the daily refresh sets them from the DailyCommonData table.
         /// </summary>
         public int LeftDungeonStageRushTime
@@ -237,6 +254,8 @@ namespace IxdeZo.Data
                     return row.FastFightTime;
                 case PurchaseTimesType.Dungeon:
                     return row.DungeonStageRushBuyTime;
+                case PurchaseTimesType.Pvp:
+                    return row.PvpBuyTime;
                 case PurchaseTimesType.Build:
                     return row.BuildTime;
                 default:
@@ -254,6 +273,8 @@ namespace IxdeZo.Data
                     return _fastFightTimeNum;
                 case PurchaseTimesType.Dungeon:
                     return _dungeonStageRushBuyTimeNum;
+                case PurchaseTimesType.Pvp:
+                    return _pvpBuyTimesNum;
                 case PurchaseTimesType.Build:
                     return _buildTimeNum;
                 case PurchaseTimesType.GuildTask:
@@ -312,8 +333,8 @@ namespace IxdeZo.Data
                 {
                     if (type == PurchaseTimesType.Pvp)
                     {
-                        _leftPvpRushTime++;
-                        StageRushBuyTime_Num++;
+                        _pvpBuyTimesNum++;
+                        LeftPvpRushTime++;
                     }
                     else if (type == PurchaseTimesType.Dungeon)
                     {
@@ -365,10 +386,12 @@ namespace IxdeZo.Data
                 _fastFightTimeNum = data.FastFightTime_Num;
                 _leftDungeonStageRushTime = data.LeftDungeonStageRushTime;
                 _dungeonStageRushBuyTimeNum = data.DungeonStageRushBuyTime_Num;
+                _pvpBuyTimesNum = data.PvpBuyTimes_Num;
                 _buildTimeNum = data.BuildTime_Num;
                 _guildTaskRefreshTimes = data.GuildTaskRefreshTimes;
                 _guildStoreRefreshTime = data.GuildStoreRefreshTime;
                 _battleStoreRefreshTime = data.BattleStoreRefreshTime;
+                _worldStoreRefreshTime = data.WorldStoreRefreshTime;
                 _leftFriCoinSendTime = data.LeftFriCoinSendTime;
                 _leftFriCoinReceiveTime = data.LeftFriCoinReceiveTime;
                 _refreshPetTimeNum = data.RefreshPetTime_num;
@@ -392,10 +415,12 @@ namespace IxdeZo.Data
             _fastFightTimeNum = 0;
             _leftDungeonStageRushTime = MonoSingleton<LocalData>.Instance.DailyCommonData[0].LeftDungeonStageRushTime;
             _dungeonStageRushBuyTimeNum = 0;
+            _pvpBuyTimesNum = 0;
             _buildTimeNum = 0;
             _guildTaskRefreshTimes = 0;
             _guildStoreRefreshTime = 0;
             _battleStoreRefreshTime = 0;
+            _worldStoreRefreshTime = 0;
             _refreshPetTimeNum = 0;
             _petDrawingOnceTimes = 0;
             Save();
@@ -411,10 +436,12 @@ namespace IxdeZo.Data
             data.FastFightTime_Num = _fastFightTimeNum;
             data.LeftDungeonStageRushTime = _leftDungeonStageRushTime;
             data.DungeonStageRushBuyTime_Num = _dungeonStageRushBuyTimeNum;
+            data.PvpBuyTimes_Num = _pvpBuyTimesNum;
             data.BuildTime_Num = _buildTimeNum;
             data.GuildTaskRefreshTimes = _guildTaskRefreshTimes;
             data.GuildStoreRefreshTime = _guildStoreRefreshTime;
             data.BattleStoreRefreshTime = _battleStoreRefreshTime;
+            data.WorldStoreRefreshTime = _worldStoreRefreshTime;
             data.LeftFriCoinSendTime = _leftFriCoinSendTime;
             data.LeftFriCoinReceiveTime = _leftFriCoinReceiveTime;
             data.RefreshPetTime_num = _refreshPetTimeNum;
