@@ -123,10 +123,13 @@ namespace Game.Tests
         public void TheRanksShowThePowerBonusAndStageLists()
         {
             var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_rank\nwait 0.3\n" +
-                "show rank_power/enemy_panel\nclick EDTotalRankPopup/btn_bonus\nwait 0.3\nshow rank_bonus/enemy_panel\n" +
+                "show rank_power\nclick EDTotalRankPopup/btn_bonus\nwait 0.3\nshow rank_bonus/enemy_panel\n" +
                 "click EDTotalRankPopup/btn_stage\nwait 0.3\nshow rank_stage\nquit\n");
 
             var screens = run.Screen.Split("enemy_panel\n");
+            // The hero's own row: the highest power it reached, a level-12 knight's role (340 HP at 0.5,
+            // 46 attack at 2, 24 armour at 1).
+            Assert.Contains("label_power  \"LOCAL_CS_TEXT_OLD_50: 286\"", screens[0]);
             Assert.Matches("PlayerInfoItem0\\s+HeroName  \"Borin Lv20\"", screens[1]);
             Assert.Matches("PlayerInfoItem0\\s+HeroName  \"Kessa Lv11\"", screens[2]);
             Assert.Matches("PlayerInfoItem1\\s+HeroName  \"Kessa Lv11\"", screens[3]);

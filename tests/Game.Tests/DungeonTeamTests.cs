@@ -51,7 +51,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APassedLevelIsSweptWhileTriesAreLeftAndALockedLevelDoesNotOpen()
+        public void APassedLevelIsSweptWhileTriesAreLeftAndALockedLevelOrDungeonDoesNotOpen()
         {
             HeroInfo hero = User.Me.CurHero;
             hero.DungeonPassList[1] = 2;
@@ -75,6 +75,18 @@ namespace Game.Tests
             _game.Session.RunFrames(0.1f);
             _game.Command("click btn_select#2");
             Assert.DoesNotContain("detail", _game.Command("show DungeonLevelItem(Clone)#2"));
+
+            // At its unlock stage (20) the dungeon is not passed yet: the list shows it locked and
+            // keeps it shut.
+            int stage = hero.CurMaxStage;
+            hero.CurMaxStage = 20;
+            MMUIManager.Instance.OpenWindow("CastleWindow");
+            _game.Command("click ContentBg/btn_dungeon");
+            Assert.Contains("lockInfo", _game.Command("show dbItem1"));
+            _game.Command("click dbItem1");
+            Assert.Contains("LOCAL_CS_TEXT_OLD_73", _game.Command("show ShortPopUpWindow"));
+            Assert.StartsWith("no such object", _game.Command("show DungeonDetailWindow"));
+            hero.CurMaxStage = stage;
         }
 
         [Fact]

@@ -40,15 +40,17 @@ namespace Game.Tests
             Assert.Contains("\"0/20\"", _game.Command("show ShortPopUpWindow"));
             _game.Command("click GeniusGeneratePopup/btn_close");
 
-            hero.AddGeniusFrag(2, 40);
+            // Unlocking takes the 20 fragments of its table, as each next level does.
+            hero.AddGeniusFrag(2, 45);
             _game.Session.RunFrames(0.1f);
             _game.Command("click genius_2/btn_detail");
             GeniusInfo frost = hero.GeniusList.Single(g => g.Id == 2);
             Assert.Equal(1, frost.CurLevel);
+            Assert.Equal(25, hero.GeniusFragList[2]);
             _game.Command("click genius_2/btn_detail");
             _game.Command("click btn_generate");
             Assert.Equal(2, frost.CurLevel);
-            Assert.Equal(20, hero.GeniusFragList[2]);
+            Assert.Equal(5, hero.GeniusFragList[2]);
             _game.Command("click GeniusGeneratePopup/btn_close");
 
             _game.Command("click slot1");
@@ -58,7 +60,7 @@ namespace Game.Tests
             _game.Command("click slot1");
             string detail = _game.Command("show GeniusDetailPopup");
             Assert.Contains("label_source  \"Source_Guild\"", detail);
-            Assert.Contains("detail  \"20/20\"", detail);
+            Assert.Contains("detail  \"5/20\"", detail);
             _game.Command("click GeniusDetailPopup/btn_close");
         }
 
@@ -78,6 +80,13 @@ namespace Game.Tests
             Assert.DoesNotContain("Whirlwind", _game.Command("show ChooseSkillPopup"));
             _game.Command("click ChooseSkillPopup/btn_close");
             Assert.Contains("label_sTitle  \"Whirlwind  Lv1\"", _game.Command("show HeroDetailWindow/skill1"));
+            // Slotted just before the FightWindow opens, the skill casts at once (its 5 s cool-down runs).
+            MMUIManager.Instance.OpenWindow("CastleWindow");
+            _game.Command("click btn_map");
+            _game.Command("click BigMapWindow/btn_back");
+            _game.Command("click FightWindow/btn_skill1");
+            Assert.Matches("skillCD  \"[45]\\.\\d\"", _game.Command("show FightWindow/btn_skill1"));
+            OpenHeroDetail();
 
             User.Me.CurHero.CurrentHonour = 5;
             _game.Command("click skill1/unlocked/equiped/btn_upgrade");
@@ -120,7 +129,29 @@ namespace Game.Tests
             Assert.Equal(2, TotemManager.Instance.TotemList[0].CurLevel);
             Assert.Equal(1, User.Me.CurHero.ItemInfoList[rune]);
             Assert.Contains("label_bonus  \"40\"", _game.Command("show TotemPopup/curBonus"));
+            // The hero's totem list, redrawn as the material is spent, shows the new level.
+            Assert.Contains("label_name  \"Totem of life  Lv.2\"", _game.Command("show HeroDetailWindow/totemList"));
             _game.Command("click TotemPopup/btn_close");
+        }
+
+        [Fact]
+        public void TheHerosPowerIsCountedFromItsRoleAndRisesWithAWornPiece()
+        {
+            HeroInfo hero = User.Me.CurHero;
+            OpenHeroDetail();
+            int power = (int)hero.TotalPower;
+            Assert.True(power > 0);
+            Assert.Contains("label_power  \"" + power + "\"", _game.Command("show HeroDetailWindow/label_power"));
+
+            // An iron sword where no weapon is worn: 20 physical attack, at 2 points each.
+            EquipInfo sword = EquipManager.Instance.GetBaseEquipList(HeroType.Knight).Find(e => e.ID == 101).GetCopy();
+            hero.BagEquipList.Add(sword);
+            hero.WearEquip(sword);
+            OpenHeroDetail();
+            Assert.Contains("label_power  \"" + (power + 40) + "\"", _game.Command("show HeroDetailWindow/label_power"));
+            // The other tests share the hero.
+            hero.GetOffEquip(EquipPos.Weapon);
+            hero.BagEquipList.Remove(sword);
         }
 
         [Fact]

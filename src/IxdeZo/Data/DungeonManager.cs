@@ -90,12 +90,13 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// A dungeon opens once the hero's highest stage reaches its row's UnlockStage.
+        /// A dungeon opens once the hero's highest stage passes its row's UnlockStage, as its item
+        /// in the dungeon list shows it (DungeonBossItemUI).
         /// </summary>
         public bool IsDungeonUnlocked(int id)
         {
             DungeonData data = LocalData.Instance.DungeonDataList.Find(t => t.ID == id);
-            return data != null && User.Me.CurHero.CurMaxStage >= data.UnlockStage;
+            return data != null && User.Me.CurHero.CurMaxStage > data.UnlockStage;
         }
 
         /// <summary>

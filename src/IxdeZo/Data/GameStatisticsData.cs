@@ -1,3 +1,5 @@
+using System.Collections;
+
 namespace IxdeZo.Data
 {
     /// <summary>
@@ -13,6 +15,24 @@ namespace IxdeZo.Data
         public int TotalFastFightNum;
 
         public int FastFightState;
+
+        [SingletonData("InitEventListener")]
+        public override void InitEventListener()
+        {
+            Singleton<MessageManager>.Instance.AddListener(PowerEventHandler, "TotalPower");
+        }
+
+        /// <summary>
+        /// A part of the hero's power changed (the key names it, a PowerChangeTriggerEnum): its
+        /// power is counted anew from what it fights with (RoleDataManager.GetPower), and the
+        /// highest reached is kept.
+        /// </summary>
+        private void PowerEventHandler(string key, Hashtable hash)
+        {
+            HeroInfo hero = User.Me.CurHero;
+            hero.TotalPower = IxdeZo.Skill.RoleDataManager.GetPower(hero);
+            MaxFight = System.Math.Max(MaxFight, hero.TotalPower);
+        }
 
         [SingletonData("NewHeroData")]
         public override void InitNewHeroData()

@@ -382,7 +382,8 @@ namespace IxdeZo.Data
         }
 
         /// <summary>
-        /// The hero learns the genius at level 1; a genius it has is left as it is.
+        /// The hero learns the genius at level 1 for the fragments that its table asks to unlock
+        /// it (unlockNextLevelHonour); a genius it has is left as it is.
         /// </summary>
         public void GainNewGenius(GeniusInfo genius)
         {
@@ -391,6 +392,7 @@ namespace IxdeZo.Data
                 GeniusInfo newGenius = genius.GetCopy();
                 newGenius.CurLevel = 1;
                 GeniusList.Add(newGenius);
+                GeniusFragList[genius.Id] -= genius.unlockNextLevelHonour;
                 SaveGeniusData();
             }
         }
@@ -489,7 +491,7 @@ namespace IxdeZo.Data
 
         /// <summary>
         /// Saves the bag, the worn equipment and the smithy's offers (in slot order, with the melt
-        /// costs as JSON text keyed by slot).
+        /// costs as JSON text keyed by slot); the worn equipment's power is counted ("TotalPower").
         /// </summary>
         public void SaveEquipData(out List<EquipSaveData> bag, out List<EquipSaveData> wear, out List<EquipSaveData> forge, out string forgeCost)
         {
@@ -519,6 +521,7 @@ namespace IxdeZo.Data
             LocalSaveDataManager.Instance.SaveHeroData("_WearEquip", wear);
             LocalSaveDataManager.Instance.SaveHeroData("_ForgeEquip", forge);
             LocalSaveDataManager.Instance.SaveHeroData("_ForgeCost", costs);
+            Singleton<MessageManager>.Instance.CastEvent("TotalPower", "Attri");
         }
 
         /// <summary>
@@ -592,6 +595,7 @@ namespace IxdeZo.Data
             LocalSaveDataManager.Instance.SaveHeroData("_Genius", GeniusList.ConvertAll(t => t.GetSaveData()));
             LocalSaveDataManager.Instance.SaveHeroData("_GeniusSlot", slots);
             LocalSaveDataManager.Instance.SaveHeroData("_GeniusFrag", frags);
+            Singleton<MessageManager>.Instance.CastEvent("TotalPower", "Genius");
             Singleton<MessageManager>.Instance.CastEvent("Data", "GeniusChange");
         }
 

@@ -109,7 +109,7 @@ namespace IxdeZo.Data
 
         /// <summary>
         /// Saves every pet the hero has or has fragments of; a pet the hero only has fragments of is
-        /// saved with an empty state.
+        /// saved with an empty state. The pets' power is counted ("TotalPower").
         /// </summary>
         private List<PetSaveData> SavePetData()
         {
@@ -130,6 +130,7 @@ namespace IxdeZo.Data
                 }
             }
             LocalSaveDataManager.Instance.SaveHeroData("_PetData", list);
+            MessageManager.Instance.CastEvent("TotalPower", "Pet");
             return list;
         }
 

@@ -72,19 +72,22 @@ namespace IxdeZo.Data
             return rate;
         }
 
-        /// <summary>Spends the level's cost in its level-up material and raises the level.</summary>
+        /// <summary>
+        /// Raises the level, then spends the cost of the level it left in its level-up material
+        /// (whose "ItemChange" the totem lists redraw on).
+        /// </summary>
         public void LevelUp()
         {
-            User.Me.CurHero.AddNewItem(LevelUpItem, -TotemManager.Instance.TotemLevelUpCostInfo[CurLevel], RewardSourceType.Other);
             CurLevel++;
+            User.Me.CurHero.AddNewItem(LevelUpItem, -TotemManager.Instance.TotemLevelUpCostInfo[CurLevel - 1], RewardSourceType.Other);
             TotemManager.Instance.SaveTotemLevels();
         }
 
-        /// <summary>Spends the rank's cost in its rank-up material and raises the rank.</summary>
+        /// <summary>Raises the rank, then spends the cost of the rank it left in its rank-up material.</summary>
         public void RankUp()
         {
-            User.Me.CurHero.AddNewItem(RankUpItem, -TotemManager.Instance.TotemRankUpCostInfo[CurRank], RewardSourceType.Other);
             CurRank++;
+            User.Me.CurHero.AddNewItem(RankUpItem, -TotemManager.Instance.TotemRankUpCostInfo[CurRank - 1], RewardSourceType.Other);
             TotemManager.Instance.SaveTotemLevels();
         }
 

@@ -50,6 +50,38 @@ namespace IxdeZo.Skill
         }
 
         /// <summary>
+        /// The hero's power: its role's attributes counted as equipment's are (EquipManager.GetPoint
+        /// by the attribute point table), each slotted genius's level times its quality's value in
+        /// the genius power table, and the power of the pets in its assist slots.
+        /// </summary>
+        public static float GetPower(HeroInfo hero)
+        {
+            RoleData role = FromHero(hero, RoleTypeEnum.Hero);
+            bool physical = role.DamageType == DamageType.PhysicalDamage;
+            float power = Singleton<EquipManager>.Instance.GetPoint(new SLAttribute
+            {
+                HP = role.MaxHP, PhyAttack = physical ? role.Attack : 0f, MagAttack = physical ? 0f : role.Attack,
+                Critical = role.Crit, Armour = role.Armour, MagicRes = role.MagicRes, Dodge = role.Dodge,
+                Hit = role.Hit, Tenacity = role.Tenacity, Arp = role.Arp, Mgp = role.Mgp,
+            });
+            foreach (GeniusInfo genius in hero.GeniusSlotInfo.Values)
+            {
+                if (genius != null)
+                {
+                    power += LocalData.Instance.GeniusPowerList.Find(t => t.QualityLevel == genius.QualityLevel).Value * genius.CurLevel;
+                }
+            }
+            foreach (PetInfo pet in Singleton<PetManager>.Instance.CurrentPetSlot.Values)
+            {
+                if (pet != null)
+                {
+                    power += pet.FightPower;
+                }
+            }
+            return power;
+        }
+
+        /// <summary>
         /// Each level past the first adds a tenth of the row's HP, attack and armour.
         /// </summary>
         public static RoleData FromMonster(MonsterInfo monster, int level)

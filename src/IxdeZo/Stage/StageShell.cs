@@ -42,12 +42,27 @@ namespace IxdeZo.Stage
         }
 
         /// <summary>
-        /// A fight ends with its clear event on the "Stage" channel.
+        /// A fight ends with its clear event on the "Stage" channel; a skill slotted on "Data"
+        /// goes into the hero's role.
         /// </summary>
         [SingletonData("InitEventListener")]
         public override void InitEventListener()
         {
             MessageManager.Instance.AddListener(StageEventHandler, "Stage");
+            MessageManager.Instance.AddListener(DataEventHandler, "Data");
+        }
+
+        /// <summary>
+        /// A skill slotted ("EquipSkill") may be cast at once: the fighting hero takes its role anew,
+        /// as it would for its next enemy.
+        /// </summary>
+        private void DataEventHandler(string key, Hashtable hash)
+        {
+            if (key == "EquipSkill")
+            {
+                NewHeroRole();
+                Singleton<RoleManager>.Instance.Me.RoleBehaviorData = RoleDataManager.Me;
+            }
         }
 
         private void StageEventHandler(string key, Hashtable hash)
@@ -164,13 +179,15 @@ namespace IxdeZo.Stage
         }
 
         /// <summary>
-        /// The hero's role for the next enemy; the skills it had go on cooling down.
+        /// The hero's role for the next enemy; the skills it had go on cooling down. Its power is
+        /// counted with it ("TotalPower").
         /// </summary>
         private static void NewHeroRole()
         {
             RoleData hero = RoleDataManager.FromHero(User.Me.CurHero, RoleTypeEnum.Hero);
             hero.Skills = hero.Skills.ConvertAll(s => RoleDataManager.Me.Skills.Find(old => old.SkillBaseData == s.SkillBaseData) ?? s);
             RoleDataManager.Me = hero;
+            Singleton<MessageManager>.Instance.CastEvent("TotalPower", "Attri");
         }
 
         private void FightBoss(MonsterInfo boss, int level)
