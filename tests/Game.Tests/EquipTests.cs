@@ -1,3 +1,5 @@
+using IxdeZo;
+using IxdeZo.Data;
 using Xunit;
 
 namespace Game.Tests
@@ -104,4 +106,45 @@ namespace Game.Tests
             Assert.DoesNotContain("exception", run.Log);
         }
 }
+
+    [Collection("game")]
+    public class BagItemTests
+    {
+        private readonly GameFixture _game;
+
+        public BagItemTests(GameFixture game)
+        {
+            _game = game;
+        }
+
+        [Fact]
+        public void AChooseBoxGivesTheChosenRewardForOneBox()
+        {
+            FensaVel.UI.MMUIManager.Instance.OpenWindow("CastleWindow");
+            ItemInfo box = ItemManager.Instance.AllItemDic[60];
+            User.Me.CurHero.AddNewItem(box, 2, RewardSourceType.Other);
+            int frags = User.Me.CurHero.GeniusFragList[1];
+            _game.Command("click btn_bag");
+            _game.Command("click btn_Item");
+            // The box's cell: the one that shows its sprite (other tests leave other items in the bag).
+            string cell = null;
+            for (int i = 0; i < 36 && cell == null; i++)
+                if (_game.Command("show BagItem_" + (i % 6) + "_" + (i / 6)).Contains("sprite:60\n"))
+                    cell = "BagItem_" + (i % 6) + "_" + (i / 6);
+            _game.Command("click " + cell);
+            string popup = _game.Command("show ChooseRewardPopup");
+            Assert.Contains("label_name  \"Choose box\"", popup);
+            Assert.Contains("ChooseRewardItem2\n      choosebg\n      genius  sprite:1\n        label_name  \"x5\"", popup);
+            Assert.DoesNotContain("hook", popup);
+
+            _game.Command("click ChooseRewardItem2/choosebg");
+            Assert.Contains("hook", _game.Command("show ChooseRewardItem2"));
+            Assert.DoesNotContain("hook", _game.Command("show ChooseRewardItem0"));
+            _game.Command("click ChooseRewardPopup/btn_choose");
+            Assert.Equal(frags + 5, User.Me.CurHero.GeniusFragList[1]);
+            Assert.Equal(1, ItemManager.Instance.GetItemNumById(60));
+            Assert.Contains("no such object", _game.Command("show ChooseRewardPopup"));
+            _game.Command("click CommonRewardPopup/btn_close");
+        }
+    }
 }

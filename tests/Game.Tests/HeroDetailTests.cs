@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using FensaVel.UI;
 using IxdeZo;
 using IxdeZo.Data;
@@ -178,6 +179,50 @@ namespace Game.Tests
             Assert.Contains("label_skillName  \"Whirlwind\"", popup);
             _game.Command("click UpgradePopup/btn_close");
             UpgradeManager.Instance.currentLevel = 0;
+        }
+    }
+
+    /// <summary>The task window and the rebirth's gift, each in a Player of its own with the default world.</summary>
+    public class HeroDetailPlayerTests
+    {
+        private const string EnterHub = "wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\n";
+
+        [Fact]
+        public void TheTaskWindowReceivesCompletedTasksAndTheUpgradesTasksSoTheUpgradeGoesThrough()
+        {
+            var run = PlayerRun.Start(EnterHub + "click btn_heroDetail\nclick btn_honourTips\nclick tips1/btn_go\nwait 8\n" +
+                "click dailyList/task_1/btn_get\nshow chestList\nclick chestList/task_1/btn_get\nwait 0.5\n" +
+                "click achievementList/task_1/btn_get\nclick upgradeList/task_1/btn_get\nshow EDTaskPopup\nclick EDTaskPopup/btn_close\n" +
+                "click HeroDetailWindow/btn_upgrade\nwait 0.5\nshow UpgradePopup\nquit\n");
+
+            // The hub's first stage clear completes the daily task, whose liveness completes the chest.
+            Assert.Contains("chestList\n  task_1\n    label_name  \"Liveness chest\"\n    label_process  \"20/20\"\n    btn_get", run.Screen);
+            // The chest's VIP value goes to the server first; its reply receives the chest.
+            Assert.Contains("[server] recv vipValue {\"HeroUUID\":\"hero-aldren\",\"vipValue\":10}", run.Log);
+            int start = run.Screen.LastIndexOf("EDTaskPopup");
+            string tasks = run.Screen.Substring(start, run.Screen.IndexOf("UpgradePopup", start) - start);
+            Assert.Equal(4, Regex.Matches(tasks, "received  sprite:received").Count);
+            Assert.DoesNotContain("btn_get", tasks);
+            // Its tasks received, the upgrade goes to the server, whose answer shows what it brought.
+            Assert.Contains("[server] recv upgradeHero", run.Log);
+            Assert.Contains("label_nickName  \"Shield Bearer\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void ARebirthsGiftIsShownAfterTheAnnouncementAndGivenOnce()
+        {
+            // The default world's hero comes back from a rebirth (selectHero's upgradeData): 5 fragments of genius 1 wait.
+            const string announce = "click btn_settings\nclick btn_announce\nclick btn_confirm\nclick SettingPopup/btn_close\nclick EDActivityPopup/btn_close\n";
+            var run = PlayerRun.Start(EnterHub + "click btn_genius\nshow genius_1\nclick GeniusWindow/btn_close\n" + announce +
+                "show RebornPopup\nclick RebornPopup/btn_get\n" + announce + "show RebornPopup\nclick btn_genius\nshow genius_1\nquit\n");
+
+            Assert.Contains("RebornPopup\n  reward  sprite:1\n    label_name  \"x5\"", run.Screen);
+            var frags = Regex.Matches(run.Screen, "detail  \"(\\d+)/");
+            Assert.Equal(int.Parse(frags[0].Groups[1].Value) + 5, int.Parse(frags[1].Groups[1].Value));
+            // No longer pending: the next announcement brings no gift.
+            Assert.Contains("no such object: RebornPopup", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
         }
     }
 }

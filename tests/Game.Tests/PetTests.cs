@@ -106,6 +106,47 @@ namespace Game.Tests
             _game.Command("click AdvChangePetItem" + row + "/btn_loadOrUnload");
             Assert.Contains(pet.PetID, TotemManager.Instance.InsidePetIdList);
         }
+
+        [Fact]
+        public void ACultivatedPetsStarAndSkillRiseShowBeforeAndAfter()
+        {
+            FensaVel.UI.MMUIManager.Instance.OpenWindow("CastleWindow");
+            PetInfo gale = PetManager.Instance.AllPetList[2];
+            bool owned = PetManager.Instance.CurrentPetList.Contains(gale);
+            PetManager.Instance.GainPet(2);
+            // The cultivate window opens on the hero's first pet.
+            PetInfo pet = PetManager.Instance.CurrentPetList[0];
+            pet.CurrentStar = 1;
+            pet.PetSkillList[0].CurLevel = 1;
+            PetManager.Instance.AddPetFrag(pet.PetID, pet.NextStarUnlockNum);
+            ItemInfo food = ItemManager.Instance.AllItemDic[PetManager.FeedItemId];
+            User.Me.CurHero.AddNewItem(food, 5 - ItemManager.Instance.GetItemNumById(PetManager.FeedItemId), RewardSourceType.Other);
+            _game.Command("click btn_pet");
+            _game.Command("click btn_petCultivate");
+
+            _game.Command("click detailPage_levelUp/btn_petDetail");
+            _game.Command("click PetDetailPopup/btn_starUp");
+            Assert.Equal(2, pet.CurrentStar);
+            string star = _game.Command("show PetStarUpPopup");
+            Assert.Contains("label_oldStar  \"1\"", star);
+            Assert.Contains("label_newStar  \"2\"", star);
+            _game.Command("click PetStarUpPopup/btn_close");
+            _game.Command("click PetDetailPopup/btn_close");
+
+            _game.Command("click btn_skill");
+            _game.Command("click detailPage_skillUp/btn_skillUp");
+            Assert.Equal(0, ItemManager.Instance.GetItemNumById(PetManager.FeedItemId));
+            string skill = _game.Command("show PetSkillUpPopup");
+            Assert.Contains("label_oldLevel  \"1\"", skill);
+            Assert.Contains("label_newLevel  \"2\"", skill);
+            _game.Command("click PetSkillUpPopup/btn_close");
+            // Without the food (and past the table's last level) the skill stays.
+            _game.Command("click detailPage_skillUp/btn_skillUp");
+            Assert.Equal(2, pet.PetSkillList[0].CurLevel);
+            Assert.Contains("no such object", _game.Command("show PetSkillUpPopup"));
+            // The other tests share the hero: a pet gained here goes again.
+            if (!owned) PetManager.Instance.CurrentPetList.Remove(gale);
+        }
     }
 
     /// <summary>The pet draw wheel and the pet activity, each in a Player of its own with the default world.</summary>

@@ -126,6 +126,7 @@ namespace IxdeZo.Data
                     data.CurStar = pet.CurrentStar;
                     data.Rank = pet.PetRank;
                     data.ColorType = (int)pet.ColorType;
+                    data.SkillLevel = pet.PetSkillList[0].CurLevel;
                     list.Add(data);
                 }
             }
@@ -153,6 +154,7 @@ namespace IxdeZo.Data
                     pet.CurrentStar = data.CurStar;
                     pet.PetRank = data.Rank;
                     pet.ColorType = (PetColorType)data.ColorType;
+                    pet.PetSkillList[0].CurLevel = data.SkillLevel;
                 }
             }
             List<PetSaveData> slotList = LocalSaveDataManager.Instance.LoadHeroDataList<PetSaveData>("_PetSlotData");
@@ -183,6 +185,7 @@ namespace IxdeZo.Data
                 pet.CurrentLevel = 1;
                 pet.CurrentStar = 0;
                 pet.PetRank = 0;
+                pet.PetSkillList[0].CurLevel = 1;
             }
         }
 
@@ -236,6 +239,25 @@ namespace IxdeZo.Data
             pet.PetRank++;
             SavePetData();
             MessageManager.Instance.CastEvent("Data", "PetRankUp");
+        }
+
+        /// <summary>
+        /// Raises the pet's skill a level with the pet food that its level takes, while the skill
+        /// has a next level and the hero holds the food. Casts "PetSkillUp" with the skill before
+        /// and after.
+        /// </summary>
+        public void PetSkillUp(PetInfo pet)
+        {
+            if (!pet.IsPetSkillAvailable)
+            {
+                return;
+            }
+            PetSkillInfo skill = pet.PetSkillList[0];
+            PetSkillInfo old = skill.GetCopy();
+            ItemManager.Instance.UseItem(FeedItemId, LocalData.Instance.PetSkillUpList.Find(t => t.CurLevel == skill.CurLevel).NeedNum);
+            skill.CurLevel++;
+            SavePetData();
+            MessageManager.Instance.CastEvent("Data", old, skill.GetCopy(), "PetSkillUp");
         }
 
         /// <summary>

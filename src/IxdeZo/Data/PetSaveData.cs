@@ -17,5 +17,6 @@ namespace IxdeZo.Data
         public int CurStar;
         public int Rank;
         public int ColorType;
+        public int SkillLevel;
     }
 }

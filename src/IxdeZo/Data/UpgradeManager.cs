@@ -296,6 +296,14 @@ namespace IxdeZo.Data
 		public override void InitEventListener()
 		{
 			ServerManager.Instance.OnServerMessageEvent += HandlerServerEvent;
+			// The hero's data gives back the upgrade that SaveUpgradeData sent (a pending rebirth among it).
+			AccountManager.Instance.ServerDataEvent += delegate(JsonData data)
+			{
+				if (data.ContainsKey("upgradeData"))
+				{
+					LoadFromServer(data);
+				}
+			};
 		}
 		public  void AddQueue()
 		{
