@@ -18,7 +18,11 @@
 // an "on" entry that is a single object counts as a one-element array; the message {"close": true} drops the
 // connection instead (as a lost network would). In every reply text the tokens
 // $NOW_MS (Unix ms), $NOW_S (Unix seconds), $NOW_DATE (local "yyyy-MM-dd HH:mm:ss") and $ADDRESS ("127.0.0.1:PORT") are replaced before sending,
-// and in an answer $REQ.FIELD is replaced with that field of the request's data (e.g. a created hero's Name).
+// and in an answer $REQ.FIELD is replaced with that field of the request's data (e.g. a created hero's Name); a whole
+// string "$REQ.FIELD" whose field is an array or object becomes that JSON. The message {"set": {NAME: VALUE, ...}} is
+// not sent: it keeps each VALUE (its $REQ tokens filled) under NAME, and a whole string "$VAR.NAME" in a later answer
+// becomes the JSON of the value kept (the world's optional "vars" object holds the first values), so that replies
+// can describe what an earlier request made (e.g. the guild that was joined or created).
 using System.Collections.Concurrent;
 using System.Net;
 using System.Net.WebSockets;
@@ -44,6 +48,7 @@ namespace GameServer
 
         readonly JsonObject world;                       // guarded by lock (world)
         readonly Dictionary<string, int> requestCounts = new Dictionary<string, int>();
+        readonly JsonObject vars;                        // guarded by lock (world)
         readonly ConcurrentDictionary<Connection, bool> connections = new ConcurrentDictionary<Connection, bool>();
         WebApplication app;
         Timer heartBeat;
@@ -51,7 +56,7 @@ namespace GameServer
         public int Port { get; private set; }
         public string Address => "127.0.0.1:" + Port;
 
-        Server(JsonObject world) { this.world = world; }
+        Server(JsonObject world) { this.world = world; vars = world["vars"] as JsonObject ?? new JsonObject(); }
 
         public static Server Start(string worldFile)
         {
@@ -179,8 +184,21 @@ namespace GameServer
                     entry = a[Math.Min(n, a.Count - 1)];
                 }
                 var data = frame["data"] as JsonObject;
-                return Serialize(entry).Select(m => Regex.Replace(m, @"\$REQ\.(\w+)",
-                    r => data != null && data[r.Groups[1].Value] is JsonValue v ? JsonSerializer.Serialize(v.ToString(), Json).Trim('"') : r.Value)).ToList();
+                var answer = new List<string>();
+                foreach (var m in Serialize(entry))
+                {
+                    string reply = Regex.Replace(m, @"(""?)\$REQ\.(\w+)\1", r =>
+                    {
+                        var v = data?[r.Groups[2].Value];
+                        if (v is JsonValue) return r.Groups[1].Value + JsonSerializer.Serialize(v.ToString(), Json).Trim('"') + r.Groups[1].Value;
+                        return v != null && r.Groups[1].Length > 0 ? v.ToJsonString(Json) : r.Value;
+                    });
+                    reply = Regex.Replace(reply, @"""\$VAR\.(\w+)""", r => vars[r.Groups[1].Value]?.ToJsonString(Json) ?? r.Value);
+                    if (reply.StartsWith("{\"set\":") && JsonNode.Parse(reply) is JsonObject o && o.Count == 1 && o["set"] is JsonObject set)
+                        foreach (var kept in set.ToList()) { set.Remove(kept.Key); vars[kept.Key] = kept.Value; }
+                    else answer.Add(reply);
+                }
+                return answer;
             }
         }
 

@@ -52,10 +52,30 @@ namespace Game.Tests
             Assert.Contains("label_totalApplyNum  \"0\"", run.Screen);
             // No social-network SDK on this platform: the page stays empty.
             Assert.Contains("FbFriendPage\n  btn_back\n  emptyPage", run.Screen);
-            // Brann, chosen for deletion, leaves; Cora stays.
+            // Brann, chosen for deletion, leaves; Cora stays (the world's reply names her by her id).
             Assert.Contains("[server] recv deleteFriend {\"myUUID\":\"hero-aldren\",\"heroUUIDList\":[{\"HeroUUID\":\"hero-brann\"}]}", run.Log);
             Assert.Contains("label_friendNum  \"1/50\"", screens[2]);
-            Assert.Contains("HeroName  \"Cora Lv10\"", screens[2]);
+            Assert.Contains("HeroName  \"hero-cora Lv10\"", screens[2]);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void TheRepliesAddDeleteAndMarkThePlayerAskedFor()
+        {
+            var run = PlayerRun.Start(EnterAndOpenFriends +
+                "click btn_applyFriend\nclick FriendApplyItem1/btn_agree\nwait 0.3\nclick btn_friendList\nshow FriendsWindow/FriendListPage/content\n" +
+                "click FriendListPage/btn_delete\nclick FriendInfoItem1/btn_delete\nclick FriendListPage/btn_confirmDelete\nwait 0.3\n" +
+                "show FriendsWindow/FriendListPage/content\nclick btn_addFriend\nclick btn_change\nwait 0.3\nclick FriendSendItem0/btn_add\nwait 0.3\n" +
+                "show FriendsWindow/AddFriendPage/content\nquit\n");
+
+            // Finn's request is accepted: Finn (by his id) joins Brann, and deleting Finn leaves Brann.
+            var lists = run.Screen.Split("content\n");
+            Assert.Contains("HeroName  \"hero-finn Lv10\"", lists[1]);
+            Assert.Contains("HeroName  \"Brann Lv14\"", lists[2]);
+            Assert.DoesNotContain("hero-finn", lists[2]);
+            // The request goes to Eira, the recommended player after the change, and marks her row.
+            Assert.Contains("[server] recv sendFriendRequest {\"myUUID\":\"hero-aldren\",\"heroUUIDList\":[{\"HeroUUID\":\"hero-eira\"}]}", run.Log);
+            Assert.Matches("HeroName  \"Eira Lv9\"(\n .*)*\n +btn_isApply", lists[3]);
             Assert.DoesNotContain("exception", run.Log);
         }
 

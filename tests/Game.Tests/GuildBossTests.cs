@@ -20,7 +20,7 @@ namespace Game.Tests
             Assert.Contains("[server] recv encourageGuildBossFight {\"myUUID\":\"hero-aldren\"}", run.Log);
             Assert.Contains("btn_encourage\n  diamondLabel  \"40\"", run.Screen);
             // The damage popup ranks the guilds, then the members by their damage to the boss.
-            Assert.Contains("label_name  \"Stand-in Guild\"", run.Screen);
+            Assert.Contains("label_name  \"Night Owls\"", run.Screen);
             Assert.Contains("[server] recv getGuildMemberList", run.Log);
             Assert.Contains("GuildBossDamagePRankItem0\n    HeroName  \"Aldren Lv12\"", run.Screen);
             Assert.Contains("GuildBossDamagePRankItem2\n    HeroName  \"Mira Lv3\"", run.Screen);

@@ -109,13 +109,39 @@ namespace Game.Tests
             var run = PlayerRun.Start(Hub + "click btn_create\nclick btn_chooseBadge\nclick GuildBadgeIcon(Clone)#4\ntype inputName Lions\n" +
                 "click btn_createGuild\nclick btn_yes\nwait 1\nclick btn_createGuild\nclick btn_yes\nwait 1\n" +
                 "click btn_hall\nwait 1\nclick btn_guildMember\nclick GuildMemberLine1/btn_info\nwait 0.5\nshow GuildMemberInfoPopup\nclick btn_changeAuthor\nwait 1\n" +
-                "click btn_guildInfo\nclick btn_setting\ntype inputDes Hello\nclick option3\ntype needpowerinput 2000\nclick btn_save\nwait 1\n" +
-                "click btn_exitGuild\nclick btn_yes\nwait 1\nquit\n");
+                "click btn_guildInfo\nshow GuildInfo\nclick btn_setting\ntype inputDes Hello\nclick option3\ntype needpowerinput 2000\nclick btn_save\nwait 1\n" +
+                "show GuildInfo\nclick btn_exitGuild\nclick btn_yes\nwait 1\nquit\n");
 
             Assert.Contains("label_name  \"Bo\"", run.Screen.Substring(run.Screen.IndexOf("GuildMemberInfoPopup")));
             Assert.Contains("recv authorImprove {\"myUUID\":\"hero-aldren\",\"memberUUID\":\"hero-bo\"}", run.Log);
-            Assert.Contains("recv changeGuildSetting {\"myUUID\":\"hero-aldren\",\"badgeID\":\"2\",\"entryMode\":\"NeedPower\",\"needPower\":\"2000\",\"guildDes\":\"Hello\"}", run.Log);
+            Assert.Contains("recv changeGuildSetting {\"myUUID\":\"hero-aldren\",\"badgeID\":\"4\",\"entryMode\":\"NeedPower\",\"needPower\":\"2000\",\"guildDes\":\"Hello\"}", run.Log);
             Assert.Contains("recv dissolveGuild {\"myUUID\":\"hero-aldren\",\"guildID\":\"7\"}", run.Log);
+            // The role's and the settings' replies describe the guild made, with the new settings.
+            var infos = run.Screen.Split("GuildInfo\n");
+            Assert.Matches("guildName  \"Lions\"\n +guildLevel  \"1\"(\n.*)*\n +guildDesLabel  \"\"", infos[1]);
+            Assert.Matches("guildName  \"Lions\"\n +guildLevel  \"1\"(\n.*)*\n +guildDesLabel  \"Hello\"", infos[2]);
+        }
+
+        [Fact]
+        public void TheJoinedGuildIsTheOneThatItsLaterRepliesAndItsRankRowDescribeSoItsBattleOpens()
+        {
+            var run = PlayerRun.Start(InAGuild + "click btn_donate\nwait 1\nclick btn_donate2\nwait 1\nclick btn_back\nshow GuildMainWindow/guildName\n" +
+                "click GuildMainWindow/btn_back\nclick btn_rank\nwait 0.3\nclick EDTotalRankPopup/btn_guild\nwait 0.3\nshow rank_guild/myRankItem\n" +
+                "click EDTotalRankPopup/btn_close\nclick btn_consorita\nwait 1\nshow GuildMainWindow\nclick barButtonBattle\nwait 1\nshow GuildBattleWindow/btn_store\n" +
+                "click GuildBattleWindow/btn_back\nclick btn_hall\nwait 1\nclick btn_exitGuild\nclick btn_yes\nwait 1\n" +
+                "click btn_rank\nwait 0.3\nclick EDTotalRankPopup/btn_guild\nwait 0.3\nshow rank_guild/emptyRankItem\nquit\n");
+
+            // After the donation (getGuildMainData) and from the hub (initGuildMainData): Night Owls, level 3.
+            Assert.Equal(2, run.Screen.Split("guildName  \"Night Owls\"").Length - 1);
+            Assert.Contains("guildLevel  \"3\"", run.Screen);
+            Assert.Contains("leaderName  \"Tor\"", run.Screen);
+            Assert.DoesNotContain("Stand-in Guild", run.Screen);
+            // Its rank row while in it, none after leaving it; its battle opens (a guild of level 3).
+            Assert.Matches("myRankItem\n +sprite_honour  sprite:5.5_2_2\n +guildIcon  sprite:5.8_tb_5\n +label_name  \"Night Owls\"\n +label_level  \"Lv3\"", run.Screen);
+            Assert.Contains("[server] recv getGuildBattleBasicData", run.Log);
+            Assert.Contains("btn_store", run.Screen);
+            Assert.EndsWith("emptyRankItem\n", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
         }
 
         [Fact]
@@ -139,9 +165,9 @@ namespace Game.Tests
             Assert.Contains("label_refreshPrice  \"30\"", pages[2]);
             // Back returns to the guild window that opened the store; from the hub, a hero in a guild
             // goes to it through the server's guild data.
-            Assert.Contains("guildName  \"Stand-in Guild\"", run.Screen);
+            Assert.DoesNotContain("Stand-in Guild", run.Screen);
             Assert.Contains("[server] recv initGuildMainDataWithoutMemberList {\"myUUID\":\"hero-aldren\"}", run.Log);
-            Assert.EndsWith("leaderName  \"Aldren\"\n", run.Screen);
+            Assert.EndsWith("leaderName  \"Tor\"\n", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
     }

@@ -180,4 +180,24 @@ namespace Game.Tests
             UpgradeManager.Instance.currentLevel = 0;
         }
     }
+
+    /// <summary>A job of the hero's detail in a Player of its own with the default world.</summary>
+    public class HeroDetailPlayerTests
+    {
+        [Fact]
+        public void ANewKnightsFirstStageChestsGiveTwoPositionsWhoseRefinesActivateAnArtifactTier()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick btn_createHero\ntype inputNickName Zed\n" +
+                "click CreateHeroWindow/btn_createHero\nwait 25\nclick btn_weapon\nclick btn_melt\n" +
+                "click EquipItem(Clone)#1\nclick EquipDetailPopup/btn_refine\nclick RefinePopup/normalRefine/btn_refine\n" +
+                "click EquipItem(Clone)#2\nclick EquipDetailPopup/btn_refine\nclick RefinePopup/normalRefine/btn_refine\n" +
+                "click RefinePopup/btn_close\nclick EquipDetailPopup/btn_close\nclick MeltWindow/bottomButton/btn_back\n" +
+                "click btn_heroDetail\nclick btn_artifact\nclick btn_activate\nshow ArtifactWindow\nquit\n");
+
+            // Stages 1 and 2 give an armour and an off-hand piece; the new hero's gold refines both.
+            Assert.Contains("label_armour  \"+1\"", run.Screen);
+            Assert.Contains("label_ohWeapon  \"+1\"", run.Screen);
+            Assert.Matches("attriBonus1\n(.*\n)*? +activeState  sprite:shenqi_3_1\n +attriBonus2", run.Screen);
+        }
+    }
 }

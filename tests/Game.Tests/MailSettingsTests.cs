@@ -45,7 +45,7 @@ namespace Game.Tests
                 "click MailColumn0\nclick OpenMailPopup/ReceiveButton\nshow OpenMailPopup\nclick OpenMailPopup/CloseButton\n" +
                 "click MailColumn1\nshow OpenMailPopup\nclick OpenMailPopup/ReceiveButton\nwait 1\nshow MailColumn1\nshow btn_mail\nquit\n");
 
-            // Newest last from the server, shown first: the received arena prize, then the gift.
+            // The window lists the server's mails (newest first) from the last: the received arena prize, then the gift.
             var box = run.Screen.Substring(run.Screen.IndexOf("MailBoxPopup"));
             Assert.True(box.IndexOf("Arena prize") < box.IndexOf("Maintenance gift"));
             Assert.Contains("haveNew  sprite:haveNew", run.Screen);
@@ -55,8 +55,30 @@ namespace Game.Tests
             Assert.Equal(2, run.Log.Split("[server] recv receiveMail").Length);
             Assert.Contains("[server] recv receiveMail {\"HeroUUID\":\"hero-aldren\",\"MailID\":\"mail-1\"}", run.Log);
             var row = run.Screen.Substring(run.Screen.LastIndexOf("MailColumn1"));
+            // The hub's mail badge stays while the starter kit waits.
+            row = row.Substring(0, row.IndexOf("btn_mail"));
             Assert.Contains("AlreadyRec  sprite:AlreadyRec", row);
             Assert.DoesNotContain("haveNew", row);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void TheStarterKitsAttachmentsUnlockAndRaiseAGeniusAndRankUpItsPet()
+        {
+            var run = PlayerRun.Start(EnterHub + "click btn_settings\nclick btn_mail\nwait 1\nclick RecieveAllButton\nwait 1\n" +
+                "click MailBoxPopup/CloseButton\nclick SettingPopup/btn_close\n" +
+                "click btn_genius\nclick genius_1/btn_detail\nclick genius_1/btn_detail\nclick btn_generate\nshow GeniusGeneratePopup\n" +
+                "click GeniusGeneratePopup/btn_close\nclick GeniusWindow/btn_close\n" +
+                "click btn_pet\nclick btn_petCultivate\nclick detailPage_levelUp/btn_rankUp\nclick PetRankUpPopup/btn_rankUp\n" +
+                "click PetRankUpPopup/btn_close\nshow PetCultivateWindow\nquit\n");
+
+            Assert.Contains("[server] recv receiveMail {\"HeroUUID\":\"hero-aldren\",\"MailID\":\"mail-3\"}", run.Log);
+            // Its 25 Flame fragments unlock Flame (10) and raise it to level 2 (10 more).
+            Assert.Contains("label_title  \"Flame  Lv2\"", run.Screen);
+            Assert.Contains("detail  \"15/10\"", run.Screen);
+            // Its pet Ember is cultivated, and 5 of its 30 Ember fragments raise the rank.
+            Assert.Contains("label_petName  \"Ember\"", run.Screen);
+            Assert.Contains("label_rank  \"1\"", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
 
@@ -66,12 +88,12 @@ namespace Game.Tests
             var world = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "world.json")));
             var reply = world["on"]["getMailList"][0]["data"];
             var mails = reply["MailList"].AsArray();
-            mails[1]["IsReceived"] = false;
+            mails[2]["IsReceived"] = false;
             var run = PlayerRun.Start(EnterHub + "click btn_settings\nclick btn_mail\nwait 1\nclick RecieveAllButton\nwait 1\nshow MailBoxScroll\nquit\n", world.ToJsonString());
 
             Assert.Contains("\"MailID\":\"mail-1\"}", run.Log);
             Assert.Contains("\"MailID\":\"mail-2\"}", run.Log);
-            Assert.Equal(2, run.Screen.Split("AlreadyRec  sprite").Length - 1);
+            Assert.Equal(3, run.Screen.Split("AlreadyRec  sprite").Length - 1);
 
             reply["MailList"] = new JsonArray();
             var empty = PlayerRun.Start(EnterHub + "click btn_settings\nclick btn_mail\nwait 1\nshow MailBoxPopup\nquit\n", world.ToJsonString());
