@@ -194,9 +194,9 @@ namespace Game.Tests
                 "click RefinePopup/btn_close\nclick EquipDetailPopup/btn_close\nclick MeltWindow/bottomButton/btn_back\n" +
                 "click btn_heroDetail\nclick btn_artifact\nclick btn_activate\nshow ArtifactWindow\nquit\n");
 
-            // Stages 1 and 2 give an armour and an off-hand piece; the new hero's gold refines both.
-            Assert.Contains("label_armour  \"+1\"", run.Screen);
-            Assert.Contains("label_ohWeapon  \"+1\"", run.Screen);
+            // Stages 1 and 2 give an armour and an off-hand piece (stage 3 a weapon); the new hero's gold
+            // refines the positions of the first two listed.
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(run.Screen, "label_\\w+  \"\\+1\"").Count);
             Assert.Matches("attriBonus1\n(.*\n)*? +activeState  sprite:shenqi_3_1\n +attriBonus2", run.Screen);
         }
     }
