@@ -213,7 +213,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>The task window and the rebirth's gift, each in a Player of its own with the default world.</summary>
+    /// <summary>The task window, the rebirth's gift and the artifact tier, each in a Player of its own with the default world.</summary>
     public class HeroDetailPlayerTests
     {
         private const string EnterHub = "wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\n";
@@ -254,6 +254,22 @@ namespace Game.Tests
             // No longer pending: the next announcement brings no gift.
             Assert.Contains("no such object: RebornPopup", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void ANewKnightsFirstStageChestsGiveTwoPositionsWhoseRefinesActivateAnArtifactTier()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick btn_createHero\ntype inputNickName Zed\n" +
+                "click CreateHeroWindow/btn_createHero\nwait 25\nclick btn_weapon\nclick btn_melt\n" +
+                "click EquipItem(Clone)#1\nclick EquipDetailPopup/btn_refine\nclick RefinePopup/normalRefine/btn_refine\n" +
+                "click EquipItem(Clone)#2\nclick EquipDetailPopup/btn_refine\nclick RefinePopup/normalRefine/btn_refine\n" +
+                "click RefinePopup/btn_close\nclick EquipDetailPopup/btn_close\nclick MeltWindow/bottomButton/btn_back\n" +
+                "click btn_heroDetail\nclick btn_artifact\nclick btn_activate\nshow ArtifactWindow\nquit\n");
+
+            // Stages 1 and 2 give an armour and an off-hand piece (stage 3 a weapon); the new hero's gold
+            // refines the positions of the first two listed.
+            Assert.Equal(2, Regex.Matches(run.Screen, "label_\\w+  \"\\+1\"").Count);
+            Assert.Matches("attriBonus1\n(.*\n)*? +activeState  sprite:shenqi_3_1\n +attriBonus2", run.Screen);
         }
     }
 }
