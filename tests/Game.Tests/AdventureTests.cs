@@ -37,11 +37,17 @@ namespace Game.Tests
             Assert.Equal(9, AdventureManager.Instance.LeftThrowTime);
             Assert.Equal(970, User.Me.CurHero.Diamond);
             Assert.Contains("btn_fight", _game.Command("show AdvFightPopup"));
-            float gold = User.Me.CurHero.Gold;
+            HeroInfo hero = User.Me.CurHero;
+            PetInfo pet = PetManager.Instance.AllPetList[1];
+            int[] Owned() => new[] { (int)hero.Gold, hero.Diamond, hero.GeniusFragList[1], PetManager.Instance.PetFragDic[pet], ItemManager.Instance.GetItemNumById(1) };
+            int[] before = Owned();
             _game.Command("click btn_autoWin");
+            int[] after = Owned();
             _game.Command("wait 2.5");
-            // The bought win pays the win table (gold or diamonds) and ends the event.
-            Assert.True(User.Me.CurHero.Gold > gold || User.Me.CurHero.Diamond > 950);
+            // The bought win pays from the win table (500 gold, 10 diamonds, two fragments of genius 1 or
+            // of pet 1, or an item 1; the lose table pays 100 gold) and ends the event.
+            Assert.Contains(true, new[] { after[0] - before[0] >= 500, after[1] - before[1] == 10, after[2] - before[2] == 2,
+                after[3] - before[3] == 2, after[4] - before[4] == 1 });
             Assert.Empty(AdventureManager.Instance.CachedEventList);
             Assert.DoesNotContain("btn_fight", _game.Command("show AdvFightPopup"));
 
@@ -49,7 +55,7 @@ namespace Game.Tests
             _game.Command("click Special/dice1");
             _game.Command("wait 2.5");
             Assert.Contains("label_question  \"Which way does the sun rise?\"", _game.Command("show QuestionPopup"));
-            gold = User.Me.CurHero.Gold;
+            float gold = User.Me.CurHero.Gold;
             // A wrong answer pays the lose table (100 gold; the hub's stage fight may pay more).
             _game.Command("click ans_b");
             Assert.Contains("ans_wrong", _game.Command("show QuestionPopup"));

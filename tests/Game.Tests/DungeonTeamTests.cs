@@ -65,6 +65,7 @@ namespace Game.Tests
             Assert.Contains("valueLabel  \"0\"", _game.Command("show DungeonDetailWindow/leftTime"));
 
             // No tries left: the sweep offers a purchase instead, which sells one for diamonds.
+            int diamond = hero.Diamond;
             hero.Diamond = 100;
             _game.Command("click detail/btn_challenge");
             Assert.Equal(potions + 1, ItemManager.Instance.GetItemNumById(1));
@@ -72,6 +73,7 @@ namespace Game.Tests
             _game.Command("click NormalPurchasePopup/btn_purchase");
             Assert.Equal(70, hero.Diamond);
             Assert.Contains("valueLabel  \"1\"", _game.Command("show DungeonDetailWindow/leftTime"));
+            hero.Diamond = diamond;
 
             hero.DungeonPassList[1] = 1;
             MMUIManager.Instance.OpenWindow("DungeonDetailWindow", MMUIHelper.Hash("DungeonId", 1));

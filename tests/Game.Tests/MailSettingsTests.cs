@@ -77,7 +77,7 @@ namespace Game.Tests
             Assert.Contains("[server] recv receiveMail {\"HeroUUID\":\"hero-aldren\",\"MailID\":\"mail-3\"}", run.Log);
             // Its 25 Flame fragments unlock Flame (10) and raise it to level 2 (10 more).
             Assert.Contains("label_title  \"Flame  Lv2\"", run.Screen);
-            Assert.Contains("detail  \"15/10\"", run.Screen);
+            Assert.Contains("detail  \"5/10\"", run.Screen);
             // Its pet Ember is cultivated, and 5 of its 30 Ember fragments raise the rank.
             Assert.Contains("label_petName  \"Ember\"", run.Screen);
             Assert.Contains("label_rank  \"1\"", run.Screen);

@@ -44,10 +44,15 @@ namespace Game.Tests
         public void ACachedSaveEventSendsOnlyItsNewestDataOnItsTimer()
         {
             var server = MonoSingleton<ServerManager>.Instance;
-            // A cached event that the shared game's running fight does not save (its hero data does);
-            // other tests' rewards may have saved it before, so their timer is let run out first.
-            _game.Session.RunFrames(1.5f);
+            // A cached event that the shared game's running fight does not save (its hero data does).
+            // Its timer runs from the game's start: a first payload finds its tick.
             int start = _game.Log.Length;
+            server.Send("saveGameCountData", new JsonData { ["n"] = 0 });
+            for (var i = 0; i < 30 && !_game.Log.Substring(start).Contains("recv saveGameCountData"); i++)
+            {
+                _game.Session.RunFrames(0.1f);
+            }
+            start = _game.Log.Length;
             server.Send("saveGameCountData", new JsonData { ["n"] = 1 });
             server.Send("saveGameCountData", new JsonData { ["n"] = 2 });
             _game.Session.RunFrames(0.3f);

@@ -100,10 +100,12 @@ namespace Game.Tests
             Assert.Contains("LOCAL_TEXT_CS_587", _game.Command("show ShortPopUpWindow"));
 
             boss.EncourageCount = 9;
+            int diamond = IxdeZo.User.Me.CurHero.Diamond;
             IxdeZo.User.Me.CurHero.Diamond = 199;
             _game.Command("click WorldBossWindow/btn_encourage");
             Assert.Contains("LOCAL_TEXT_CS_437", _game.Command("show ShortPopUpWindow"));
             Assert.Equal(199, IxdeZo.User.Me.CurHero.Diamond);
+            IxdeZo.User.Me.CurHero.Diamond = diamond;
 
             Assert.DoesNotContain("recv worldBossFightStart", _game.Log);
             Assert.DoesNotContain("recv encourageWorldBossFight", _game.Log);
