@@ -11,7 +11,8 @@ namespace IxdeZo.UI
     /// hero's tries, damage, rank, encouragements and courage essence from getWorldBossModuleData.
     /// btn_challenge starts the fight (none while another challenge runs; with no tries left it is
     /// refused), btn_damage and btn_loot ask for the ranks (WorldBossDamagePopup, WorldBossLootPopup),
-    /// btn_encourage buys an encouragement (ten at most, for its diamonds), btn_store opens the store's world boss page and btn_back the hub.
+    /// btn_encourage buys an encouragement (ten at most, for its diamonds), btn_store opens the
+    /// store's world boss page and btn_back the hub.
     /// </summary>
     public class WorldBossWindowUI : MMUIBaseWindow
     {
