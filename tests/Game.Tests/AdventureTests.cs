@@ -44,9 +44,9 @@ namespace Game.Tests
             _game.Command("click btn_autoWin");
             int[] after = Owned();
             _game.Command("wait 2.5");
-            // The bought win pays from the win table (500 gold, 10 diamonds, two fragments of genius 1 or
-            // of pet 1, or an item 1; the lose table pays 100 gold) and ends the event.
-            Assert.Contains(true, new[] { after[0] - before[0] >= 500, after[1] - before[1] == 10, after[2] - before[2] == 2,
+            // The bought win (20 diamonds) pays from the win table (500 gold, 10 diamonds, two fragments of
+            // genius 1 or of pet 1, or an item 1; the lose table pays 100 gold) and ends the event.
+            Assert.Contains(true, new[] { after[0] - before[0] >= 500, after[1] - before[1] == 10 - 20, after[2] - before[2] == 2,
                 after[3] - before[3] == 2, after[4] - before[4] == 1 });
             Assert.Empty(AdventureManager.Instance.CachedEventList);
             Assert.DoesNotContain("btn_fight", _game.Command("show AdvFightPopup"));
