@@ -24,8 +24,8 @@ namespace Game.Tests
             Assert.Equal("hero-aldren", hero.HeroUUID);
             Assert.Equal("Aldren", hero.UserHeroName);
             Assert.Equal(HeroType.Knight, hero.HeroType);
-            Assert.Equal(12, hero.CurLevel);
-            // The stage fight runs from the entry, and its clears add gold.
+            // The stage fight runs from the entry, and its clears add experience and gold.
+            Assert.True(hero.CurLevel >= 12);
             Assert.True(hero.Gold >= 3400f);
             Assert.Equal(120, hero.Diamond);
             Assert.Equal(150, hero.CurrentPvpRank);

@@ -155,8 +155,9 @@ namespace Game.Tests
                 "click DevelopFundPage/btn_purchase\nwait 0.5\nclick DevelopFundPage/contentPanel/SingleActivityItem0/btn_get\nwait 0.5\nshow DevelopFundPage\n" +
                 "click btn_PrivilegeGiftPage\nclick PriGiftItem0/btn_get\nwait 0.5\nshow PrivilegeGiftPage/contentPanel\nquit\n");
 
-            // The step is refused until the fund is bought, then asked for and paid.
-            Assert.Contains("label_message  \"Buy the develop fund first.\"", run.Screen);
+            // The step is refused (no message: the game has no key for it) until the fund is bought,
+            // then asked for and paid.
+            Assert.Contains("no such object: ShortPopUpWindow", run.Screen);
             var fund = run.Log.IndexOf("[server] recv purchaseDevelopFund");
             Assert.True(fund >= 0 && fund < run.Log.IndexOf("[server] recv getActivityReward {\"HeroUUID\":\"hero-aldren\",\"Model\":2,\"DetailId\":1}"));
             var page = run.Screen.Split("\nDevelopFundPage\n")[1];

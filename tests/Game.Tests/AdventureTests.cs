@@ -1,3 +1,5 @@
+using System.IO;
+using System.Text.Json;
 using IxdeZo;
 using IxdeZo.Data;
 using Xunit;
@@ -46,8 +48,8 @@ namespace Game.Tests
             _game.Command("wait 2.5");
             // The bought win (20 diamonds) pays from the win table (500 gold, 10 diamonds, two fragments of
             // genius 1 or of pet 1, or an item 1; the lose table pays 100 gold) and ends the event.
-            Assert.Contains(true, new[] { after[0] - before[0] >= 500, after[1] - before[1] == 10 - 20, after[2] - before[2] == 2,
-                after[3] - before[3] == 2, after[4] - before[4] == 1 });
+            Assert.Contains(new[] { after[0] - before[0] >= 500 ? 500 : 0, after[1] - before[1] + 20, after[2] - before[2], after[3] - before[3], after[4] - before[4] },
+                new[] { new[] { 500, 0, 0, 0, 0 }, new[] { 0, 10, 0, 0, 0 }, new[] { 0, 0, 2, 0, 0 }, new[] { 0, 0, 0, 2, 0 }, new[] { 0, 0, 0, 0, 1 } });
             Assert.Empty(AdventureManager.Instance.CachedEventList);
             Assert.DoesNotContain("btn_fight", _game.Command("show AdvFightPopup"));
 
@@ -190,6 +192,52 @@ namespace Game.Tests
             Assert.Contains("btn_confirm", _game.Command("show AdventureWindow/rulePage"));
             _game.Command("click rulePage/btn_confirm");
             Assert.DoesNotContain("btn_confirm", _game.Command("show AdventureWindow/rulePage"));
+        }
+    }
+
+    /// <summary>The adventure from the Player's start, several starts on one data folder with the default world.</summary>
+    public class AdventurePlayerTests
+    {
+        private const string Enter = "wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\n";
+        // A second ten throws the day's rest when the map ended first; with none left it only opens the purchase.
+        private const string TheDaysThrows = "click btn_adventure\nclick btn_diceTence\nclick btn_yes\nwait 3\nclick walkingMask/jump\n" +
+            "click btn_diceTence\nclick btn_yes\nwait 3\nclick walkingMask/jump\n";
+
+        private static int SavedDragonBalls(string dataDir)
+        {
+            var prefs = JsonDocument.Parse(File.ReadAllText(Path.Combine(dataDir, "PlayerPrefs.json")));
+            var adventure = JsonDocument.Parse(prefs.RootElement.GetProperty("hero-aldren_AdventureData").GetString());
+            return adventure.RootElement.GetProperty("DragonBallNum").GetInt32();
+        }
+
+        [Fact]
+        public void WhatTheHeroSavedIsReadBackAtTheNextStart()
+        {
+            var dataDir = PlayerRun.NewDataDir();
+            PlayerRun.Start(Enter + "click btn_settings\nclick btn_mail\nwait 1\nclick RecieveAllButton\nwait 1\nclick MailBoxPopup/CloseButton\n" +
+                "click SettingPopup/btn_close\nclick btn_adventure\nclick btn_diceTence\nwait 3\nquit\n", null, dataDir);
+
+            var again = PlayerRun.Start(Enter + "click btn_bag\nclick btn_Item\nshow BagWindow/itemPage\nquit\n", null, dataDir);
+            // The kit's choose box is still in the bag, and the first day's dragon ball in the save.
+            Assert.Contains("sprite:60", again.Screen);
+            Assert.Equal(1, SavedDragonBalls(dataDir));
+        }
+
+        [Fact]
+        public void EachStartsTenthThrowBringsABallAndSevenMakeAWish()
+        {
+            var dataDir = PlayerRun.NewDataDir();
+            for (int day = 1; day <= 7; day++)
+            {
+                PlayerRun.Start(Enter + TheDaysThrows + "quit\n", null, dataDir);
+            }
+            // The next start wishes before a popup of its own (the stage chest's) would queue the reward's.
+            var run = PlayerRun.Start(Enter + "click btn_adventure\nclick rightBall\nshow DragonWishPopup\nclick wish_gold\nwait 0.5\n" +
+                "show CommonRewardPopup\nquit\n", null, dataDir);
+
+            Assert.Contains("wish_gold", run.Screen);
+            Assert.Contains("label_name  \"x500\"", run.Screen);
+            Assert.Equal(0, SavedDragonBalls(dataDir));
         }
     }
 }

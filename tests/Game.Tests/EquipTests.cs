@@ -89,7 +89,8 @@ namespace Game.Tests
                 "click makeEquip1/btn_startMake\nclick btn_back\nclick btn_bag\nclick EquipItem_0_0\nclick thisEquip/btn_loadOrUnload\n" +
                 "click BagWindow/btn_melt\nclick btn_make\nclick makeEquip1/eIcon\nclick EquipDetailPopup/btn_refine\n" +
                 "click RefinePopup/normalRefine/btn_refine\nclick RefinePopup/normalRefine/btn_refine\nshow RefinePopup\nclick btn_rankUp\nshow ShortPopUpWindow\n" +
-                "click RankUpItem(Clone)/btn_add\nclick btn_diamondTip\nclick btn_diamondTip\nclick ItemFromDetailPopup/bg/btn_close\nclick btn_rankUp\nshow RefinePopup/refineLevel\nquit\n");
+                "click RankUpItem(Clone)/btn_add\nclick btn_diamondTip\nclick btn_diamondTip\nclick ItemFromDetailPopup/bg/btn_close\nclick btn_rankUp\nshow RefinePopup/refineLevel\n" +
+                "click RefinePopup/btn_close\nshow RefinePopup\nclick EquipDetailPopup/btn_refine\nshow RefinePopup/refineLevel\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
             // Two refines of 1000 gold reach the first rank's limit (2); the rank-up needs two potions.
@@ -99,6 +100,8 @@ namespace Game.Tests
             Assert.Contains("label_message  \"LOCAL_CS_TEXT_OLD_66\"", run.Screen);
             // Two stones bought for diamonds (ItemFromDetailPopup) raise the rank: the limit goes on.
             Assert.Contains("label_nextLevel  \"3\"", run.Screen);
+            // Closed by its own button, the popup opens again.
+            Assert.Contains("no such object: RefinePopup\nrefineLevel", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
     

@@ -21,6 +21,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStageClearsExperienceRaisesTheHerosLevelUpToTheCap()
+        {
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 9\nclick btn_heroDetail\nshow HeroDetailWindow/label_level\nquit\n");
+
+            // Aldren (level 12, 40 experience) gets 250 from his first clear: enough for level 21 by the
+            // level table, but the cap before a rebirth is 20.
+            Assert.Contains("[server] recv logLevelUp {\"uuid\":\"hero-aldren\",\"from\":12,\"to\":20}", run.Log);
+            Assert.Contains("label_level  \"Lv20\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
         public void AStageClearGivesItsChestWhichATapOpensInGeniusChestPopupAndWhichClosesItself()
         {
             var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 6.5\nclick clickArea\nwait 1\n" +

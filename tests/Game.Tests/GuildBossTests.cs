@@ -108,10 +108,11 @@ namespace Game.Tests
             Assert.Contains("[server] recv guildBattleAddGuard {\"myUUID\":\"hero-aldren\",\"buildingID\":\"1\",\"heroUUID\":\"hero-mira\"}", run.Log);
             Assert.Contains("guardCountLabel  \"2/3\"", run.Screen);
             Assert.Contains("guard2\n    label_name  \"Mira\"", run.Screen);
-            // The hero's own defense: its slotted genius and skills, and the upload while Preparing.
+            // The hero's own defense: its slotted genius and skills, and the upload while Preparing (the power of
+            // Aldren at level 20, which his first clear gave).
             Assert.Contains("geniusbg\n    commonInfoGenius(Clone)  sprite:1\n      frame  sprite:kuang_1\n      label_level  \"2\"\n  skill1\n    skillIcon  sprite:skill_1\n    label_level  \"3\"", run.Screen);
             Assert.Contains("UploadBtn", run.Screen);
-            Assert.Contains("[server] recv uploadGuildBattleInfo {\"myUUID\":\"hero-aldren\",\"Power\":286,", run.Log);
+            Assert.Contains("[server] recv uploadGuildBattleInfo {\"myUUID\":\"hero-aldren\",\"Power\":430,", run.Log);
             // Fighting: our unguarded building shows destroyed, an enemy one its guards left; a fallen enemy building's detail opens.
             Assert.Contains("build2  sprite:guildBattle_build1_o_destroyed", run.Screen);
             Assert.Contains("build7  sprite:guildBattle_build1_e\n  bonusBar\n    bLabel  \"+10%\"\n  guardBar\n    gLabel  \"1/3\"", run.Screen);

@@ -16,7 +16,8 @@ namespace Game.Tests
                 "type inputName Lions\nclick btn_createGuild\nclick btn_yes\nwait 1\nshow ShortPopUpWindow\n" +
                 "click btn_createGuild\nclick btn_yes\nwait 1\nshow GuildMainWindow\n" +
                 "click barButtonG\nwait 1\nshow RequestScroll\nclick GeniusRequestItem0/btn_send\nshow ShortPopUpWindow\n" +
-                "click btn_request\nshow GuildGeniusRequestPopup\nclick acceptBtn\nshow GuildGeniusRequestPopup\nquit\n");
+                "click btn_request\nshow GuildGeniusRequestPopup\nclick acceptBtn\nshow GuildGeniusRequestPopup\n" +
+                "click GuildGiftWindow/btn_back\nclick GuildMainWindow/btn_back\nclick btn_rank\nwait 0.3\nclick EDTotalRankPopup/btn_guild\nwait 0.3\nshow rank_guild/myRankItem\nquit\n");
 
             Assert.Equal(0, run.ExitCode);
             // The recommended guilds are listed; an empty name is refused here, a taken one by the server.
@@ -33,7 +34,56 @@ namespace Game.Tests
             Assert.Contains("explabel  \"3/10\"", main);
             Assert.Contains("label_message  \"LOCAL_TEXT_CS_582\"", main);
             Assert.Contains("emptyInfo  \"\"", main);
-            Assert.EndsWith("no such object: GuildGeniusRequestPopup\n", run.Screen);
+            Assert.Contains("no such object: GuildGeniusRequestPopup\n", run.Screen);
+            // The made guild has its own row in the guild ranking.
+            Assert.Matches("myRankItem\n +sprite_honour  sprite:5.5_2_3\n +guildIcon  sprite:5.8_tb_4\n +label_name  \"Lions\"\n +label_level  \"Lv1\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void JoiningTheFirstRecommendedGuildShowsItItsLeaderAmongTheMembersAndItsRankRow()
+        {
+            var run = PlayerRun.Start(Hub + "click GuildInfoShowBar(Clone)/btn_join#1\nwait 1\nshow GuildMainWindow/guildName\nclick btn_hall\nwait 1\n" +
+                "click btn_guildMember\nshow memberScroll\nclick GuildHallWindow/btn_back\nclick GuildMainWindow/btn_back\nclick btn_rank\nwait 0.3\n" +
+                "click EDTotalRankPopup/btn_guild\nwait 0.3\nshow rank_guild/myRankItem\nquit\n");
+
+            Assert.Contains("[server] recv joinAGuild {\"myUUID\":\"hero-aldren\",\"targetGuildID\":\"11\"}", run.Log);
+            Assert.Contains("guildName  \"Iron Wolves\"", run.Screen);
+            // The leader (LOCAL_TEXT_CS_142) is Rurik; Aldren is a member.
+            Assert.Matches("label_name  \"Rurik\"\n.*\n +label_author  \"LOCAL_TEXT_CS_142\"", run.Screen);
+            Assert.Matches("label_name  \"Aldren\"\n.*\n +label_author  \"LOCAL_TEXT_CS_144\"", run.Screen);
+            Assert.Matches("myRankItem\n +sprite_honour  sprite:5.5_2_1\n +guildIcon  sprite:5.8_tb_3\n +label_name  \"Iron Wolves\"\n +label_level  \"Lv4\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void AGiftPastTheGeniussLimitAndASecondRequestOfTheDayAreRefused()
+        {
+            // The kit gives Flame's fragments; Flame's GiftNum is 2.
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_settings\nclick btn_mail\nwait 1\n" +
+                "click RecieveAllButton\nwait 1\nclick MailBoxPopup/CloseButton\nclick SettingPopup/btn_close\nclick btn_genius\nclick genius_1/btn_detail\n" +
+                "click GeniusWindow/btn_close\nclick btn_consorita\nwait 1\nclick GuildInfoShowBar(Clone)/btn_join#1\nwait 1\n" +
+                "click barButtonG\nwait 1\nclick GeniusRequestItem0/btn_send\nwait 1\nclick GeniusRequestItem0/btn_send\nwait 1\n" +
+                "click GeniusRequestItem0/btn_send\nwait 1\nshow ShortPopUpWindow\nshow RequestScroll\nclick btn_request\n" +
+                "click OptionalRequestGeniusItem(Clone)\nclick acceptBtn\nwait 1\nclick btn_request\nshow ShortPopUpWindow\nquit\n");
+
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(run.Log, "recv sendAGeniusFrag").Count);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_579\"", run.Screen);
+            Assert.Contains("explabel  \"5/10\"", run.Screen);
+            Assert.Contains("[server] recv sendGeniusRequest", run.Log);
+            Assert.Contains("label_message  \"LOCAL_TEXT_CS_602\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void TheTasksCountTheStagesKillsAndTheMeltedPieces()
+        {
+            var run = PlayerRun.Start(InAGuild + "click GuildMainWindow/btn_back\nclick btn_weapon\nclick makeEquip1/btn_startMake\nclick btn_melt\n" +
+                "click btn_startMelt\nclick btn_yes\nclick btn_back\nclick btn_consorita\nwait 1\nclick barButtonTsk\nshow GuildTaskWindow\nquit\n");
+
+            // The three tasks' slots are drawn at random; each target tells its task.
+            Assert.Matches("progressLabel  \"[1-9][0-9]*/50\"", run.Screen);
+            Assert.Contains("progressLabel  \"1/3\"", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
 
@@ -99,6 +149,7 @@ namespace Game.Tests
 
             Assert.Contains("recv getGuildMemberList {\"myUUID\":\"hero-aldren\"}", run.Log);
             Assert.Matches("memberCountlabel  \"3/20\"[\\s\\S]*label_name  \"Aldren\"[\\s\\S]*label_name  \"Bo\"[\\s\\S]*label_name  \"Mira\"", run.Screen);
+            Assert.Contains("label_name  \"Tor\"", run.Screen);
             Assert.Contains("recv exitGuild {\"myUUID\":\"hero-aldren\"}", run.Log);
             Assert.EndsWith("no such object: GuildHallWindow\n", run.Screen);
         }

@@ -213,7 +213,7 @@ namespace Game.Tests
         }
     }
 
-    /// <summary>The task window, the rebirth's gift and the artifact tier, each in a Player of its own with the default world.</summary>
+    /// <summary>The task window, the rebirth and its gift, and the artifact tier, each in a Player of its own with the default world.</summary>
     public class HeroDetailPlayerTests
     {
         private const string EnterHub = "wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\n";
@@ -241,18 +241,31 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ARebirthsGiftIsShownAfterTheAnnouncementAndGivenOnce()
+        public void TheRebirthAtLevel20LogsOutAndItsGiftFollowsAtTheNextEntry()
         {
-            // The default world's hero comes back from a rebirth (selectHero's upgradeData): 5 fragments of genius 1 wait.
-            const string announce = "click btn_settings\nclick btn_announce\nclick btn_confirm\nclick SettingPopup/btn_close\nclick EDActivityPopup/btn_close\n";
-            var run = PlayerRun.Start(EnterHub + "click btn_genius\nshow genius_1\nclick GeniusWindow/btn_close\n" + announce +
-                "show RebornPopup\nclick RebornPopup/btn_get\n" + announce + "show RebornPopup\nclick btn_genius\nshow genius_1\nquit\n");
+            // The first clear raises Aldren to 20; the upgrade's task (level 10), the upgrade, then the rebirth's (level 20).
+            const string tasks = "click btn_honourTips\nclick tips1/btn_go\nclick upgradeList/task_{0}/btn_get\nclick EDTaskPopup/btn_close\nclick HeroDetailWindow/btn_upgrade\n";
+            const string announce = "click btn_settings\nclick btn_announce\nclick btn_confirm\nclick SettingPopup/btn_close\n";
+            // The gift waits behind the popups open or queued before it (the stage chests, which close by themselves).
+            string popups = string.Concat(Enumerable.Repeat("wait 2\nclick GeniusChestPopup/clickArea\nclick CommonRewardPopup/btn_close\n" +
+                "click EDActivityPopup/btn_close\nshow RebornPopup\nclick RebornPopup/btn_get\n", 14));
+            var run = PlayerRun.Start(EnterHub + "click btn_heroDetail\nwait 9\n" + string.Format(tasks, 1) + "wait 0.5\nclick UpgradePopup/btn_close\n" +
+                string.Format(tasks, 2) + "show NormalMessagePopup\nclick btn_yes\nwait 1\nshow LoginWindow\nclick btn_start\nwait 1\nclick hero_0\nwait 1\n" +
+                announce + popups + "click btn_genius\nshow genius_7\nshow NormalTextPopup\nquit\n");
 
-            Assert.Contains("RebornPopup\n  reward  sprite:1\n    label_name  \"x5\"", run.Screen);
-            var frags = Regex.Matches(run.Screen, "detail  \"(\\d+)/");
-            Assert.Equal(int.Parse(frags[0].Groups[1].Value) + 5, int.Parse(frags[1].Groups[1].Value));
-            // No longer pending: the next announcement brings no gift.
-            Assert.Contains("no such object: RebornPopup", run.Screen);
+            // The rebirth draws a quality-3 genius of the knight's type (magic: Storm), sent with the new upgrade level.
+            Assert.Contains("label_content  \"LOCAL_TEXT_CS_381\"", run.Screen);
+            Assert.Contains("\\\"currentLevel\\\":2,\\\"OnReborn\\\":true,\\\"cSData\\\":{\\\"RewardType\\\":\\\"GeniusFrag\\\",\\\"RewardId\\\":7,\\\"Value\\\":30}",
+                run.Log.Substring(run.Log.IndexOf("recv revivalHeroNew")));
+            // Its answer logs the hero out; the server's logout stops the countdown to the quit popup.
+            Assert.Contains("LoginWindow\n  label_district", run.Screen);
+            Assert.EndsWith("no such object: NormalTextPopup\n", run.Screen);
+            // The next entry's hero data gives the rebirth back; the gift is given once, and the cached saves flow again.
+            Assert.Contains("RebornPopup\n  reward  sprite:7\n    label_name  \"x30\"", run.Screen);
+            Assert.Contains("label_gTitle  \"Storm\"\n  owned\n    exp\n      curExp  sprite:tianfutujian_tiao_3\n      detail  \"30/30\"", run.Screen);
+            string entry = run.Log.Substring(run.Log.LastIndexOf("recv selectHero"));
+            Assert.Contains("recv upgradeData {\"myUUID\":\"hero-aldren\",\"UpgradeData\":\"{\\\"currentLevel\\\":2,\\\"OnReborn\\\":false", entry);
+            Assert.Contains("Send Cache Event", entry);
             Assert.DoesNotContain("exception", run.Log);
         }
 

@@ -5,9 +5,12 @@ using Xunit;
 namespace Game.Tests
 {
     [Collection("game")]
-    public class PetTests
+    public class PetTests : System.IDisposable
     {
         private readonly GameFixture _game;
+        private bool _gainedGale;
+        private PetInfo _pet;
+        private int _level;
 
         public PetTests(GameFixture game)
         {
@@ -154,6 +157,138 @@ namespace Game.Tests
             Assert.Contains("no such object", _game.Command("show PetSkillUpPopup"));
             // The other tests share the hero: a pet gained here goes again.
             if (!owned) PetManager.Instance.CurrentPetList.Remove(gale);
+        }
+
+        /// <summary>Opens the cultivate window on the hero's first pet, with that much food and refine pills.</summary>
+        private PetInfo OpenCultivate(int food, int pills)
+        {
+            FensaVel.UI.MMUIManager.Instance.OpenWindow("CastleWindow");
+            _gainedGale = !PetManager.Instance.CurrentPetList.Contains(PetManager.Instance.AllPetList[2]);
+            PetManager.Instance.GainPet(2);
+            PetInfo pet = _pet = PetManager.Instance.CurrentPetList[0];
+            _level = pet.CurrentLevel;
+            pet.CurrentLevel = 1;
+            ResetAttri(pet);
+            foreach (int id in new[] { PetManager.FeedItemId, PetManager.RefinePillId })
+                User.Me.CurHero.AddNewItem(ItemManager.Instance.AllItemDic[id], (id == PetManager.FeedItemId ? food : pills) - ItemManager.Instance.GetItemNumById(id), RewardSourceType.Other);
+            _game.Command("click btn_pet");
+            _game.Command("click btn_petCultivate");
+            return pet;
+        }
+
+        private static void ResetAttri(PetInfo pet)
+        {
+            pet.AttriQuality = new[] { AttriQualityType.C, AttriQualityType.C, AttriQualityType.C, AttriQualityType.C, AttriQualityType.C, AttriQualityType.C };
+            pet.AttriLevel = new int[6];
+        }
+
+        /// <summary>The other tests share the hero: a pet gained here goes again, the cultivated one is as it was.</summary>
+        public void Dispose()
+        {
+            if (_gainedGale) PetManager.Instance.CurrentPetList.Remove(PetManager.Instance.AllPetList[2]);
+            if (_pet == null) return;
+            _pet.CurrentLevel = _level;
+            ResetAttri(_pet);
+        }
+
+        private PetSaveData Saved(PetInfo pet)
+        {
+            return LocalSaveDataManager.Instance.LoadHeroDataList<PetSaveData>("_PetData").Find(t => t.PetID == pet.PetID);
+        }
+
+        [Fact]
+        public void FeedingAPetTakesItsLevelsFoodRaisesItAndSaves()
+        {
+            PetInfo pet = OpenCultivate(15, 0);
+            _game.Command("click detailPage_levelUp/btn_feedOne");
+            Assert.Equal(2, pet.CurrentLevel);
+            Assert.Contains("label_food  \"10/10\"", _game.Command("show detailPage_levelUp"));
+            _game.Command("click detailPage_levelUp/btn_feed");
+            Assert.Equal(3, pet.CurrentLevel);
+            Assert.Equal(0, ItemManager.Instance.GetItemNumById(PetManager.FeedItemId));
+            Assert.Contains("label_level  \"3\"", _game.Command("show detailPage_levelUp"));
+            Assert.Equal(3, Saved(pet).CurLevel);
+        }
+
+        [Fact]
+        public void RefiningAChosenSlotTakesItsPillsRaisesItByTheShownMultipleAndCountsInThePower()
+        {
+            PetInfo pet = OpenCultivate(0, 10);
+            int power = pet.FightPower;
+            _game.Command("click btn_refine");
+            _game.Command("click detailPage_refine/attri2");
+            _game.Command("click btn_startRefine");
+            int level = pet.AttriLevel[1];
+            Assert.InRange(level, 1, 2);
+            Assert.Equal(8, ItemManager.Instance.GetItemNumById(PetManager.RefinePillId));
+            Assert.Equal(power + 5 * level, pet.FightPower);
+            string page = _game.Command("show detailPage_refine");
+            Assert.Contains("attri2  \"C +" + level + "\"", page);
+            Assert.Contains("label_resultSlot  \"2\"", page);
+            Assert.Contains("label_refineNum  \"2\"", page);
+            Assert.Contains("num  sprite:5.7_7_3_" + level, page);
+            Assert.Equal(level, Saved(pet).AttriLevel[1]);
+        }
+
+        [Fact]
+        public void AWashDrawsNewQualitiesThatSelectingKeepsAndCountInThePower()
+        {
+            PetInfo pet = OpenCultivate(0, 2);
+            int power = pet.FightPower;
+            _game.Command("click btn_wash");
+            _game.Command("click btn_startWash");
+            AttriQualityType[] drawn = pet.WashAttriQuality;
+            Assert.Equal(0, ItemManager.Instance.GetItemNumById(PetManager.RefinePillId));
+            Assert.Contains("new6  \"" + drawn[5] + "\"", _game.Command("show detailPage_wash"));
+            Assert.Equal(power, pet.FightPower);
+            _game.Command("click btn_select");
+            Assert.Equal(drawn, pet.AttriQuality);
+            foreach (AttriQualityType quality in drawn)
+                power += LocalData.Instance.PetPowerAttriList.Find(t => t.AttriQualityType == quality.ToString()).Value - 5;
+            Assert.Equal(power, pet.FightPower);
+            Assert.Contains("attri6  \"" + drawn[5] + " +0\"", _game.Command("show detailPage_wash"));
+        }
+
+        [Fact]
+        public void FeedRefineAndWashRefuseAShortPurseTheLastLevelAndALockedTab()
+        {
+            PetInfo pet = OpenCultivate(4, 1);
+            foreach (string click in new[] { "detailPage_levelUp/btn_feedOne", "btn_refine", "btn_startRefine", "btn_wash", "btn_startWash" })
+                _game.Command("click " + click);
+            Assert.Equal(1, pet.CurrentLevel);
+            Assert.Equal(new int[6], pet.AttriLevel);
+            Assert.Null(pet.WashAttriQuality);
+            Assert.Equal(4, ItemManager.Instance.GetItemNumById(PetManager.FeedItemId));
+            Assert.Equal(1, ItemManager.Instance.GetItemNumById(PetManager.RefinePillId));
+            Assert.Contains("LOCAL_TEXT_CS_307", _game.Command("show ShortPopUpWindow"));
+            FensaVel.UI.MMUIManager.Instance.CloseWindow("ShortPopUpWindow");
+
+            // The last level of the food table and the pet's RefineMaxLevel.
+            pet.CurrentLevel = 3;
+            int max = pet.RefineMaxLevel;
+            pet.AttriLevel = new[] { max, max, max, max, max, max };
+            User.Me.CurHero.AddNewItem(ItemManager.Instance.AllItemDic[PetManager.RefinePillId], 20, RewardSourceType.Other);
+            foreach (string click in new[] { "btn_levelUp", "detailPage_levelUp/btn_feed", "btn_refine", "btn_startRefine" })
+                _game.Command("click " + click);
+            Assert.Equal(3, pet.CurrentLevel);
+            Assert.Equal(21, ItemManager.Instance.GetItemNumById(PetManager.RefinePillId));
+            Assert.Contains("LOCAL_TEXT_CS_213", _game.Command("show ShortPopUpWindow"));
+            FensaVel.UI.MMUIManager.Instance.CloseWindow("ShortPopUpWindow");
+
+            // Locked tabs: nothing is spent.
+            pet.AttriLevel = new int[6];
+            var modules = FensaVel.Guider.GuiderManager.Instance.UnlockedModuleList;
+            modules.Remove(FensaVel.Guider.ModuleEnum.PetRefine);
+            modules.Remove(FensaVel.Guider.ModuleEnum.PetWash);
+            foreach (string click in new[] { "btn_startRefine", "btn_wash", "btn_startWash" })
+                _game.Command("click " + click);
+            modules.Add(FensaVel.Guider.ModuleEnum.PetRefine);
+            modules.Add(FensaVel.Guider.ModuleEnum.PetWash);
+            Assert.Equal(new int[6], pet.AttriLevel);
+            Assert.Null(pet.WashAttriQuality);
+            Assert.Equal(21, ItemManager.Instance.GetItemNumById(PetManager.RefinePillId));
+            Assert.Contains("LOCAL_TEXT_CS_454", _game.Command("show ShortPopUpWindow"));
+            FensaVel.UI.MMUIManager.Instance.CloseWindow("ShortPopUpWindow");
         }
     }
 

@@ -84,7 +84,12 @@ namespace Game.Tests
 
             MMUIManager.Instance.CloseWindow("RecQ1");
             Assert.True(MMUIManager.Instance.IsWindowOpen("RecQ2"));
-            MMUIManager.Instance.CloseWindow("RecQ2");
+            // A popup hidden by its own code is closed: the next one opens.
+            MMUIManager.Instance.EnqueueNewPopup("RecQ1", null);
+            MMUIManager.Instance.AllUIWindowInfo["RecQ2"].Window.gameObject.SetActive(false);
+            Assert.False(MMUIManager.Instance.IsWindowOpen("RecQ2"));
+            Assert.True(MMUIManager.Instance.IsWindowOpen("RecQ1"));
+            MMUIManager.Instance.CloseWindow("RecQ1");
         }
 
         [Fact]

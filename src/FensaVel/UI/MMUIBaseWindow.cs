@@ -6,7 +6,8 @@ namespace FensaVel.UI
     /// <summary>
     /// The base of every window. MMUIManager calls LoadContent and OnInitialize once, when it makes
     /// the window, then InitEventListener and OnWindowOpen on each opening; on closing it calls
-    /// OnWindowClose and RemoveEventListener, and hides the window.
+    /// OnWindowClose and RemoveEventListener, and hides the window. A window hidden by its own code
+    /// is closed so as well.
     /// </summary>
     public class MMUIBaseWindow : MonoBehaviour
     {
@@ -73,6 +74,14 @@ namespace FensaVel.UI
 
         public virtual void OnWindowClose(Hashtable hash)
         {
+        }
+
+        private void OnDisable()
+        {
+            if (!gameObject.activeSelf && WindowInfo != null && WindowInfo.Window == this && WindowInfo.IsOpen)
+            {
+                MMUIManager.Instance.CloseWindow(WindowInfo.AssetName);
+            }
         }
 
         public virtual void OnDestroy()

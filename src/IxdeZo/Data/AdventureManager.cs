@@ -9,8 +9,8 @@ namespace IxdeZo.Data
     /// The adventure: the hero throws dice and walks the current map's grids (AdventureMapData).
     /// A reward grid pays at once; an event grid (fight, question, merchant, totem) waits in the
     /// cached events until it is played. Throws are spent and recover one at a time
-    /// (UniData.ThrowRecoverSeconds) up to UniData.MaxThrowTime, or are bought back; the day's
-    /// tenth throw brings a dragon ball, and seven balls make a wish (AdvRewardManager). The
+    /// (UniData.ThrowRecoverSeconds) up to UniData.MaxThrowTime, fill up at a new day, or are bought
+    /// back; the day's tenth throw brings a dragon ball, and seven balls make a wish (AdvRewardManager). The
     /// server is told of each throw; its reply makes the throw. Changes cast "Adventure" events
     /// and are saved with the hero.
     /// </summary>
@@ -115,6 +115,8 @@ namespace IxdeZo.Data
             {
                 ThrowTimeToday = 0;
                 RecoverTimeToday = 0;
+                LeftThrowTime = Math.Max(LeftThrowTime, MonoSingleton<UniData>.Instance.MaxThrowTime);
+                CheckRecover();
                 Save();
             }
         }

@@ -112,7 +112,6 @@ namespace IxdeZo.Data
             }
             if (detail.Model == ActivityModel.成长基金 && !IsFundPurchase)
             {
-                MessageHelper.ShowShortMessage("Buy the develop fund first.");
                 return;
             }
             if (MonoSingleton<ServerManager>.Instance.CurrentServerTime >= GetActivity(detail.Model).EndDate)

@@ -257,6 +257,7 @@ namespace IxdeZo.Data
 			{
 				this.CurrentDailyTaskList.Add(current.GetCopy());
 			}
+			Save();
 		}
 		public void SortTaskList(List<BaseTaskInfo> theList)
 		{

@@ -528,6 +528,7 @@ namespace IxdeZo.Data
         public void InitNewHeroData()
         {
             this.ResetGuildBossReward();
+            this.SaveGuildCommonData();
         }
 
         public void InitGuildMainData()

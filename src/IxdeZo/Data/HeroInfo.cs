@@ -209,9 +209,30 @@ namespace IxdeZo.Data
             get { return GeniusSlotInfo.Values.OfType<IGeniusData>().ToList(); }
         }
 
+        /// <summary>
+        /// Adds the experience. Each time it reaches what the level needs (LevelUpDataList) the
+        /// level rises, up to the cap: UpgradeMaxLevelList's row 0 and the rows of the rebirths
+        /// done (UpgradeManager.RebornAsMaxLevel). A rise is logged, cast as "LevelUp" on "Data"
+        /// and saved.
+        /// </summary>
         public void AddExp(float exp)
         {
             CurExp += exp;
+            int from = CurLevel;
+            int cap = LocalData.Instance.UpgradeMaxLevelList.Find(t => t.Id == 0).MaxLevel + UpgradeManager.Instance.RebornAsMaxLevel;
+            HeroLevelUpData row = LocalData.Instance.LevelUpDataList.Find(t => t.Level == CurLevel);
+            while (CurLevel < cap && CurExp >= row.NeedExp)
+            {
+                CurExp -= row.NeedExp;
+                CurLevel++;
+                row = LocalData.Instance.LevelUpDataList.Find(t => t.Level == CurLevel);
+            }
+            if (CurLevel > from)
+            {
+                TWLogManager.LogTWLevelUp(from, CurLevel);
+                SaveCommonData();
+                Singleton<MessageManager>.Instance.CastEvent("Data", "LevelUp");
+            }
         }
 
         public bool IsBagFull

@@ -19,6 +19,11 @@ namespace IxdeZo.Data
         public int CurrentLevel = 1;
         public int CurrentStar;
         public int PetRank;
+        /// <summary>The six attribute slots (slot N at N-1): each one's quality and refine level.</summary>
+        public AttriQualityType[] AttriQuality = new AttriQualityType[6];
+        public int[] AttriLevel = new int[6];
+        /// <summary>The qualities that the last wash drew, until "SelectAttri" keeps them; null when none.</summary>
+        public AttriQualityType[] WashAttriQuality;
 
         public PetInfo(PetData data)
         {
@@ -121,8 +126,19 @@ namespace IxdeZo.Data
             get { return PetManager.Instance.PetRankAttack[PetID] * PetRank; }
         }
 
+        /// <summary>The highest refine level of an attribute slot (the skill power table's RefineMaxLevel).</summary>
+        public int RefineMaxLevel
+        {
+            get
+            {
+                PetSkillPowerData row = LocalData.Instance.PetSkillPowerDataList.Find(t => t.Quality == ThisQuality.ToString());
+                return row == null ? 0 : row.RefineMaxLevel;
+            }
+        }
+
         /// <summary>
-        /// The power: the skill power of the pet's quality, raised by level, star and rank.
+        /// The power: the skill power of the pet's quality, raised by level, star and rank, and
+        /// each attribute slot's quality power (PetPowerAttriList) for each of its refine levels and one.
         /// </summary>
         public int FightPower
         {
@@ -130,7 +146,13 @@ namespace IxdeZo.Data
             {
                 PetSkillPowerData row = LocalData.Instance.PetSkillPowerDataList.Find(t => t.Quality == ThisQuality.ToString());
                 int skill = row == null ? 0 : row.Value * PetSkillList[0].CurLevel;
-                return skill + CurrentLevel * 10 + CurrentStar * 50 + (int)(RankLife + RankAttack);
+                int attri = 0;
+                for (int i = 0; i < AttriQuality.Length; i++)
+                {
+                    PetAttriPowerData attriRow = LocalData.Instance.PetPowerAttriList.Find(t => t.AttriQualityType == AttriQuality[i].ToString());
+                    attri += attriRow == null ? 0 : attriRow.Value * (AttriLevel[i] + 1);
+                }
+                return skill + CurrentLevel * 10 + CurrentStar * 50 + (int)(RankLife + RankAttack) + attri;
             }
         }
 

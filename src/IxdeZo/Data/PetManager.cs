@@ -27,6 +27,9 @@ namespace IxdeZo.Data
         public const int FeedItemId = 30;
         /// <summary>The item that a rebirth takes.</summary>
         public const int RebornItemId = 45;
+        /// <summary>The refine pill, which refines and washes a pet's attributes, and the pills a wash takes.</summary>
+        public const int RefinePillId = 70;
+        public const int WashPillNum = 2;
 
         [SingletonData("Init")]
         public override void InitLocalData()
@@ -127,6 +130,8 @@ namespace IxdeZo.Data
                     data.Rank = pet.PetRank;
                     data.ColorType = (int)pet.ColorType;
                     data.SkillLevel = pet.PetSkillList[0].CurLevel;
+                    data.AttriQuality = Array.ConvertAll(pet.AttriQuality, t => (int)t);
+                    data.AttriLevel = pet.AttriLevel;
                     list.Add(data);
                 }
             }
@@ -156,6 +161,11 @@ namespace IxdeZo.Data
                     pet.PetRank = data.Rank;
                     pet.ColorType = (PetColorType)data.ColorType;
                     pet.PetSkillList[0].CurLevel = data.SkillLevel;
+                    if (data.AttriQuality != null)
+                    {
+                        pet.AttriQuality = Array.ConvertAll(data.AttriQuality, t => (AttriQualityType)t);
+                        pet.AttriLevel = data.AttriLevel;
+                    }
                 }
             }
             List<PetSaveData> slotList = LocalSaveDataManager.Instance.LoadHeroDataList<PetSaveData>("_PetSlotData");
@@ -171,7 +181,7 @@ namespace IxdeZo.Data
 
         /// <summary>
         /// Starts the hero's pets anew: none owned, no fragments, every pet at its first level and
-        /// star. The hero's pet list is this manager's CurrentPetList.
+        /// star, its attribute slots of quality C. The hero's pet list is this manager's CurrentPetList.
         /// </summary>
         private void ClearHeroData()
         {
@@ -187,6 +197,9 @@ namespace IxdeZo.Data
                 pet.CurrentStar = 0;
                 pet.PetRank = 0;
                 pet.PetSkillList[0].CurLevel = 1;
+                pet.AttriQuality = new AttriQualityType[] { AttriQualityType.C, AttriQualityType.C, AttriQualityType.C, AttriQualityType.C, AttriQualityType.C, AttriQualityType.C };
+                pet.AttriLevel = new int[6];
+                pet.WashAttriQuality = null;
             }
         }
 
@@ -259,6 +272,120 @@ namespace IxdeZo.Data
             skill.CurLevel++;
             SavePetData();
             MessageManager.Instance.CastEvent("Data", old, skill.GetCopy(), "PetSkillUp");
+        }
+
+        /// <summary>
+        /// Feeds the pet the food of its level (PetLevelUpList): one level ("PetLevelUpOne"), or
+        /// as many as the food gives ("PetLevelUp"), casting "PetUpOneLevel" for each level. A pet
+        /// at the table's last level or a short purse is refused with a message, as the rank-up's.
+        /// </summary>
+        public void PetLevelUp(PetInfo pet, bool once)
+        {
+            if (LocalData.Instance.PetLevelUpList.Find(t => t.CurLevel == pet.CurrentLevel) == null)
+            {
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_213"));
+                return;
+            }
+            if (!pet.IsPetLevelAvailable)
+            {
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_307"));
+                return;
+            }
+            do
+            {
+                ItemManager.Instance.UseItem(FeedItemId, LocalData.Instance.PetLevelUpList.Find(t => t.CurLevel == pet.CurrentLevel).NeedNum);
+                pet.CurrentLevel++;
+                MessageManager.Instance.CastEvent("Data", "PetUpOneLevel");
+            } while (!once && pet.IsPetLevelAvailable);
+            SavePetData();
+            MessageManager.Instance.CastEvent("Data", once ? "PetLevelUpOne" : "PetLevelUp");
+        }
+
+        /// <summary>
+        /// False, with the unlock stage's message, while the module's tab is locked.
+        /// </summary>
+        private bool IsModuleUnlocked(FensaVel.Guider.ModuleEnum module)
+        {
+            if (FensaVel.Guider.GuiderManager.Instance.UnlockedModuleList.Contains(module))
+            {
+                return true;
+            }
+            MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_454", FensaVel.Guider.GuiderManager.Instance.AllModuleUnlockData[module].UnlockStage.ToString()));
+            return false;
+        }
+
+        /// <summary>
+        /// Refines the attribute slot (1-6) with the refine pills of its level (PetAttriRefineList):
+        /// its level rises by the refine's multiple (1 or 2), up to the pet's RefineMaxLevel. A
+        /// locked tab, a slot at its highest level or a short purse is refused with a message and
+        /// gives null. Casts "RefinePetAttribute".
+        /// </summary>
+        public PetAttributeResult RefinePetAttribute(PetInfo pet, int slotId, out int multiple)
+        {
+            multiple = 0;
+            if (!IsModuleUnlocked(FensaVel.Guider.ModuleEnum.PetRefine))
+            {
+                return null;
+            }
+            PetUpData row = LocalData.Instance.PetAttriRefineList.Find(t => t.CurLevel == pet.AttriLevel[slotId - 1]);
+            if (row == null || pet.AttriLevel[slotId - 1] >= pet.RefineMaxLevel)
+            {
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_213"));
+                return null;
+            }
+            if (ItemManager.Instance.GetItemNumById(RefinePillId) < row.NeedNum)
+            {
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_307"));
+                return null;
+            }
+            ItemManager.Instance.UseItem(RefinePillId, row.NeedNum);
+            multiple = UnityEngine.Random.Range(1, 3);
+            int level = pet.AttriLevel[slotId - 1];
+            pet.AttriLevel[slotId - 1] = Math.Min(pet.RefineMaxLevel, level + multiple);
+            PetAttributeResult result = new PetAttributeResult { SlotID = slotId, IsLevelUp = pet.AttriLevel[slotId - 1] > level, RefineNum = row.NeedNum };
+            SavePetData();
+            MessageManager.Instance.CastEvent("Data", "RefinePetAttribute");
+            return result;
+        }
+
+        /// <summary>
+        /// Draws a new quality for each attribute slot for WashPillNum refine pills; "SelectAttri"
+        /// keeps them. A locked tab or a short purse is refused with a message. Casts
+        /// "WashPetAttribute".
+        /// </summary>
+        public void WashPetAttribute(PetInfo pet)
+        {
+            if (!IsModuleUnlocked(FensaVel.Guider.ModuleEnum.PetWash))
+            {
+                return;
+            }
+            if (ItemManager.Instance.GetItemNumById(RefinePillId) < WashPillNum)
+            {
+                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_307"));
+                return;
+            }
+            ItemManager.Instance.UseItem(RefinePillId, WashPillNum);
+            pet.WashAttriQuality = new AttriQualityType[pet.AttriQuality.Length];
+            for (int i = 0; i < pet.WashAttriQuality.Length; i++)
+            {
+                pet.WashAttriQuality[i] = (AttriQualityType)UnityEngine.Random.Range(0, 4);
+            }
+            MessageManager.Instance.CastEvent("Data", "WashPetAttribute");
+        }
+
+        /// <summary>
+        /// Keeps the qualities that the last wash drew in place of the pet's; casts "SelectAttri".
+        /// </summary>
+        public void SelectAttri(PetInfo pet)
+        {
+            if (pet.WashAttriQuality == null)
+            {
+                return;
+            }
+            pet.AttriQuality = pet.WashAttriQuality;
+            pet.WashAttriQuality = null;
+            SavePetData();
+            MessageManager.Instance.CastEvent("Data", "SelectAttri");
         }
 
         /// <summary>

@@ -18,5 +18,8 @@ namespace IxdeZo.Data
         public int Rank;
         public int ColorType;
         public int SkillLevel;
+        /// <summary>The attribute slots' qualities and refine levels, slot N at N-1.</summary>
+        public int[] AttriQuality;
+        public int[] AttriLevel;
     }
 }

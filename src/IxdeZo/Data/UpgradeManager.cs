@@ -322,8 +322,9 @@ namespace IxdeZo.Data
 			}
 			if (eventName == "logout" && tc != null)
 			{
-				// Stops the rebirth countdown so the app does not quit after logout.
+				// Stops the rebirth countdown so the app does not quit after logout; the rebirth has ended.
 				tc.Stop();
+				GameManager.IsReborning = false;
 			}
 			if (eventName == "upgradeHero")
 			{
@@ -343,6 +344,7 @@ namespace IxdeZo.Data
 		public override void InitNewHeroData()
 		{
 			currentLevel = 0;
+			Save();
 		}
 
 		public override void InitClassData()
@@ -427,6 +429,8 @@ namespace IxdeZo.Data
 
 		public void WhenRebornSuccess()
 		{
+			// Raised before the request that follows, which carries the new level, as an upgrade's is.
+			currentLevel++;
 			GeniusOccupationType targetType;
 			// Warriors and archers get physical talents. Every other hero type gets magic talents.
 			if (User.Me.CurHero.HeroType == HeroType.Warrior || User.Me.CurHero.HeroType == HeroType.Archer)

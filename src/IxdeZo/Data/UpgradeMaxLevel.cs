@@ -1,12 +1,13 @@
 namespace IxdeZo.Data
 {
     /// <summary>
-    /// One row of the upgrade max level table: the level cap that one rebirth adds.
+    /// One row of the upgrade max level table: the level cap before any rebirth (Id 0), or what
+    /// one rebirth adds to it.
     /// </summary>
     [System.Serializable]
     public class UpgradeMaxLevel
     {
-        public int Id; // the rebirth count, from 1
+        public int Id; // the rebirth count
         public int MaxLevel;
     }
 }

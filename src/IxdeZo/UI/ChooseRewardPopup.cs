@@ -1,7 +1,7 @@
 /*
  * The popup in which the player chooses the reward of a choose box ("ChooseRewardPopup"), which
- * RewardHelper.ShowChooseReward opens for a box of the bag ("ItemInfo") and no first-commit class
- * bears. Its rows (ChooseRewardItem) are the box's rewards in the choose-reward table; a tap on one
+ * RewardHelper.ShowChooseReward opens for a box of the bag ("ItemInfo"). Its rows (ChooseRewardItem)
+ * are the box's rewards in the choose-reward table; a tap on one
  * chooses it, and btn_choose gives the chosen reward for one box and closes. btn_close closes it.
  */
 using System.Collections;

@@ -1,6 +1,6 @@
 /*
  * The task window ("EDTaskPopup"), which the honour tips' first shortcut (HonourSkillTipsPopupUI,
- * JumpHelper) opens and no first-commit class bears: EDTaskManager's daily tasks, its liveness
+ * JumpHelper) opens: EDTaskManager's daily tasks, its liveness
  * chests (with the day's liveness) and its achievements, and the tasks that the hero's next
  * upgrade waits for (UpgradeManager.CurrentUpgradeTaskList), a row each: its name, its progress,
  * btn_get while it is completed and not received, "received" once it is. btn_get receives the task

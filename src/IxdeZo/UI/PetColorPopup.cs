@@ -1,5 +1,5 @@
 /*
- * The pet colour popup, which ItemUI opens for item 34 (the dye) and no first-commit class bears.
+ * The pet colour popup, which ItemUI opens for item 34 (the dye).
  * It shows the hero's pets one at a time (btn_next); btn_change spends one item 34 to show the
  * pet in gold (PetColorType.Gold), saves the pets and closes. btn_close closes it.
  */

@@ -1,6 +1,6 @@
 /*
  * The pet skill's level-up popup ("PetSkillUpPopup"), which PetUIUtil.ShowPetSkillUp opens when
- * the pet cultivate window hears "PetSkillUp" and no first-commit class bears: the skill
+ * the pet cultivate window hears "PetSkillUp": the skill
  * ("oldValue" and "newValue", its copies before and after) with its level before and after.
  * btn_close closes it.
  */

@@ -1,6 +1,6 @@
 /*
  * The pet's star-up popup ("PetStarUpPopup"), which PetUIUtil.ShowPetStarUp opens when the pet
- * cultivate window hears "PetStarUp" and no first-commit class bears: the pet ("oldValue" and
+ * cultivate window hears "PetStarUp": the pet ("oldValue" and
  * "newValue", its copies before and after) with its stars and power before and after.
  * btn_close closes it.
  */

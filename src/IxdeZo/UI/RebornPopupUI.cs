@@ -1,6 +1,6 @@
 /*
  * The rebirth's gift ("RebornPopup"), which UpgradeManager.AddQueue queues after a rebirth (the
- * announcement's confirm, while UpgradeManager.OnReborn) and no first-commit class bears: the
+ * announcement's confirm, while UpgradeManager.OnReborn): the
  * rebirth's reward ("Reward", UpgradeManager.RebornGenius). btn_get gives it to the hero, ends the
  * pending rebirth (OnReborn, saved) and closes.
  */

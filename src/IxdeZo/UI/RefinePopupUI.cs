@@ -148,7 +148,7 @@ namespace IxdeZo.UI
 
             Register("Data");
 
-            // Closing only deactivates the GameObject rather than going through the UI manager.
+            // Closing deactivates the GameObject; the UI manager then counts the window closed.
             UIEventListener.Get(btn_close).onClick=delegate(GameObject a) { gameObject.SetActive(false); };
             UIEventListener.Get(btn_refine).onClick = RefineEquip;
             UIEventListener.Get(btn_rankUp).onClick = RefineRankUp;
