@@ -84,6 +84,11 @@ public class ActivityPowerRankPageUI : BaseSecondPage
         ActivityTips = LocalizationHelper.FormatString("LOCAL_TEXT_CS_457");
     }
 
+    void OnDestroy()
+    {
+        MessageManager.Instance.RemoveListener(EventHandler, "Data");
+    }
+
     public void LoadContent()
     {
 
