@@ -75,6 +75,7 @@ public class ActivityPvpDamageRankPageUI : BaseSecondPage
     }
     void OnDestroy()
     {
+        MessageManager.Instance.RemoveListener(EventHandler, "Data");
     }
 
     public void LoadContent()
