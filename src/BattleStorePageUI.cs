@@ -25,6 +25,11 @@ public class BattleStorePageUI : MonoBehaviour {
 	}
 	
 	public void Obsolete() {
+		Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+	}
+
+	void OnDestroy() {
+		Obsolete();
 	}
 	
 	public void EventHandler(string key, Hashtable hash) {
