@@ -44,6 +44,10 @@ public class ChatColumn : MonoBehaviour {
     Singleton<MessageManager>.Instance.AddListener(VoiceChatHandler, "VoiceChat");
 	}
 
+	void OnDestroy () {
+    Singleton<MessageManager>.Instance.RemoveListener(VoiceChatHandler, "VoiceChat");
+	}
+
   /// <summary>
   /// This relies on InitializeChatColumn having set thisChatData; every row receives every
   /// "VoiceChat" event.
