@@ -157,9 +157,9 @@ public class GuildSettingPopupUI : MMUIBaseWindow
 	{
 		string des = this.guildDesInput.label.text;
 		TermsOfEntry entryMode = this.curEntryMode;
-		// An empty or non-numeric field, or a value outside the int range, makes int.Parse throw.
-		// The save then stops before the banned-word check.
-		int needPower = int.Parse(this.guildPowerNeedInput.label.text);
+		// An empty or non-numeric field, or a value outside the int range, is sent as 0.
+		int needPower;
+		int.TryParse(this.guildPowerNeedInput.label.text, out needPower);
 		
 		// Only the description is checked. On a match the window stays open with the text kept.
 		if (RandomNameManager.Instance.IsNameContainForbiddenWord(des))
