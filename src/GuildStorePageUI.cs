@@ -95,6 +95,7 @@ public class GuildStorePageUI : MonoBehaviour
 	
 	private void OnDestroy()
 	{
+		MessageManager.Instance.RemoveListener(this.EventHandler, "Data");
 	}
 	
 	private void LoadContent()
