@@ -303,9 +303,9 @@ namespace IxdeZo.Data
             // This throws KeyNotFoundException if the color has no chance entry.
             float tmpValue = this.NewEquipChanceDic[baseEquip.EquipColor];
             int chance = UnityEngine.Random.Range(1, 0x65);
-            // The comparison is strict. A chance of 0.3 gives a threshold of 30, so rolls 1 to 29
-            // succeed, and a chance of 0 never succeeds.
-            if(chance < (int) (tmpValue * 100f))
+            // The comparison includes the threshold. A chance of 0.3 gives a threshold of 30, so
+            // rolls 1 to 30 succeed, and a chance of 0 never succeeds.
+            if(chance <= (int) (tmpValue * 100f))
             {
                 info = this.CreateNewEquipWhenMelt(baseEquip);
             }
