@@ -56,8 +56,8 @@ namespace IxdeZo.Data
 
         /// <summary>
         /// One pending reply handler shared by OnServerMessage, which picks it by event name, and
-        /// HandleServerCallBackMethod, which invokes it and sets it back to null after a successful
-        /// reply.
+        /// HandleServerCallBackMethod, which invokes it on a successful reply and sets it back to
+        /// null after every reply.
         /// </summary>
         private HandleServerCallBackDelegate HandleServerCallBack;
 
@@ -390,8 +390,8 @@ namespace IxdeZo.Data
         //服务器返回信息的处理
         private void HandleServerCallBackMethod(JsonData data)
         {
-            // The handler is run and then cleared only when isSuccess is true. On failure, the
-            // server's error text is shown as it is, and no list is changed.
+            // The handler is run only when isSuccess is true, and is cleared either way. On
+            // failure, the server's error text is shown as it is, and no list is changed.
             bool isSuccess = (bool)data["isSuccess"];
             if (isSuccess)
             {
@@ -400,6 +400,7 @@ namespace IxdeZo.Data
             }
             else
             {
+                HandleServerCallBack = null;
                 string error = data["error"].ToString();
                 MessageHelper.ShowShortMessage(error);
             }
