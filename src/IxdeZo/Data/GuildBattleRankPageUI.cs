@@ -47,14 +47,16 @@ namespace IxdeZo.Data
         {
             label_load.SetActive(false);
             enemy_panel.gameObject.SetActive(true);
-            // With no entries the list is not rebuilt, so the scroll view keeps whatever rows it
-            // already held. Only the label text is switched to a localized message.
+            // With no entries the list is not rebuilt. The scroll view is hidden and the label
+            // is shown with a localized message.
             if (EDTotalRankManager.Instance.GuildBattleRank.Count > 0)
             {
                 RefreshRank();
             }
             else
             {
+                label_load.SetActive(true);
+                enemy_panel.gameObject.SetActive(false);
                 label_load.GetComponent<UILabel>().text = LocalizationHelper.FormatString("LOCAL_CS_TEXT_JG_55");
             }
             RefreshMe();
