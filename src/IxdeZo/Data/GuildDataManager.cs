@@ -101,7 +101,6 @@ namespace IxdeZo.Data
             this.DealGuildTaskData(data);
             this.DealGuildBossData(data);
             this.DealGuildGiftData(data);
-            this.MyGuildGoldNumber = 100;
         }
 
         private void DealGuildBossData(JsonData data)
