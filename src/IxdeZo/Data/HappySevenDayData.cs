@@ -235,6 +235,10 @@ namespace IxdeZo.Data
 			}
 			if (MonoSingleton<ServerManager>.Instance.CurrentServerTime > EndReceiveTime)
 			{
+				if (!IsSevenDayClose && TaskReceiveNum > 0)
+				{
+					AskServerForReward();
+				}
 				IsSevenDayClose = true;
 			}
 			RefreshHappySeven();
