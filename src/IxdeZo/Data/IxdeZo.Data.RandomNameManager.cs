@@ -139,9 +139,9 @@ namespace IxdeZo.Data
                 case 1:
                     {
                         int free = Random.Range(1, WesternPart.Count + 1);
-                        int free2 = Random.Range(1, EasternMalePart.Count + 1);
+                        int free2 = Random.Range(1, EasternFemalePart.Count + 1);
                         firstName = WesternPart[free];
-                        lastName = EasternMalePart[free2];
+                        lastName = EasternFemalePart[free2];
                         break;
                     }
             }
