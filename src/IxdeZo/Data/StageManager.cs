@@ -106,7 +106,7 @@ namespace IxdeZo.Data{
             if (key == "StageClear")
             {
                 this.isAutoChallenge = true;
-                num2 = this.CurrentStage.ID - 1;
+                num2 = this.CurrentStage.ID;
                 IxviVexBrige.OnMissionCallBack(num2.ToString(), 1);
             }
         }
@@ -223,8 +223,8 @@ namespace IxdeZo.Data{
             }
             ItemInfo item = Singleton<ItemManager>.Instance.AllItemDic[2];
             _rewardList.Add(new CommonRewardData(CommonRewardType.Item, item, metalNum));
-            User.Me.CurHero.AddNewItem(item, stage.BossDropMetalNum, RewardSourceType.Other);
-            IxviVexDataLog.LogItemProduce(item.ID, item.LocalName, stage.BossDropMetalNum, (int)User.Me.CurHero.ItemInfoList[item], RewardSourceType.NormalStage, 5);
+            User.Me.CurHero.AddNewItem(item, metalNum, RewardSourceType.Other);
+            IxviVexDataLog.LogItemProduce(item.ID, item.LocalName, metalNum, (int)User.Me.CurHero.ItemInfoList[item], RewardSourceType.NormalStage, 5);
 
             // Sweep gold and exp skip the bonus multipliers and are added to the hero directly.
             _rewardList.Add(new CommonRewardData(CommonRewardType.Gold, (int)stage.ClearGoldBonus));
