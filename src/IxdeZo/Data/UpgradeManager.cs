@@ -316,7 +316,7 @@ namespace IxdeZo.Data
 		}
 		public void HandlerServerEvent(string eventName, JsonData data)
 		{
-			if (eventName == "revivalHero")
+			if (eventName == "revivalHeroNew")
 			{
 				MonoSingleton<MMSDKBrige>.Instance.LogoutCharacter(false);
 			}
