@@ -58,7 +58,7 @@ namespace IxdeZo.Lua
         private byte[] ResourceLoader(ref string fileName)
         {
             TextAsset textAsset = Singleton<AssetBundleManager>.Instance.GetAssetBundle("lua").LoadAsset<TextAsset>(fileName);
-            return textAsset.bytes;
+            return textAsset != null ? textAsset.bytes : null;
         }
     }
 }
