@@ -865,8 +865,11 @@ namespace IxdeZo
 
         private string GetMD5String(string input)
         {
-            var md5 = MD5.Create();
-            var result = md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(input));
+            byte[] result;
+            using (var md5 = MD5.Create())
+            {
+                result = md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(input));
+            }
             var sb = new StringBuilder();
             for (var i = 0; i < result.Length; i++)
             {
