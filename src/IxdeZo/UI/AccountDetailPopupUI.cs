@@ -137,6 +137,7 @@ namespace IxdeZo.UI
 
 		public override void OnDestroy()
 		{
+			MessageManager.Instance.RemoveListener(EventHandler,"Data");
 			base.OnDestroy();
 		}
 
