@@ -68,14 +68,14 @@ namespace IxdeZo.UI
         {
             if (base.gameObject.activeSelf)
             {
-                if (key == "ItemChange" && curSelect == "Item")
+                if (key == "ItemChange")
                 {
-                    RefreshItemList();
+                    if (curSelect == "Item") RefreshItemList();
                     item_new.SetActive(Singleton<IxdeZo.Data.NewLogicManager>.Instance.HasAvailableJewelBag);
                 }
-                if ((key == "ChangeEquip" || key == "GetEquip") && curSelect == "Equip")
+                if (key == "ChangeEquip" || key == "GetEquip")
                 {
-                    RefreshEquipList();
+                    if (curSelect == "Equip") RefreshEquipList();
                     RefreshWindowUI();
                 }
                 // Capacity changes update the count on any tab, shown as used/capacity, e.g.
