@@ -48,6 +48,7 @@ namespace IxdeZo.UI
 
         void OnDestroy()
         {
+            Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
         }
 
         void Update()
