@@ -439,6 +439,7 @@ namespace IxdeZo.UI
                 btn_offLineReward.SetActive(false);
                 return;
             }
+            btn_offLineReward.SetActive(true);
             // Runs every frame from Update. While this is at or below zero the else branch runs
             // each frame, so "GetOfflineReward" is cast once per frame until NextRefreshTime moves
             // past the server time.
