@@ -121,7 +121,7 @@ namespace IxdeZo.UI
 				// CalculatePrintedSize measures with settings left over from another label.
 				name_input.label.UpdateNGUIText();
 				NGUIText.Update(true);
-				string newName = name_input.value.Replace("\n","");
+				string newName = name_input.value.Replace("\r\n","").Replace("\n","");
 				
 				// Both limits share message 442, so a name must be at most 168 printed units wide
 				// and at most 12 characters.
@@ -140,7 +140,7 @@ namespace IxdeZo.UI
 				string line_seperator = "\r\n";
 				if ( User.Me.CurHero.Diamond >= Singleton<CommonData>.Instance.ChangeNamePrice )
 				{
-					string name = name_input.value.Replace(line_seperator , string.Empty);
+					string name = newName.Replace(line_seperator , string.Empty);
 					
 					Singleton<AccountManager>.Instance.AskForChangeName(name);
 				}
