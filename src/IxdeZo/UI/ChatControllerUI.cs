@@ -47,6 +47,11 @@ namespace IxdeZo.UI
       UIEventListener.Get(_btn_send).onClick = SendCurMessage;
     }
 
+    void OnDestroy()
+    {
+      Singleton<MessageManager>.Instance.RemoveListener(VoiceChatEventHandler, "VoiceChat");
+    }
+
     void VoiceChatEventHandler(string keyName, Hashtable hash)
     {
       if (keyName == "StartRecording")
