@@ -88,6 +88,8 @@ namespace IxdeZo.UI
 
         public override void OnDestroy()
         {
+            MessageManager.Instance.RemoveListener(EventHandler, "Stage");
+            MessageManager.Instance.RemoveListener(EventHandler, "Data");
             base.OnDestroy();
         }
 
@@ -103,8 +105,9 @@ namespace IxdeZo.UI
                 CreateAllLevelUI();
                 RefreshUI();
                 CurLevelId = User.Me.CurHero.DungeonPassList[dungeonId];
-                // Capped at 5, so a fully cleared dungeon (e.g. pass value 6) opens tier 5.
-                CurLevelId = CurLevelId > 5 ? 5 : CurLevelId;
+                // Capped at 5 and at the tier count, so a fully cleared dungeon opens its last tier.
+                int maxLevelId = Mathf.Min(5, DungeonManager.Instance.AllDungeonList[dungeonId].Count);
+                CurLevelId = CurLevelId > maxLevelId ? maxLevelId : CurLevelId;
             }
 
         }
