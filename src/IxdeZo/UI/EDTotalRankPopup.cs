@@ -105,7 +105,7 @@ namespace IxdeZo.UI {
                 this.btn_stage = MMUIHelper.FindDeepChild(base.gameObject, "btn_stage").gameObject;
                 this.btn_close = MMUIHelper.FindDeepChild(base.gameObject, "btn_close").gameObject;
                 this.btn_pvp = MMUIHelper.FindDeepChild(base.gameObject, "btn_pvp").gameObject;
-                this.btn_guild = MMUIHelper.FindDeepChild(base.gameObject, "btn_pvp").gameObject;
+                this.btn_guild = MMUIHelper.FindDeepChild(base.gameObject, "btn_guild").gameObject;
                 this.btn_guildBattle = MMUIHelper.FindDeepChild(base.gameObject, "btn_guildBattle").gameObject;
                 this.rank_pvp = MMUIHelper.FindDeepChild(base.gameObject, "rank_pvp").gameObject;
                 this.rank_power = MMUIHelper.FindDeepChild(base.gameObject, "rank_power").gameObject;
