@@ -2,7 +2,7 @@
 // shipped, so what arrives is a blank placeholder texture.
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : System.IDisposable
     {
         public WWW(string url)
         {
@@ -10,6 +10,8 @@ namespace UnityEngine
         }
 
         public Texture2D texture { get; private set; }
+
+        public void Dispose() { }
     }
 
     public class Texture2D : Texture

@@ -98,6 +98,7 @@ namespace IxdeZo.UI
            
             var image = www.texture;
             var pngData = image.EncodeToPNG();
+            www.Dispose();
             
             // Checked again because another row may have cached the same address while this
             // download was running.
@@ -106,11 +107,11 @@ namespace IxdeZo.UI
                 FbFriendsManager.Instance.iconDic.Add(url,image);
             }
             
-            // The row may be destroyed before the download ends, so the icon is assigned only if
-            // it still exists.
-            if (this.icon != null)
+            // The row may be destroyed or reused before the download ends, so the icon is assigned
+            // only if it still exists and still shows this address.
+            if (this.icon != null && url == thisFriend.IconAddress)
             {
-                icon.mainTexture = FbFriendsManager.Instance.iconDic[thisFriend.IconAddress];
+                icon.mainTexture = FbFriendsManager.Instance.iconDic[url];
             }
         }
        
