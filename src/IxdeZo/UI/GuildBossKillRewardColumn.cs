@@ -77,6 +77,10 @@ namespace IxdeZo.UI
 			RewardHelper.RewardFigureOut(guildBossRewardDataList,IxviVexDataLog.ChangeType.GuildBossKill);
 			
 			//记录领取奖励
+			while(Singleton<GuildDataManager>.Instance.BossKillPrizeRecordList.Count < thisBossData.LevelID)
+			{
+				Singleton<GuildDataManager>.Instance.BossKillPrizeRecordList.Add(false);
+			}
 			Singleton<GuildDataManager>.Instance.BossKillPrizeRecordList[thisBossData.LevelID-1] = true;
 			// Saving right after marking keeps the claim recorded once the rewards are granted.
 			Singleton<GuildDataManager>.Instance.SaveGuildBossRewardData();
