@@ -307,7 +307,7 @@ namespace IxdeZo.UI
 		{
 			GuildBossDamageRewardScrollData rdata = itemData as GuildBossDamageRewardScrollData;                 
 			MailColumnUI mailUi = member.widget.GetComponent<MailColumnUI>();
-			if ((int)rdata.rdata.DamageValue < Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.BossInfo.TotalDamage)
+			if ((double)rdata.rdata.DamageValue <= (double)Singleton<GuildDataManager>.Instance.MyCurrentGuildStatus.BossInfo.TotalDamage)
 			{
 				mailUi.InitializeMailColumn(rdata.rdata, true);
 			}
