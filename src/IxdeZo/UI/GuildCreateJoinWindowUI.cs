@@ -216,7 +216,8 @@ namespace IxdeZo.UI
             string newGuildName = guildNameInput.label.text;
             string newGuildDes = guildDesInput.label.text;
             TermsOfEntry entryway = curEntryMode;
-            int needpower = Int32.Parse(guildPowerNeedInput.label.text);
+            int needpower;
+            Int32.TryParse(guildPowerNeedInput.label.text, out needpower);
 
             if (Singleton<RandomNameManager>.Instance.IsNameContainForbiddenWord(newGuildName))
             {
