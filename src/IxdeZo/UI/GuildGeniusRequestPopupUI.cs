@@ -39,6 +39,7 @@ public class GuildGeniusRequestPopupUI : FensaVel.UI.MMUIBaseWindow {
     
     public override void OnWindowOpen(Hashtable hash, FensaVel.UI.MMUIWindowInfo windowInfoData) {
         base.OnWindowOpen(hash, windowInfoData);
+        this.chosenID = 0;
         this.RefreshUI();
     }
     
