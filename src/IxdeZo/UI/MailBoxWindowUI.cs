@@ -44,7 +44,12 @@ namespace IxdeZo.UI
         }
         public void Obsolete()
         {
+            MessageManager.Instance.RemoveListener(EventHandler, "Data");
+        }
 
+        void OnDestroy()
+        {
+            Obsolete();
         }
 
         public void EventHandler(string key, Hashtable hash)
