@@ -95,8 +95,12 @@ namespace IxdeZo.UI
                 RewardHelper.ShowCommonRewardPopup(guildBossRewardDataList, 0, 0);
                 RewardHelper.GetReward(guildBossRewardDataList, RewardSourceType.Mail);
                 RewardHelper.RewardFigureOut(guildBossRewardDataList, IxviVexDataLog.ChangeType.MailReceive);
-                // Boss reward IDs are 1-based: ID 3 sets index 2. The record list must already
-                // hold at least ID entries, or this index throws.
+                // Boss reward IDs are 1-based: ID 3 sets index 2. A record shorter than ID is first
+                // filled with unclaimed entries, as the row counts such an ID as not yet claimed.
+                while (GuildDataManager.Instance.BossTotalDamagePrizeRecordList.Count < thisRewardData.ID)
+                {
+                    GuildDataManager.Instance.BossTotalDamagePrizeRecordList.Add(false);
+                }
                 GuildDataManager.Instance.BossTotalDamagePrizeRecordList[thisRewardData.ID - 1] = true;
                 // Saves only after the flag is set, so the stored record includes this claim.
                 GuildDataManager.Instance.SaveGuildBossRewardData();
@@ -292,9 +296,9 @@ namespace IxdeZo.UI
             for (int i = 0; i < rewardList.Count; i++)
             {
                 var RewardType = rewardList[i].RewardType;
-                // CourageEssence isn't in this group, unlike in the mail overload, so here it
-                // falls through every branch and draws no icon.
-                if (RewardType == CommonRewardType.Gold || RewardType == CommonRewardType.Diamond || RewardType == CommonRewardType.Melten || RewardType == CommonRewardType.Honour || RewardType == CommonRewardType.GuildGold)
+                // CourageEssence is in this group, as in the mail overload, so it draws an
+                // icon like the other currency-like types.
+                if (RewardType == CommonRewardType.Gold || RewardType == CommonRewardType.Diamond || RewardType == CommonRewardType.Melten || RewardType == CommonRewardType.Honour || RewardType == CommonRewardType.GuildGold || RewardType == CommonRewardType.CourageEssence)
                 {
                     var thisMailItem = (GameObject)Instantiate(MailItemC);
                     thisMailItem.transform.parent = ItemBar.transform;
