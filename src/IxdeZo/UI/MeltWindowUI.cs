@@ -194,7 +194,7 @@ namespace IxdeZo.UI
 
         public override void OnDestroy()
         {
-
+            Singleton<MessageManager>.Instance.RemoveListener(this.EventHandler, "Data");
         }
 
         private void RefreshWindowUI()
