@@ -198,7 +198,7 @@ namespace IxdeZo.UI
 			}
 			float span = nextTarget - completedTarget;
 			float gained = (int)Singleton<PetActivityManager>.Instance.AllScore - completedTarget;
-			float progress = gained / span;
+			float progress = completedTarget < lastTarget ? gained / span : 1f;
 			// The bar has Count + 1 equal segments. With 4 details, completed id 2 at 200, next
 			// target 300 and a score of 250: step = 0.2 and fill = 0.2 * 2 + 0.5 * 0.2 = 0.5. Only
 			// the top is clamped.
