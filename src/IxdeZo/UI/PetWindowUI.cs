@@ -80,6 +80,7 @@ namespace IxdeZo.UI
 
         public override void OnDestroy()
         {
+            MessageManager.Instance.RemoveListener(new MessageDelegate(EventHandler), "Data");
             base.OnDestroy();
         }
 
