@@ -76,6 +76,7 @@ namespace IxdeZo.UI
 		}
 		public override void OnDestroy ()
 		{
+			MessageManager.Instance.RemoveListener(EventHandler, "Data");
 			base.OnDestroy ();
 		}
 		public override void OnWindowOpen (System.Collections.Hashtable hash, MMUIWindowInfo windowInfoData)
