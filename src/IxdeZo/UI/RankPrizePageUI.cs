@@ -29,6 +29,11 @@ namespace IxdeZo.UI {
         }
 
         public void Obsolete() {
+            Singleton<MessageManager>.Instance.RemoveListener(new MessageDelegate(EventHandler), "Data");
+        }
+
+        private void OnDestroy() {
+            Obsolete();
         }
 
         public void EventHandler(string key, Hashtable hash) {
