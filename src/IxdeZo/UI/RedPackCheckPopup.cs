@@ -383,6 +383,7 @@ namespace IxdeZo.UI
 				tooManyTag.SetActive (true);
 			} else {
 				myDiamond.SetActive (true);
+				myDiamondLabel.text = currentPack.MyDiamondCount.ToString ();
 				packEndTag.SetActive (false);
 				tooManyTag.SetActive (false);
 				// isDiamondGet keeps a second RefreshUI for the same pack from claiming again.
