@@ -97,7 +97,7 @@ namespace IxdeZo.UI
                     int needVipLevel = 0;
                     // The typed text is sent as the packet's message as it stands, including when
                     // it is empty.
-                    string label = InputField.label.text;
+                    string label = InputField.value;
 					RedPackTypeEnum redpackType = RedPackTypeEnum.small;
 
                     int currentPlayerVip = (int)PrivilegeManager.Instance.CurrentVipValue;
