@@ -157,6 +157,7 @@ namespace IxdeZo.UI
 
         public override void OnDestroy()
         {
+            MessageManager.Instance.RemoveListener(EventHandler, "Data");
         }
 
         public override void OnWindowOpen(System.Collections.Hashtable hash, MMUIWindowInfo windowInfoData)
