@@ -163,7 +163,11 @@ namespace IxdeZo.UI
             // After the ninth claim the method stops here, and the claimed chest stays on the
             // panel.
             if (User.Me.CurHero.StageChestGetList.Count >= Singleton<StageManager>.Instance.StageInfoList.Count / 10)
+            {
+                btn_get.GetComponent<UIButton>().isEnabled = false;
+                Singleton<MessageManager>.Instance.CastEvent("Data", "GetChestReward");
                 return;
+            }
 
             // As in OnWindowOpen, the next chest id is the new claimed count plus one.
             int chestId = User.Me.CurHero.StageChestGetList.Count + 1;
