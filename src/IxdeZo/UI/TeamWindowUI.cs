@@ -78,6 +78,7 @@ namespace IxdeZo.UI {
 		}
 		
 		public override void OnDestroy() {
+			MessageManager.Instance.RemoveListener(EventHandler, "Data");
 			base.OnDestroy();
 		}
 		
