@@ -48,7 +48,10 @@ namespace IxdeZo.UI
 
         private void RefreshCounter()
         {
-            this._timeCounter = TimeCounter.NewCounter(CounterTypeEnum.Down, null);
+            if (this._timeCounter == null)
+            {
+                this._timeCounter = TimeCounter.NewCounter(CounterTypeEnum.Down, null);
+            }
             this._timeCounter.ClearEventList();
             // onFinished fires 2.5 s after Throw, whatever the animation lengths.
             this._timeCounter.SetValue(2.5f, false);
