@@ -45,6 +45,9 @@ namespace IxdeZo.UI {
 
             ActivityTips = LocalizationHelper.FormatString("LOCAL_TEXT_CS_480");
         }
+        void OnDestroy() {
+            Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
+        }
         public override void RefreshUI() {
             RefreshActivity();
         }
