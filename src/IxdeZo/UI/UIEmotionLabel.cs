@@ -86,14 +86,14 @@ namespace IxdeZo.UI
 
             //表情包EmotionList  按照Start_Index 排序，下面的while取出Start_Index最小的一个，按照排序存入List
             List<ContentPartData> SortedEmotionInfoList = new List<ContentPartData>();
-            // Selection sort by Start_Index. Because the comparison is strict, ties keep the order
-            // in which they were found.
+            // Selection sort by Start_Index. Ties prefer the longer emoticon.
             while (EmotionList.Count > 0)
             {
                 ContentPartData temp_ContentPart = EmotionList[0];
                 foreach (ContentPartData item in EmotionList)
                 {
-                    if (item.Start_Index < temp_ContentPart.Start_Index)
+                    if (item.Start_Index < temp_ContentPart.Start_Index ||
+                        (item.Start_Index == temp_ContentPart.Start_Index && item.End_Index > temp_ContentPart.End_Index))
                     {
                         temp_ContentPart = item;
                     }
@@ -106,6 +106,11 @@ namespace IxdeZo.UI
             int PreMergeIndex = 0;
             for (int i = 0; i < SortedEmotionInfoList.Count; i++)
             {
+                if (SortedEmotionInfoList[i].Start_Index < PreMergeIndex)
+                {
+                    Destroy(SortedEmotionInfoList[i].EmoGo);
+                    continue;
+                }
                 // Text between the previous emoticon and this one becomes its own piece.
                 // PreMergeIndex is the first index after the previous emoticon.
                 if (SortedEmotionInfoList[i].Start_Index > PreMergeIndex)
