@@ -64,8 +64,12 @@ namespace IxdeZo.UI
             RewardHelper.ShowCommonRewardPopup(worldBossRewardDataList, 0, 0);
             RewardHelper.GetReward(worldBossRewardDataList, RewardSourceType.WorldBoss);
             RewardHelper.RewardFigureOut(worldBossRewardDataList, IxviVexDataLog.ChangeType.GuildBossKill);
-            // LevelID is 1-based, so stage N is stored at index N-1. Unlike the display check,
-            // this click path has no Count guard: a record list shorter than LevelID throws here.
+            // LevelID is 1-based, so stage N is stored at index N-1. A record list shorter than
+            // LevelID is padded with untaken stages first, matching the display check.
+            while (Singleton<WorldBossManager>.Instance.BossKillPrizeRecordList.Count < thisBossData.LevelID)
+            {
+                Singleton<WorldBossManager>.Instance.BossKillPrizeRecordList.Add(false);
+            }
             Singleton<WorldBossManager>.Instance.BossKillPrizeRecordList[thisBossData.LevelID - 1] = true;
             Singleton<WorldBossManager>.Instance.SaveWorldBossModuleCommonData();
             Singleton<MessageManager>.Instance.CastEvent("Data", "refreshWorldBossLoot");
