@@ -25,6 +25,11 @@ namespace IxdeZo
 			Singleton<MessageManager>.Instance.AddListener(HandleOnLocalizationEvents, "Localization");
 		}
 
+		private void OnDestroy()
+		{
+			Singleton<MessageManager>.Instance.RemoveListener(HandleOnLocalizationEvents, "Localization");
+		}
+
 		private void OnEnable()
 		{
 			if (_basedOnLabel == null)
