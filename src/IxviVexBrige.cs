@@ -45,6 +45,7 @@ public class IxviVexBrige {
     public static void OnLoadFinish(long duration) {
         Debug.LogError("On LoadFinish");
         ArrayList list = new ArrayList();
+        list.Add(duration);
         innerCall("OnLoadFinish", list.ToArray());
     }
 
