@@ -362,6 +362,7 @@ public class PetPageUI : MonoBehaviour
                 geniusReward.transform.parent = targetReward.transform;
                 geniusReward.transform.localScale = Vector3.one;
                 geniusReward.transform.localPosition = Vector3.zero;
+                geniusReward.transform.localEulerAngles = Vector3.zero;
                 IRewardSet gInterface = geniusReward.GetComponent<IRewardSet>();
                 gInterface.SetThisRewardInfo(theReward);
                 RewardHelper.AddButtonEvent(geniusReward, theReward);
