@@ -59,6 +59,7 @@ public class PetStorePageUI : MonoBehaviour
 
     void OnDestroy()
     {
+        Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
     }
 
     void LoadContent()
