@@ -115,6 +115,10 @@ public class PlatePageUI : BaseSecondPage
 			// Declared inside the loop, so each slot's click handler captures its own reward.
 			CommonRewardData reward = Singleton<TurnPlateManager>.Instance.BossKillTurnPlate.AllRewardInfo[i].Reward;
 			GameObject rewardObject = GenerateReward(reward);
+			if (rewardObject == null)
+			{
+				continue;
+			}
 			rewardObject.transform.parent = rewards[i].transform;
 			rewardObject.transform.localScale = Vector3.one;
 			rewardObject.transform.localPosition = Vector3.zero;
