@@ -151,6 +151,8 @@ public class SDKBridge
             AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             ret = obj_Activity.Call<string>("getIMEI");
+            obj_Activity.Dispose();
+            cls_UnityPlayer.Dispose();
         }
         Debug.Log("++++IMEI = " + ret);
 
@@ -173,6 +175,8 @@ public class SDKBridge
             AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             ret = obj_Activity.Call<string>("getMac");
+            obj_Activity.Dispose();
+            cls_UnityPlayer.Dispose();
         }
         Debug.Log("++++MAC = " + ret);
 
@@ -187,6 +191,8 @@ public class SDKBridge
             AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
             ret = obj_Activity.Call<string>("getSN");
+            obj_Activity.Dispose();
+            cls_UnityPlayer.Dispose();
             if (string.IsNullOrEmpty(ret))
             {
                 ret = string.Empty;
