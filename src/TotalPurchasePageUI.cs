@@ -51,7 +51,7 @@ public class TotalPurchasePageUI : BaseSecondPage {
 
         public void OnDestroy()
         {
-
+            Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
         }
 
         public override void RefreshUI() {
