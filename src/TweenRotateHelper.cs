@@ -27,6 +27,7 @@ public class TweenRotateHelper : MonoBehaviour
         TweenRotation tRotation = background.GetComponent<TweenRotation>();
 
         TweenRotation tNew = null;
+        if (mNowTween != null) Destroy(mNowTween);
         tNew = background.AddComponent<TweenRotation>();
 
         float zTemp = background.transform.localEulerAngles.z;
