@@ -91,6 +91,7 @@ public class WorldBossPageUI : MonoBehaviour
 
     private void OnDestroy()
     {
+        Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
     }
 
     #endregion
