@@ -149,7 +149,7 @@ namespace IxdeZo.UI
     {
       if (_curMode == ChatMode.Text)
       {
-      string chatStr = _input_textChat.label.text;
+      string chatStr = _input_textChat.value;
       
       // Lines made only of spaces are dropped silently.
       string removeSpaceStr = chatStr.Replace(" " , string.Empty);
