@@ -213,11 +213,11 @@ namespace IxdeZo.UI
                 {
                     neededDiamond = temp.CostValue;
                 }
-            string newGuildName = guildNameInput.label.text;
-            string newGuildDes = guildDesInput.label.text;
+            string newGuildName = guildNameInput.value;
+            string newGuildDes = guildDesInput.value;
             TermsOfEntry entryway = curEntryMode;
             int needpower;
-            Int32.TryParse(guildPowerNeedInput.label.text, out needpower);
+            Int32.TryParse(guildPowerNeedInput.value, out needpower);
 
             if (Singleton<RandomNameManager>.Instance.IsNameContainForbiddenWord(newGuildName))
             {
@@ -259,7 +259,7 @@ namespace IxdeZo.UI
         // 搜寻公会的trigger
         private void OnSearchGuildBtnClick(GameObject btn)
         {
-            string searchWord = searchInput.label.text;
+            string searchWord = searchInput.value;
             if (Singleton<RandomNameManager>.Instance.IsNameContainForbiddenWord(searchWord))
             {
                 MessageHelper.ShowShortMessage(
