@@ -119,6 +119,10 @@ public class DiamondPlatePageUI : BaseSecondPage
 		{
 			var reward = rewardInfoList[i].Reward;
 			var obj = GenerateReward(reward);
+			if (obj == null)
+			{
+				continue;
+			}
 			obj.transform.parent = rewards[i].transform;
 			obj.transform.localScale = Vector3.one;
 			obj.transform.localPosition = Vector3.zero;
