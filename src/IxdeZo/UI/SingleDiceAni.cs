@@ -31,7 +31,7 @@ namespace IxdeZo.UI
 
         private void RefreshCounter()
         {
-            _timeCounter = TimeCounter.NewCounter(CounterTypeEnum.Down);
+            if (_timeCounter == null) _timeCounter = TimeCounter.NewCounter(CounterTypeEnum.Down);
             _timeCounter.ClearEventList();
             _timeCounter.SetValue(1.7f);
             _timeCounter.AddCounterEvent(0, OnFinished, false);
