@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json.Nodes;
 using FensaVel.UI;
 using IxdeZo;
 using IxdeZo.Data;
@@ -190,6 +193,34 @@ namespace Game.Tests
             Assert.Contains("label_message  \"LOCAL_CS_TEXT_OLD_62\"", run.Screen);
             // 120 diamonds, 10 from day 1's task, 100 for the pack.
             Assert.Contains("label_diamond  \"30\"", run.Screen);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void ASevenDayBonusLeftUnclaimedIsAskedOfTheServerAtTheFirstEntryAfterItsEnd()
+        {
+            const string enter = "wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\n";
+            var dataDir = PlayerRun.NewDataDir();
+            PlayerRun.Start(enter + "click btn_sevenDay\nwait 0.3\nclick SingleSevenDayItem0/btn_get\nwait 0.3\nquit\n", null, dataDir);
+            // Twelve days after the hero's creation, the day-11 end has passed with one task received.
+            var world = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "world.json"))
+                .Replace("\"createdTime\": \"$NOW_DATE\"", "\"createdTime\": \"" + DateTime.Now.AddDays(-12).ToString("yyyy-MM-dd HH:mm:ss") + "\"");
+            var run = PlayerRun.Start(enter + "quit\n", world, dataDir);
+
+            Assert.Contains("[server] recv happySevenReward {\"Id\":6,\"Num\":1,\"HeroUUID\":\"hero-aldren\"}", run.Log);
+        }
+
+        [Fact]
+        public void APlateSlotOfAnotherRewardTypeStaysEmptyAndTheOtherSlotsShow()
+        {
+            var world = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "world.json")));
+            var plates = world["on"]["selectHero"][0]["data"]["activityData"]["plates"];
+            plates["bossKill"]["Rewards"][1]["Reward"]["RewardType"] = "GuildGold";
+            plates["diamond"]["Rewards"][1]["Reward"]["RewardType"] = "GuildGold";
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_activity\nwait 0.3\n" +
+                "click btn_PlatePage\nshow PlatePage/plate/slot3\nclick btn_DiamondPlatePage\nshow DiamondPlatePage/plate/slot3\nquit\n", world.ToJsonString());
+
+            Assert.Equal(2, run.Screen.Split("label_num  \"x50\"").Length - 1);
             Assert.DoesNotContain("exception", run.Log);
         }
     }

@@ -113,6 +113,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TenDiceThrownAgainMidThrowCallBackOnceAtTheEndOfTheSecond()
+        {
+            var dice = FensaVel.UI.MMUIHelper.FindDeepChild<IxdeZo.UI.DiceAniController>(
+                FensaVel.UI.MMUIManager.Instance.AllUIWindowInfo["AdventureWindow"].Window.gameObject, "diceAniController");
+            int calls = 0;
+            dice.PerformTenAni(new[] { 1, 2 }, null);
+            _game.Command("wait 1.5");
+            dice.PerformTenAni(new[] { 3, 4 }, () => calls++);
+            // The first throw's 2.5 s are over, the second's not.
+            _game.Command("wait 1.5");
+            Assert.Equal(0, calls);
+            _game.Command("wait 1.5");
+            Assert.Equal(1, calls);
+        }
+
+        [Fact]
         public void WithNoThrowsLeftTheDiceAreBoughtBackAndAShortPurseIsRefused()
         {
             AdventureManager.Instance.LeftThrowTime = 0;

@@ -95,6 +95,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFullyPassedDungeonOpensItsLastLevel()
+        {
+            HeroInfo hero = User.Me.CurHero;
+            // Both levels of the Ogre den passed.
+            hero.DungeonPassList[1] = 3;
+            MMUIManager.Instance.OpenWindow("DungeonDetailWindow", MMUIHelper.Hash("DungeonId", 1));
+            _game.Session.RunFrames(0.1f);
+            Assert.Contains("detail", _game.Command("show DungeonLevelItem(Clone)#2"));
+            hero.DungeonPassList[1] = 1;
+        }
+
+        [Fact]
         public void ARealmFoughtWithTheChosenTeamMatePassesALayerAndPaysItsGold()
         {
             FriendsManager.Instance.RecommendFriendList.Add(new FriendInfo("mate-1", "Brann", HeroType.Warrior, 900, 14, DateTime.Now, 0, 2, 0));

@@ -162,5 +162,18 @@ namespace Game.Tests
             Assert.Contains("no such object", _game.Command("show ChooseRewardPopup"));
             _game.Command("click CommonRewardPopup/btn_close");
         }
+
+        [Fact]
+        public void APieceGainedWhileTheItemTabShowsCountsOnTheCapacityLabel()
+        {
+            FensaVel.UI.MMUIManager.Instance.OpenWindow("CastleWindow");
+            _game.Command("click btn_bag");
+            _game.Command("click btn_Item");
+            EquipInfo sword = EquipManager.Instance.GetBaseEquipList(HeroType.Knight).Find(e => e.ID == 101).GetCopy();
+            User.Me.CurHero.ForceAddEquipToBag(sword, RewardSourceType.Other, false);
+            Assert.Contains("valueLabel  \"" + User.Me.CurHero.BagEquipList.Count + "/", _game.Command("show bagCapacity"));
+            // The other tests share the hero.
+            User.Me.CurHero.BagEquipList.Remove(sword);
+        }
     }
 }

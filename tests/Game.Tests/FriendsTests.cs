@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using FensaVel.UI;
 using IxdeZo;
 using IxdeZo.Data;
@@ -76,6 +79,20 @@ namespace Game.Tests
             // The request goes to Eira, the recommended player after the change, and marks her row.
             Assert.Contains("[server] recv sendFriendRequest {\"myUUID\":\"hero-aldren\",\"heroUUIDList\":[{\"HeroUUID\":\"hero-eira\"}]}", run.Log);
             Assert.Matches("HeroName  \"Eira Lv9\"(\n .*)*\n +btn_isApply", lists[3]);
+            Assert.DoesNotContain("exception", run.Log);
+        }
+
+        [Fact]
+        public void AFailedSearchLeavesNoHandlerForTheNextReply()
+        {
+            var world = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "world.json")));
+            world["on"]["searchFriend"]["data"] = new JsonObject { ["isSuccess"] = false, ["error"] = "No such hero" };
+            var run = PlayerRun.Start(EnterAndOpenFriends + "click btn_addFriend\ntype AddFriendPage/input nobody\nclick AddFriendPage/btn_search\nwait 0.3\n" +
+                "show ShortPopUpWindow\nclick btn_close\nclick btn_pvp\nwait 0.5\nshow PvpWindow/btn_challengeTimes\nquit\n", world.ToJsonString());
+
+            // The next reply, not a friend's, opens its window.
+            Assert.Contains("label_message  \"No such hero\"", run.Screen);
+            Assert.Contains("label_time  \"5\"", run.Screen);
             Assert.DoesNotContain("exception", run.Log);
         }
 

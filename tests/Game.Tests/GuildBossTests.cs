@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace Game.Tests
@@ -57,6 +60,21 @@ namespace Game.Tests
             // The world's second entry has boss 1 defeated: its kill reward (50 guild gold, after the damage reward's 20) is paid and recorded.
             Assert.Contains("[server] recv guildSaveData {\"myUUID\":\"hero-aldren\",\"guildGold\":70}", run.Log);
             Assert.Contains("\"killRewardRecord\":\"[{\\\"PriceId\\\":1,\\\"IsGet\\\":true},{\\\"PriceId\\\":2,\\\"IsGet\\\":false}]\"", run.Log);
+            Assert.DoesNotContain("Exception", run.Log);
+        }
+        [Fact]
+        public void ADamageRewardMissingFromTheSavedRecordIsTakenOnceAndRecorded()
+        {
+            // Saves from an earlier start hold no guild boss record, and mid-week no refresh fills it.
+            var world = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "world.json")));
+            world["on"]["initGuildBossData"][0].AsArray().RemoveAt(0);
+            var dataDir = PlayerRun.NewDataDir();
+            PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nquit\n", null, dataDir);
+            var run = PlayerRun.Start(InAGuild + "click barButtonB\nwait 1\nclick btn_loot\nclick MailColumn0/RecieveButton\nwait 0.5\nshow MailColumn0\nquit\n",
+                world.ToJsonString(), dataDir);
+
+            Assert.Contains("[server] recv guildSaveData {\"myUUID\":\"hero-aldren\",\"guildGold\":20}", run.Log);
+            Assert.Contains("AlreadyRec  sprite:AlreadyRec", run.Screen);
             Assert.DoesNotContain("Exception", run.Log);
         }
         [Fact]

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace Game.Tests
@@ -50,6 +51,24 @@ namespace Game.Tests
             Assert.NotEqual(times[1].Split('\n')[0], times[2].Split('\n')[0]);
             // Aldren's highest stage (25) is past the first map chest, so the map's badge shows.
             Assert.Contains("haveNew  sprite:haveNew", times[1]);
+        }
+
+        [Fact]
+        public void TheOfflineRewardButtonShowsWhenTheServerSwitchesTheRewardOnAtTheNextEntry()
+        {
+            // The first entry has the offline reward switched off, the second (after logging out) on.
+            var world = JsonNode.Parse(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "world.json")));
+            var on = world["on"]["selectHero"];
+            var off = on.DeepClone();
+            off[0]["data"]["isOfflineOpen"] = false;
+            world["on"]["selectHero"] = new JsonArray(off, on.DeepClone());
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nshow CastleWindow/buttonArray\n" +
+                "click btn_settings\nclick btn_quit\nclick btn_yes\nwait 1\nclick btn_sdkLogin\nwait 1\nclick btn_start\nwait 1\nclick hero_0\nwait 1\n" +
+                "show CastleWindow/buttonArray\nquit\n", world.ToJsonString());
+
+            var hubs = run.Screen.Split("buttonArray");
+            Assert.DoesNotContain("btn_offLineReward", hubs[1]);
+            Assert.Contains("btn_offLineReward", hubs[2]);
         }
     }
 }

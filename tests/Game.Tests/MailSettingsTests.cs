@@ -135,6 +135,7 @@ namespace Game.Tests
             var opens = run.Screen.Split("\nbg\n");
             Assert.Equal(4, opens.Length);
             Assert.Contains("getTag  sprite:getTag", opens[1]);
+            Assert.Contains("getLabel  \"30\"", opens[1]);
             Assert.Contains("name  \"Cora\"\n      diamondNumLabel  \"40\"", opens[1]);
             // The room's red packs list the same line; opened again, it is over, then too crowded,
             // and the share is asked for once only.

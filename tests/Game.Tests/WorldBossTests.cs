@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace Game.Tests
@@ -43,6 +46,21 @@ namespace Game.Tests
             // PvP is refused while the world boss fight runs.
             Assert.DoesNotContain("recv enterPvp", run.Log);
             Assert.DoesNotContain("Exception", run.Log);
+        }
+
+        [Fact]
+        public void AKillRewardMissingFromTheSavedRecordIsTakenOnce()
+        {
+            // The server's save holds no kill record yet, and the day's reset has passed.
+            var world = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "world.json")));
+            var hero = world["on"]["selectHero"][0]["data"];
+            hero["worldBossSaveData"]["killRewardRecord"] = "[]";
+            hero["needRefreshCommonData"] = false;
+            var run = PlayerRun.Start("wait 1.5\nclick btn_start\nwait 1\nclick hero_0\nwait 1\nclick btn_worldBoss\nwait 0.5\n"
+                + "click btn_loot\nwait 0.5\nclick killColumn_1/RecieveButton\nclick killColumn_1/RecieveButton\nwait 0.5\nquit\n", world.ToJsonString());
+
+            Assert.Contains("\"myCourageEssence\":22,\"killRewardRecord\":\"[{\\\"PriceId\\\":1,\\\"IsGet\\\":true}]\"", run.Log);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.Log, "LogItemProduce: 0, CourageEssence, 10,"));
         }
 
         [Fact]
