@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using LitJson;
@@ -6,294 +7,334 @@ using UnityEngine;
 
 namespace IxdeZo.Data
 {
-    [Serializable]
-    public class NormalStoreItemSaveData
+
+    /// <summary>
+    /// 黑市管理器
+    /// </summary>
+    [XLua.Hotfix(XLua.HotfixFlag.Stateless)]
+    [XLua.LuaCallCSharp(XLua.GenFlag.No)]
+    public class StoreManager : Singleton<StoreManager>
     {
-        public int Num;
-        public string ThisUsedItemType;
-        public int ID;
-        public int Price;
-        public string TheItemRewardType;
-        public bool IsSoldOut;
-        public float DiscountNum;
-        public string DiscountLabel;
-        public int storeItemId;
-        public EquipSaveData eSaveData;
-    }
+        /// <summary>
+        /// 每个商品属性id和商品属性
+        /// </summary>
+        public Dictionary<int, StoreItemInfo> AllStoreItemInfo = new Dictionary<int, StoreItemInfo>();
 
-    [Serializable]
-    public class StoreItemData
-    {
-        public int ID;
-        public string RewardType;
-        public int Value;
-        public string ThisUsedItemType;
-        public int Weight;
-    }
 
-    public class StoreItemInfo
-    {
-        public int ID;
-        public CommonRewardType RewardType { get; set; }
-        public virtual ObscuredBool IsSoldOut { get; set; }
-        public bool IsDiscount
+        /// <summary>
+        /// 刷新时间
+        /// </summary>
+        public DateTime NextRefreshTime
         {
-            get { return Discount > 0; }
-        }
-        public ObscuredFloat Discount { get; set; }
-
-        public string DiscountLable { get; set; }
-
-        // 要打折的物品ID
-        public void GetDiscountID()
-        {
-            var DiscountList = MonoSingleton<LocalData>.Instance.StoreDiscountDataList;
-            DisCountRandomClass disCountClass = RandomHelper.GetRandomList(DiscountList, 1)[0];
-            Discount = disCountClass.DiscountNum;
-            DiscountLable = disCountClass.DiscountLabel;
+            get { return GetNextRefreshTime(MonoSingleton<ServerManager>.Instance.CurrentServerTime); }
         }
 
-        // 购买时使用的货币类型
-        public UsedItemType ThisUsedItemType { get; set; }
-        // 装备
-        public EquipInfo Equip;
-        // 物品
-        public ItemInfo Item;
-        // 天赋
-        public GeniusInfo Genius;
-        // 时装
-        public FashionInfo Dress;
-        // 宠物
-        public PetInfo Pet;
-        // 获得数量的区别
-        public ObscuredInt Value;
-        // 出售价格
-        public ObscuredInt Price { get; set; }
-        // 给予奖励的结构
-        public CommonRewardData TheItemReward;
+        /// <summary>
+        /// 刷新时间
+        /// </summary>
+        public TimeSpan refreshTimeSpan
+        {
+            get { return NextRefreshTime - MonoSingleton<ServerManager>.Instance.CurrentServerTime; }
+        }
 
-        public StoreItemInfo() { }
-        // 0、武器
-        public StoreItemInfo(CommonRewardType type, EquipInfo equip, UsedItemType usedType, int price)
+        /// <summary>
+        /// 黑市刷新
+        /// </summary>
+        public int CurrentRefreshPrice
         {
-            RewardType = type;
-            Equip = equip;
-            Value = 1;
-            ThisUsedItemType = usedType;
-            Price = price;
-        }
-        // 1、物品
-        public StoreItemInfo(CommonRewardType type, ItemInfo item, int value, UsedItemType usedType)
-        {
-            RewardType = type;
-            Item = item;
-            Value = value;
-            ThisUsedItemType = usedType;
-        }
-        // 2、天赋
-        public StoreItemInfo(CommonRewardType type, GeniusInfo genius, int value, UsedItemType usedType)
-        {
-            RewardType = type;
-            Genius = genius;
-            Value = value;
-            ThisUsedItemType = usedType;
-        }
-        // 3、时装
-        public StoreItemInfo(CommonRewardType type, FashionInfo fashion)
-        {
-            RewardType = type;
-            Dress = fashion;
-            Value = 1;
-            ThisUsedItemType = UsedItemType.Fashion;
-        }
-		// 由保存数据还原
-        public StoreItemInfo(NormalStoreItemSaveData sData)
-        {
-            ID = sData.ID;
-            Value = sData.Num;
-            Price = sData.Price;
-            ThisUsedItemType = (UsedItemType)Enum.Parse(typeof(UsedItemType), sData.ThisUsedItemType);
-            RewardType = (CommonRewardType)Enum.Parse(typeof(CommonRewardType), sData.TheItemRewardType);
-            IsSoldOut = sData.IsSoldOut;
-            Discount = sData.DiscountNum;
-            DiscountLable = sData.DiscountLabel;
-            switch (RewardType)
+            get
             {
-                // 0、武器
-                case CommonRewardType.Equip:
-                    Equip = new EquipInfo(sData.eSaveData, User.Me.CurHero);
-                    break;
-                // 1、天赋
-                case CommonRewardType.GeniusFrag:
-                    Genius = Singleton<GeniusManager>.Instance.AllGeniusList[sData.storeItemId - 1];
-                    break;
-                // 2、物品
-                case CommonRewardType.Item:
-                    Item = Singleton<ItemManager>.Instance.AllItemDic[sData.storeItemId];
-                    break;
-                case CommonRewardType.Fashion:
-                    Dress = Singleton<FashionManager>.Instance.GetFashionById(sData.storeItemId).GetCopy();
-                    break;
-                // 4、宠物
-                case CommonRewardType.PetFrag:
-                case CommonRewardType.Pet:
-                    Pet = Singleton<PetManager>.Instance.AllPetList[sData.storeItemId].GetCopy();
-                    break;
+                return (int)CommonData.Instance.GetTimesDiamondPrice(
+                    PurchaseTimesType.BlackStore,
+                    (int)DailyDataManager.Instance.BlackStoreTimes_Num);
+            }
+        }
+		 /// <summary>
+        /// 刷新物品
+        /// </summary>
+        public void RefreshStoreItemInfo()
+        {
+            DailyDataManager.Instance.BlackStoreTimes_Num += 1;
+            GetNewStoreItem();
+            
+            MessageManager.Instance.CastEvent(MessageType.Data, "RefreshStoreItem");
+            SaveCommonStoreData();
+            MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_322"));
+        }
+        /// <summary>
+        /// 初始化事件监听
+        /// </summary>
+        [SingletonDataAttribute("InitEventListener", new string[] { })]
+        public override void InitEventListener()
+        {
+
+            // account
+            MonoSingleton<ServerManager>.Instance.OnServerMessageEvent += OnServerMessage;
+            AccountManager.Instance.ServerDataEvent += RefreshonTime;
+        }
+
+        /// <summary>
+        /// 服务器推送消息
+        /// </summary>
+        void OnServerMessage(string eventName, JsonData data)
+        {
+            if (eventName == "needRefreshStore")
+            {
+                AutoRefresh();
             }
         }
 
-        // 领取奖励
-        public void GetTheItem()
+        /// <summary>
+        /// 服务器数据刷新
+        /// </summary>
+        /// <param name="json">Json.</param>
+        public void RefreshonTime(JsonData json)
         {
-            RewardHelper.GetReward(TheItemReward, RewardSourceType.Store);
+            if (((IDictionary)json).Contains("needRefreshStore"))
+                if ((bool)json["needRefreshStore"])
+                {
+                    AutoRefresh();
+                }
         }
-
-        // 购买需要花费
-        public void GetItemPrice()
+        /// <summary>
+        /// 刷新已经购买剩余商品
+        /// </summary>
+        public void GetNewStoreItem()
         {
-            switch (RewardType)
+            if (AllStoreItemInfo == null)
             {
-                case CommonRewardType.Equip:
-                    break;
-                case CommonRewardType.GeniusFrag:
-                    if (ThisUsedItemType == UsedItemType.Diamond)
-                    {
-                        Price = Genius.DiamondPrice * Value;
-                    }
-                    else if (ThisUsedItemType == UsedItemType.Gold)
-                    {
-                        Price = Genius.GoldPrice * Value;
-                    }
-                    break;
-                case CommonRewardType.Item:
-                    if (ThisUsedItemType == UsedItemType.Diamond)
-                    {
-                        Price = Item.DiamondPrice * Value;
-                    }
-                    else if (ThisUsedItemType == UsedItemType.Gold)
-                    {
-                        Price = Item.GoldPrice * Value;
-                    }
-                    break;
-                case CommonRewardType.Fashion:
-                    Price = Dress.Price;
-                    break;
+                AllStoreItemInfo = new Dictionary<int, StoreItemInfo>();
             }
-
-            if (Discount > 0)
+            AllStoreItemInfo.Clear();
+            
+            //获得六个商品信息
+            for (int i = 0; i < 6; i++)
             {
-                Price = (int) ((int) Price*(float) Discount);
+                //得到随机的商品
+                StoreItemInfo storeItemInfo = GetRandomStoreItem();
+                //获得id
+                storeItemInfo.ID = i + 1;
+                AllStoreItemInfo.Add(storeItemInfo.ID, storeItemInfo);
             }
-        }
-
-        // 买了以后的获得物品
-        public virtual List<CommonRewardData> SoldThisItem()
-        {
-            List<CommonRewardData> rewardList = new List<CommonRewardData>();
-            switch (RewardType)
-            {
-                case CommonRewardType.Equip:
-                    TheItemReward = new CommonRewardData(CommonRewardType.Equip, Equip);
-                    break;
-                case CommonRewardType.GeniusFrag:
-                    TheItemReward = new CommonRewardData(CommonRewardType.GeniusFrag, Genius, Value);
-                    break;
-                case CommonRewardType.Item:
-                    TheItemReward = new CommonRewardData(CommonRewardType.Item, Item, Value);
-                    break;
-                case CommonRewardType.Fashion:
-                    TheItemReward = new CommonRewardData(CommonRewardType.Fashion, Dress);
-                    break;
-                case CommonRewardType.Pet:
-                    TheItemReward = new CommonRewardData(CommonRewardType.Pet, Pet, 1);
-                    break;
-                case CommonRewardType.PetFrag:
-                    TheItemReward = new CommonRewardData(CommonRewardType.PetFrag, Pet, Value);
-                    break;
-            }
-            RewardHelper.GetReward(TheItemReward, RewardSourceType.Other);
-            IsSoldOut = true;
-
-            rewardList.Add(TheItemReward);
            
-            if (RewardType == CommonRewardType.Equip&&Equip.IsNew)
+            //找出打折的物品id
+            var DiID = GetDisCountID();
+            for (int i = 0; i < DiID.Count; i++)
             {
-                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_269"));
+                AllStoreItemInfo[DiID[i]].GetDiscountID();
             }
-            else if (RewardType == CommonRewardType.Fashion && Dress.IsNew)
+            //取出打折后的价钱
+            foreach (var storeItemInfo in AllStoreItemInfo.Values)
             {
-                MessageHelper.ShowShortMessage(LocalizationHelper.FormatString("LOCAL_TEXT_CS_269"));
+                storeItemInfo.GetItemPrice();
+            }
+        }
+        /// <summary>
+        /// 得到随机的商品
+        /// </summary>
+        public StoreItemInfo GetRandomStoreItem()
+        {
+
+            //得到随机商品的list
+            var randomList = new List<RandomObject>();
+
+            foreach (var data in MonoSingleton<LocalData>.Instance.AllStoreRandomDataList)
+            {
+                if (data.Weight != 0)
+                {
+                    var tempData = new RandomObject();
+                    tempData.Id = data.ID;
+                    tempData.Weight = data.Weight;
+                    randomList.Add(tempData);
+                }
+            }
+            //取出一个
+            var id = RandomHelper.GetRandomList(randomList, 1)[0].Id;
+            
+
+            //获得该ID对应的数据
+            var ThisRandomData = MonoSingleton<LocalData>.Instance.AllStoreRandomDataList[id - 1];
+
+            var rewardType = (CommonRewardType)Enum.Parse(typeof (CommonRewardType), ThisRandomData.RewardType);
+
+            
+            switch (rewardType)
+            {
+                //刷新出来的是武器
+                case CommonRewardType.Equip:
+
+                    var thisUsedType = (UsedItemType)Enum.Parse(typeof(UsedItemType), ThisRandomData.ThisUsedItemType);
+                    var infoOfEquip = Singleton<EquipManager>.Instance.CreateEquipToStore();
+
+                    return new StoreItemInfo(CommonRewardType.Equip, infoOfEquip.EquipToMake, thisUsedType, infoOfEquip.DiamondPrice);
+
+                //刷新出物品
+                case CommonRewardType.Item:
+                    //随机物品（按规则）
+                    var itemInfo = EDRandomHelper.GetrandomItem(RandomType.Store);
+                    return new StoreItemInfo(CommonRewardType.Item, itemInfo, ThisRandomData.Value,
+                        (UsedItemType)Enum.Parse(typeof(UsedItemType), ThisRandomData.ThisUsedItemType));
+
+                //刷新出天赋
+                case CommonRewardType.GeniusFrag:
+
+                    //随机天赋ID（按照规则）
+                    var natureInfo = EDRandomHelper.GetRandomGeniusFrag(RandomType.Store);
+                    return new StoreItemInfo(CommonRewardType.GeniusFrag, natureInfo, ThisRandomData.Value,
+                        (UsedItemType)Enum.Parse(typeof(UsedItemType), ThisRandomData.ThisUsedItemType));
+
+                default:
+                   
+                    return new StoreItemInfo();
+            }
+        }
+
+        /// <summary>
+        /// 商店物品购买响应
+        /// </summary>
+        /// <param name="item">Item.</param>
+        public void PurchaseItem(StoreItemInfo item)
+        {
+            if (item.IsSoldOut)
+                return;
+
+            var rewardList = item.SoldThisItem();
+            ServerDataManager.Instance.SendStoreResult("commonStore", item.ThisUsedItemType, rewardList[0].ToString(), item.Price, rewardList);
+
+            MessageManager.Instance.CastEvent(MessageType.Data, null, item, "SoldStoreItem");
+            SaveCommonStoreData();
+        }  
+
+        /// <summary>
+        /// 初始化新账户
+        /// </summary>
+        [SingletonDataAttribute("NewHeroData", new string[] { })]
+        public override void InitNewHeroData()
+        {
+            GetNewStoreItem();
+        }
+
+        /// <summary>
+        /// 本地保存
+        /// </summary>
+        public void SaveCommonStoreData(out List<NormalStoreItemSaveData> outSaveList)
+        {
+            var saveDataList = new List<NormalStoreItemSaveData>();
+            foreach (var info in AllStoreItemInfo.Values)
+            {
+                saveDataList.Add(info.GetStoreItemData());
+            }
+            LocalSaveDataManager.Instance.SaveHeroData("_StoreList", saveDataList);
+
+            outSaveList = saveDataList;
+        }
+
+        public void SaveCommonStoreData()
+        {
+            var saveDataList = new List<NormalStoreItemSaveData>();
+            foreach (var info in AllStoreItemInfo.Values)
+            {
+                saveDataList.Add(info.GetStoreItemData());
+            }
+            LocalSaveDataManager.Instance.SaveHeroData("_StoreList", saveDataList);
+
+            // 云存档
+            ServerDataManager.Instance.SaveCommonStoreData(saveDataList);
+        }
+
+        /// <summary>
+        /// 本地载入
+        /// </summary>
+        [SingletonDataAttribute("LoadData", new string[] { })]
+        public void LoadCommonSotreData()
+        {
+            //初识化商店
+            GetNewStoreItem();
+
+            var saveDataList = LocalSaveDataManager.Instance.LoadHeroDataList<NormalStoreItemSaveData>("_StoreList");
+            if (saveDataList != null)
+            {
+                AllStoreItemInfo.Clear();
+                foreach (var lifeSaveData in saveDataList)
+                {
+                    var storeItemInfo = new StoreItemInfo(lifeSaveData);
+                    AllStoreItemInfo.Add(storeItemInfo.ID, storeItemInfo);
+                }
+            }
+        }
+        public void LoadStoreServerData(JsonData data)
+        {
+            var commonStoreData = data["commonStoreData"];
+
+            List<NormalStoreItemSaveData> storeList = JsonHelper.JsonToClasses<NormalStoreItemSaveData>(commonStoreData["StoreItemData"].ToString()) as List<NormalStoreItemSaveData>;
+
+            AllStoreItemInfo.Clear();
+            foreach (var lifeSaveData in storeList)
+            {
+                var storeItemInfo = new StoreItemInfo(lifeSaveData);
+                AllStoreItemInfo.Add(storeItemInfo.ID, storeItemInfo);
+            }
+        }
+        /// <summary>
+        /// 找出打折的物品ID
+        /// </summary>
+        /// <returns>The dis count I.</returns>
+        public List<int> GetDisCountID()
+        {
+            //商店内物品的6个id随机得到可以打折的物品ID
+
+            //最后的打折ID
+            var DiID = new List<int>(6) { 1, 2, 3, 4, 5, 6 };
+            var DID = new List<int>();
+            while (DiID.Count > 0 && DID.Count < 3)
+            {
+                //随机得到列表里的数
+                int index = UnityEngine.Random.Range(0, DiID.Count);
+                //是否被抽到
+                int rnd = UnityEngine.Random.Range(0, 100);
+                int number = DiID[index];
+                if (rnd < 30)
+                    DID.Add(number);
+
+                //删去判定过概率的数
+                DiID.Remove(number);
+            }
+            return DID;
+        }
+
+        /// <summary>
+        /// 自动刷新(商店消失,重新刷新)
+        /// </summary>
+        public void AutoRefresh()
+        {
+            GetNewStoreItem();
+            MessageManager.Instance.CastEvent(MessageType.Data, "RefreshStoreItem");
+            SaveCommonStoreData();
+        }
+
+        public DateTime GetNextRefreshTime(DateTime time)
+        {
+            DateTime NextRefreshtime = new DateTime();
+            if (time.Hour < 9)
+            {
+                NextRefreshtime = new DateTime(time.Year, time.Month, time.Day, 9, 0, 0);
+            }
+            else if (time.Hour >= 9 && time.Hour < 12)
+            {
+                NextRefreshtime = new DateTime(time.Year, time.Month, time.Day, 12, 0, 0);
+            }
+            else if (time.Hour >= 12 && time.Hour < 18)
+            {
+                NextRefreshtime = new DateTime(time.Year, time.Month, time.Day, 18, 0, 0);
             }
             else
             {
-                RewardHelper.ShowCommonRewardPopup(rewardList);
+                //说明在18点以后
+                var nextDayTime = time.AddDays(1);
+                NextRefreshtime = new DateTime(nextDayTime.Year, nextDayTime.Month, nextDayTime.Day, 9, 0, 0);
             }
-            return rewardList;
-        }
 
-        public string ToString()
-        {
-            switch (RewardType)
-            {
-                case CommonRewardType.Equip:
-                    return "武器";
-                case CommonRewardType.GeniusFrag:
-                    return Genius.GeniusName;
-                case CommonRewardType.Item:
-                    return Item.Name;
-                case CommonRewardType.Fashion:
-                    return Dress.FaName;
-                case CommonRewardType.PetFrag:
-                case CommonRewardType.Pet:
-                    return Pet.PetName;
-            }
-            return string.Empty;
-
-        }
-        // 保存结构
-        public NormalStoreItemSaveData GetStoreItemData()
-        {
-            NormalStoreItemSaveData Lifeinfo = new NormalStoreItemSaveData();
-            Lifeinfo.ID = ID;
-            Lifeinfo.Num = Value;
-            Lifeinfo.Price = Price;
-            Lifeinfo.ThisUsedItemType = ThisUsedItemType.ToString();
-            Lifeinfo.TheItemRewardType = RewardType.ToString();
-            Lifeinfo.IsSoldOut = IsSoldOut;
-            Lifeinfo.DiscountNum = Discount;
-            Lifeinfo.DiscountLabel = DiscountLable;
-
-            switch (RewardType)
-            {
-                // 0、武器
-                case CommonRewardType.Equip:
-                    Lifeinfo.storeItemId = -1; //不需要ID
-                    Lifeinfo.eSaveData = Equip.GetSaveData(); // 保存武器其他信息
-                    break;
-                // 1、天赋
-                case CommonRewardType.GeniusFrag:
-                    Lifeinfo.storeItemId = Genius.Id;
-                    Lifeinfo.eSaveData = new EquipSaveData();
-                    break;
-                // 2、物品
-                case CommonRewardType.Item:
-                    Lifeinfo.storeItemId = Item.ID;
-                    Lifeinfo.eSaveData = new EquipSaveData();
-                    break;
-                // 3、时装
-                case CommonRewardType.Fashion:
-                    Lifeinfo.storeItemId = Dress.FasionId;
-                    Lifeinfo.eSaveData = new EquipSaveData();
-                    break;
-                // 4、普通宠物碎片
-                case CommonRewardType.PetFrag:
-                case CommonRewardType.Pet:
-
-                    Lifeinfo.storeItemId = Pet.PetID;
-                    Lifeinfo.eSaveData = new EquipSaveData();
-                    break;
-            }
-            return Lifeinfo;
+            return NextRefreshtime;
         }
     }
 }
