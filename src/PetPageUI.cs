@@ -483,7 +483,7 @@ public class PetPageUI : MonoBehaviour
             MMUIHelper.FindDeepChild<UILabel>(discount_spr, "Label").text = LocalizationHelper.FormatString("LOCAL_TEXT_CS_76", 1f - discountLevel);
         }
 
-        label_petCoin.text = Singleton<ItemManager>.Instance.GetItemNumById(22).ToString();
+        label_petCoin.text = Singleton<ItemManager>.Instance.GetItemNumById(PetStoreManager.PetCoinId).ToString();
         // The item sprite and count replace the diamond price while any item 28 is held. The same
         // rule uses item 29 for the ten-draw.
         if (Singleton<ItemManager>.Instance.GetItemNumById(28) > 0)

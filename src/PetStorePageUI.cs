@@ -79,7 +79,7 @@ public class PetStorePageUI : MonoBehaviour
 
     public void RefreshLabel()
     {
-        label_petCoin.text = Singleton<ItemManager>.Instance.GetItemNumById(22).ToString();
+        label_petCoin.text = Singleton<ItemManager>.Instance.GetItemNumById(PetStoreManager.PetCoinId).ToString();
     }
 
     public void GenerateItems()

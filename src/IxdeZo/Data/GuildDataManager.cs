@@ -983,7 +983,7 @@ namespace IxdeZo.Data
                         User.Me.CurHero.Diamond -= (int) this.donatingInfo.CostValue;
                     }
                     this.MyGuildGoldNumber += (int) this.donatingInfo.GetValue1;
-                    if (this.MyCurrentGuildStatus.BasicGuildData.GuildLevel == 10)
+                    if (this.MyCurrentGuildStatus.BasicGuildData.GuildLevel == GuildStatusInfo.MaxLevel)
                     {
                         this.MyGuildGoldNumber += ((int) this.donatingInfo.GetValue1) / 2;
                     }

@@ -50,15 +50,15 @@ namespace IxdeZo.UI
         private void RefreshUI()
         {
             // The label always shows "/1", whatever the value of useNum.
-            label_rebornPrice.text = string.Format("{0}/1", ItemManager.Instance.GetItemNumById(45).ToString());
+            label_rebornPrice.text = string.Format("{0}/1", ItemManager.Instance.GetItemNumById(PetManager.RebornItemId).ToString());
         }
 
         private void RebornPet(GameObject btn)
         {
-            if (ItemManager.Instance.GetItemNumById(45) >= useNum)
+            if (ItemManager.Instance.GetItemNumById(PetManager.RebornItemId) >= useNum)
             {
                 // The item is taken before the rebirth call, then the popup closes.
-                ItemManager.Instance.UseItem(45, (int)useNum);
+                ItemManager.Instance.UseItem(PetManager.RebornItemId, (int)useNum);
 
                 PetManager.Instance.RebornPetByItem(curPet);
 
