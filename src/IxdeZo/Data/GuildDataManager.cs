@@ -168,24 +168,22 @@ namespace IxdeZo.Data
         private void DealGuildGiftData(JsonData data)
         {
             this.MyCurrentGuildStatus.GiftInfo.RequestList.Clear();
-            JsonData data2 = data["guildGiftData"];
-            int num = int.Parse(data2["chanceRemain"].ToString());
-            this.MyCurrentGuildStatus.GiftInfo.RequestChanceRemain = num;
-            JsonData data3 = data2["guildRequestList"];
-            for (int i = 0; i < data3.Count; i++)
+            JsonData guildGiftData = data["guildGiftData"];
+            this.MyCurrentGuildStatus.GiftInfo.RequestChanceRemain = int.Parse(guildGiftData["chanceRemain"].ToString());
+            JsonData requestList = guildGiftData["guildRequestList"];
+            for (int i = 0; i < requestList.Count; i++)
             {
-                JsonData data4 = data3[i];
+                JsonData request = requestList[i];
                 GeniusGiftRequestData item = new GeniusGiftRequestData {
-                    RequestID = int.Parse(data4["requestID"].ToString()),
-                    GeniusID = int.Parse(data4["geniusID"].ToString()),
-                    CurNumber = int.Parse(data4["curNumber"].ToString()),
-                    TotalNeedNumber = int.Parse(data4["totalNumber"].ToString()),
-                    MemberName = data4["memberName"].ToString(),
-                    MemberUUID = data4["memberUUID"].ToString()
+                    RequestID = int.Parse(request["requestID"].ToString()),
+                    GeniusID = int.Parse(request["geniusID"].ToString()),
+                    CurNumber = int.Parse(request["curNumber"].ToString()),
+                    TotalNeedNumber = int.Parse(request["totalNumber"].ToString()),
+                    MemberName = request["memberName"].ToString(),
+                    MemberUUID = request["memberUUID"].ToString()
                 };
-                int num3 = int.Parse(data4["mySendCount"].ToString());
-                int num4 = Singleton<GeniusManager>.Instance.GetGeniusInfoById(item.GeniusID).GiftNum - num3;
-                item.MyGiftTimeRemain = num4;
+                int mySendCount = int.Parse(request["mySendCount"].ToString());
+                item.MyGiftTimeRemain = Singleton<GeniusManager>.Instance.GetGeniusInfoById(item.GeniusID).GiftNum - mySendCount;
                 if (item.MyGiftTimeRemain < 0)
                 {
                     item.MyGiftTimeRemain = 0;
@@ -197,42 +195,41 @@ namespace IxdeZo.Data
 
         private void DealGuildMainData(JsonData data)
         {
-            bool flag = bool.Parse(data["isInGuild"].ToString());
+            bool isInGuild = bool.Parse(data["isInGuild"].ToString());
             int curExp = int.Parse(data["curExp"].ToString());
             int needExp = int.Parse(data["needExp"].ToString());
             string leaderName = data["leaderName"].ToString();
             string guildDes = data["guildDes"].ToString();
             GuildAuthor author = (GuildAuthor) Enum.Parse(typeof(GuildAuthor), data["guildAuthor"].ToString());
-            JsonData data2 = data["guildShowData"];
-            string guildName = data2["guildName"].ToString();
-            int guildIconID = int.Parse(data2["guildIconID"].ToString());
-            int guildLevel = int.Parse(data2["guildLevel"].ToString());
-            int guildRank = int.Parse(data2["guildRank"].ToString());
-            int guildTotalPower = int.Parse(data2["guildTotalPower"].ToString());
-            int entryPower = int.Parse(data2["entryPower"].ToString());
-            int curMember = int.Parse(data2["curMember"].ToString());
-            TermsOfEntry entryTerm = (TermsOfEntry) Enum.Parse(typeof(TermsOfEntry), data2["entryTerm"].ToString());
-            int curMaxMember = int.Parse(data2["curMaxMember"].ToString());
-            int guildID = int.Parse(data2["guildID"].ToString());
+            JsonData guildShowData = data["guildShowData"];
+            string guildName = guildShowData["guildName"].ToString();
+            int guildIconID = int.Parse(guildShowData["guildIconID"].ToString());
+            int guildLevel = int.Parse(guildShowData["guildLevel"].ToString());
+            int guildRank = int.Parse(guildShowData["guildRank"].ToString());
+            int guildTotalPower = int.Parse(guildShowData["guildTotalPower"].ToString());
+            int entryPower = int.Parse(guildShowData["entryPower"].ToString());
+            int curMember = int.Parse(guildShowData["curMember"].ToString());
+            TermsOfEntry entryTerm = (TermsOfEntry) Enum.Parse(typeof(TermsOfEntry), guildShowData["entryTerm"].ToString());
+            int curMaxMember = int.Parse(guildShowData["curMaxMember"].ToString());
+            int guildID = int.Parse(guildShowData["guildID"].ToString());
             GuildShowData showData = new GuildShowData(guildName, guildIconID, guildLevel, guildRank, guildTotalPower, entryPower, curMember, curMaxMember, entryTerm, guildID);
             GuildTechInfo techInfo = this.MyCurrentGuildStatus.TechInfo;
             int myDonateLevelToday = this.MyCurrentGuildStatus.DonateInfo.MyDonateLevelToday;
             int remainChance = this.MyCurrentGuildStatus.DonateInfo.RemainChance;
             GuildBossModuleInfo bossInfo = this.MyCurrentGuildStatus.BossInfo;
-            GuildStatusInfo info2 = new GuildStatusInfo(showData, curExp, needExp, leaderName, author, guildDes, techInfo);
-            this.MyCurrentGuildStatus = info2;
+            this.MyCurrentGuildStatus = new GuildStatusInfo(showData, curExp, needExp, leaderName, author, guildDes, techInfo);
             this.MyCurrentGuildStatus.DonateInfo.MyDonateLevelToday = myDonateLevelToday;
             this.MyCurrentGuildStatus.DonateInfo.RemainChance = remainChance;
             this.MyCurrentGuildStatus.BossInfo = bossInfo;
             this.MyCurrentGuildStatus.GuildMemberList.Clear();
             this.MyCurrentGuildStatus.GuildLogList.Clear();
-            JsonData data3 = data["guildLogList"];
-            for (int i = 0; i < data3.Count; i++)
+            JsonData guildLogList = data["guildLogList"];
+            for (int i = 0; i < guildLogList.Count; i++)
             {
-                JsonData data4 = data3[i];
+                JsonData log = guildLogList[i];
                 GuildCommonLogData item = new GuildCommonLogData {
-                    Name = data4["name"].ToString(),
-                    Action = (GuildCommonAction) Enum.Parse(typeof(GuildCommonAction), data4["action"].ToString())
+                    Name = log["name"].ToString(),
+                    Action = (GuildCommonAction) Enum.Parse(typeof(GuildCommonAction), log["action"].ToString())
                 };
                 this.MyCurrentGuildStatus.GuildLogList.Add(item);
             }
@@ -242,10 +239,10 @@ namespace IxdeZo.Data
             this.MyCurrentGuildStatus.TechInfo.DMGTechDataList.Clear();
             for (int j = 0; j < MonoSingleton<LocalData>.Instance.GuildTechSettingList.Count; j++)
             {
-                GuildTechItemData data5 = new GuildTechItemData(MonoSingleton<LocalData>.Instance.GuildTechSettingList[j], (j < myHPTechLevel) && (j < this.MyCurrentGuildStatus.BasicGuildData.GuildLevel), GuildTechBonusType.HP);
-                GuildTechItemData data6 = new GuildTechItemData(MonoSingleton<LocalData>.Instance.GuildTechSettingList[j], (j < myDMGTechLevel) && (j < this.MyCurrentGuildStatus.BasicGuildData.GuildLevel), GuildTechBonusType.Damage);
-                this.MyCurrentGuildStatus.TechInfo.HPTechDataList.Add(data5);
-                this.MyCurrentGuildStatus.TechInfo.DMGTechDataList.Add(data6);
+                GuildTechItemData hpTech = new GuildTechItemData(MonoSingleton<LocalData>.Instance.GuildTechSettingList[j], (j < myHPTechLevel) && (j < this.MyCurrentGuildStatus.BasicGuildData.GuildLevel), GuildTechBonusType.HP);
+                GuildTechItemData dmgTech = new GuildTechItemData(MonoSingleton<LocalData>.Instance.GuildTechSettingList[j], (j < myDMGTechLevel) && (j < this.MyCurrentGuildStatus.BasicGuildData.GuildLevel), GuildTechBonusType.Damage);
+                this.MyCurrentGuildStatus.TechInfo.HPTechDataList.Add(hpTech);
+                this.MyCurrentGuildStatus.TechInfo.DMGTechDataList.Add(dmgTech);
             }
             this.SaveMyTechBonus();
             Singleton<MessageManager>.Instance.CastEvent("Data", "RefreshGuildData");
@@ -272,23 +269,22 @@ namespace IxdeZo.Data
 
         private void DealInitGuildData(JsonData data)
         {
-            JsonData data2 = data["guildSimpleData"];
-            bool flag = bool.Parse(data2["isInGuild"].ToString());
-            int iconID = int.Parse(data2["iconID"].ToString());
-            string guildName = data2["guildName"].ToString();
-            int hPLevel = int.Parse(data2["HPLevel"].ToString());
-            int dMGLevel = int.Parse(data2["DMGLevel"].ToString());
-            int guildLevel = int.Parse(data2["GuildLevel"].ToString());
-            int remainChance = int.Parse(data2["remainDonateChance"].ToString());
-            int myDonateLevelToday = int.Parse(data2["myDonateLevelToday"].ToString());
-            bool flag2 = bool.Parse(data["needRefreshGuildBossReward"].ToString());
-            if (flag2)
+            JsonData guildSimpleData = data["guildSimpleData"];
+            bool isInGuild = bool.Parse(guildSimpleData["isInGuild"].ToString());
+            int iconID = int.Parse(guildSimpleData["iconID"].ToString());
+            string guildName = guildSimpleData["guildName"].ToString();
+            int hPLevel = int.Parse(guildSimpleData["HPLevel"].ToString());
+            int dMGLevel = int.Parse(guildSimpleData["DMGLevel"].ToString());
+            int guildLevel = int.Parse(guildSimpleData["GuildLevel"].ToString());
+            int remainChance = int.Parse(guildSimpleData["remainDonateChance"].ToString());
+            int myDonateLevelToday = int.Parse(guildSimpleData["myDonateLevelToday"].ToString());
+            if (bool.Parse(data["needRefreshGuildBossReward"].ToString()))
             {
                 this.RefreshGuildBossReward();
             }
             this.MyCurrentGuildStatus.TechInfo.myHPTechLevel = hPLevel;
             this.MyCurrentGuildStatus.TechInfo.myDMGTechLevel = dMGLevel;
-            this.MyCurrentGuildStatus.IsInGuild = flag;
+            this.MyCurrentGuildStatus.IsInGuild = isInGuild;
             this.MyCurrentGuildStatus.BasicGuildData.GuildIconID = iconID;
             this.MyCurrentGuildStatus.BasicGuildData.GuildName = guildName;
             this.MyCurrentGuildStatus.BasicGuildData.GuildLevel = guildLevel;
@@ -384,38 +380,38 @@ namespace IxdeZo.Data
             List<CommonRewardData> list = new List<CommonRewardData>();
             if (rewardData != null)
             {
-                CommonRewardData data;
-                CommonRewardData data2;
-                CommonRewardData data3;
+                CommonRewardData reward1;
+                CommonRewardData reward2;
+                CommonRewardData reward3;
                 if (rewardData.PrizeValue1 != 0)
                 {
-                    data = new CommonRewardData((CommonRewardType) Enum.Parse(typeof(CommonRewardType), rewardData.PrizeType1), rewardData.PrizeID1, rewardData.PrizeValue1);
-                    list.Add(data);
-                    RewardHelper.GetReward(data, RewardSourceType.Guild);
+                    reward1 = new CommonRewardData((CommonRewardType) Enum.Parse(typeof(CommonRewardType), rewardData.PrizeType1), rewardData.PrizeID1, rewardData.PrizeValue1);
+                    list.Add(reward1);
+                    RewardHelper.GetReward(reward1, RewardSourceType.Guild);
                 }
                 if (rewardData.PrizeValue2 != 0)
                 {
-                    data2 = new CommonRewardData((CommonRewardType) Enum.Parse(typeof(CommonRewardType), rewardData.PrizeType2), rewardData.PrizeID2, rewardData.PrizeValue2);
-                    list.Add(data2);
-                    RewardHelper.GetReward(data2, RewardSourceType.Guild);
+                    reward2 = new CommonRewardData((CommonRewardType) Enum.Parse(typeof(CommonRewardType), rewardData.PrizeType2), rewardData.PrizeID2, rewardData.PrizeValue2);
+                    list.Add(reward2);
+                    RewardHelper.GetReward(reward2, RewardSourceType.Guild);
                 }
                 if (rewardData.PrizeValue3 != 0)
                 {
-                    data3 = new CommonRewardData((CommonRewardType) Enum.Parse(typeof(CommonRewardType), rewardData.PrizeType3), rewardData.PrizeID3, rewardData.PrizeValue3);
-                    list.Add(data3);
-                    RewardHelper.GetReward(data3, RewardSourceType.Guild);
+                    reward3 = new CommonRewardData((CommonRewardType) Enum.Parse(typeof(CommonRewardType), rewardData.PrizeType3), rewardData.PrizeID3, rewardData.PrizeValue3);
+                    list.Add(reward3);
+                    RewardHelper.GetReward(reward3, RewardSourceType.Guild);
                 }
                 if (list.Count > 0)
                 {
                     int levelID = this.CurSelectGuildBoss.LevelID;
-                    float num2 = this.FightDamageCount / ((float) this.MyCurrentGuildStatus.BossInfo.GuildBossDataList[levelID - 1].totalHP);
-                    float num3 = (this.MyCurrentGuildStatus.BossInfo.GuildBossDataList[levelID - 1].HPRemain / ((float) this.MyCurrentGuildStatus.BossInfo.GuildBossDataList[levelID - 1].totalHP)) - num2;
-                    if (num3 < 0f)
+                    float curProgress = this.FightDamageCount / ((float) this.MyCurrentGuildStatus.BossInfo.GuildBossDataList[levelID - 1].totalHP);
+                    float progress = (this.MyCurrentGuildStatus.BossInfo.GuildBossDataList[levelID - 1].HPRemain / ((float) this.MyCurrentGuildStatus.BossInfo.GuildBossDataList[levelID - 1].totalHP)) - curProgress;
+                    if (progress < 0f)
                     {
-                        num3 = 0f;
+                        progress = 0f;
                     }
                     Singleton<MMUIManager>.Instance.OpenWindow("GuildBossAttendRewardPopup", MMUIHelper.Hash(new object[] { 
-                        "RewardList", list, "progress", num3, "curProgress", num2, "totalDamage", this.FightDamageCount
+                        "RewardList", list, "progress", progress, "curProgress", curProgress, "totalDamage", this.FightDamageCount
                      }));
                 }
             }
@@ -590,19 +586,19 @@ namespace IxdeZo.Data
 
         public void LoadGuildBossRewardDataFromServer(JsonData data)
         {
-            JsonData data2 = data["guildBossSaveData"];
-            this.IsGuildBossRankPrizeReceived = bool.Parse(data2["guildRankRewardRecord"].ToString());
-            List<RewardSaveData> list = JsonHelper.JsonToClasses<RewardSaveData>(data2["totalDamageRewardRecord"].ToString());
+            JsonData guildBossSaveData = data["guildBossSaveData"];
+            this.IsGuildBossRankPrizeReceived = bool.Parse(guildBossSaveData["guildRankRewardRecord"].ToString());
+            List<RewardSaveData> damageRecords = JsonHelper.JsonToClasses<RewardSaveData>(guildBossSaveData["totalDamageRewardRecord"].ToString());
             this.BossTotalDamagePrizeRecordList.Clear();
-            foreach (RewardSaveData data3 in list)
+            foreach (RewardSaveData record in damageRecords)
             {
-                this.BossTotalDamagePrizeRecordList.Add(data3.IsGet);
+                this.BossTotalDamagePrizeRecordList.Add(record.IsGet);
             }
-            List<RewardSaveData> list2 = JsonHelper.JsonToClasses<RewardSaveData>(data2["killRewardRecord"].ToString());
+            List<RewardSaveData> killRecords = JsonHelper.JsonToClasses<RewardSaveData>(guildBossSaveData["killRewardRecord"].ToString());
             this.BossKillPrizeRecordList.Clear();
-            foreach (RewardSaveData data4 in list2)
+            foreach (RewardSaveData record in killRecords)
             {
-                this.BossKillPrizeRecordList.Add(data4.IsGet);
+                this.BossKillPrizeRecordList.Add(record.IsGet);
             }
         }
 
@@ -817,16 +813,16 @@ namespace IxdeZo.Data
             {
                 if ((bool) data["isSuccess"])
                 {
-                    float num = 1000f;
+                    float createCost = 1000f;
                     foreach (GuildCommonSetting setting in MonoSingleton<LocalData>.Instance.GuildCommonSettingList)
                     {
                         if (setting.ValueDescribe == "CreateGuildCost")
                         {
-                            GuildCommonSettingObscured obscured = new GuildCommonSettingObscured(setting);
-                            num = obscured.CostValue;
+                            GuildCommonSettingObscured costSetting = new GuildCommonSettingObscured(setting);
+                            createCost = costSetting.CostValue;
                         }
                     }
-                    User.Me.CurHero.Diamond -= (int) num;
+                    User.Me.CurHero.Diamond -= (int) createCost;
                     this.ResetModule();
                     this.DealGuildMainData(data["guildData"]);
                     MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_278", new object[0]) });
@@ -1004,13 +1000,13 @@ namespace IxdeZo.Data
             {
                 if ((bool) data["isSuccess"])
                 {
-                    int num4 = int.Parse(data["sendGeniusID"].ToString());
-                    User.Me.CurHero.ExpendGeniusFrag(num4, 1, IxviVexDataLog.ItemConsumeType.GuildSend);
-                    int num5 = (int) Singleton<GeniusManager>.Instance.GetGeniusInfoById(num4).GuildGoldGet;
-                    this.MyGuildGoldNumber += num5;
-                    MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_291", new object[] { num5.ToString() }) });
+                    int geniusID = int.Parse(data["sendGeniusID"].ToString());
+                    User.Me.CurHero.ExpendGeniusFrag(geniusID, 1, IxviVexDataLog.ItemConsumeType.GuildSend);
+                    int guildGold = (int) Singleton<GeniusManager>.Instance.GetGeniusInfoById(geniusID).GuildGoldGet;
+                    this.MyGuildGoldNumber += guildGold;
+                    MessageHelper.ShowShortMessage(new string[] { LocalizationHelper.FormatString("LOCAL_TEXT_CS_291", new object[] { guildGold.ToString() }) });
                     this.GetGuildGiftData();
-                    Singleton<MessageManager>.Instance.CastEvent("Data", "successfulGuildGift", MMUIHelper.Hash(new object[] { "oldValue", 1, "newValue", num4 }));
+                    Singleton<MessageManager>.Instance.CastEvent("Data", "successfulGuildGift", MMUIHelper.Hash(new object[] { "oldValue", 1, "newValue", geniusID }));
                 }
                 else
                 {
@@ -1080,9 +1076,8 @@ namespace IxdeZo.Data
             {
                 if ((bool) data["isSuccess"])
                 {
-                    EncourageCostDataObscured obscured2 = new EncourageCostDataObscured(MonoSingleton<LocalData>.Instance.GuildBossEncourageCostDataList[(int) this.MyCurrentGuildStatus.BossInfo.EncourageCount]);
-                    int num6 = (int) obscured2.CurCost;
-                    User.Me.CurHero.Diamond -= num6;
+                    EncourageCostDataObscured encourageCost = new EncourageCostDataObscured(MonoSingleton<LocalData>.Instance.GuildBossEncourageCostDataList[(int) this.MyCurrentGuildStatus.BossInfo.EncourageCount]);
+                    User.Me.CurHero.Diamond -= (int) encourageCost.CurCost;
                     GuildBossModuleInfo bossInfo = this.MyCurrentGuildStatus.BossInfo;
                     bossInfo.EncourageCount += 1;
                     Singleton<MessageManager>.Instance.CastEvent("Data", "RefreshGuildBossData");
@@ -1286,9 +1281,9 @@ namespace IxdeZo.Data
             }
             set
             {
-                int num = this.myGuildGoldNumber;
+                int oldValue = this.myGuildGoldNumber;
                 this.myGuildGoldNumber = (int) value;
-                Singleton<MessageManager>.Instance.CastEvent("Data", "GuildGold", MMUIHelper.Hash(new object[] { "oldValue", num, "newValue", value }));
+                Singleton<MessageManager>.Instance.CastEvent("Data", "GuildGold", MMUIHelper.Hash(new object[] { "oldValue", oldValue, "newValue", value }));
                 this.SaveGuildCommonData();
             }
         }
