@@ -76,8 +76,8 @@ namespace IxdeZo.Data{
 
         public void DataEventHandler(string key, Hashtable hash)
         {
-            int num;
-            int num2;
+            int failedStageId;
+            int clearedStageId;
             // Kills only count while the stage is in its normal state.
             if (key == "NormalMonsterKill" && Singleton<StageStateManager>.Instance.CurStageState == EStageState.Normal)
             {
@@ -100,14 +100,14 @@ namespace IxdeZo.Data{
             {
                 this.isAutoChallenge = false;
                 this.mKilledInStage = 10;
-                num = this.CurrentStage.ID;
-                IxviVexBrige.OnMissionCallBack(num.ToString(), 0);
+                failedStageId = this.CurrentStage.ID;
+                IxviVexBrige.OnMissionCallBack(failedStageId.ToString(), 0);
             }
             if (key == "StageClear")
             {
                 this.isAutoChallenge = true;
-                num2 = this.CurrentStage.ID;
-                IxviVexBrige.OnMissionCallBack(num2.ToString(), 1);
+                clearedStageId = this.CurrentStage.ID;
+                IxviVexBrige.OnMissionCallBack(clearedStageId.ToString(), 1);
             }
         }
 
@@ -167,9 +167,9 @@ namespace IxdeZo.Data{
                 RewardHelper.RewardFigureOut(_rewardList, IxviVexDataLog.ChangeType.StageReward);
                 RewardHelper.ShowCommonRewardPopup(_rewardList, 1f, 5f);
                 JsonData rewards = new JsonData();
-                foreach(CommonRewardData data2 in _rewardList)
+                foreach(CommonRewardData reward in _rewardList)
                 {
-                    rewards.Add(data2.GetJson());
+                    rewards.Add(reward.GetJson());
                 }
             }
             else
@@ -293,9 +293,9 @@ namespace IxdeZo.Data{
             }
             _rewardList.Add(new CommonRewardData(CommonRewardType.Gold, (int)stage.ClearGoldBonus));
             JsonData rewards = new JsonData();
-            foreach(CommonRewardData data2 in _rewardList)
+            foreach(CommonRewardData reward in _rewardList)
             {
-                rewards.Add(data2.GetJson());
+                rewards.Add(reward.GetJson());
             }
             IxviVexDataLog.LogStage(IxviVexDataLog.SceneType.Normal, rewards.ToJson(), stage.ID, TimeDebugHelper.GetTime("BossFight", "Begin", "End"));
             Singleton<EDStageChestManager>.Instance.GetStageChest(_rewardList);
