@@ -131,22 +131,19 @@ namespace IxdeZo.Data
         {
             get
             {
-                int num = 0;
-                List<DailyTaskInfo> list = this.CurrentDailyTaskList.FindAll(t => t.IsCompleted && !t.IsReceived);
-                num += list.Count;
-                List<ChestTaskInfo> list1 = this.CurrentChestTaskList.FindAll(t => t.IsCompleted && !t.IsReceived);
-                num += list1.Count;
-                return num;
+                int availableNum = 0;
+                availableNum += this.CurrentDailyTaskList.FindAll(t => t.IsCompleted && !t.IsReceived).Count;
+                availableNum += this.CurrentChestTaskList.FindAll(t => t.IsCompleted && !t.IsReceived).Count;
+                return availableNum;
             }
         }
         public int AchievementAvailableNum
         {
             get
             {
-                int num = 0;
-                List<AchievementTaskInfo> list = this.CurrentAchivementTaskInfo.FindAll(t => t.IsCompleted && !t.IsReceived);
-                num += list.Count;
-                return num;
+                int availableNum = 0;
+                availableNum += this.CurrentAchivementTaskInfo.FindAll(t => t.IsCompleted && !t.IsReceived).Count;
+                return availableNum;
             }
         }
 
@@ -214,15 +211,15 @@ namespace IxdeZo.Data
 		/// </summary>
 		public void ReceiveTaskForServer(BaseTaskInfo task)
 		{
-			int num = 0;
+			int vipValue = 0;
 			foreach (CommonRewardData current in task.RewardList)
 			{
 				if (current.RewardType == CommonRewardType.VipValue)
 				{
-					num += (int)current.Value;
+					vipValue += (int)current.Value;
 				}
 			}
-			if (num > 0)
+			if (vipValue > 0)
 			{
 				this.ReceiveTaskCallBack = delegate
 				{
@@ -230,7 +227,7 @@ namespace IxdeZo.Data
 				};
 				JsonData jsonData = new JsonData();
                 jsonData["HeroUUID"] = User.Me.CurHero.HeroUUID;
-				jsonData["vipValue"] = num;
+				jsonData["vipValue"] = vipValue;
 				MonoSingleton<ServerManager>.Instance.Send("vipValue", jsonData, "vipValue");
 			}
 			else
@@ -384,8 +381,7 @@ namespace IxdeZo.Data
             // A missing flag means no refresh. The explicit cast expects a JSON boolean.
             if (((IDictionary)json).Contains("needRefreshCommonData"))
             {
-                bool needRefreshCommonData = (bool)json["needRefreshCommonData"];
-                if (needRefreshCommonData)
+                if ((bool)json["needRefreshCommonData"])
                 {
                     GoRefreshTaskDaily();
                 }
@@ -449,19 +445,19 @@ namespace IxdeZo.Data
 			// Chest and daily lists are replaced outright. Achievements are updated in place by
 			// ID, so every saved achievement ID must already exist in the current list, because
 			// the Find result is used directly.
-			JsonData jsonData = data["taskData"];
-			List<ChestTaskSaveData> tempChestList = JsonHelper.JsonToClasses<ChestTaskSaveData>(jsonData["Chest"].ToString());
+			JsonData taskData = data["taskData"];
+			List<ChestTaskSaveData> tempChestList = JsonHelper.JsonToClasses<ChestTaskSaveData>(taskData["Chest"].ToString());
 			this.CurrentChestTaskList.Clear();
 			tempChestList.ForEach(delegate(ChestTaskSaveData ctData)
 			{
 				this.CurrentChestTaskList.Add(new ChestTaskInfo(ctData));
 			});
-			List<AchievementTaskSaveData> tempAchievementList = JsonHelper.JsonToClasses<AchievementTaskSaveData>(jsonData["Achievement"].ToString());
+			List<AchievementTaskSaveData> tempAchievementList = JsonHelper.JsonToClasses<AchievementTaskSaveData>(taskData["Achievement"].ToString());
 			tempAchievementList.ForEach(delegate(AchievementTaskSaveData atData)
 			{
                 this.CurrentAchivementTaskInfo.Find(t => t.ID == atData.ID).LoadSaveData(atData);
 			});
-			List<DailyTaskSaveData> tempDailyList = JsonHelper.JsonToClasses<DailyTaskSaveData>(jsonData["Daily"].ToString());
+			List<DailyTaskSaveData> tempDailyList = JsonHelper.JsonToClasses<DailyTaskSaveData>(taskData["Daily"].ToString());
 			this.CurrentDailyTaskList.Clear();
 			tempDailyList.ForEach(delegate(DailyTaskSaveData dtData)
 			{
@@ -482,32 +478,31 @@ namespace IxdeZo.Data
 		public void Load()
 		{
 			// Local counterpart of LoadServerSaveData, using the keys written by Save.
-			List<AchievementTaskSaveData> list = LocalSaveDataManager.Instance.LoadHeroDataList<AchievementTaskSaveData>("Task_Achievement");
-			List<DailyTaskSaveData> list2 = LocalSaveDataManager.Instance.LoadHeroDataList<DailyTaskSaveData>("Task_Daily");
-			List<ChestTaskSaveData> list3 = LocalSaveDataManager.Instance.LoadHeroDataList<ChestTaskSaveData>("Task_Chest");
-			list.ForEach(delegate(AchievementTaskSaveData atData)
+			List<AchievementTaskSaveData> achievementSaveList = LocalSaveDataManager.Instance.LoadHeroDataList<AchievementTaskSaveData>("Task_Achievement");
+			List<DailyTaskSaveData> dailySaveList = LocalSaveDataManager.Instance.LoadHeroDataList<DailyTaskSaveData>("Task_Daily");
+			List<ChestTaskSaveData> chestSaveList = LocalSaveDataManager.Instance.LoadHeroDataList<ChestTaskSaveData>("Task_Chest");
+			achievementSaveList.ForEach(delegate(AchievementTaskSaveData atData)
 			{
                 this.CurrentAchivementTaskInfo.Find(t => t.ID == atData.ID).LoadSaveData(atData);
 			});
 			this.CurrentDailyTaskList.Clear();
-			foreach (DailyTaskSaveData current in list2)
+			foreach (DailyTaskSaveData dailySaveData in dailySaveList)
 			{
-                DailyTaskInfo dailyTaskInfo = new DailyTaskInfo(current);
-				this.CurrentDailyTaskList.Add(dailyTaskInfo);
+				this.CurrentDailyTaskList.Add(new DailyTaskInfo(dailySaveData));
 			}
 			this.CurrentChestTaskList.Clear();
-			foreach (ChestTaskSaveData current2 in list3)
+			foreach (ChestTaskSaveData chestSaveData in chestSaveList)
 			{
-				this.CurrentChestTaskList.Add(new ChestTaskInfo(current2));
+				this.CurrentChestTaskList.Add(new ChestTaskInfo(chestSaveData));
 			}
             // Sets the field directly, so chests are refreshed only if at least one daily task has
             // been received.
             this.totalLiveness = 0;
-			foreach (DailyTaskInfo current3 in this.CurrentDailyTaskList)
+			foreach (DailyTaskInfo dailyTask in this.CurrentDailyTaskList)
 			{
-				if (current3.IsReceived)
+				if (dailyTask.IsReceived)
 				{
-					this.TotalLiveness += (int)current3.LivenessNum;
+					this.TotalLiveness += (int)dailyTask.LivenessNum;
 				}
 			}
 		}
