@@ -103,18 +103,18 @@ namespace IxdeZo.Data
 			// columns below.
 			TaskTypeKey = (TaskType)Enum.Parse(typeof(TaskType), data.TaskTypeKey);
 			TheDataGetType = (DataGetType)Enum.Parse(typeof(DataGetType), data.DataGetType);
-			CommonRewardData item = RewardHelper.GetCommonReward((CommonRewardType)Enum.Parse(typeof(CommonRewardType), data.RewardType1), data.RewardId1, data.RewardNum1);
-			CommonRewardData item2 = RewardHelper.GetCommonReward((CommonRewardType)Enum.Parse(typeof(CommonRewardType), data.RewardType2), data.RewardId2, data.RewardNum2);
-			CommonRewardData item3 = RewardHelper.GetCommonReward((CommonRewardType)Enum.Parse(typeof(CommonRewardType), data.RewardType3), data.RewardId3, data.RewardNum3);
+			CommonRewardData reward1 = RewardHelper.GetCommonReward((CommonRewardType)Enum.Parse(typeof(CommonRewardType), data.RewardType1), data.RewardId1, data.RewardNum1);
+			CommonRewardData reward2 = RewardHelper.GetCommonReward((CommonRewardType)Enum.Parse(typeof(CommonRewardType), data.RewardType2), data.RewardId2, data.RewardNum2);
+			CommonRewardData reward3 = RewardHelper.GetCommonReward((CommonRewardType)Enum.Parse(typeof(CommonRewardType), data.RewardType3), data.RewardId3, data.RewardNum3);
 			// The list is reused and always holds exactly three rewards, one per reward column.
 			if (RewardList == null)
 			{
 				RewardList = new List<CommonRewardData>();
 			}
 			RewardList.Clear();
-			RewardList.Add(item);
-			RewardList.Add(item2);
-			RewardList.Add(item3);
+			RewardList.Add(reward1);
+			RewardList.Add(reward2);
+			RewardList.Add(reward3);
 		}
 
 		public override void GetData(object value, string key)
@@ -325,13 +325,13 @@ namespace IxdeZo.Data
 			{
 				AllHappySevenActivityInfo.Add(new HappySevenActivityInfo(happySevenDatum));
 			}
-			foreach (HappySevenActivityInfo allHappySevenActivityInfo in AllHappySevenActivityInfo)
+			foreach (HappySevenActivityInfo activity in AllHappySevenActivityInfo)
 			{
-				for (int i = 0; i < allHappySevenActivityInfo.dataKeyArray.Count; i++)
+				for (int i = 0; i < activity.dataKeyArray.Count; i++)
 				{
 					// The key set is never cleared here. Re-running init only adds keys, and
 					// duplicates merge.
-					HappySevenKeys.Add(allHappySevenActivityInfo.dataKeyArray[i]);
+					HappySevenKeys.Add(activity.dataKeyArray[i]);
 				}
 			}
 			MonoSingleton<LocalData>.Instance.SevenDayDiamondActivityList.ForEach(delegate(SevenDayActivity t)
@@ -342,9 +342,9 @@ namespace IxdeZo.Data
 
 		public void RefreshData()
 		{
-			foreach (HappySevenActivityInfo allHappySevenActivityInfo in AllHappySevenActivityInfo)
+			foreach (HappySevenActivityInfo activity in AllHappySevenActivityInfo)
 			{
-				allHappySevenActivityInfo.GetData(null, string.Empty);
+				activity.GetData(null, string.Empty);
 			}
 		}
 
@@ -402,10 +402,10 @@ namespace IxdeZo.Data
 		[SingletonData("LoadData")]
 		public void Load()
 		{
-			List<HappySevenSaveData> list = LocalSaveDataManager.Instance.LoadHeroDataList<HappySevenSaveData>("_HappySevenData");
-			if (list != null)
+			List<HappySevenSaveData> taskSaveList = LocalSaveDataManager.Instance.LoadHeroDataList<HappySevenSaveData>("_HappySevenData");
+			if (taskSaveList != null)
 			{
-				foreach (HappySevenSaveData item in list)
+				foreach (HappySevenSaveData item in taskSaveList)
 				{
 					// Every saved Id must match a loaded task. For any other Id, Find returns null
 					// and the call throws.
@@ -463,13 +463,13 @@ namespace IxdeZo.Data
 
 		public void LoadFromServer(JsonData data)
 		{
-			JsonData json = data["happySevenData"];
-			HappySevenDaySaveData happySevenDaySaveData = JsonHelper.Deserialize<HappySevenDaySaveData>(json["CommonHappyData"].ToString());
+			JsonData happySevenData = data["happySevenData"];
+			HappySevenDaySaveData happySevenDaySaveData = JsonHelper.Deserialize<HappySevenDaySaveData>(happySevenData["CommonHappyData"].ToString());
 			OpenDay = happySevenDaySaveData.OpenDay;
 			IsActivityClose = happySevenDaySaveData.IsActivityClose;
 			IsSevenDayClose = happySevenDaySaveData.IsSevenDayClose;
-			List<HappySevenSaveData> list = JsonHelper.JsonToClasses<HappySevenSaveData>(json["HappySevenData"].ToString());
-			foreach (HappySevenSaveData item in list)
+			List<HappySevenSaveData> taskSaveList = JsonHelper.JsonToClasses<HappySevenSaveData>(happySevenData["HappySevenData"].ToString());
+			foreach (HappySevenSaveData item in taskSaveList)
 			{
 				AllHappySevenActivityInfo.Find((HappySevenActivityInfo t) => t.ID == item.Id).RefreshData(item);
 			}
