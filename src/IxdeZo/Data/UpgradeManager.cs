@@ -218,17 +218,17 @@ namespace IxdeZo.Data
 		{
 			get
 			{
-				int temp = 0;
+				int maxLevelSum = 0;
 				foreach (UpgradeMaxLevel item in MonoSingleton<LocalData>.Instance.UpgradeMaxLevelList)
 				{
 					// Sums the MaxLevel of the entries with Id from 1 to ReBornLevel. For
 					// ReBornLevel 2 that is the entries with Ids 1 and 2.
 					if (item.Id > 0 && item.Id <= ReBornLevel)
 					{
-						temp = temp + item.MaxLevel;
+						maxLevelSum = maxLevelSum + item.MaxLevel;
 					}
 				}
-				return temp;
+				return maxLevelSum;
 			}
 		}
 
@@ -276,15 +276,15 @@ namespace IxdeZo.Data
 					}
 				}
 			}
-			foreach (var item1 in AllUpgradeTaskDic.Values)
+			foreach (var levelTasks in AllUpgradeTaskDic.Values)
 			{
-				foreach (var item2 in item1)
+				foreach (var task in levelTasks)
 				{
 					// Collects the data keys of every task into a set, so duplicate keys are
 					// stored once.
-					foreach (var item3 in item2.dataKeyArray)
+					foreach (var dataKey in task.dataKeyArray)
 					{
-						UpgradeTaskKeys.Add(item3);
+						UpgradeTaskKeys.Add(dataKey);
 					}
 
 				}
@@ -421,8 +421,7 @@ namespace IxdeZo.Data
 
 			jd["UpgradeData"] = JsonHelper.Serialize(usData);
 
-			GameStatisticsSaveData gsdata = Singleton<GameStatisticsData>.Instance.Save();
-			jd["GameStatisticData"] = JsonHelper.Serialize(gsdata);
+			jd["GameStatisticData"] = JsonHelper.Serialize(Singleton<GameStatisticsData>.Instance.Save());
 			MonoSingleton<LocalCacheDataManager>.Instance.SaveImmediately();
 			MonoSingleton<ServerManager>.Instance.Send("upgradeHero", jd, "upgradeHero");
 		}
@@ -445,20 +444,20 @@ namespace IxdeZo.Data
 			
 			var tempGenius = Singleton<GeniusManager>.Instance.GetRandomGenius(3, targetType);
 
-			int tempNum = 0;
+			int fragNum = 0;
 
 			// An owned talent grants ChangeFragNum fragments. A new one grants
 			// unlockNextLevelHonour fragments.
 			if (User.Me.CurHero.ContainsGenius(tempGenius))
 			{
-				tempNum = tempGenius.ChangeFragNum;
+				fragNum = tempGenius.ChangeFragNum;
 			}
 			else
 			{
-				tempNum = tempGenius.unlockNextLevelHonour;
+				fragNum = tempGenius.unlockNextLevelHonour;
 			}
 				
-			CommonRewardData reward = new CommonRewardData(CommonRewardType.GeniusFrag,tempGenius, tempNum);
+			CommonRewardData reward = new CommonRewardData(CommonRewardType.GeniusFrag,tempGenius, fragNum);
 			// Stored with OnReborn set, so the request that follows puts this reward in
 			// UpgradeData.
 			RebornGenius = reward;
@@ -469,7 +468,7 @@ namespace IxdeZo.Data
 			Singleton<ServerDataManager>.Instance.SendDrawingResult("RebornGift", tempRewardList);
 			Singleton<MessageManager>.Instance.CastEvent("Data", null, currentLevel, "Reborn_hero");			
 			int tempGeniusId = tempGenius.Id;
-			IxviVexDataLog.LogItemProduce(tempGeniusId,Singleton<GeniusManager>.Instance.AllGeniusList.Find(t => t.Id == tempGeniusId).Name + "碎片", tempNum, 
+			IxviVexDataLog.LogItemProduce(tempGeniusId,Singleton<GeniusManager>.Instance.AllGeniusList.Find(t => t.Id == tempGeniusId).Name + "碎片", fragNum, 
 				(int)User.Me.CurHero.GeniusFragList[tempGeniusId], RewardSourceType.Other,6);
 		}
 
@@ -568,8 +567,7 @@ namespace IxdeZo.Data
 			User.Me.CurHero.SaveItemData(out itemData);
 			sendData["ItemData"] = itemData;
 
-			GameStatisticsSaveData gsdata = Singleton<GameStatisticsData>.Instance.Save();
-			sendData["GameStatisticData"] = JsonHelper.Serialize(gsdata);
+			sendData["GameStatisticData"] = JsonHelper.Serialize(Singleton<GameStatisticsData>.Instance.Save());
 
 			List<PetSaveData> petData = new List<PetSaveData>();
 			List<PetSaveData> petSlotData = new List<PetSaveData>();
