@@ -36,15 +36,15 @@ namespace IxdeZo.Data
         /// <summary>How many of the hero's positions are refined to the level or above.</summary>
         public int GetReachedRefineNum(int needLevel)
         {
-            int num = 0;
+            int reachedCount = 0;
             foreach (RefineInfo info in User.Me.CurHero.PosRefineData.Values)
             {
                 if (info.CurLevel >= needLevel)
                 {
-                    num++;
+                    reachedCount++;
                 }
             }
-            return num;
+            return reachedCount;
         }
     }
 }
