@@ -62,20 +62,20 @@ namespace IxdeZo.UI
             MMUIHelper.DestroyAllChildren(this.jewelDes);
             Dictionary<FLAttri, float> nonEmptyAttriList = Singleton<JewelManager>.Instance.GetJewelPosAttribute(this.thisPos).GetNonEmptyAttriList();
             // Rows of three, rounded up: 4 attributes give (4+2)/3 = 2 rows, and 0 give 0.
-            int num = (nonEmptyAttriList.Count + 2) / 3;
-            int num2 = 0;
+            int rowCount = (nonEmptyAttriList.Count + 2) / 3;
+            int lineIndex = 0;
             foreach (KeyValuePair<FLAttri, float> pair in nonEmptyAttriList)
             {
                 FLAttri key = pair.Key;
-                float num4 = pair.Value;
-                GameObject obj2 = UnityEngine.Object.Instantiate<GameObject>(this.colorAttriPrefab);
-                obj2.transform.SetParent(this.jewelDes);
-                obj2.transform.localScale = Vector3.one;
-                obj2.transform.localRotation = Quaternion.identity;
-                obj2.transform.localPosition = this.jeweliPos[num2];
-                obj2.GetComponent<ColorAttriUI>().SetAttri(key, num4);
-                obj2.GetComponent<ColorAttriUI>().SetDepth(0xf);
-                num2++;
+                float attriValue = pair.Value;
+                GameObject attriLine = UnityEngine.Object.Instantiate<GameObject>(this.colorAttriPrefab);
+                attriLine.transform.SetParent(this.jewelDes);
+                attriLine.transform.localScale = Vector3.one;
+                attriLine.transform.localRotation = Quaternion.identity;
+                attriLine.transform.localPosition = this.jeweliPos[lineIndex];
+                attriLine.GetComponent<ColorAttriUI>().SetAttri(key, attriValue);
+                attriLine.GetComponent<ColorAttriUI>().SetDepth(0xf);
+                lineIndex++;
             }
             SuperJewelInfo superJewelPos = Singleton<JewelManager>.Instance.GetSuperJewelPos(this.thisPos);
             if (superJewelPos != null)
@@ -83,7 +83,7 @@ namespace IxdeZo.UI
                 this.label_super.gameObject.SetActive(true);
                 // The super text moves down 30 per row: with 2 rows it sits at y = -108 - 60 =
                 // -168.
-                this.label_super.transform.localPosition = new Vector3(-84f, -108f, 0f) + new Vector3(0f, -30f * num, 0f);
+                this.label_super.transform.localPosition = new Vector3(-84f, -108f, 0f) + new Vector3(0f, -30f * rowCount, 0f);
                 this.label_super.text = superJewelPos.LocalDes;
             }
             else
@@ -175,13 +175,13 @@ namespace IxdeZo.UI
 
         private void RefreshJewel()
         {
-            int num = 0;
+            int jewelIndex = 0;
             foreach (KeyValuePair<ObscuredInt, JewelBaseInfo> pair in this.jewelDic)
             {
-                this.jewels[num].gameObject.SetActive(true);
+                this.jewels[jewelIndex].gameObject.SetActive(true);
                 // The cell index passed on is 1-based.
-                this.jewels[num].SetThisJewel(pair.Value, this.thisPos, num + 1);
-                num++;
+                this.jewels[jewelIndex].SetThisJewel(pair.Value, this.thisPos, jewelIndex + 1);
+                jewelIndex++;
             }
             this.panel.GetComponent<UIGrid>().enabled = true;
             this.GenerateDes();
