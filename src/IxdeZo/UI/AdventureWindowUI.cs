@@ -194,9 +194,9 @@ namespace IxdeZo.UI {
             // Hero IDs are treated as starting at 1, so ID n picks prefab _heros[n-1]. An ID of 0,
             // or one above the array length, throws here. Both spines are built from the same
             // prefab, one for the map and one for the step road.
-            int num = User.Me.CurHero.ID - 1;
-            this._heroInMap = UnityEngine.Object.Instantiate<SkeletonAnimation>(this._heros[num]);
-            this._heroInStep = UnityEngine.Object.Instantiate<SkeletonAnimation>(this._heros[num]);
+            int heroIndex = User.Me.CurHero.ID - 1;
+            this._heroInMap = UnityEngine.Object.Instantiate<SkeletonAnimation>(this._heros[heroIndex]);
+            this._heroInStep = UnityEngine.Object.Instantiate<SkeletonAnimation>(this._heros[heroIndex]);
             // Each spine is bound to this window's panel so it draws with the window's widgets.
             this._heroInMap.GetComponent<SpineRenderModifier>().TargetPanel = this.Panel;
             this._heroInMap.transform.SetParent(this._mapController.transform);
@@ -434,8 +434,8 @@ namespace IxdeZo.UI {
                 {
                     // If the hero has no totem of this grid type, Find returns null and null is
                     // passed to the popup.
-                    TotemInfo info = User.Me.CurHero.MyTotemInfo.Find(t => t.GridType == cachedEvent.GridType);
-                    MMUIManager.Instance.OpenWindow("TotemPopup", MMUIHelper.Hash(new object[] { "TotemInfo", info }));
+                    TotemInfo totemInfo = User.Me.CurHero.MyTotemInfo.Find(t => t.GridType == cachedEvent.GridType);
+                    MMUIManager.Instance.OpenWindow("TotemPopup", MMUIHelper.Hash(new object[] { "TotemInfo", totemInfo }));
                     AdventureManager.Instance.FinishEvent(cachedEvent);
                     break;
                 }
@@ -541,18 +541,18 @@ namespace IxdeZo.UI {
             // ballId is the ball count after the gain, so the third ball lights child "ball3".
             // With no child of that name, parent is null and the GetComponent call below throws.
             Transform parent = this._leftBallParent.FindChild("ball" + ballId);
-            Transform transform2 = UnityEngine.Object.Instantiate<Transform>(this._leftBallEffect);
-            transform2.SetParent(parent);
-            transform2.localPosition = Vector3.zero;
-            transform2.localScale = Vector3.one;
+            Transform ballEffect = UnityEngine.Object.Instantiate<Transform>(this._leftBallEffect);
+            ballEffect.SetParent(parent);
+            ballEffect.localPosition = Vector3.zero;
+            ballEffect.localScale = Vector3.one;
             // The effect's render queue follows the ball widget it sits on, so it draws in that
             // widget's order rather than its own.
-            transform2.GetComponentInChildren<RenderQueueModifier>().m_target = parent.GetComponent<UIWidget>();
-            Transform transform3 = UnityEngine.Object.Instantiate<Transform>(this._singleEffect);
-            transform3.SetParent(this._rightDragonBall);
-            transform3.localPosition = Vector3.zero;
-            transform3.localScale = Vector3.one;
-            transform3.GetComponentInChildren<RenderQueueModifier>().m_target = this._rightDragonBall.GetComponent<UIWidget>();
+            ballEffect.GetComponentInChildren<RenderQueueModifier>().m_target = parent.GetComponent<UIWidget>();
+            Transform rightBallEffect = UnityEngine.Object.Instantiate<Transform>(this._singleEffect);
+            rightBallEffect.SetParent(this._rightDragonBall);
+            rightBallEffect.localPosition = Vector3.zero;
+            rightBallEffect.localScale = Vector3.one;
+            rightBallEffect.GetComponentInChildren<RenderQueueModifier>().m_target = this._rightDragonBall.GetComponent<UIWidget>();
         }
 
         /// <summary>
