@@ -56,9 +56,9 @@ namespace IxdeZo.UI
 			// empty or full. For example, progress 0.5 gives 0.1 + 0.425 = 0.525, and the effect
 			// sits at -302 + 604 × 0.525 ≈ 15. The label shows the raw value, so it reads "50%"
 			// there.
-			float num = 0.1f + 0.85f * progress;
-			this.curProgress.fillAmount = num;
-			this.loadingBarEffect.localPosition = new Vector3(-302f + 604f * num, 6.5f, 0f);
+			float fillAmount = 0.1f + 0.85f * progress;
+			this.curProgress.fillAmount = fillAmount;
+			this.loadingBarEffect.localPosition = new Vector3(-302f + 604f * fillAmount, 6.5f, 0f);
 			this.label_progress.text = string.Format("{0:0%}", progress);
 		}
 		
@@ -69,9 +69,9 @@ namespace IxdeZo.UI
 			this.curProgress.fillAmount = 0f;
 			if (PlayerPrefs.HasKey("loginCount"))
 			{
-				int @int = PlayerPrefs.GetInt("loginCount");
-				@int++;
-				PlayerPrefs.SetInt("loginCount", @int);
+				int loginCount = PlayerPrefs.GetInt("loginCount");
+				loginCount++;
+				PlayerPrefs.SetInt("loginCount", loginCount);
 			}
 			else
 			{
@@ -94,16 +94,13 @@ namespace IxdeZo.UI
 		
 		private void SetFirstHint()
 		{
-			int num = 0;
-			string text = this.hintList[num];
-			this.label_hint.text = text;
+			this.label_hint.text = this.hintList[0];
 		}
 		
 		private void SetRandomHint()
 		{
-			int num = UnityEngine.Random.Range(0, this.hintList.Length);
-			string text = this.hintList[num];
-			this.label_hint.text = text;
+			int hintIndex = UnityEngine.Random.Range(0, this.hintList.Length);
+			this.label_hint.text = this.hintList[hintIndex];
 		}
 		
 		private UITexture curProgress;
