@@ -42,8 +42,7 @@ namespace IxdeZo.UI
 
         void RefreshUI()
         {
-            bool flag = Singleton<GameSetting>.Instance.EquipAutoSellData[thisColor];
-            if (flag)
+            if (Singleton<GameSetting>.Instance.EquipAutoSellData[thisColor])
             {
                tick.SetActive(false);
             }else
@@ -58,9 +57,7 @@ namespace IxdeZo.UI
         {
             // The flag is read fresh on each click, so the toggle starts from the current stored
             // value.
-            bool flag = Singleton<GameSetting>.Instance.EquipAutoSellData[thisColor];
-
-            if (flag)
+            if (Singleton<GameSetting>.Instance.EquipAutoSellData[thisColor])
             {
                 Singleton<GameSetting>.Instance.SetDropSetting(thisColor, false);
                 tick.SetActive(true);
