@@ -87,18 +87,18 @@ namespace IxdeZo.UI
 								// Equip has no owned count; a single space blanks the label.
 								label_ownNum.text = MMUIHelper.BuildString (" ");
 								label_describe.text = thisCommonReward.Equip.LocalDes;
-								GameObject item1 = GameObject.Instantiate (equip) as GameObject;
-								item1.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
+								GameObject equipIcon = GameObject.Instantiate (equip);
+								equipIcon.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
 								// The window shows the name in its own label_name, so the icon's
 								// copy is hidden.
-								MMUIHelper.FindDeepChild (item1, "label_name").gameObject.SetActive (false);
+								MMUIHelper.FindDeepChild (equipIcon, "label_name").gameObject.SetActive (false);
 								// Assigning transform.parent keeps the world position and scale.
 								// The local scale and position are reset afterwards so the icon
 								// sits on the rewarditem anchor at prefab size. Every case repeats
 								// these three steps.
-								item1.transform.parent = rewarditem;
-								item1.transform.localScale = Vector3.one;
-								item1.transform.localPosition = Vector3.zero;
+								equipIcon.transform.parent = rewarditem;
+								equipIcon.transform.localScale = Vector3.one;
+								equipIcon.transform.localPosition = Vector3.zero;
 								break;
 
 						case CommonRewardType.Diamond:
@@ -107,12 +107,12 @@ namespace IxdeZo.UI
 								label_describe.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_19");
 								// All plain currencies (Diamond, Gold, CourageEssence, GuildGold,
 								// Honour, Melten) share the common icon prefab.
-								GameObject item2 = GameObject.Instantiate (common) as GameObject;
-								item2.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
-								MMUIHelper.FindDeepChild (item2, "label_name").gameObject.SetActive (false);
-								item2.transform.parent = rewarditem;
-								item2.transform.localScale = Vector3.one;
-								item2.transform.localPosition = Vector3.zero;
+								GameObject diamondIcon = GameObject.Instantiate (common);
+								diamondIcon.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
+								MMUIHelper.FindDeepChild (diamondIcon, "label_name").gameObject.SetActive (false);
+								diamondIcon.transform.parent = rewarditem;
+								diamondIcon.transform.localScale = Vector3.one;
+								diamondIcon.transform.localPosition = Vector3.zero;
 								break;
 
 						case CommonRewardType.Gold:
@@ -121,12 +121,12 @@ namespace IxdeZo.UI
 								// currencies are passed unformatted.
 								label_ownNum.text =LocalizationHelper.FormatString("LOCAL_TEXT_CS_18",MMUIHelper.GetSNDisplay((float)User.Me.CurHero.Gold));
 								label_describe.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_20");
-								GameObject item3 = GameObject.Instantiate (common) as GameObject;
-								item3.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
-								MMUIHelper.FindDeepChild (item3, "label_name").gameObject.SetActive (false);
-								item3.transform.parent = rewarditem;
-								item3.transform.localScale = Vector3.one;
-								item3.transform.localPosition = Vector3.zero;
+								GameObject goldIcon = GameObject.Instantiate (common);
+								goldIcon.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
+								MMUIHelper.FindDeepChild (goldIcon, "label_name").gameObject.SetActive (false);
+								goldIcon.transform.parent = rewarditem;
+								goldIcon.transform.localScale = Vector3.one;
+								goldIcon.transform.localPosition = Vector3.zero;
 								break;
 
 						case CommonRewardType.CourageEssence:
@@ -135,48 +135,48 @@ namespace IxdeZo.UI
 								label_ownNum.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_18", WorldBossManager.Instance.MyCourageEssenceNumber.ToString ());
 				
 								label_describe.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_22");
-								GameObject item4 = GameObject.Instantiate (common) as GameObject;
-								item4.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
-								MMUIHelper.FindDeepChild (item4, "label_name").gameObject.SetActive (false);
-								item4.transform.parent = rewarditem;
-								item4.transform.localScale = Vector3.one;
-								item4.transform.localPosition = Vector3.zero;
+								GameObject courageEssenceIcon = GameObject.Instantiate (common);
+								courageEssenceIcon.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
+								MMUIHelper.FindDeepChild (courageEssenceIcon, "label_name").gameObject.SetActive (false);
+								courageEssenceIcon.transform.parent = rewarditem;
+								courageEssenceIcon.transform.localScale = Vector3.one;
+								courageEssenceIcon.transform.localPosition = Vector3.zero;
 								break;
 			
 						case CommonRewardType.GuildGold:
 								label_name.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_23");
 								label_ownNum.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_18", GuildDataManager.Instance.MyGuildGoldNumber.ToString ());
 								label_describe.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_24");
-								GameObject item5 = GameObject.Instantiate (common) as GameObject;
-								item5.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
-								MMUIHelper.FindDeepChild (item5, "label_name").gameObject.SetActive (false);
-								item5.transform.parent = rewarditem;
-								item5.transform.localScale = Vector3.one;
-								item5.transform.localPosition = Vector3.zero;
+								GameObject guildGoldIcon = GameObject.Instantiate (common);
+								guildGoldIcon.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
+								MMUIHelper.FindDeepChild (guildGoldIcon, "label_name").gameObject.SetActive (false);
+								guildGoldIcon.transform.parent = rewarditem;
+								guildGoldIcon.transform.localScale = Vector3.one;
+								guildGoldIcon.transform.localPosition = Vector3.zero;
 								break;
 							
 						case CommonRewardType.Honour:
 								label_name.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_25");
 								label_ownNum.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_18", User.Me.CurHero.CurrentHonour);
 								label_describe.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_26");
-								GameObject item6 = GameObject.Instantiate (common) as GameObject;
-								item6.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
-								MMUIHelper.FindDeepChild (item6, "label_name").gameObject.SetActive (false);
-								item6.transform.parent = rewarditem;
-								item6.transform.localScale = Vector3.one;
-								item6.transform.localPosition = Vector3.zero;
+								GameObject honourIcon = GameObject.Instantiate (common);
+								honourIcon.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
+								MMUIHelper.FindDeepChild (honourIcon, "label_name").gameObject.SetActive (false);
+								honourIcon.transform.parent = rewarditem;
+								honourIcon.transform.localScale = Vector3.one;
+								honourIcon.transform.localPosition = Vector3.zero;
 								break;
 				
 						case CommonRewardType.Melten:
 								label_name.text =  LocalizationHelper.FormatString ("LOCAL_TEXT_CS_11");
 								label_ownNum.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_18", User.Me.CurHero.MeltValue);
 								label_describe.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_27");
-								GameObject item7 = GameObject.Instantiate (common) as GameObject;
-								item7.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
-								MMUIHelper.FindDeepChild (item7, "label_name").gameObject.SetActive (false);
-								item7.transform.parent = rewarditem;
-								item7.transform.localScale = Vector3.one;
-								item7.transform.localPosition = Vector3.zero;
+								GameObject meltenIcon = GameObject.Instantiate (common);
+								meltenIcon.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
+								MMUIHelper.FindDeepChild (meltenIcon, "label_name").gameObject.SetActive (false);
+								meltenIcon.transform.parent = rewarditem;
+								meltenIcon.transform.localScale = Vector3.one;
+								meltenIcon.transform.localPosition = Vector3.zero;
 								break;
 
 						case CommonRewardType.Genius:
@@ -187,12 +187,12 @@ namespace IxdeZo.UI
 								// LocalEffectDes is read.
 								thisCommonReward.Genius.AddCurrentLevelForShow ();
 								label_describe.text = thisCommonReward.Genius.LocalEffectDes;
-								GameObject item8 = GameObject.Instantiate (genius) as GameObject;
-								item8.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
-								MMUIHelper.FindDeepChild (item8, "label_name").gameObject.SetActive (false);
-								item8.transform.parent = rewarditem;
-								item8.transform.localScale = Vector3.one;
-								item8.transform.localPosition = Vector3.zero;
+								GameObject geniusIcon = GameObject.Instantiate (genius);
+								geniusIcon.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
+								MMUIHelper.FindDeepChild (geniusIcon, "label_name").gameObject.SetActive (false);
+								geniusIcon.transform.parent = rewarditem;
+								geniusIcon.transform.localScale = Vector3.one;
+								geniusIcon.transform.localPosition = Vector3.zero;
 								break;
 							
 							
@@ -202,12 +202,12 @@ namespace IxdeZo.UI
 								// an entry for that id.
 								label_ownNum.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_18", User.Me.CurHero.GeniusFragList [thisCommonReward.Genius.Id]);
 								label_describe.text = thisCommonReward.Genius.LocalDes;
-								GameObject item11 = GameObject.Instantiate (genius) as GameObject;
-								item11.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
-								MMUIHelper.FindDeepChild (item11, "label_name").gameObject.SetActive (false);
-								item11.transform.parent = rewarditem;
-								item11.transform.localScale = Vector3.one;
-								item11.transform.localPosition = Vector3.zero;
+								GameObject geniusFragIcon = GameObject.Instantiate (genius);
+								geniusFragIcon.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
+								MMUIHelper.FindDeepChild (geniusFragIcon, "label_name").gameObject.SetActive (false);
+								geniusFragIcon.transform.parent = rewarditem;
+								geniusFragIcon.transform.localScale = Vector3.one;
+								geniusFragIcon.transform.localPosition = Vector3.zero;
 								break;
 
 						case CommonRewardType.Item:
@@ -215,17 +215,17 @@ namespace IxdeZo.UI
 								// ItemInfoList is keyed by the Item object itself, not by an id.
 								label_ownNum.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_18", User.Me.CurHero.ItemInfoList [thisCommonReward.Item]);
 								label_describe.text = thisCommonReward.Item.LocalDescription;
-								GameObject item9 = GameObject.Instantiate (item) as GameObject;
-								item9.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
-								MMUIHelper.FindDeepChild (item9, "label_name").gameObject.SetActive (false);
-								item9.transform.parent = rewarditem;
-								item9.transform.localScale = Vector3.one;
-								item9.transform.localPosition = Vector3.zero;
+								GameObject itemIcon = GameObject.Instantiate (item);
+								itemIcon.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
+								MMUIHelper.FindDeepChild (itemIcon, "label_name").gameObject.SetActive (false);
+								itemIcon.transform.parent = rewarditem;
+								itemIcon.transform.localScale = Vector3.one;
+								itemIcon.transform.localPosition = Vector3.zero;
 								break;
 				
 						case CommonRewardType.Fashion:
 				       			label_name.text = thisCommonReward.fashion.LocalName;
-								string des=string.Empty;
+								string bonusText=string.Empty;
 
 								// For fashion, the owned-count label lists attribute bonuses
 								// instead. "{0:0%}" scales by 100 and rounds, so 0.15 gives "15%".
@@ -233,39 +233,39 @@ namespace IxdeZo.UI
 								// "<attr>+15%<attr>+5%".
 								foreach(KeyValuePair<SLAttri,float> kv in thisCommonReward.fashion.BonusDic)
 								{
-										des+=MMUIHelper.BuildString(AttributeUIUtil.GetSLAttriString(kv.Key),"+",string.Format("{0:0%}",kv.Value));
+										bonusText+=MMUIHelper.BuildString(AttributeUIUtil.GetSLAttriString(kv.Key),"+",string.Format("{0:0%}",kv.Value));
 								}
 
-						       	label_ownNum.text = des;
+						       	label_ownNum.text = bonusText;
 					     		label_describe.text = thisCommonReward.fashion.LocalDes;
-								GameObject item10 = GameObject.Instantiate (fashion) as GameObject;
-								item10.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
-								MMUIHelper.FindDeepChild (item10, "label_name").gameObject.SetActive (false);
-								item10.transform.parent = rewarditem;
-								item10.transform.localScale = Vector3.one;
-								item10.transform.localPosition = Vector3.zero;
+								GameObject fashionIcon = GameObject.Instantiate (fashion);
+								fashionIcon.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
+								MMUIHelper.FindDeepChild (fashionIcon, "label_name").gameObject.SetActive (false);
+								fashionIcon.transform.parent = rewarditem;
+								fashionIcon.transform.localScale = Vector3.one;
+								fashionIcon.transform.localPosition = Vector3.zero;
 								break;
 
 						
 						case CommonRewardType.FashionReward:
 				       			// The fashion is looked up from the reward id and used without a
 				       			// null check, so the id must map to a fashion.
-				       			FashionInfo info= FashionManager.Instance.GetFashionByRewardId(thisCommonReward.FashionReward.RewardId);
-				       			label_name.text = info.LocalName;
-					   			string des1 = string.Empty;
+				       			FashionInfo fashionInfo= FashionManager.Instance.GetFashionByRewardId(thisCommonReward.FashionReward.RewardId);
+				       			label_name.text = fashionInfo.LocalName;
+					   			string rewardBonusText = string.Empty;
 							
-					   			foreach (KeyValuePair<SLAttri, float> kv in info.BonusDic) {
-					   					des1 += MMUIHelper.BuildString (AttributeUIUtil.GetSLAttriString (kv.Key), "+", string.Format ("{0:0%}", kv.Value));
+					   			foreach (KeyValuePair<SLAttri, float> kv in fashionInfo.BonusDic) {
+					   					rewardBonusText += MMUIHelper.BuildString (AttributeUIUtil.GetSLAttriString (kv.Key), "+", string.Format ("{0:0%}", kv.Value));
 								}
 							
-					   			label_ownNum.text = des1;
-					   			label_describe.text = info.LocalDes;
-					   			GameObject item13 = GameObject.Instantiate (fashion) as GameObject;
-					   			item13.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
-					   			MMUIHelper.FindDeepChild (item13, "label_name").gameObject.SetActive (false);
-					   			item13.transform.parent = rewarditem;
-					   			item13.transform.localScale = Vector3.one;
-					   			item13.transform.localPosition = Vector3.zero;
+					   			label_ownNum.text = rewardBonusText;
+					   			label_describe.text = fashionInfo.LocalDes;
+					   			GameObject fashionRewardIcon = GameObject.Instantiate (fashion);
+					   			fashionRewardIcon.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
+					   			MMUIHelper.FindDeepChild (fashionRewardIcon, "label_name").gameObject.SetActive (false);
+					   			fashionRewardIcon.transform.parent = rewarditem;
+					   			fashionRewardIcon.transform.localScale = Vector3.one;
+					   			fashionRewardIcon.transform.localPosition = Vector3.zero;
 					   			break;
 						// Pet and PetFrag share one branch. Both show the fragment count for PetID
 						// through LOCAL_TEXT_CS_28 rather than LOCAL_TEXT_CS_18.
@@ -274,12 +274,12 @@ namespace IxdeZo.UI
 								label_name.text = thisCommonReward.pet.LocalName;
 								label_ownNum.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_28", PetManager.Instance.GetPetFragNum (thisCommonReward.pet.PetID));
 								label_describe.text = thisCommonReward.pet.LocalDes;
-								GameObject item12 = GameObject.Instantiate (pet) as GameObject;
-								item12.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
-								MMUIHelper.FindDeepChild (item12, "label_name").gameObject.SetActive (false);
-								item12.transform.parent = rewarditem;
-								item12.transform.localScale = Vector3.one;
-								item12.transform.localPosition = Vector3.zero;
+								GameObject petIcon = GameObject.Instantiate (pet);
+								petIcon.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
+								MMUIHelper.FindDeepChild (petIcon, "label_name").gameObject.SetActive (false);
+								petIcon.transform.parent = rewarditem;
+								petIcon.transform.localScale = Vector3.one;
+								petIcon.transform.localPosition = Vector3.zero;
 								break;
 						
 						case IxdeZo.Data.CommonRewardType.Jewel:		
@@ -288,12 +288,12 @@ namespace IxdeZo.UI
 						     	// an entry for that id.
 						     	label_ownNum.text = LocalizationHelper.FormatString ("LOCAL_TEXT_CS_18", JewelManager.Instance.JewelsBag [thisCommonReward.jewel.Id]);
 								label_describe.text = thisCommonReward.jewel.LocalDes;
-								GameObject item14 = GameObject.Instantiate (jewel) as GameObject;
-								item14.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
-								MMUIHelper.FindDeepChild (item14, "label_name").gameObject.SetActive (false);
-								item14.transform.parent = rewarditem;
-								item14.transform.localScale = Vector3.one;
-								item14.transform.localPosition = Vector3.zero;
+								GameObject jewelIcon = GameObject.Instantiate (jewel);
+								jewelIcon.GetComponent<ActivityRewardItemUI> ().SetReward (thisCommonReward);
+								MMUIHelper.FindDeepChild (jewelIcon, "label_name").gameObject.SetActive (false);
+								jewelIcon.transform.parent = rewarditem;
+								jewelIcon.transform.localScale = Vector3.one;
+								jewelIcon.transform.localPosition = Vector3.zero;
 								break;
 						}
 						
