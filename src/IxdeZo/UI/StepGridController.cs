@@ -58,8 +58,8 @@ namespace IxdeZo.UI
             // CurGridId is 1-based, with 20 squares per page. Square 45 gives page 2 and offset 4,
             // so the map sits at _swapValue - 400.
             this._curIndex = ((int)Singleton<AdventureManager>.Instance.CurGridId - 1) / 20;
-            int num = ((int)Singleton<AdventureManager>.Instance.CurGridId - 1) % 20;
-            this._curStepMap.localPosition = new Vector3((float)(this._swapValue - num * StepGridController.GridLength), 0f, 0f);
+            int gridOffset = ((int)Singleton<AdventureManager>.Instance.CurGridId - 1) % 20;
+            this._curStepMap.localPosition = new Vector3((float)(this._swapValue - gridOffset * StepGridController.GridLength), 0f, 0f);
             this._curStepMap.GetComponent<StepMaps>().RefreshGrids(this._curIndex);
             this._nextStepMap.localPosition = new Vector3(this._curStepMap.localPosition.x + (float)StepGridController.StepMapWidth, 0f, 0f);
             this._nextStepMap.GetComponent<StepMaps>().RefreshGrids(this._curIndex + 1);
@@ -117,12 +117,12 @@ namespace IxdeZo.UI
         {
             // This counts squares passed so far, truncated. GridId is the landing square, so
             // landing 12, dice 5 and 2 passed gives 9.
-            int num = (int)((this._startX - this._curStepMap.localPosition.x) / (float)StepGridController.GridLength);
-            int value = this._cachedTR.GridId - this._cachedTR.DiceNum + num;
+            int passedGrids = (int)((this._startX - this._curStepMap.localPosition.x) / (float)StepGridController.GridLength);
+            int tempGrid = this._cachedTR.GridId - this._cachedTR.DiceNum + passedGrids;
             Singleton<MessageManager>.Instance.CastEvent("Adventure", "RefreshTempProgress", MMUIHelper.Hash(new object[]
             {
                 "TempGrid",
-                value
+                tempGrid
             }));
             this._nextStepMap.localPosition = new Vector3(this._curStepMap.localPosition.x + (float)StepGridController.StepMapWidth, 0f, 0f);
         }
