@@ -45,7 +45,7 @@ namespace IxdeZo.UI
 			base.OnInitialize();
 			// The close button only asks the UI manager to close this window by its registered
 			// name, and cached preview models are left in place.
-			UIEventListener.Get(this.btn_close).onClick = delegate(GameObject a)
+			UIEventListener.Get(this.btn_close).onClick = delegate(GameObject btn)
 			{
 				Singleton<MMUIManager>.Instance.CloseWindow("FashionShowPopup");
 			};
@@ -78,9 +78,9 @@ namespace IxdeZo.UI
 			// hero's type is shown and any cached model of another type is hidden, for example
 			// after a hero switch.
 			HeroType curType = User.Me.CurHero.HeroType;
-			foreach (object obj in Enum.GetValues(typeof(HeroType)))
+			foreach (object enumValue in Enum.GetValues(typeof(HeroType)))
 			{
-				HeroType hType = (HeroType)obj;
+				HeroType hType = (HeroType)enumValue;
 				this.SelectModel(hType, curType == hType);
 			}
 		}
@@ -98,12 +98,12 @@ namespace IxdeZo.UI
 					// First time this type is shown: the model is built, parented under heroBg,
 					// given a fixed scale, offset and a 180° turn about the vertical axis, and
 					// then cached.
-					GameObject gameObject = ModelShowHelper.CreateHeroShowModel(h_type);
-					gameObject.transform.SetParent(this.heroBg);
-					gameObject.transform.localScale = new Vector3(330f, 330f, 330f);
-					gameObject.transform.localPosition = new Vector3(0f, -166f, -323f);
-					gameObject.transform.localRotation = Quaternion.Euler(0f, -180f, 0f);
-					this.model_heroes.Add(h_type, gameObject);
+					GameObject heroModel = ModelShowHelper.CreateHeroShowModel(h_type);
+					heroModel.transform.SetParent(this.heroBg);
+					heroModel.transform.localScale = new Vector3(330f, 330f, 330f);
+					heroModel.transform.localPosition = new Vector3(0f, -166f, -323f);
+					heroModel.transform.localRotation = Quaternion.Euler(0f, -180f, 0f);
+					this.model_heroes.Add(h_type, heroModel);
 				}
 				// The drag rotator is pointed at whichever model is visible, and the costume data
 				// is rebuilt on every show so a reused model always wears the currently stored
@@ -125,26 +125,26 @@ namespace IxdeZo.UI
 		{
 			// Rebuilds the bonus row from scratch. Old labels are destroyed, then one label per
 			// BonusDic entry is cloned from bonusLabelPrefab and placed 180 units apart from
-			// _startPos. For example, the third entry (num 2) lands at x = -207 + 360 = 153.
+			// _startPos. For example, the third entry (labelIndex 2) lands at x = -207 + 360 = 153.
 			// Values print as whole percents, so 0.15 shows as "+15%".
 			MMUIHelper.DestroyAllChildren(this.bonusList);
-			int num = 0;
+			int labelIndex = 0;
 			using (Dictionary<SLAttri, float>.Enumerator enumerator = this.thisFashionInfo.BonusDic.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					KeyValuePair<SLAttri, float> keyValuePair = enumerator.Current;
-					UILabel uilabel = UnityEngine.Object.Instantiate<UILabel>(this.bonusLabelPrefab);
-					uilabel.transform.SetParent(this.bonusList);
-					uilabel.transform.localScale = Vector3.one;
-					uilabel.transform.localPosition = this._startPos + new Vector3((float)num * 180f, 0f, 0f);
-					uilabel.text = MMUIHelper.BuildString(new object[]
+					KeyValuePair<SLAttri, float> bonus = enumerator.Current;
+					UILabel bonusLabel = UnityEngine.Object.Instantiate<UILabel>(this.bonusLabelPrefab);
+					bonusLabel.transform.SetParent(this.bonusList);
+					bonusLabel.transform.localScale = Vector3.one;
+					bonusLabel.transform.localPosition = this._startPos + new Vector3((float)labelIndex * 180f, 0f, 0f);
+					bonusLabel.text = MMUIHelper.BuildString(new object[]
 					{
-						AttributeUIUtil.GetSLAttriString(keyValuePair.Key),
+						AttributeUIUtil.GetSLAttriString(bonus.Key),
 						"+",
-						string.Format("{0:0%}", keyValuePair.Value)
+						string.Format("{0:0%}", bonus.Value)
 					});
-					num++;
+					labelIndex++;
 				}
 			}
 		}
