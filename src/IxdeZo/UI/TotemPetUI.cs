@@ -69,10 +69,10 @@ namespace IxdeZo.UI
             this._locked.SetActive(false);
             // _slotId indexes both SlotUnlockLevel and InsidePetList, so it must be in range for
             // both.
-            int num = Singleton<TotemManager>.Instance.SlotUnlockLevel[this._slotId];
+            int unlockLevel = Singleton<TotemManager>.Instance.SlotUnlockLevel[this._slotId];
             // A slot opens once the totem level reaches its unlock level. With unlock level 5,
             // level 4 shows locked with 5 in the text.
-            if ((int)this._totem.CurLevel >= num)
+            if ((int)this._totem.CurLevel >= unlockLevel)
             {
                 if (this._totem.InsidePetList[this._slotId] != null)
                 {
@@ -102,7 +102,7 @@ namespace IxdeZo.UI
                 this._locked.SetActive(true);
                 this._label_unlock.text = LocalizationHelper.FormatString("LOCAL_TEXT_CS_72", new object[]
                 {
-                    num
+                    unlockLevel
                 });
             }
         }
