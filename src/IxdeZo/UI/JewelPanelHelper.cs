@@ -42,14 +42,14 @@ namespace IxdeZo.UI
                 }
                 i++;
             }
-            var tempDic = JewelManager.Instance.EquipJewelDic[pos];
-            if (tempDic != null)
+            var jewelDic = JewelManager.Instance.EquipJewelDic[pos];
+            if (jewelDic != null)
             {
-                int num = 0;
-                foreach (var kv in tempDic)
+                int socketIndex = 0;
+                foreach (var kv in jewelDic)
                 {
-                    Jewels[num].GetComponent<UISprite>().spriteName = JewelUIUtil.GetJewelslotName(kv.Value);
-                    num++;
+                    Jewels[socketIndex].GetComponent<UISprite>().spriteName = JewelUIUtil.GetJewelslotName(kv.Value);
+                    socketIndex++;
                 }
             }
             grid.enabled = true;
