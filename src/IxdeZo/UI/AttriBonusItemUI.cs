@@ -53,16 +53,16 @@ namespace IxdeZo.UI
 
 			foreach (KeyValuePair<SLAttri, float> pair in attriChangeDic) {
 				// Doubled tiers show twice the stored value, for example 15 becomes 30.
-				float num = (!thisArtifactInfo.DoubledAttriList [attriId]) ? pair.Value : pair.Value * 2f;
+				float attriValue = (!thisArtifactInfo.DoubledAttriList [attriId]) ? pair.Value : pair.Value * 2f;
 
 				sb.Append (AttributeUIUtil.GetSLAttriString (pair.Key));
 				sb.Append ("+");
 				// Attack speed prints as a percentage, for example 0.25 shows 25%. Other values
 				// round to whole numbers, for example 12.6 shows 13.
 				if (pair.Key == SLAttri.AttackSpeed) {
-					sb.Append (string.Format ("{0:0%}", num));
+					sb.Append (string.Format ("{0:0%}", attriValue));
 				} else {
-					sb.Append (num.ToString ("0"));
+					sb.Append (attriValue.ToString ("0"));
 				}
 				sb.Append (" ");
 			}
