@@ -20,10 +20,10 @@ namespace IxdeZo.UI {
         /// </summary>
         public void Register(string type)
         {
-            XLua.DelegateBridge expr_06 = __Hotfix0_Register;
-            if (expr_06 != null)
+            XLua.DelegateBridge __gen_delegate = __Hotfix0_Register;
+            if (__gen_delegate != null)
             {
-                expr_06.__Gen_Delegate_Imp10(this, type);
+                __gen_delegate.__Gen_Delegate_Imp10(this, type);
             }
             else
             {
@@ -33,10 +33,10 @@ namespace IxdeZo.UI {
 
         public void Obsolete()
         {
-            XLua.DelegateBridge expr_06 = __Hotfix0_Obsolete;
-            if (expr_06 != null)
+            XLua.DelegateBridge __gen_delegate = __Hotfix0_Obsolete;
+            if (__gen_delegate != null)
             {
-                expr_06.__Gen_Delegate_Imp9(this);
+                __gen_delegate.__Gen_Delegate_Imp9(this);
             }
         }
 
@@ -46,10 +46,10 @@ namespace IxdeZo.UI {
         /// </summary>
         public void EventHandler(string key, Hashtable hash)
         {
-            XLua.DelegateBridge expr_0E = __Hotfix0_EventHandler;
-            if (expr_0E != null)
+            XLua.DelegateBridge __gen_delegate = __Hotfix0_EventHandler;
+            if (__gen_delegate != null)
             {
-                expr_0E.__Gen_Delegate_Imp12(this, key, hash);
+                __gen_delegate.__Gen_Delegate_Imp12(this, key, hash);
                 // The return keeps the C# handling from also running after the Lua patch has
                 // handled the event.
                 return;
@@ -93,10 +93,10 @@ namespace IxdeZo.UI {
         /// </summary>
         public override void LoadContent()
         {
-            XLua.DelegateBridge expr_06 = __Hotfix0_LoadContent;
-            if (expr_06 != null)
+            XLua.DelegateBridge __gen_delegate = __Hotfix0_LoadContent;
+            if (__gen_delegate != null)
             {
-                expr_06.__Gen_Delegate_Imp9(this);
+                __gen_delegate.__Gen_Delegate_Imp9(this);
             }
             else
             {
@@ -123,10 +123,10 @@ namespace IxdeZo.UI {
         /// </summary>
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
         {
-            XLua.DelegateBridge expr_0E = __Hotfix0_OnWindowOpen;
-            if (expr_0E != null)
+            XLua.DelegateBridge __gen_delegate = __Hotfix0_OnWindowOpen;
+            if (__gen_delegate != null)
             {
-                expr_0E.__Gen_Delegate_Imp12(this, hash, windowInfoData);
+                __gen_delegate.__Gen_Delegate_Imp12(this, hash, windowInfoData);
             }
             else
             {
@@ -141,10 +141,10 @@ namespace IxdeZo.UI {
         /// </summary>
         public override void OnInitialize()
         {
-            XLua.DelegateBridge expr_06 = __Hotfix0_OnInitialize;
-            if (expr_06 != null)
+            XLua.DelegateBridge __gen_delegate = __Hotfix0_OnInitialize;
+            if (__gen_delegate != null)
             {
-                expr_06.__Gen_Delegate_Imp9(this);
+                __gen_delegate.__Gen_Delegate_Imp9(this);
             }
             else
             {
@@ -156,10 +156,10 @@ namespace IxdeZo.UI {
                     // MMUIManager.
                     Singleton<MMUIManager>.Instance.CloseWindow("EDTotalRankPopup");
                 };
-                GameObject[] array = this.buttons;
-                for (int i = 0; i < array.Length; i++)
+                GameObject[] tabButtons = this.buttons;
+                for (int i = 0; i < tabButtons.Length; i++)
                 {
-                    GameObject btn = array[i];
+                    GameObject btn = tabButtons[i];
                     // All tab buttons share one handler. ChoosePage tells them apart only by the
                     // GameObject name.
                     UIEventListener.Get(btn).onClick = new UIEventListener.VoidDelegate(this.ChoosePage);
@@ -169,10 +169,10 @@ namespace IxdeZo.UI {
 
         public override void OnDestroy()
         {
-            XLua.DelegateBridge expr_06 = __Hotfix0_OnDestroy;
-            if (expr_06 != null)
+            XLua.DelegateBridge __gen_delegate = __Hotfix0_OnDestroy;
+            if (__gen_delegate != null)
             {
-                expr_06.__Gen_Delegate_Imp9(this);
+                __gen_delegate.__Gen_Delegate_Imp9(this);
             }
             else
             {
@@ -189,10 +189,10 @@ namespace IxdeZo.UI {
         /// </summary>
         public void ChoosePage(GameObject btn)
         {
-            XLua.DelegateBridge expr_0E = __Hotfix0_ChoosePage;
-            if (expr_0E != null)
+            XLua.DelegateBridge __gen_delegate = __Hotfix0_ChoosePage;
+            if (__gen_delegate != null)
             {
-                expr_0E.__Gen_Delegate_Imp10(this, btn);
+                __gen_delegate.__Gen_Delegate_Imp10(this, btn);
             }
             else
             {
@@ -200,20 +200,20 @@ namespace IxdeZo.UI {
                 {
                     return;
                 }
-                GameObject[] array = this.pages;
-                for (int i = 0; i < array.Length; i++)
+                GameObject[] rankPages = this.pages;
+                for (int i = 0; i < rankPages.Length; i++)
                 {
-                    GameObject gameObject = array[i];
-                    gameObject.SetActive(false);
+                    GameObject page = rankPages[i];
+                    page.SetActive(false);
                 }
-                GameObject[] array2 = this.buttons;
-                for (int j = 0; j < array2.Length; j++)
+                GameObject[] tabButtons = this.buttons;
+                for (int j = 0; j < tabButtons.Length; j++)
                 {
-                    GameObject gameObject2 = array2[j];
+                    GameObject tabButton = tabButtons[j];
                     // normalSprite is set as well as spriteName because the UIButton restores
                     // normalSprite on state changes, which would undo the highlight.
-                    gameObject2.GetComponent<UISprite>().spriteName = "4.6_button_1";
-                    gameObject2.GetComponent<UIButton>().normalSprite = "4.6_button_1";
+                    tabButton.GetComponent<UISprite>().spriteName = "4.6_button_1";
+                    tabButton.GetComponent<UIButton>().normalSprite = "4.6_button_1";
                 }
                 if (btn.name == "btn_power")
                 {
@@ -318,10 +318,10 @@ namespace IxdeZo.UI {
 
         public EDTotalRankPopup()
         {
-            XLua.DelegateBridge expr_06 = _c__Hotfix0_ctor;
-            if (expr_06 != null)
+            XLua.DelegateBridge __gen_delegate = _c__Hotfix0_ctor;
+            if (__gen_delegate != null)
             {
-                expr_06.__Gen_Delegate_Imp9(this);
+                __gen_delegate.__Gen_Delegate_Imp9(this);
             }
         }
 
