@@ -94,11 +94,11 @@ namespace IxdeZo.UI
                 bigMap_new.SetActive(true);
             }
 
-			bool a = EDActivityManager.Instance.CheckActivityModel(ActivityModel.铁匠铺打折);
-            bool b = EDActivityManager.Instance.CheckActivityModel(ActivityModel.十连抽打折);
-            bool c = EDActivityManager.Instance.CheckActivityModel(ActivityModel.宠物打折);
-            weapon_discount.SetActive(a);
-            if (a == true)// 铁匠铺打折
+			bool smithyDiscount = EDActivityManager.Instance.CheckActivityModel(ActivityModel.铁匠铺打折);
+            bool tenDrawDiscount = EDActivityManager.Instance.CheckActivityModel(ActivityModel.十连抽打折);
+            bool petDiscount = EDActivityManager.Instance.CheckActivityModel(ActivityModel.宠物打折);
+            weapon_discount.SetActive(smithyDiscount);
+            if (smithyDiscount == true)// 铁匠铺打折
             {
                 // The label gets one minus Para1, so a Para1 of "0.8" is formatted as 0.2. The
                 // label is only written while the badge is shown.
@@ -106,12 +106,12 @@ namespace IxdeZo.UI
             }
             // The store badge shows only one discount. When both are running, the ten-draw
             // discount wins over the pet discount.
-            if (b == true)
+            if (tenDrawDiscount == true)
             {
                 store_discount.SetActive(true);
                 MMUIHelper.FindDeepChild<UILabel>(store_discount,"Label").text = LocalizationHelper.FormatString("LOCAL_TEXT_CS_76",(1 - EDActivityManager.Instance.GetActivity(ActivityModel.十连抽打折).Para1.ToFloat()));
             }
-            else if (c == true)
+            else if (petDiscount == true)
             {
                 store_discount.SetActive(true);
                 MMUIHelper.FindDeepChild<UILabel>(store_discount,"Label").text = LocalizationHelper.FormatString("LOCAL_TEXT_CS_76",(1 - EDActivityManager.Instance.GetActivity(ActivityModel.宠物打折).Para1.ToFloat()));
