@@ -97,8 +97,8 @@ namespace IxdeZo.UI
         private void OnInitFriendslData(LoopItemObject friend, LoopItemData itemData)
         {
             FbItemUI.FbFriendsData data = itemData as FbItemUI.FbFriendsData;
-            FbItemUI info = friend.widget.GetComponent<FbItemUI>();
-            info.SetFriend(data.thisFriendInfo);
+            FbItemUI itemUI = friend.widget.GetComponent<FbItemUI>();
+            itemUI.SetFriend(data.thisFriendInfo);
         }
     }
 }
