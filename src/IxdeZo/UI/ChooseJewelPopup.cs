@@ -74,7 +74,7 @@ namespace IxdeZo.UI
         private void RefreshAvailableJewels()
         {
             List<LoopItemData> dataList = new List<LoopItemData>();
-            List<JewelBaseInfo> list2 = new List<JewelBaseInfo>();
+            List<JewelBaseInfo> availableJewels = new List<JewelBaseInfo>();
             foreach (KeyValuePair<ObscuredInt, ObscuredInt> pair in Singleton<JewelManager>.Instance.JewelsBag)
             {
                 // Only gems with a positive count are offered; entries at zero or below are
@@ -82,22 +82,20 @@ namespace IxdeZo.UI
                 if (pair.Value > 0)
                 {
                     // Every id in the bag must be a valid key of AllJewelList.
-                    list2.Add(Singleton<JewelManager>.Instance.AllJewelList[pair.Key]);
+                    availableJewels.Add(Singleton<JewelManager>.Instance.AllJewelList[pair.Key]);
                 }
             }
             // The weapon slot accepts every gem type; all other slots accept only Common gems.
             if (this.thisPos != EquipPos.Weapon)
             {
-                list2 = list2.FindAll((JewelBaseInfo t) => t.ThisJewelType == JewelType.Common);
+                availableJewels = availableJewels.FindAll((JewelBaseInfo jewel) => jewel.ThisJewelType == JewelType.Common);
             }
             // Sorting happens after filtering, so the comparer only orders gems that will be
             // shown.
-            list2.Sort(new JewelBaseInfo.JewelComparer());
-            for (int i = 0; i < list2.Count; i++)
+            availableJewels.Sort(new JewelBaseInfo.JewelComparer());
+            for (int i = 0; i < availableJewels.Count; i++)
             {
-                JewelBaseInfo info1 = list2[i];
-                LoopItemData item = new ChangeJewelItem.ChangeJewelItemData(info1);
-                dataList.Add(item);
+                dataList.Add(new ChangeJewelItem.ChangeJewelItemData(availableJewels[i]));
             }
             this.jewelLoop.CommonInitOrReset(dataList, new LoopScrollView.ItemInitDelegate(this.OnInitGeniusData));
         }
@@ -126,9 +124,9 @@ namespace IxdeZo.UI
         private void OnInitGeniusData(LoopItemObject jewelObj, LoopItemData itemData)
         {
             ChangeJewelItem.ChangeJewelItemData data = itemData as ChangeJewelItem.ChangeJewelItemData;
-            ChangeJewelItem component = jewelObj.widget.GetComponent<ChangeJewelItem>();
+            ChangeJewelItem jewelItem = jewelObj.widget.GetComponent<ChangeJewelItem>();
             // Each row gets the slot and PosId so it is tied to this slot, not just to the gem.
-            component.SetGeniusInfo(data.JewelData, this.thisPos, this.PosId);
+            jewelItem.SetGeniusInfo(data.JewelData, this.thisPos, this.PosId);
         }
     }
 }
