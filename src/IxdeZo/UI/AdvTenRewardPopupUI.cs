@@ -102,8 +102,7 @@ namespace IxdeZo.UI {
 				if (theResult.IsSpecial || theResult.CachedReward == null) {
 					continue;
 				}
-				CommonRewardData theRewardData = theResult.CachedReward;
-				this.GenerateOneReward(theRewardData);
+				this.GenerateOneReward(theResult.CachedReward);
 			}
 			// Reposition runs in a delayed callback, not right after the loop.
 			TimeHelper.StartDelayAction(delegate {
@@ -181,13 +180,13 @@ namespace IxdeZo.UI {
 					break;
 				//时装
 				case CommonRewardType.FashionReward:
-					GameObject fashion1 = UnityEngine.Object.Instantiate(this._fashion);
-					fashion1.transform.SetParent(this._rewardList);
-					fashion1.transform.localScale = Vector3.one;
+					GameObject fashionRewardCard = UnityEngine.Object.Instantiate(this._fashion);
+					fashionRewardCard.transform.SetParent(this._rewardList);
+					fashionRewardCard.transform.localScale = Vector3.one;
 					// This reward carries only a reward id, so the FashionInfo is looked up
 					// through FashionManager and then shown with the same fashion prefab.
 					FashionInfo cachedFashion = FashionManager.Instance.GetFashionByRewardId(theReward.FashionReward.RewardId);
-					fashion1.GetComponent<RewardFashionItemUI>().SetFashionItemInfo(cachedFashion);
+					fashionRewardCard.GetComponent<RewardFashionItemUI>().SetFashionItemInfo(cachedFashion);
 					break;
 				//宠物
 				case CommonRewardType.PetFrag:
