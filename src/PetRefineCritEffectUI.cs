@@ -31,7 +31,7 @@ public class PetRefineCritEffectUI : MonoBehaviour
     /// </summary>
     public void AddWhenShowEnd(bool isLast)
     {
-        EventDelegate.Callback ddd = delegate()
+        EventDelegate.Callback hideAfterDelay = delegate()
         {
             TimeHelper.StartDelayAction(delegate()
             {
@@ -51,7 +51,7 @@ public class PetRefineCritEffectUI : MonoBehaviour
         }
         else
         {
-            ShowTween.AddOnFinished(ddd);
+            ShowTween.AddOnFinished(hideAfterDelay);
         }
     }
 
