@@ -680,14 +680,14 @@ namespace IxdeZo.Data
             int power = int.Parse(data["Power"].ToString());
             int level = int.Parse(data["CurLevel"].ToString());
 
-            int ctype = 0;
+            int likability = 0;
             // JsonData is cast to IDictionary because its Contains method tests whether a key is
             // present. Reading a missing key directly would not simply give a default value.
             if (((System.Collections.IDictionary)data).Contains("Likability"))
-                ctype = int.Parse(data["Likability"].ToString());
-            int curStage = 0;
+                likability = int.Parse(data["Likability"].ToString());
+            int upgradeLevel = 0;
             if (((System.Collections.IDictionary)data).Contains("UpgradeLevel"))//判断是否含有upgrade
-                curStage = int.Parse(data["UpgradeLevel"].ToString());
+                upgradeLevel = int.Parse(data["UpgradeLevel"].ToString());
             int cardType = 0;
             if (((System.Collections.IDictionary)data).Contains("CardType"))//判断是否含有cardtype
                 cardType = int.Parse(data["CardType"].ToString());
@@ -701,7 +701,7 @@ namespace IxdeZo.Data
             bool isSendToday = (bool)data["IsSendToday"];
             int receiveState = int.Parse(data["ReceiveState"].ToString());
 
-            var friend=  new FriendInfo(uuid, name, type, power, level, offlineTime, isSendToday, receiveState, ctype, cardType,vipPrivilege,curStage
+            var friend=  new FriendInfo(uuid, name, type, power, level, offlineTime, isSendToday, receiveState, likability, cardType,vipPrivilege,upgradeLevel
                 );
             return friend;
         }
@@ -718,9 +718,9 @@ namespace IxdeZo.Data
                 typeof(HeroType), data["HeroType"].ToString());
             int power = int.Parse(data["Power"].ToString());
             int level = int.Parse(data["CurLevel"].ToString());
-            int curStage = 0;
+            int upgradeLevel = 0;
             if (((System.Collections.IDictionary)data).Contains("UpgradeLevel"))//判断是否含有upgrade
-                curStage = int.Parse(data["UpgradeLevel"].ToString());
+                upgradeLevel = int.Parse(data["UpgradeLevel"].ToString());
             int cardType = 0;
             if (((System.Collections.IDictionary)data).Contains("CardType"))//判断是否含有cardtype
                 cardType = int.Parse(data["CardType"].ToString());
@@ -730,7 +730,7 @@ namespace IxdeZo.Data
             DateTime offlineTime = TimeHelper.TimeStampToDateTime(data["OfflineTime"].ToString());
 
             FriendRequestInfo info = new FriendRequestInfo(requestUuid, uuid, name,
-                type, power, level, offlineTime, cardType, vipPrivilege, curStage);
+                type, power, level, offlineTime, cardType, vipPrivilege, upgradeLevel);
             return info;
         }
 
@@ -746,9 +746,9 @@ namespace IxdeZo.Data
             int power = int.Parse(data["Power"].ToString());
             int level = int.Parse(data["CurLevel"].ToString());
 
-            int curStage = 0;
+            int upgradeLevel = 0;
             if (((System.Collections.IDictionary)data).Contains("UpgradeLevel"))//判断是否含有upgrade
-                curStage = int.Parse(data["UpgradeLevel"].ToString());
+                upgradeLevel = int.Parse(data["UpgradeLevel"].ToString());
             int cardType = 0;
             if (((System.Collections.IDictionary)data).Contains("CardType"))//判断是否含有cardtype
                 cardType = int.Parse(data["CardType"].ToString());
@@ -758,7 +758,7 @@ namespace IxdeZo.Data
             DateTime offlineTime = TimeHelper.TimeStampToDateTime(data["OfflineTime"].ToString());
 
             FriendInfo info = new FriendInfo(uuid, name, type, power, level,
-                offlineTime, cardType, vipPrivilege,curStage);
+                offlineTime, cardType, vipPrivilege,upgradeLevel);
 
             // isApply is parsed from its string form, so it must read as a boolean. When it is
             // absent, the value set by the constructor is kept.
