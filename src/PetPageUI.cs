@@ -129,6 +129,7 @@ public class PetPageUI : MonoBehaviour
     void OnDestroy()
     {
         Singleton<NewLogicManager>.Instance.NewLogicEvent -= RefreshNew;
+        Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
     }
 
     void OnEnable()

@@ -72,6 +72,11 @@ public class PlatePageUI : BaseSecondPage
 		ActivityTips = LocalizationHelper.FormatString("LOCAL_TEXT_CS_475");
 	}
 
+	private void OnDestroy()
+	{
+		Singleton<MessageManager>.Instance.RemoveListener(new MessageDelegate(EventHandler), "Data");
+	}
+
 	private void OnEnable()
 	{
 		// Resets the guard and overlay in case the page was hidden mid-spin. Without this the

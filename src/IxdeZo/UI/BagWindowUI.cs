@@ -184,6 +184,7 @@ namespace IxdeZo.UI
         public override void OnDestroy()
         {
             base.OnDestroy();
+            Singleton<MessageManager>.Instance.RemoveListener(EventHandler, "Data");
         }
 
         private void RefreshWindowUI()

@@ -313,6 +313,7 @@ namespace IxdeZo.UI
         {
             base.OnDestroy();
             NewLogicManager.Instance.NewLogicEvent -= HandleNewLogicChange;
+            MessageManager.Instance.RemoveListener(EventHandler, "Data");
         }
 
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)

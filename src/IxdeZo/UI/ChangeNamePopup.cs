@@ -53,7 +53,7 @@ namespace IxdeZo.UI
 		
 		public  override void OnDestroy ()
 		{
-			;
+			Singleton<MessageManager>.Instance.RemoveListener (EventHandler, "Data");
 		}
 		
 		public override void LoadContent ()

@@ -157,6 +157,7 @@ namespace IxdeZo.UI
         {
             base.OnDestroy();
             IxdeZo.Data.NewLogicManager.Instance.NewLogicEvent -= RefreshNewLogic;
+            Singleton<MessageManager>.Instance.RemoveListener(new Data.MessageDelegate(EventHandler), "Data");
         }
 
         public override void LoadContent()

@@ -91,6 +91,12 @@ namespace IxdeZo.UI
             UIEventListener.Get(btn_rankUp).onClick = RankUp;
         }
 
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+            MessageManager.Instance.RemoveListener(new MessageDelegate(EventHandler), "Data");
+        }
+
         public override void OnWindowOpen(Hashtable hash, MMUIWindowInfo windowInfoData)
         {
             base.OnWindowOpen(hash, windowInfoData);
