@@ -143,8 +143,11 @@ namespace Game.Tests
     [Collection("game")]
     public class ChatLayoutTests
     {
+        private readonly GameFixture _game;
+
         public ChatLayoutTests(GameFixture game)
         {
+            _game = game;
         }
 
         [Fact]
@@ -184,6 +187,14 @@ namespace Game.Tests
             var pieces = longLine.gameObject.GetComponentsInChildren<UILabel>();
             Assert.Contains(pieces, piece => piece.text == "abcdefghijklm" && piece.transform.localPosition.y == -26);
             Assert.Contains(pieces, piece => piece.text == "nopqrst" && piece.transform.localPosition.y == -52);
+
+            // Laid out again with other text, the label keeps only the new pieces.
+            longLine.text = "xyz";
+            longLine.ShowEmotionLabel();
+            _game.Session.RunFrames(0f);
+            pieces = longLine.gameObject.GetComponentsInChildren<UILabel>();
+            Assert.Contains(pieces, piece => piece != longLine && piece.text == "xyz");
+            Assert.DoesNotContain(pieces, piece => piece.text == "nopqrst");
         }
     }
 

@@ -31,7 +31,8 @@ namespace IxdeZo.UI
         public int Xspace;    //固定Xspace为0 目前用处不大
 
         /// <summary>
-        /// Call this after setting text. Every call creates new child objects for every piece.
+        /// Call this after setting text. Every call creates new child objects for every piece and
+        /// destroys the previous call's.
         /// </summary>
         public void ShowEmotionLabel()
         {
@@ -43,6 +44,10 @@ namespace IxdeZo.UI
             // when breaking text. For example, fontSize 24 at scale 0.5 gives 12.
             fontTrueSize = fontSize * gameObject.transform.localScale.x;   // fontsize * gameobject.scale.x
 
+            foreach (ContentPartData item in contentList)
+            {
+                Destroy(item.EmoGo);
+            }
             contentList.Clear();
 
             CutAndShowEmotionLabel(str);
