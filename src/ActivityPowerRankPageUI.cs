@@ -115,17 +115,17 @@ public class ActivityPowerRankPageUI : BaseSecondPage
             chest.SetChestInfo(ai.DetailDic[chest.Id]);
         }
         int legalReceived = 0;
-        // legalReceived ends as the DetailId of the last ready-to-claim entry in dictionary
-        // enumeration order, or 0 if no entry is ready.
+        // legalReceived ends as the DetailId of the last reached entry (ready to claim or claimed)
+        // in dictionary enumeration order, or 0 if none is reached.
         foreach (var item in ai.DetailDic.Values)
         {
-            if (item.Status == ActivityDetailStatus.COMPLETE_BUT_NOT_RECEIVED)
+            if (item.Status == ActivityDetailStatus.COMPLETE_BUT_NOT_RECEIVED || item.Status == ActivityDetailStatus.FINISHED)
             {
                 legalReceived = item.DetailId;
             }
         }
         // Each detail step fills a fifth of the bar, capped at 1. DetailId 3 gives 0.6, and
-        // DetailId 6 gives 1.2, which is clamped to 1. With nothing ready the bar shows a 0.05
+        // DetailId 6 gives 1.2, which is clamped to 1. With nothing reached the bar shows a 0.05
         // stub.
         float fillnumber1 = 0.2f*legalReceived;
         fullFillSprite.fillAmount = fillnumber1 > 1 ? 1 : fillnumber1;

@@ -50,6 +50,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePowerRankBarCountsAClaimedChestsStep()
+        {
+            var activity = new ActivityInfo { Model = ActivityModel.战力排行, EndDate = ServerManager.Instance.CurrentServerTime.AddDays(1) };
+            activity.DetailDic[1] = new ActivityDetailInfo { Model = activity.Model, DetailId = 1, Status = ActivityDetailStatus.FINISHED };
+            activity.DetailDic[2] = new ActivityDetailInfo { Model = activity.Model, DetailId = 2, Status = ActivityDetailStatus.NOT_COMPLETE };
+            activity.DetailDic[3] = new ActivityDetailInfo { Model = activity.Model, DetailId = 3, Status = ActivityDetailStatus.NOT_COMPLETE };
+            EDActivityManager.Instance.AllActivityDic[activity.Model] = activity;
+            EDActivityManager.Instance.OpenActivityModels.Add(activity.Model);
+            MMUIManager.Instance.OpenWindow("CastleWindow");
+            _game.Command("click btn_activity");
+            _game.Command("click btn_ActivityPowerRankPage");
+            var page = MMUIHelper.FindDeepChild(MMUIManager.Instance.AllUIWindowInfo["EDActivityPopup"].Window.gameObject, "ActivityPowerRankPage").gameObject;
+
+            Assert.Equal(0.2f, MMUIHelper.FindDeepChild<UISprite>(page, "fullFillSprite").fillAmount);
+            MMUIManager.Instance.CloseWindow("EDActivityPopup");
+            EDActivityManager.Instance.OpenActivityModels.Remove(activity.Model);
+            EDActivityManager.Instance.AllActivityDic.Remove(activity.Model);
+        }
+
+        [Fact]
         public void AnActivityStepsRewardIsAskedOnlyWhileItIsDueAndTheActivityRuns()
         {
             var activity = new ActivityInfo { Model = ActivityModel.累计登陆, EndDate = ServerManager.Instance.CurrentServerTime.AddSeconds(-1) };
